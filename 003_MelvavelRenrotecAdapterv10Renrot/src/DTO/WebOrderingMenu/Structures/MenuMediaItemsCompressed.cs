@@ -1,0 +1,19 @@
+namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.WebOrderingMenu.Structures
+{
+	using System;
+	using System.Runtime.Serialization;
+
+	[Serializable]
+	[DataContractAttribute()]
+	public partial class MenuMediaItemsCompressed
+	{
+		/// <summary>
+		/// Holds menu media identifiers only.
+		/// </summary>
+		[DataMemberAttribute()]
+		public MediaItemCompressed[] MenuMediaItem
+		{
+			get; set;
+		}
+	}
+}

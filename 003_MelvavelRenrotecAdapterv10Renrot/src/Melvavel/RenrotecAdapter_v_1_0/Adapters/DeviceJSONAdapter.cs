@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+using AutoMapper;
+using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO;
+using MELVAVEL.Common.Infrastructure.Utils;
+using MELVAVEL.DAL.Infrastructure.DataAccessors;
+using MELVAVEL.DAL.Infrastructure.DataAccessors.Interfaces;
+using MELVAVEL.DAL.Models;
+using MELVAVEL.DAL.Models.Payment;
+using MELVAVEL.DAL.UnitOfWork;
+using RenrotecDTO = Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO;
+
+namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
+{
+	public class DeviceJSONAdapter : BaseJSONAdapter<DeviceDal, Device, RenrotecDTO.Configuration.Device>, IDeployAdapter<string>
+	{
+		private IMelvavelUnitOfWork _unitOfWork;
+
+		public Guid DeploymentMetricId { get; set; }      
+
+		public DeviceJSONAdapter(IMelvavelUnitOfWork unitOfWork)
+		{
+			_unitOfWork = unitOfWork;
+		}
+
+		public override string GetDeployDataForIds(Dictionary<Guid, List<Guid>> deployData)
+		{
+			string JSONstring = "";
+			try
+			{
+				List<Guid> dataIds = new List<Guid>();
+				foreach (var data in deployData)
+				{
+					// The dictionary keys are ignored; ids from all entries are merged, and
+					// duplicates only repeat a value in the Contains list.
+					dataIds.AddRange(data.Value);
+				}
+
+				List<Device> devices = _unitOfWork.Devices.Include(device => device.SiteDevices).Where(d => dataIds.Contains(d.DeviceId)).ToList();
+				// With no matching devices an empty string is returned rather than an empty JSON
+				// array.
+				if (!devices.Any())
+					return JSONstring;
+
+				// The site is taken from the first device's first site link only, so every
+				// requested device is assumed to belong to that site; a device without any site
+				// link makes First() throw.
+				Guid siteId = devices.First().SiteDevices.First().SiteId;
+				// These queries are not run here; each FirstOrDefault below sends its own database
+				// query.
+				IQueryable<CoinDispenser> coinDispensers = _unitOfWork.CoinDispensers.Where(s => s.SiteId == siteId);
+				IQueryable<PaymentDevice> paymentDevices = _unitOfWork.PaymentDevices.Where(s => s.SiteId == siteId);
+				IQueryable<Scale> scales = _unitOfWork.Scales.Where(s => s.SiteId == siteId);
+				IQueryable<Scanner> scanners = _unitOfWork.Scanners.Where(s => s.SiteId == siteId);
+
+				List<RenrotecDTO.Configuration.Device> deviceList = Mapper.Map<List<Device>, List<RenrotecDTO.Configuration.Device>>(devices.ToList());
+				foreach (var device in deviceList)
+				{
+					if (device.CoinDispenserId.HasValue)
+					{
+						device.CoinDispenser = Mapper.Map<CoinDispenser, RenrotecDTO.Configuration.CoinDispenser>(coinDispensers.FirstOrDefault(p => p.CoinDispenserId == device.CoinDispenserId.Value));
+						// A linked id whose row is missing or belongs to another site is cleared,
+						// so the JSON never carries an id without its object.
+						if (device.CoinDispenser == null)
+							device.CoinDispenserId = null;
+					}
+					if (device.PaymentDeviceId.HasValue)
+					{
+						device.PaymentDevice = Mapper.Map<PaymentDevice, RenrotecDTO.Configuration.PaymentDevice>(paymentDevices.FirstOrDefault(p => p.PaymentDeviceId == device.PaymentDeviceId.Value));
+						if (device.PaymentDevice == null)
+							device.PaymentDeviceId = null;
+					}
+					if (device.ScaleId.HasValue)
+					{
+						device.Scale = Mapper.Map<Scale, RenrotecDTO.Configuration.Scale>(scales.FirstOrDefault(p => p.ScaleId == device.ScaleId.Value));
+						if (device.Scale == null)
+							device.ScaleId = null;
+					}
+					if (device.ScannerId.HasValue)
+					{
+						device.Scanner = Mapper.Map<Scanner, RenrotecDTO.Configuration.Scanner>(scanners.FirstOrDefault(p => p.ScannerId == device.ScannerId.Value));
+						if (device.Scanner == null)
+							device.ScannerId = null;
+					}
+				}
+
+				JSONstring = ObjUtils.GetJSONString(deviceList);
+			}
+			catch (Exception ex)
+			{
+				// The error is logged and rethrown, so callers still see the failure.
+				Log.ErrorFormat("Error Creating/Mapping JSON string. {0}", ex);
+				throw;
+			}
+			return JSONstring;
+		}
+    }
+}

@@ -1,0 +1,75 @@
+using AutoMapper;
+using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Configuration;
+using MELVAVEL.DataIntegration.Common.Exceptions;
+using MELVAVEL.DataIntegration.Common.Interfaces;
+using MELVAVEL.DataIntegration.Common.Models;
+using Melvavel.RenrotecAdapter_v_1_0.Mappers;
+using Melvavel.RenrotecDataAdapter.Mappers;
+using MELVAVEL.DAL.ClientDataAccess;
+using MELVAVEL.Database.Core.Enum;
+using MELVAVEL.Database.Core.Repository;
+using MELVAVEL.DataIntegration.Common;
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using System.Linq;
+using MELVAVEL.Common;
+using System.Data;
+
+using IDEntity = MELVAVEL.Database.Core.Model;
+using DAL;
+using MELVAVEL.DTOAdapter.Configuration.Registry;
+using Melvavel.RenrotecAdapter_v_1_0.Configuration;
+using MELVAVEL.DataIntegration.Common.Extensions;
+using MELVAVEL.DTOAdapter.Configuration.Tax;
+using MELVAVEL.DTOAdapter.Mappers.Site;
+using MELVAVEL.DAL.Models;
+using MELVAVEL.DTOAdapter.IListExtentions;
+
+namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
+{
+    public partial class SiteJSONAdapter : IDeployAdapter<string>
+    {
+        /// <summary>
+        /// 0 = Cash, 1 = Credit Card, 3 = Gift Card, 4 = Deposit, 5 = Alternate
+        /// </summary>
+        /// <param name="paymentOptions">Resources for creating DTO PaymentOption</param>
+        /// <param name="site">Specify the site</param>
+        private void EnableDisablePaymentOptionsPerSite(List<PaymentOption> paymentOptions, Site site)
+        {
+            // Each type is matched by its numeric EnumValue, so an option whose type is not
+            // listed, such as 2, is left as it was.
+            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == 0))
+            {
+                // Every option of a listed type takes the site flag, so a disabled site setting
+                // turns it off even if it was active before.
+                paymentOption.IsActive = site.PaymentSiteSetting.IsCashEnabled;
+            }
+
+            // The loops touch disjoint types, so their order does not matter; an empty list leaves
+            // nothing changed.
+            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == 1))
+            {
+                paymentOption.IsActive = site.PaymentSiteSetting.IsCreditCardEnabled;
+            }
+
+            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == 3))
+            {
+                paymentOption.IsActive = site.PaymentSiteSetting.IsGiftCardEnabled;
+            }
+
+            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == 4))
+            {
+                paymentOption.IsActive = site.PaymentSiteSetting.IsDepositEnabled;
+            }
+            // Alternate options are only ever switched off here, never on; when the site allows
+            // them, each keeps the IsActive value it already had.
+            if (!site.PaymentSiteSetting.IsAlternateEnabled)
+            {
+                foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == 5))
+                {
+                    paymentOption.IsActive = false;
+                }
+            }
+        }
+    }
+}

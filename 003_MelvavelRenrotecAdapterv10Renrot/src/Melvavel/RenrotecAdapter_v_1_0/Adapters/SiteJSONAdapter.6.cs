@@ -1,0 +1,6 @@
+namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
+{
+	public partial class SiteJSONAdapter : IDeployAdapter<string>
+	{
+	}
+}

@@ -1,0 +1,41 @@
+using System.Data.SqlServerCe;
+
+namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators {
+    /// <summary>
+    /// Depends on MenuPopulator because the foreign key to Menus needs that table to exist first.
+    /// The keys to MediaItems and MediaItemPresentationTypes need those tables created too, though
+    /// no dependency on them is declared here.
+    /// </summary>
+    [DependsOn(typeof(MenuPopulator))]
+    internal class MenuMediaItemPopulator : TablePopulator {
+
+        protected override string DestinationTableName {
+            get { return "MenuMediaItems"; }
+        }
+
+        protected override string CREATE_SQL {
+            get {
+                return @"
+CREATE TABLE [MenuMediaItems] (
+  [MenuMediaItemId] uniqueidentifier NOT NULL
+, [MenuId] uniqueidentifier NOT NULL
+, [MediaItemId] uniqueidentifier NOT NULL
+, [DisplayOrder] int NULL
+, [MediaItemPresentationTypeId] uniqueidentifier NOT NULL
+, CONSTRAINT [PK_MenuMediaItems] PRIMARY KEY ([MenuMediaItemId])
+, CONSTRAINT [FK_MenuMediaItems_MediaItemPresentationType] FOREIGN KEY ([MediaItemPresentationTypeId]) REFERENCES [MediaItemPresentationTypes]([MediaItemPresentationTypeId])
+, CONSTRAINT [FK_MenuMediaItems_MediaItems] FOREIGN KEY ([MediaItemId]) REFERENCES [MediaItems]([MediaItemId])
+, CONSTRAINT [FK_MenuMediaItems_Menus] FOREIGN KEY ([MenuId]) REFERENCES [Menus]([MenuId])
+)";
+            }
+        }
+
+        /// <summary>
+        /// The select is empty, so this table is only created and no rows are copied from the
+        /// central database.
+        /// </summary>
+        protected override string SELECT_SQL {
+            get { return @""; }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Renrotec.AlertManagement.Enums
+{
+    public enum AlertEventType
+    {
+        Immediate = 0,
+        OnSubmit = 1,
+        OnPrintCheck = 2,
+        /// <summary>
+        /// This takes the implicit value 3.
+        /// </summary>
+        OnFinalize
+    }
+}

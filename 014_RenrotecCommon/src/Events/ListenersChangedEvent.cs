@@ -1,0 +1,14 @@
+using System;
+
+namespace Renrotec.Common.Events
+{
+    [Serializable]
+    public enum ListenerChangedEventType : byte
+    {
+        ListenerAdded,
+        ListenerRemoved,
+        SessionRemoved,
+    }
+
+    public delegate void ListenersChangedEventHandler(object sender, ListenersChangedEventArgs e);
+}

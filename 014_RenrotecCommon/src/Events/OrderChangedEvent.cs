@@ -1,0 +1,23 @@
+using System;
+
+namespace Renrotec.Common.Events
+{
+    [Serializable]
+    public enum OrderChangedEventType : byte
+    {
+        OrderUpdate,
+        ItemsAdded,
+        [Obsolete("Use OrderItemsRemoved")]
+        ItemsRemoved,
+        OrderCancelled,
+        ItemsExpedited,
+        ItemsUnexpedited,
+        OrderItemsRemoved,
+        ItemAdjustmentAdded,
+        ItemAdjustmentRemoved,
+    }
+
+    public delegate void OrderCancelledEventHandler(object sender, OrderCancelledEventArgs e);
+
+    public delegate void OrderChangedEventHandler(object sender, OrderChangedEventArgs e);
+}

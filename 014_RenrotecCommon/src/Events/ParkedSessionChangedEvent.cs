@@ -1,0 +1,4 @@
+namespace Renrotec.Common.Events
+{
+    public delegate void ParkedSessionChangedEventHandler(object sender, ParkedSessionChangedEventArgs e);
+}

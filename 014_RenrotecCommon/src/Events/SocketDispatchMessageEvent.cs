@@ -1,0 +1,4 @@
+namespace Renrotec.Common.Events
+{
+    public delegate void SocketDispatchMessageEventHandler(object sender, SocketDispatchEventArgs e);
+}

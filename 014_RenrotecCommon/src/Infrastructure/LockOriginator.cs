@@ -1,0 +1,8 @@
+namespace Renrotec.Common.Infrastructure
+{
+    public enum LockOriginator
+    {
+        System,
+        NSPay
+    }
+}

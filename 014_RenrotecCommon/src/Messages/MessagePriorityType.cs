@@ -1,0 +1,12 @@
+using System;
+
+namespace Renrotec.Common.Messages
+{
+    [Serializable]
+    public enum MessagePriorityType
+    {
+        Normal,
+        Low,
+        High
+    }
+}

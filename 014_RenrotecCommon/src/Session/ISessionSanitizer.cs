@@ -1,0 +1,7 @@
+namespace Renrotec.Common.Session
+{
+    internal interface ISessionSanitizer
+    {
+        void Sanitize(UserSession session);
+    }
+}

@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+namespace Renrotec.DAL.DTO
+{
+  /// <summary>
+  /// Kind of check transaction. Serialized, so numbers must stay fixed.
+  /// </summary>
+  [System.Serializable]
+  [DataContract]
+  public enum CheckTransactionType
+  {
+    /// <summary>
+    /// Zero, so an unset value reads as Sale.
+    /// </summary>
+    [EnumMember]
+    Sale = 0,
+    [EnumMember]
+    NoSale = 1,
+    [EnumMember]
+    Refund = 2,
+    [EnumMember]
+    Paidout = 3,
+  }
+}

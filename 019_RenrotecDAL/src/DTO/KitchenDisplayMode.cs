@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+namespace Renrotec.DAL.DTO
+{
+  /// <summary>
+  /// Which number a kitchen display shows for an order: the table number or the check number.
+  /// </summary>
+  [DataContract]
+  public enum KitchenDisplayMode
+  {
+    /// <summary>
+    /// Zero is the default.
+    /// </summary>
+    [EnumMember]
+    TableNumber = 0,
+    [EnumMember]
+    CheckNumber = 1
+
+  }
+}

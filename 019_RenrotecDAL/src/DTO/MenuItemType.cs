@@ -1,0 +1,100 @@
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace Renrotec.DAL.DTO
+{
+  /// <summary>
+  /// Serialized as the number in text, by both data-contract and XML serializers, so renaming a
+  /// member does not change the stored form. Changing a number does change it.
+  /// </summary>
+  [System.Serializable]
+  [DataContract]
+  public enum MenuItemType
+  {
+    /// <summary>
+    /// No extra treatment.
+    /// </summary>
+    [EnumMember(Value = "0")]
+    [XmlEnum(Name = "0")]
+    Sales = 0,
+    /// <summary>
+    /// Amount of money collected for gift card is same as the value credited to gift card.
+    /// </summary>
+    [EnumMember(Value = "1")]
+    [XmlEnum(Name = "1")]
+    GiftCardPresetValueSale = 1,
+    /// <summary>
+    /// Amount of money collected for gift card is meaningless because a special value item should draw the amount of value the gift card signified.
+    /// </summary>
+    [EnumMember(Value = "2")]
+    [XmlEnum(Name = "2")]
+    GiftCardOpenValueSale = 2,
+    /// <summary>
+    /// For adding funds.
+    /// </summary>
+    [EnumMember(Value = "3")]
+    [XmlEnum(Name = "3")]
+    GiftCardReload = 3,
+    /// <summary>
+    /// For removing funds.
+    /// </summary>
+    [EnumMember(Value = "4")]
+    [XmlEnum(Name = "4")]
+    GiftCardCashout = 4,
+    /// <summary>
+    /// Open value donation.
+    /// </summary>
+    [EnumMember(Value = "5")]
+    [XmlEnum(Name = "5")]
+    Donation = 5,
+    /// <summary>
+    /// Open value that goes right into the bank.
+    /// </summary>
+    [EnumMember(Value = "6")]
+    [XmlEnum(Name = "6")]
+    Deposit = 6,
+    /// <summary>
+    /// Each new member needs a matching EnumMember and XmlEnum value, equal to its number, so both
+    /// serializers read it back the same way.
+    /// </summary>
+    [EnumMember(Value = "7")]
+    [XmlEnum(Name = "7")]
+    MiscItemSale = 7,
+    /// <summary>
+    /// An item that represents a refund for a particular deposit transaction.
+    /// </summary>
+    [EnumMember(Value = "8")]
+    [XmlEnum(Name = "8")]
+    DepositRefund = 8,
+    /// <summary>
+    /// Its value is written as "9" in both data-contract and XML output; the name is not written.
+    /// </summary>
+    [EnumMember(Value = "9")]
+    [XmlEnum(Name = "9")]
+    TicketSale = 9,
+    /// <summary>
+    /// Its value is written as "10"; the text form must keep matching the number.
+    /// </summary>
+    [EnumMember(Value = "10")]
+    [XmlEnum(Name = "10")]
+    Combo = 10,
+    /// <summary>
+    /// Kept separate from Donation, which is 5; both values may already be stored.
+    /// </summary>
+    [EnumMember(Value = "11")]
+    [XmlEnum(Name = "11")]
+    OpenValueDonation = 11,
+    /// <summary>
+    /// Written as "12" in both serializers.
+    /// </summary>
+    [EnumMember(Value = "12")]
+    [XmlEnum(Name = "12")]
+    PLUBarcodeEntry = 12,
+    /// <summary>
+    /// The last value. A new member would take 14, with Value and Name set to "14".
+    /// </summary>
+    [EnumMember(Value = "13")]
+    [XmlEnum(Name = "13")]
+    LinkTo = 13,
+  }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Renrotec.DAL.DTO.Payments
+{
+    /// <summary>
+    /// Values are serialized by name and stored by number, so neither may change.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public enum AuthorizationStatus
+    {
+        [EnumMember]
+        Unknown = 0,
+        [EnumMember]
+        Approved = 1,
+        [EnumMember]
+        Declined = 2,
+        /// <summary>
+        /// Pending is 3, not 1, so it must not be treated as the step after Unknown.
+        /// </summary>
+        [EnumMember]
+        Pending = 3
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Renrotec.DAL.DTO.Payments
+{
+    /// <summary>
+    /// Purchase is zero, so an unset type reads as a purchase.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public enum TransactionType
+    {
+        [EnumMember]
+        Purchase = 0,
+        [EnumMember]
+        Authorization = 1,
+        [EnumMember]
+        Void = 2,
+        [EnumMember]
+        Refund = 3,
+        [EnumMember]
+        PreAuthorization = 4,
+        [EnumMember]
+        PaymentAuthorization = 5
+    }
+
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Renrotec.DAL.DTO.Vault
+{
+    /// <summary>
+    /// Vault's own TransactionType, apart from the payments TransactionType of the same name.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public enum TransactionType
+    {
+        [EnumMember] Credit = 0,
+        [EnumMember] Debit = 1,
+        [EnumMember] Void = 2
+    }
+}

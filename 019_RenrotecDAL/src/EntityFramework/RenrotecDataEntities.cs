@@ -1,0 +1,51 @@
+using System.Data.Entity;
+using System.Data.SqlClient;
+using Renrotec.DAL.Connection;
+
+
+namespace Renrotec.DAL.EntityFramework
+{
+    /// <summary>
+    /// Entity Framework context for the local SQL Server store. Each instance opens its own
+    /// connection from the local database parameters.
+    /// </summary>
+    public class RenrotecDataEntities : DbContext
+    {
+        static RenrotecDataEntities()
+        {
+            // Passing null disables database initialization, so Entity Framework never creates or
+            // migrates the schema. The tables must already match these entities.
+            Database.SetInitializer<RenrotecDataEntities>(null);
+        }
+
+        /// <summary>
+        /// The true argument gives the context ownership of the connection, so the connection is
+        /// disposed together with the context.
+        /// </summary>
+        public RenrotecDataEntities()
+            : base(CreateConnection(), true)
+        {
+        }
+
+        private static SqlConnection CreateConnection()
+        {
+            return new SqlConnection(LocalDatabaseParameters.Instance.ConnectionString);
+        }
+
+        #region Tables
+
+        public virtual DbSet<Cashout> Cashouts { get; set; }
+        public virtual DbSet<DailyPaidOut> DailyPaidOuts { get; set; }
+        public virtual DbSet<DailySession> DailySessions { get; set; }
+        public virtual DbSet<DeviceLocation> DeviceLocations { get; set; }
+        public virtual DbSet<LocationLayout> LocationLayouts { get; set; }
+        public virtual DbSet<Layout> Layouts { get; set; }
+        public virtual DbSet<LocationUser> LocationUsers { get; set; }
+        public virtual DbSet<Punch> Punches { get; set; }
+        public virtual DbSet<SiteTransaction> SiteTransactions { get; set; }
+        public virtual DbSet<TimeCardSession> TimeCardSessions { get; set; }
+        public virtual DbSet<ProviderMenuItem> ProviderMenuItems { get; set; }
+
+        #endregion
+    }
+}

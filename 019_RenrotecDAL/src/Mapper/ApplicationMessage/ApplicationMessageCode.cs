@@ -1,0 +1,20 @@
+namespace Renrotec.DAL.Mapper.ApplicationMessage
+{
+    /// <summary>
+    /// Codes are fixed numbers; append new ones after MemoAddedToCheck.
+    /// </summary>
+    public enum ApplicationMessageCode
+    {
+        AlcoholLegalAgeException = 0,
+        AlcoholLegalAgeCheck = 1,
+        DeviceNotResponding = 2,
+        PayCashAtLocation = 3,
+        RecieptAtLocation=4,
+        ServerAtLocation=5,
+        GiftCardPurchaseAtLocation=6,
+        GiftCardBalanceAtLocation=7,
+        GiftCardProofOfPurchaseReceiptAtLocation=8,
+        StaffRequiredToOrderItem = 9,
+        MemoAddedToCheck = 10
+    }
+}

@@ -1,0 +1,13 @@
+using Renrotec.DAL.DTO.Customer;
+using Renrotec.DAL.DTO.Payments;
+
+namespace Renrotec.MemberManagement
+{
+    public interface ITransactionService
+    {
+        /// <summary>
+        /// Takes the remote service's header type directly instead of separate context values.
+        /// </summary>
+        CardBalances GetGiftCardBalances(TransactionService3.HeaderInfo headerInfo, string cardNumber);
+    }
+}

@@ -1,0 +1,18 @@
+namespace Renrotec.PaymentProcessor.Adapter
+{
+    /// <summary>
+    /// EMV purchase Workflow Types
+    /// </summary>
+    public enum EMVWorkflow
+    {
+        /// <summary>
+        /// Sale && Adjust
+        /// </summary>
+        SaleWithAdjust = 0,
+
+        /// <summary>
+        ///  AUTH && Capture
+        /// </summary>
+        AuthCapture = 1
+    } 
+}

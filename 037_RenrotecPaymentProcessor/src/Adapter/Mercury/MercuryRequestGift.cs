@@ -1,0 +1,11 @@
+using CyvoFen.OrderEntry.CalculationEngine.Helpers;
+
+namespace Renrotec.PaymentProcessor.Adapter.Mercury
+{
+    /// <summary>
+    /// Holds no members; nothing in the shown code uses it.
+    /// </summary>
+    class MercuryRequestGift
+    {
+    }
+}

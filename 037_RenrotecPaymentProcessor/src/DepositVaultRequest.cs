@@ -1,0 +1,14 @@
+using Renrotec.DAL.DTO.Payments;
+using Renrotec.DAL.DTO.Vault;
+
+namespace Renrotec.PaymentProcessor
+{
+    /// <summary>
+    /// Pairs the payment with the vault operation to perform on it.
+    /// </summary>
+    public class DepositVaultRequest
+    {
+        public Payment PaymentInfo { get; set; }
+        public TransactionType Type { get; set; }
+    }
+}

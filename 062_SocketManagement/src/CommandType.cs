@@ -1,0 +1,29 @@
+using System.Xml.Serialization;
+using System;
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+[System.SerializableAttribute()]
+public enum CommandType {
+    
+    SoftwareUpdate,
+    
+    AssistanceRequest,
+    
+    LockDevice,
+    
+    SessionChanged,
+
+    ApplicationReload,
+
+    OSReboot,
+    
+    DataUpdate,
+    
+    HealthCheck,
+
+    OrderStatus,
+
+    DeviceMode,
+
+    PaymentStatus
+}

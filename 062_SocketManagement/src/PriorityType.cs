@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+using System;
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+[System.SerializableAttribute()]
+public enum PriorityType {
+    
+    High,
+    
+    Low,
+}

@@ -1,0 +1,17 @@
+using Renrotec.MoneyManagement;
+using Microsoft.Practices.Unity;
+
+namespace Renrotec.TimeClockManagement
+{
+    public static class UnityConfiguration
+    {
+        public static void Configure(IUnityContainer container)
+        {
+            MoneyManagement.UnityConfiguration.Configure(container);
+            container.RegisterType<ITimeClockFactory, TimeClockFactory>(new InjectionFactory(c =>
+            {
+                return new TimeClockFactory(() => c.Resolve<ICashoutManager>());
+            }));
+        }
+    }
+}

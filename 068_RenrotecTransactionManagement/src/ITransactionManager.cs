@@ -1,0 +1,8 @@
+namespace Renrotec.TransactionManagement
+{
+    public interface ITransactionManager
+    {
+        int GenerateTransactionNumber();
+        int DeleteTransactions(int daysBack);
+    }
+}

@@ -1,0 +1,28 @@
+namespace Renrotec.TransactionManagement
+{
+    internal static class NumberSequenceFactory
+    {
+        /// <summary>
+        /// Builds a new sequence for a range, named after the enum value and started at 1 with a
+        /// step of 1.
+        /// </summary>
+        public static NumberSequence Create(NumberSequenceRange range)
+        {
+            NumberSequence sequence = null;
+            switch (range)
+            {
+                    case NumberSequenceRange.KitchenOrderNumber :
+                    sequence = new NumberSequence(range.ToString(), 1, int.MaxValue, 1);
+                    break;
+                // Credit card file numbers use 99999 where the other ranges use int.MaxValue.
+                case NumberSequenceRange.CreditCardFileNumber:
+                    sequence = new NumberSequence(range.ToString(), 1, 99999, 1);
+                    break;
+                case NumberSequenceRange.CheckNumber:
+            sequence = new NumberSequence(range.ToString(), 1, int.MaxValue, 1);
+                    break;
+            }
+            return sequence;;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+namespace CyvoFen.OrderEntry.PmsManagement.Fidelio.Messaging
+{
+    /// <summary>
+    /// "Y" lets a posting exceed the account's credit limit. "N" keeps the normal limit check.
+    /// </summary>
+    [DataContract]
+    public enum PostingFlag
+    {
+        [EnumMember(Value = "Y")] AllowPostingBeyondCreditLimit,
+        [EnumMember(Value = "N")] Normal,
+    }
+}

@@ -1,0 +1,24 @@
+using CyvoFen.Reporting.BI.DTO.Sales.Checks;
+
+namespace CyvoFen.Reporting.BI.Classes
+{
+    public static class CheckFilter
+    {
+		public enum CheckOpenOrClosedFilter
+		{
+			OpenOrClosed,
+			Open,
+			Closed
+		}
+
+		/// <summary>
+		/// A check is open exactly while it has no close time, so IsOpen and IsClosed always return
+		/// opposite values.
+		/// </summary>
+		public static bool IsOpen(ICheck check) 
+			=> !check.CloseDateTime.HasValue;
+
+		public static bool IsClosed(ICheck check) 
+			=> check.CloseDateTime.HasValue;
+    }
+}

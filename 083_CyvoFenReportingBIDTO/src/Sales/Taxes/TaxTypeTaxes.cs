@@ -1,0 +1,9 @@
+namespace CyvoFen.Reporting.BI.DTO.Sales.Taxes
+{
+    /// <summary>
+    /// The tax type taxes.
+    /// </summary>
+    public class TaxTypeTaxes : TaxBase
+    {
+    }
+}
