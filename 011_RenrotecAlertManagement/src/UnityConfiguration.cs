@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Renrotec.AlertManagement.Interfaces;
 
 namespace Renrotec.AlertManagement

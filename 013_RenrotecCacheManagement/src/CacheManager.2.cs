@@ -21,7 +21,7 @@ using Renrotec.ServiceAgent.TorveTec.Services;
 using Renrotec.ServiceAgent.TorveTec.Proxies;
 using Renrotec.DAL.Localization;
 using log4net;
-using Microsoft.Practices.Unity;
+using Unity;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
 using Renrotec.CacheManagement.Miscellaneous;
 

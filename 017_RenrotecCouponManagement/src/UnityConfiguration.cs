@@ -1,5 +1,5 @@
 using Renrotec.TransactionManagement;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Renrotec.CouponManagement
 {

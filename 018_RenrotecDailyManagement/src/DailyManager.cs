@@ -352,9 +352,9 @@ namespace Renrotec.DailyManagement
 		private void DeleteScheduledJobs()
 		{
 			var matcher = this.GetJobMatcherForThisInstance();
-			var jobs = _scheduler.GetJobKeys(matcher);
+			var jobs = _scheduler.GetJobKeys(matcher).GetAwaiter().GetResult();
 			// We have to new up a list here so that when we delete the jobs, they stay around for logging
-			_scheduler.DeleteJobs(jobs.ToList());
+			_scheduler.DeleteJobs(jobs.ToList()).GetAwaiter().GetResult();
 		}
 
 		private GroupMatcher<JobKey> GetJobMatcherForThisInstance()
@@ -370,12 +370,12 @@ namespace Renrotec.DailyManagement
 			Log.DebugFormat("=================================================================");
 
 			var matcher = this.GetJobMatcherForThisInstance();
-			foreach (var jobKey in scheduler.GetJobKeys(matcher))
+			foreach (var jobKey in scheduler.GetJobKeys(matcher).GetAwaiter().GetResult())
 			{
-				var detail = scheduler.GetJobDetail(jobKey);
+				var detail = scheduler.GetJobDetail(jobKey).GetAwaiter().GetResult();
 				if (detail != null)
 				{
-					var triggers = scheduler.GetTriggersOfJob(jobKey);
+					var triggers = scheduler.GetTriggersOfJob(jobKey).GetAwaiter().GetResult();
 					foreach (var trigger in triggers)
 					{
 						var nextFiretime = trigger.GetNextFireTimeUtc();
@@ -399,7 +399,7 @@ namespace Renrotec.DailyManagement
 			var job = CreateJob<T>(newJobName);
 			var trigger = CreateTrigger(schedule, triggerName);
 			Log.DebugFormat("Scheduled Cron Trigger {0} jobId={1}, schedule={2}", typeof(T), newJobId, schedule);
-			_scheduler.ScheduleJob(job, trigger);
+			_scheduler.ScheduleJob(job, trigger).GetAwaiter().GetResult();
 		}
 
 		private ITrigger CreateTrigger(IScheduleBuilder schedule, string triggerName)

@@ -11,6 +11,11 @@ namespace Renrotec.DAL
     /// </summary>
     public class ComboQualifierUpchargeDal : GenericDal<ComboQualifierUpcharge>
     {
+        protected override Func<ComboQualifierUpcharge, Guid> PrimaryKeyField
+        {
+            get { return c => c.ComboQualifierUpchargeId; }
+        }
+
         public override List<ComboQualifierUpcharge> SelectRecordAll()
         {
             return DataContext.ComboQualifierUpcharges.Select(c => c).ToList();

@@ -11,6 +11,11 @@ namespace Renrotec.DAL
     /// </summary>
     public class ComboQualifierUpchargeItemDal : GenericDal<ComboQualifierUpchargeItem>
     {
+        protected override Func<ComboQualifierUpchargeItem, Guid> PrimaryKeyField
+        {
+            get { return c => c.ComboQualifierUpchargeItemId; }
+        }
+
         public override List<ComboQualifierUpchargeItem> SelectRecordAll()
         {
             return DataContext.ComboQualifierUpchargeItems.Select(c => c).ToList();

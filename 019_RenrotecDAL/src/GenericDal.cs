@@ -12,7 +12,7 @@ namespace Renrotec.DAL
     /// Base for the entity data-access classes; each instance owns one RenrotecModelContainer and
     /// disposes it, so entities it returns stay tracked by that context until disposal.
     /// </summary>
-    public abstract class GenericDal<TEntityObject> : IDataAccess<TEntityObject> where TEntityObject : class
+    public abstract class GenericDal<TEntityObject> : IDataAccess<TEntityObject>, IDisposable where TEntityObject : class
     {
         #region private members
 
@@ -34,7 +34,14 @@ namespace Renrotec.DAL
         public abstract TEntityObject SelectRecordById(Guid id);
         
 
-        public abstract Guid InsertRecord(TEntityObject entity, Guid currentUser);
+        public virtual Guid InsertRecord(TEntityObject entity, Guid currentUser)
+        {
+            DataContext.Set<TEntityObject>().Add(entity);
+            OnPreInsert(entity, currentUser);
+            DataContext.SaveChanges();
+            OnPostInsert(entity, currentUser);
+            return PrimaryKeyField(entity);
+        }
 
 
         #endregion

@@ -9,6 +9,6 @@ namespace Renrotec.DAL
     /// </summary>
     public interface IAdjustmentReasonDal: IDataAccess<AdjustmentReason>
     {
-        AdjustmentReason GetAdjustmentReasonsById(Guid adjustmentReasonId);
+        DTO.AdjustmentReason GetAdjustmentReasonsById(Guid adjustmentReasonId);
     }
 }

@@ -98,6 +98,14 @@ namespace Renrotec.DAL
             return menuItem;
         }
 
+        public bool IsMenuItemMemberOfMenu(Guid menuId, Guid menuItemId)
+        {
+            return (from mmc in DataContext.MenuMenuCategories
+                    join mci in DataContext.MenuItemCategoryItems on mmc.MenuItemCategoryId equals mci.MenuItemCategoryId
+                    where mmc.MenuId == menuId && mci.MenuItemId == menuItemId
+                    select mci).Any();
+        }
+
         #endregion
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using Renrotec.Common;
-using CyvoFen.Toolbox.Core;
 
 namespace Renrotec.DAL
 {

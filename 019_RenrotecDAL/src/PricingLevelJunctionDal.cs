@@ -1,15 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Renrotec.DAL.Dto.Pos.MenuItem;
-using Renrotec.DAL.DTO.Menu;
-using Renrotec.DAL.DTO.OrderCheck;
-using Renrotec.DAL.DTO.PriceLevels;
 using Renrotec.DAL.DTO.Taxes;
-using Renrotec.DAL.EntityFramework.Dtos;
-using Renrotec.DAL.EntityFramework.QueryObject;
-using Toolbox.Extensions;
-using MenuItemFilter = Renrotec.DAL.EntityFramework.QueryObject.MenuItemFilter;
 
 namespace Renrotec.DAL
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Renrotec.DAL.Entities.Configuration;
 
 namespace Renrotec.DAL
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Renrotec.DAL.Dto.Pos.MenuItem;
 
 namespace Renrotec.DAL
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Renrotec.Common;
-using CyvoFen.Toolbox.Core;
 
 namespace Renrotec.DAL
 {

@@ -1,5 +1,4 @@
 using System.Linq;
-using Renrotec.DAL.DTO.Menu.Taxes;
 
 namespace Renrotec.DAL
 {

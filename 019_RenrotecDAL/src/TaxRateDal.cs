@@ -2,16 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
-using Renrotec.DAL.DTO.Menu;
-using Renrotec.DAL.Dto.Pos.MenuItem;
-using Renrotec.DAL.DTO.OrderCheck;
 using Renrotec.DAL.DTO.Taxes;
-using Renrotec.DAL.EntityFramework.Dtos;
-using Renrotec.DAL.EntityFramework.QueryObject;
-using Toolbox.Extensions;
-using Renrotec.DAL.Mapper.Conversion;
-using Renrotec.DAL.Mapper.Menu;
-using Tax = Renrotec.DAL.DTO.Menu.Taxes.Tax;
 
 namespace Renrotec.DAL
 {

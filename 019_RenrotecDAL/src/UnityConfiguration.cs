@@ -1,5 +1,5 @@
 using Renrotec.DAL.EntityFramework.LocalDatabase;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Renrotec.DAL
 {

@@ -1,6 +1,5 @@
 #region Namespaces
 
-using Renrotec.DAL.Domain;
 using System;
 using System.Collections.Generic;
 using System.Linq;

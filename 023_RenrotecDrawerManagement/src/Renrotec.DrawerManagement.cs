@@ -13,7 +13,7 @@ using Renrotec.Common.Session;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.Drawer;
 using Renrotec.DAL.DTO.Roles;
-using Microsoft.Practices.Unity;
+using Unity;
 using Renrotec.CacheManagement;
 using Renrotec.SessionManagement;
 using Renrotec.ConfigurationManagement;

@@ -94,7 +94,7 @@ namespace Renrotec.JukeboxManagement
         {
             // The one shared client gets its base URL set on every call, immediately before
             // Execute.
-            restClient.BaseUrl = baseUri.ToString();
+            restClient.BaseUrl = baseUri;
             try
             {
                 // The handler registered in the constructor is keyed on application/json. Forcing

@@ -2,7 +2,7 @@ using System;
 using Renrotec.ManagementInspector.Lookups;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Configuration;
-using Microsoft.Practices.Unity;
+using Unity;
 using CyvoFen.OrderEntry.CalculationEngine.Lookups;
 
 namespace Renrotec.ManagementInspector

@@ -1,7 +1,7 @@
 #region Using Directives
 using Renrotec.MoneyManagement.TipShare;
 
-using Microsoft.Practices.Unity;
+using Unity;
 #endregion
 
 namespace Renrotec.MoneyManagement

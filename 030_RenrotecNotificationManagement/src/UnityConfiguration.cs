@@ -1,6 +1,6 @@
 using Renrotec.NotificationManagement;
 using Renrotec.NotificationManagement.Interface;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Renrotec.NotificationManagement
 {

@@ -37,7 +37,7 @@ namespace Renrotec.OrderManagement
     using Renrotec.SessionManagement;
     using Renrotec.TaxEngine.Management;
     using Renrotec.TransactionManagement;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using CyvoFen.Core.Localization;
     using System;
     using System.Collections.Generic;

@@ -13,7 +13,6 @@ namespace Renrotec.OrderManagement
     using Renrotec.OrderManagement.Data;
     using log4net;
     using Microsoft.CSharp.RuntimeBinder;
-    using Microsoft.Practices.ObjectBuilder2;
     using NodaTime;
     using CyvoFen.OrderEntry.CalculationEngine;
     using CyvoFen.Toolbox;

@@ -28,7 +28,7 @@ using Renrotec.SessionManagement;
 using Renrotec.TransactionManagement;
 using Renrotec.VaultManagement;
 using log4net;
-using Microsoft.Practices.Unity;
+using Unity;
 using CyvoFen.Core.Localization.Enums;
 using CyvoFen.OrderEntry.CalculationEngine;
 using CyvoFen.OrderEntry.CalculationEngine.Enums;

@@ -58,7 +58,7 @@ using Renrotec.TaxEngine.Management;
 using Renrotec.TransactionManagement;
 using Renrotec.VaultManagement;
 using log4net;
-using Microsoft.Practices.Unity;
+using Unity;
 using NodaTime;
 using CyvoFen.Core.DTO;
 using CyvoFen.Core.DTO.Address;

@@ -1,7 +1,7 @@
 using Renrotec.DAL;
 using Renrotec.PricingEngine;
 using Renrotec.TransactionManagement;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Renrotec.OrderManagement {
   public static class UnityConfiguration {

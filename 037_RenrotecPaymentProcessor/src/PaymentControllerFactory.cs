@@ -19,7 +19,7 @@ using Renrotec.PaymentProcessor.Adapter.PPI;
 using Renrotec.PaymentProcessor.Adapter.Shift4;
 using Renrotec.PaymentProcessor.Adapter.TSYS;
 using Renrotec.Common.Utils;
-using Microsoft.Practices.Unity;
+using Unity;
 
 
 namespace Renrotec.PaymentProcessor

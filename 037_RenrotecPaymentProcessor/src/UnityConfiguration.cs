@@ -2,7 +2,8 @@ using Renrotec.DAL.DTO.Payments;
 using Renrotec.MemberManagement;
 using Renrotec.PaymentManagement.Enum;
 using Renrotec.PaymentProcessor.Adapter.GARNOVO;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 
 namespace Renrotec.PaymentProcessor
 {

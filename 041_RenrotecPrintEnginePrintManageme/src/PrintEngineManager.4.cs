@@ -30,7 +30,7 @@ using CyvoFen.OrderEntry.PrinterManagement.StatusHandler;
 using CyvoFen.Reporting.BI;
 using Check = CyvoFen.Core.DTO.Data.Check;
 using Renrotec.PrintEngine.HTMLReport.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using CyvoFen.Core.Localization;
 using CyvoFen.Core.DTO.Reporting;
 using Printer = Renrotec.DAL.Printer;

@@ -9,7 +9,7 @@ using System.ServiceModel;
 using System.Text;
 using System.Xml.Serialization;
 using log4net;
-using Microsoft.Practices.Unity;
+using Unity;
 using CyvoFen.Core.DTO.Data;
 using CyvoFen.Core.DTO.Printing;
 using CyvoFen.Core.DTO.Reporting;

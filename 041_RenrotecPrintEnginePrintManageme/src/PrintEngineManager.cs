@@ -6,7 +6,7 @@ namespace Renrotec.PrintEngine.PrintManagement {
     using System.Linq;
     using Renrotec.PrintEngine.PrintManagement.Data;
     using log4net;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Renrotec.DAL;
     using Renrotec.SessionManagement;
     using Renrotec.Common.Exceptions;

@@ -1,6 +1,7 @@
 using Renrotec.PrintEngine.HTMLReport;
 using Renrotec.PrintEngine.HTMLReport.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 using CyvoFen.OrderEntry.PrinterManagement;
 
 namespace Renrotec.PrintEngine.PrintManagement

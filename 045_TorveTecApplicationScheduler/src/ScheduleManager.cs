@@ -12,7 +12,7 @@ namespace TorveTec.Application.Scheduler
         private readonly IScheduler _jobScheduler;
         public ScheduleManager()
         {
-            _jobScheduler = StdSchedulerFactory.GetDefaultScheduler();
+            _jobScheduler = StdSchedulerFactory.GetDefaultScheduler().GetAwaiter().GetResult();
         }
 
         public void Start()
@@ -21,13 +21,13 @@ namespace TorveTec.Application.Scheduler
             // first matching minute after startup.
             ScheduleTruCommerceMenuFetch();
 
-            _jobScheduler.Start();
+            _jobScheduler.Start().GetAwaiter().GetResult();
         }
 
         public void Stop()
         {
             // Shutdown does not wait for a running fetch job to finish.
-            _jobScheduler.Shutdown();
+            _jobScheduler.Shutdown().GetAwaiter().GetResult();
         }
 
         private void ScheduleTruCommerceMenuFetch()

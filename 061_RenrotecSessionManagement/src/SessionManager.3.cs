@@ -31,7 +31,7 @@ using UserSession = Renrotec.Common.Session.UserSession;
 using Renrotec.OrderEntry.PaymentMethodManager;
 using Renrotec.Common.Exceptions.Resources;
 using System.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 using CyvoFen.OrderEntry.CalculationEngine;
 using Renrotec.Common.Session.DataFlags;
 using Renrotec.TransactionManagement;

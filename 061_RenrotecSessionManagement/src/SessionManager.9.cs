@@ -47,7 +47,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using Renrotec.CacheManagement.Site;
 using Renrotec.DAL.DTO.Sites;
-using Microsoft.Practices.Unity;
+using Unity;
 using Renrotec.DAL.DTO.Diagnostics;
 using Renrotec.SharedSession;
 using Renrotec.TransactionManagement;

@@ -28,7 +28,7 @@ using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.TaxEngine.Management;
 using Renrotec.TransactionManagement;
 using log4net;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using NodaTime;
 using OrderItem = Renrotec.DAL.DTO.OrderItems.OrderItem;

@@ -1,5 +1,6 @@
 using System;
 using System.Reactive.Subjects;
+using System.Reactive.Linq;
 using Renrotec.Common.Events;
 using Renrotec.Common.Messages;
 using Renrotec.Common.Topic;

@@ -1,5 +1,6 @@
 using Renrotec.MoneyManagement;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 
 namespace Renrotec.TimeClockManagement
 {

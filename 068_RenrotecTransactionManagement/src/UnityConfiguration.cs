@@ -1,5 +1,5 @@
 using Renrotec.CacheManagement;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Renrotec.TransactionManagement
 {

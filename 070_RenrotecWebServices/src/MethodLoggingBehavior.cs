@@ -1,7 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using Microsoft.Practices.Unity.InterceptionExtension;
+using Unity.Interception.InterceptionBehaviors;
+using Unity.Interception.PolicyInjection.Pipeline;
 using System.Collections.Generic;
 
 namespace Renrotec.WebServices

@@ -27,6 +27,7 @@ using Renrotec.WebServices.WCF.Extenstion;
 using Renrotec.WebServices.WCF.PreElegibilityAgent_v1_2;
 using Renrotec.WebServices.WCF.RewardsExceptionAgent_v1_2;
 using JettyCyvoFen.CouponDiscountEngine;
+using Audit.WCF;
 using log4net;
 using Metrics.Utils;
 using CyvoFen.Framework;

@@ -28,6 +28,7 @@ using Renrotec.TransactionManagement;
 using Renrotec.WebServices.Data;
 using Renrotec.WebServices.DataTransformers;
 using Renrotec.WebServices.WCF;
+using Audit.WCF;
 using log4net;
 using CyvoFen.Core.Framework.Logging;
 using CyvoFen.OrderEntry.CoinDispenserManagement;

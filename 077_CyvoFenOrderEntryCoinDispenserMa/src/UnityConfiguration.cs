@@ -1,4 +1,6 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
+using Unity.Injection;
 using Renrotec.DAL;
 using Renrotec.DAL.Connection;
 using CyvoFen.OrderEntry.CoinDispenserManagement.Serial.TFlex;

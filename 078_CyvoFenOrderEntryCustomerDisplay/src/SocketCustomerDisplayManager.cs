@@ -15,7 +15,7 @@ using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.Interface;
 using log4net;
-using Microsoft.Practices.Unity;
+using Unity;
 using CyvoFen.OrderEntry.CustomerDisplay.MessageHandling;
 using CyvoFen.OrderEntry.CustomerDisplay.MessageHandling.Dispatchers;
 

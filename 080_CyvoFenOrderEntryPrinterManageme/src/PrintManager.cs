@@ -5,7 +5,7 @@ using System.Linq;
 using Renrotec.PrintEngine.HTMLReport;
 using Renrotec.PrintEngine.HTMLReport.Receipts;
 using log4net;
-using Microsoft.Practices.Unity;
+using Unity;
 using CyvoFen.Core.DTO.Data;
 using CyvoFen.Core.Localization;
 

@@ -1,6 +1,6 @@
 using System.Printing;
 using AutoMapper;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace CyvoFen.OrderEntry.PrinterManagement
 {

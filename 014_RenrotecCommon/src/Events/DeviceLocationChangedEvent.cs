@@ -10,6 +10,10 @@ namespace Renrotec.Common.Events
         Moved,
         StartOrder,
         EndOrder,
+        Added,
+        EndOrderEntry,
+        Removed,
+        StartOrderEntry,
     }
 
     public delegate void DeviceLocationChangedEventHandler(object sender, DeviceLocationChangedEventArgs e);

@@ -8,6 +8,9 @@ namespace Renrotec.Common.Events
         ListenerAdded,
         ListenerRemoved,
         SessionRemoved,
+        Added,
+        Removed,
+        Unregistered,
     }
 
     public delegate void ListenersChangedEventHandler(object sender, ListenersChangedEventArgs e);

@@ -15,6 +15,19 @@ namespace Renrotec.Common.Events
         OrderItemsRemoved,
         ItemAdjustmentAdded,
         ItemAdjustmentRemoved,
+        Added,
+        AdjustmentDetailsUpdated,
+        OrderCalculated,
+        OrderItemAdjusted,
+        OrderItemAdjustmentsRemoved,
+        OrderItemRemoved,
+        OrderItemsAdded,
+        OrderItemsSelected,
+        OrderItemsSelectionCleared,
+        OrderRecallItem,
+        ProductsOrdered,
+        UpdateLines,
+        Updated,
     }
 
     public delegate void OrderCancelledEventHandler(object sender, OrderCancelledEventArgs e);

@@ -12,5 +12,8 @@ namespace Renrotec.Common.Events
         EndOfDayInit,
         EndOfDayComplete,
         SiteOpen,
+        Global,
+        SystemAlert,
+        SystemAlertNormal,
     }
 }

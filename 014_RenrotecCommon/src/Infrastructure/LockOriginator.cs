@@ -3,6 +3,8 @@ namespace Renrotec.Common.Infrastructure
     public enum LockOriginator
     {
         System,
-        NSPay
+        NSPay,
+        AuthorizePayment,
+        OrderEntry,
     }
 }

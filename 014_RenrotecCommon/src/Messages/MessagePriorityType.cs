@@ -7,6 +7,14 @@ namespace Renrotec.Common.Messages
     {
         Normal,
         Low,
-        High
+        High,
+        DefaultSetting,
+        HighPriority,
+        Highest,
+        Information,
+        LowPriority,
+        Medium,
+        NonUrgent,
+        Text,
     }
 }

@@ -37,7 +37,7 @@ namespace Renrotec.Common.Restaurant
                 Select(daysBack => new {StartDateTime = startDateTime - Period.FromDays(daysBack), 
                                         EndDateTime = endDateTime - Period.FromDays(daysBack)}).
                 Where(r => dayPart.DaysOfWeek.Contains(
-                    ToDayOfWeek(r.StartDateTime.DayOfWeek))).
+                    ToDayOfWeek((int)r.StartDateTime.DayOfWeek))).
                     Select(r => new Interval(r.StartDateTime.InZone(dateTime.Zone, ReturnLaterOrStartOfTimeAfter).ToInstant(), r.EndDateTime.InZone(dateTime.Zone, ReturnLaterOrStartOfTimeAfter).ToInstant()));
             
             var instant = dateTime.ToInstant();

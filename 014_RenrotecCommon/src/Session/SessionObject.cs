@@ -5,7 +5,6 @@ using Renrotec.Common.Utilities;
 using CyvoFen.Reporting.BI.DTO;
 using AutoMapper;
 using System.Runtime.CompilerServices;
-using Renrotec.Common.Data;
 
 
 namespace Renrotec.Common.Session

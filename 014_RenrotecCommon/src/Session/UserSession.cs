@@ -17,10 +17,8 @@ using Renrotec.DAL.DTO.Teams;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Utils;
-using Renrotec.Common.Utilization;
 
 using log4net;
-using Renrotec.DAL.DTO.Drawers;
 using Renrotec.Common.Session;
 using CyvoFen.OrderEntry.CalculationEngine;
 
@@ -200,6 +198,12 @@ namespace Renrotec.Common.Session
 		[Obsolete("Property is being set, and read however it is never exposed to users on the client or printouts.")]
 		[DataMember]
 		public string CustomerName { get; set; }
+
+		[DataMember]
+		public string Name { get; set; }
+
+		[DataMember]
+		public string Description { get; set; }
 
 		private string _guestIdentifier;
 		[DataMember]

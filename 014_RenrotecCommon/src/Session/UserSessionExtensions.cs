@@ -124,5 +124,21 @@ namespace Renrotec.Common.Session
                 .Select(c => c.oi)
                 .ToList();
         }
+
+        /// <summary>
+        /// Readies an item leaving the suspense list for the check it joins: the tax calcs made
+        /// while it was in suspense are dropped (the check recalculates them) and its adjustments
+        /// are moved to that check.
+        /// </summary>
+        public static void PrepSuspenseOrderItemAdjustments(this OrderItem orderItem, Guid checkId)
+        {
+            orderItem.Taxes?.Clear();
+            if (orderItem.OrderItemAdjustments == null)
+                return;
+            foreach (var adjustment in orderItem.OrderItemAdjustments)
+            {
+                adjustment.CheckId = checkId;
+            }
+        }
     }
 }

@@ -14,5 +14,37 @@ namespace Renrotec.Common.Session
         ParkedOrder,
         [EnumMember]
         AdvanceOrder,
+        [EnumMember]
+        Advance,
+        [EnumMember]
+        AdvancedOrder,
+        [EnumMember]
+        Incubator,
+        [EnumMember]
+        LeaveParked,
+        [EnumMember]
+        LocationSharedControlled,
+        [EnumMember]
+        Manual,
+        [EnumMember]
+        NoReceiptPrintNoKDSMessages,
+        [EnumMember]
+        OnlineOrder,
+        [EnumMember]
+        OnlineTakeout,
+        [EnumMember]
+        PRE_ORDER,
+        [EnumMember]
+        Parked,
+        [EnumMember]
+        QuickService,
+        [EnumMember]
+        Regular,
+        [EnumMember]
+        Scheduled,
+        [EnumMember]
+        ShrinkWithPaymentsAndCustomer,
+        [EnumMember]
+        Unattended,
     }
 }

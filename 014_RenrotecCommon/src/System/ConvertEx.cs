@@ -17,7 +17,7 @@ namespace System
         /// </summary>
         /// <param name="date"></param>
         /// <returns></returns>
-        public static LocalDateTime ToLocalDateTime(DateTime date)
+        public static LocalDateTime ToLocalDateTime(this DateTime date)
         {
             // A value with Kind Local or Unspecified is taken as already being in the machine's
             // local zone and is used unchanged. Only a Utc value is shifted first.
@@ -34,7 +34,7 @@ namespace System
         /// </summary>
         /// <param name="date"></param>
         /// <returns></returns>
-        public static LocalDate ToLocalDate(DateTime date)
+        public static LocalDate ToLocalDate(this DateTime date)
         {
             // The calendar day is taken after the UTC shift. A UTC value late in the evening can
             // fall on the next local day in a zone ahead of UTC.
@@ -67,7 +67,7 @@ namespace System
         /// </summary>
         /// <param name="localDateTime"></param>
         /// <returns></returns>
-        public static DateTime ToDateTimeLocal(LocalDateTime localDateTime)
+        public static DateTime ToDateTimeLocal(this LocalDateTime localDateTime)
         {
 			// AtLeniently never throws on DST gaps or overlaps. A time skipped by a spring-forward
 			// is moved later, and an ambiguous autumn time takes the earlier offset.
@@ -90,7 +90,7 @@ namespace System
         /// </summary>
         /// <param name="offsetDateTime"></param>
         /// <returns></returns>
-        public static DateTime ToDateTimeLocal(OffsetDateTime offsetDateTime)
+        public static DateTime ToDateTimeLocal(this OffsetDateTime offsetDateTime)
         {
             //  https://noda-time.googlecode.com/svn-history/r340/trunk/docs/html/c206b15e-cbcb-f1ed-287e-78f30ba4e1d6.htm
 

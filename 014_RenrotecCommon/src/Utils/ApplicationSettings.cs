@@ -75,7 +75,7 @@ namespace Renrotec.Common.Utils
             // The zone and the clock are read on every call, so replacing Clock or
             // GetSystemDateTimeZone takes effect immediately.
             var timeZone = GetSystemDateTimeZone();
-            var zonedDateTime = Clock.Now.InZone(timeZone);
+            var zonedDateTime = Clock.GetCurrentInstant().InZone(timeZone);
 
             return zonedDateTime;
         }

@@ -12,9 +12,9 @@ namespace Renrotec.Common.Utils
     public class RedisBusinessDateStorage : IBusinessDateStorage
     {
         private readonly IDatabase _db;
-        private static readonly LocalDatePattern RedisLocalDatePattern = LocalDatePattern.IsoPattern;
-        private static readonly LocalDateTimePattern RedisLocalDateTimePattern = LocalDateTimePattern.ExtendedIsoPattern;
-        private static readonly OffsetDateTimePattern RedisOffsetDateTimePattern = OffsetDateTimePattern.ExtendedIsoPattern;
+        private static readonly LocalDatePattern RedisLocalDatePattern = LocalDatePattern.Iso;
+        private static readonly LocalDateTimePattern RedisLocalDateTimePattern = LocalDateTimePattern.ExtendedIso;
+        private static readonly OffsetDateTimePattern RedisOffsetDateTimePattern = OffsetDateTimePattern.ExtendedIso;
 
         public RedisBusinessDateStorage(IDatabase db)
         {

@@ -18,7 +18,7 @@ namespace Renrotec.DailyManagement.ScheduledProcesses
         private const int PURGE_WCF_LOGS_OLDER_THAN = 14;
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        public void Execute(IJobExecutionContext context)
+        public async System.Threading.Tasks.Task Execute(IJobExecutionContext context)
         {
             Log.DebugFormat("WCFLogMaintenance Execute started, {0}", DateTime.Now);
             try

@@ -21,7 +21,7 @@ namespace Renrotec.DailyManagement.ScheduledProcesses
 		}
 
 		static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-		public void Execute(IJobExecutionContext context)
+		public async System.Threading.Tasks.Task Execute(IJobExecutionContext context)
 		{
 			try
 			{

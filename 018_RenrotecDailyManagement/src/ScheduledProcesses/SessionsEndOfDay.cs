@@ -21,7 +21,7 @@ namespace Renrotec.DailyManagement.ScheduledProcesses
             _houseKeeping = houseKeeping;
         }
 
-        public void Execute(IJobExecutionContext context)
+        public async System.Threading.Tasks.Task Execute(IJobExecutionContext context)
         {
             try
             {

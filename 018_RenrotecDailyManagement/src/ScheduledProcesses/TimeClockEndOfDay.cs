@@ -23,7 +23,7 @@ namespace Renrotec.DailyManagement.ScheduledProcesses
             _timeClockFactory = timeClockFactory;
             _houseKeeping = houseKeeping;
         }
-        public void Execute(IJobExecutionContext context)
+        public async System.Threading.Tasks.Task Execute(IJobExecutionContext context)
         {
             try
             {

@@ -22,7 +22,7 @@ namespace Renrotec.DAL.Configuration
             Clock = SystemClock.Instance;
 
             Areas = new Dictionary<Guid, Area>();
-            DayParts = new Dictionary<Guid, DayPart>();
+            DayParts = new Dictionary<Guid, DTO.MenuItems.DayPart>();
             Locations = new Dictionary<Guid, Location>();
         }
 
@@ -48,7 +48,7 @@ namespace Renrotec.DAL.Configuration
 
         public IReadOnlyDictionary<Guid, Area> Areas { get; set; }
 
-        public IReadOnlyDictionary<Guid, DayPart> DayParts { get; set; }
+        public IReadOnlyDictionary<Guid, DTO.MenuItems.DayPart> DayParts { get; set; }
 
         public IReadOnlyDictionary<Guid, Location> Locations { get; set; }
     }

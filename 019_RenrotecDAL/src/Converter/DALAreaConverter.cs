@@ -33,7 +33,7 @@ namespace Renrotec.DAL.Converter
 			dtoDestination.PreAuthRequired = dalSource.PreAuthRequired;
 			dtoDestination.FinalizeOnSendToKitchen = dalSource.FinalizeOnSendToKitchen;
 
-            KitchenDisplayMode parsedKitchenDisplayMode;
+            DTO.KitchenDisplayMode parsedKitchenDisplayMode;
             // The display mode is matched by its stored EnumName, ignoring case. A missing lookup
             // row or an unknown name leaves the default value in place.
             if (dalSource.KitchenDisplayMode != null && Enum.TryParse(dalSource.KitchenDisplayMode.EnumName, true, out parsedKitchenDisplayMode))
@@ -41,7 +41,7 @@ namespace Renrotec.DAL.Converter
                 dtoDestination.KitchenDisplayMode = parsedKitchenDisplayMode;
             }
 
-            KitchenDestinationDisplayMode parsedDestinationDisplayMode;
+            DTO.KitchenDestinationDisplayMode parsedDestinationDisplayMode;
             if (dalSource.KitchenDestinationDisplayMode != null && Enum.TryParse(dalSource.KitchenDestinationDisplayMode.EnumName, true, out parsedDestinationDisplayMode))
             {
                 dtoDestination.KitchenDestinationDisplayMode = parsedDestinationDisplayMode;

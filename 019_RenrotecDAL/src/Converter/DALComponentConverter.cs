@@ -36,7 +36,7 @@ namespace Renrotec.DAL.Converter
 
 			if (dalSource.ComponentCategory != null)
 			{
-				dtoDestination.ComponentCategory = Mapper.Map<ComponentCategory, DTO.MenuItems.ComponentCategory>(dalSource.ComponentCategory);
+				dtoDestination.ComponentCategory = AutoMapper.Mapper.Map<ComponentCategory, DTO.MenuItems.ComponentCategory>(dalSource.ComponentCategory);
 			}
 
 			// When there are no serving options, the transfer property is left unset instead of
@@ -58,7 +58,7 @@ namespace Renrotec.DAL.Converter
 
                 foreach (var pld in dalSource.PricingLevelJunctions)
                 {
-                    var mapped = Mapper.Map<PricingLevel, DTO.MenuItems.PricingLevel>(pld.PricingLevel);
+                    var mapped = AutoMapper.Mapper.Map<PricingLevel, DTO.MenuItems.PricingLevel>(pld.PricingLevel);
 
                     // Contains uses the transfer type's Equals. If that is reference equality,
                     // each newly mapped object counts as new, and the same level can appear more

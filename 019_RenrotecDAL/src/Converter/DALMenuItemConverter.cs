@@ -136,7 +136,7 @@ namespace Renrotec.DAL.Converter
 
             if (source.MenuItemMediaItems != null && source.MenuItemMediaItems.Count > 0)
             {
-                dest.MenuItemMediaItems = new System.Collections.Generic.List<Dto.MediaLibrary.MenuItemMediaItem>();
+                dest.MenuItemMediaItems = new System.Collections.Generic.List<DTO.MediaLibrary.MenuItemMediaItem>();
                 CollectionCopy(source.MenuItemMediaItems, dest.MenuItemMediaItems);
             }
 

@@ -19,5 +19,13 @@ namespace Renrotec.DAL.DTO
     Refund = 2,
     [EnumMember]
     Paidout = 3,
+    [EnumMember]
+    Timer = 4,
+    [EnumMember]
+    Sales = 5,
+    [EnumMember]
+    Return = 6,
+    [EnumMember]
+    Normal = 7
   }
 }

@@ -96,5 +96,23 @@ namespace Renrotec.DAL.DTO
     [EnumMember(Value = "13")]
     [XmlEnum(Name = "13")]
     LinkTo = 13,
+    [EnumMember(Value = "14")]
+    [XmlEnum(Name = "14")]
+    LaborEmployee = 14,
+    [EnumMember(Value = "15")]
+    [XmlEnum(Name = "15")]
+    LaborMenuItemOffer = 15,
+    [EnumMember(Value = "16")]
+    [XmlEnum(Name = "16")]
+    LaborMenuItemUpgrade = 16,
+    [EnumMember(Value = "17")]
+    [XmlEnum(Name = "17")]
+    OtherPayment = 17,
+    [EnumMember(Value = "18")]
+    [XmlEnum(Name = "18")]
+    PriceOverride = 18,
+    [EnumMember(Value = "19")]
+    [XmlEnum(Name = "19")]
+    Timer = 19
   }
 }

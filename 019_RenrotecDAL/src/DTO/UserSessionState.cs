@@ -19,6 +19,16 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Scheduled,
     [EnumMember]
-    Parked
+    Parked,
+    [EnumMember]
+    Deactive = 4,
+    [EnumMember]
+    Closed = 5,
+    [EnumMember]
+    Open = 6,
+    [EnumMember]
+    Finalized = 7,
+    [EnumMember]
+    OnHold = 8
   }
 }

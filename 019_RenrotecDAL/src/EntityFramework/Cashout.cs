@@ -83,5 +83,11 @@ namespace Renrotec.DAL.EntityFramework
         /// already stored.
         /// </summary>
         public Renrotec.DAL.DTO.MoneyManagement.CashoutType CashoutType { get; set; }
+
+        public void UpdateCashoutData(byte[] cashoutData)
+        {
+            CashoutData = cashoutData;
+            LastModifiedDateTime = DateTime.Now;
+        }
     }
 }

@@ -1,12 +1,6 @@
 using System;
-using Renrotec.DAL.DTO.AdjustmentTypes;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.Models.Localizations;
-using Renrotec.DAL.Models.QueryModels;
-using Renrotec.DAL.OrderAdjustments;
-using Renrotec.DAL.OrderItems;
-using Renrotec.DAL.Payments;
-using Renrotec.DAL.SystemLockdowns;
 
 namespace Renrotec.DAL.ObjectRelationalMapper
 {
@@ -30,37 +24,37 @@ namespace Renrotec.DAL.ObjectRelationalMapper
                 AutoMapper.Mapper.CreateMap<TimeSpan, DateTime>().ConvertUsing(new Renrotec.DAL.ObjectRelationalMapper.TimeSpanConverter());
 
                 //Order Items
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.ExpediteReason, Renrotec.DAL.DTO.OrderItems.ExpediteReason>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ExpediteReason, Renrotec.DAL.DTO.OrderItems.ExpediteReason>();
 
                 //Payments
                 AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.Payments.OnlinePayment, Renrotec.DAL.DTO.Payments.Payment>();
                 // Payment option, option type and paid-out reason records map in one direction
                 // only, record to DTO; mapping a DTO back to these records needs a map added here
                 // first.
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.PaymentOption, Renrotec.DAL.DTO.Payments.PaymentOption>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.PaymentOptionType, Renrotec.DAL.DTO.Payments.PaymentOptionType>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.PaidOutReason, Renrotec.DAL.DTO.Payments.PaidOutReason>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.PaymentOption, Renrotec.DAL.DTO.Payments.PaymentOption>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.PaymentOptionType, Renrotec.DAL.DTO.Payments.PaymentOptionType>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.PaidOutReason, Renrotec.DAL.DTO.Payments.PaidOutReason>();
 
                 // device configuration
-                AutoMapper.Mapper.CreateMap<DTO.Configuration.Printer, Renrotec.DAL.ObjectRelationalMapper.Printer>();
+                AutoMapper.Mapper.CreateMap<DTO.Configuration.Printer, Renrotec.DAL.Printer>();
                 // Printer, printer model, location printer and location user map both ways so that
                 // edited configuration can be written back onto the stored records.
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.Printer, DTO.Configuration.Printer>();
-                AutoMapper.Mapper.CreateMap<DTO.Configuration.PrinterModel, Renrotec.DAL.ObjectRelationalMapper.PrinterModel>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.PrinterModel, Renrotec.DAL.DTO.Configuration.PrinterModel>();
-                AutoMapper.Mapper.CreateMap<DTO.Configuration.LocationPrinter, Renrotec.DAL.ObjectRelationalMapper.LocationPrinter>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.LocationPrinter, DTO.Configuration.LocationPrinter>();
-                AutoMapper.Mapper.CreateMap<DTO.Configuration.LocationUser, Renrotec.DAL.ObjectRelationalMapper.LocationUser>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.LocationUser, DTO.Configuration.LocationUser>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.Printer, DTO.Configuration.Printer>();
+                AutoMapper.Mapper.CreateMap<DTO.Configuration.PrinterModel, Renrotec.DAL.PrinterModel>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.PrinterModel, Renrotec.DAL.DTO.Configuration.PrinterModel>();
+                AutoMapper.Mapper.CreateMap<DTO.Configuration.LocationPrinter, Renrotec.DAL.LocationPrinter>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.LocationPrinter, DTO.Configuration.LocationPrinter>();
+                AutoMapper.Mapper.CreateMap<DTO.Configuration.LocationUser, Renrotec.DAL.LocationUser>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.LocationUser, DTO.Configuration.LocationUser>();
                 // Labor categories are only ever read out; no map exists from the DTO back to the
                 // record.
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.LaborCategory, DTO.Configuration.LaborCategory>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.LaborCategory, DTO.Configuration.LaborCategory>();
 
                 //Adjustment Reasons
-                AutoMapper.Mapper.CreateMap<DTO.AdjustmentReason, Renrotec.DAL.ObjectRelationalMapper.AdjustmentReason>();
+                AutoMapper.Mapper.CreateMap<DTO.AdjustmentReason, Renrotec.DAL.AdjustmentReason>();
                 // Reading a stored reason fills three DTO members whose names differ from the
                 // record's, so AutoMapper could not match them by name alone.
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.AdjustmentReason, DTO.AdjustmentReason>()
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.AdjustmentReason, DTO.AdjustmentReason>()
                     .ForMember(d => d.IsProgramAdjustment, opt => opt.MapFrom(s => s.IsSystemGenerated))
                     .ForMember(d => d.AdjustmentType, opt => opt.MapFrom(s => Enum.Parse(typeof(Renrotec.DAL.DTO.AdjustmentType), s.AdjustmentType.EnumName)))
                     .ForMember(d => d.MemoType, opt => opt.MapFrom(s => s.Memo));
@@ -101,7 +95,7 @@ namespace Renrotec.DAL.ObjectRelationalMapper
                 // by hand.
                 AutoMapper.Mapper.CreateMap<DTO.Configuration.DeviceConfiguration, DeviceConfiguration>();
                 AutoMapper.Mapper.CreateMap<DeviceConfiguration, DTO.Configuration.DeviceConfiguration>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.Configuration.Location, Renrotec.DAL.ObjectRelationalMapper.Location>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.Configuration.Location, Renrotec.DAL.Location>();
                 // Locations leaving the store go through DALLocationConverter instead of member
                 // matching, so members added to either Location type are copied only if that
                 // converter copies them; the reverse map still matches by name.
@@ -111,11 +105,11 @@ namespace Renrotec.DAL.ObjectRelationalMapper
                 // comes back without its locations, which must be loaded apart if needed.
                 AutoMapper.Mapper.CreateMap<Device, DTO.Configuration.Device>().ForMember(d => d.DeviceLocations, opt => opt.Ignore());
                 AutoMapper.Mapper.CreateMap<Scale, DTO.Configuration.Scale>();
-                AutoMapper.Mapper.CreateMap<DTO.Configuration.DeviceNic, Renrotec.DAL.ObjectRelationalMapper.DeviceNic>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.DeviceNic, DTO.Configuration.DeviceNic>();
+                AutoMapper.Mapper.CreateMap<DTO.Configuration.DeviceNic, Renrotec.DAL.DeviceNic>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DeviceNic, DTO.Configuration.DeviceNic>();
                 AutoMapper.Mapper.CreateMap<DTO.Configuration.DeviceAlternateLocation, DeviceAlternateLocation>();
                 AutoMapper.Mapper.CreateMap<DeviceAlternateLocation, DTO.Configuration.DeviceAlternateLocation>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.Configuration.Area, Renrotec.DAL.ObjectRelationalMapper.Area>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.Configuration.Area, Renrotec.DAL.Area>();
                 // Areas leaving the store go through DALAreaConverter, as locations do; the
                 // reverse direction still matches by name.
                 AutoMapper.Mapper.CreateMap<Area, DTO.Configuration.Area>().ConvertUsing<Renrotec.DAL.Converter.DALAreaConverter>();
@@ -139,10 +133,10 @@ namespace Renrotec.DAL.ObjectRelationalMapper
                 AutoMapper.Mapper.CreateMap<ApplicationConfigurationApplicationMessage, DTO.Configuration.Message>();
 
                 //Menu Items
-                AutoMapper.Mapper.CreateMap<DTO.MenuItems.Menu, Renrotec.DAL.ObjectRelationalMapper.Menu>();
+                AutoMapper.Mapper.CreateMap<DTO.MenuItems.Menu, Renrotec.DAL.Menu>();
                 // Menus and most menu parts map both ways by member name; the few types with
                 // converters below are the exceptions.
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.Menu, DTO.MenuItems.Menu>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.Menu, DTO.MenuItems.Menu>();
                 AutoMapper.Mapper.CreateMap<DTO.MenuItems.MenuMenuCategory, MenuMenuCategory>();
                 AutoMapper.Mapper.CreateMap<MenuMenuCategory, DTO.MenuItems.MenuMenuCategory>();
                 AutoMapper.Mapper.CreateMap<DTO.MenuItems.MenuItemCategory, MenuItemCategory>();
@@ -195,33 +189,33 @@ namespace Renrotec.DAL.ObjectRelationalMapper
 
                 // AreaLocAonly is a second DTO shape for the same Area record; it maps by member
                 // name both ways, apart from the converter used for the full Area DTO.
-                AutoMapper.Mapper.CreateMap<DTO.Configuration.AreaLocAonly, Renrotec.DAL.ObjectRelationalMapper.Area>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.Area, DTO.Configuration.AreaLocAonly>();
+                AutoMapper.Mapper.CreateMap<DTO.Configuration.AreaLocAonly, Renrotec.DAL.Area>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.Area, DTO.Configuration.AreaLocAonly>();
                 //Roles
-                AutoMapper.Mapper.CreateMap<DTO.Roles.AreaRole, Renrotec.DAL.ObjectRelationalMapper.AreaRole>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.AreaRole, Renrotec.DAL.AreaRole>();
                 // Role, user, function, permission, workflow and job types map both ways by member
                 // name.
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.AreaRole, DTO.Roles.AreaRole>();
-                AutoMapper.Mapper.CreateMap<DTO.Roles.User, Renrotec.DAL.ObjectRelationalMapper.User>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.User, DTO.Roles.User>();
-                AutoMapper.Mapper.CreateMap<DTO.Roles.Function, Renrotec.DAL.ObjectRelationalMapper.Function>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.Function, DTO.Roles.Function>();
-                AutoMapper.Mapper.CreateMap<DTO.Roles.Permission, Renrotec.DAL.ObjectRelationalMapper.Permission> ();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.Permission, DTO.Roles.Permission>();
-                AutoMapper.Mapper.CreateMap<DTO.Roles.Workflow, Renrotec.DAL.ObjectRelationalMapper.Workflow>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.Workflow, DTO.Roles.Workflow>();
-                AutoMapper.Mapper.CreateMap<DTO.Roles.Role, Renrotec.DAL.ObjectRelationalMapper.Role>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.Role, DTO.Roles.Role>();
-                AutoMapper.Mapper.CreateMap<DTO.Roles.RolePermission, Renrotec.DAL.ObjectRelationalMapper.RolePermission>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.RolePermission, DTO.Roles.RolePermission>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.AreaRole, DTO.Roles.AreaRole>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.User, Renrotec.DAL.User>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.User, DTO.Roles.User>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.Function, Renrotec.DAL.Function>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.Function, DTO.Roles.Function>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.Permission, Renrotec.DAL.Permission> ();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.Permission, DTO.Roles.Permission>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.Workflow, Renrotec.DAL.Workflow>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.Workflow, DTO.Roles.Workflow>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.Role, Renrotec.DAL.Role>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.Role, DTO.Roles.Role>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.RolePermission, Renrotec.DAL.RolePermission>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.RolePermission, DTO.Roles.RolePermission>();
                 // The User pair is registered once already above; repeating CreateMap for the same
                 // pair makes a fresh map that replaces the first, and both are plain maps.
-                AutoMapper.Mapper.CreateMap<DTO.Roles.User, Renrotec.DAL.ObjectRelationalMapper.User>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.User, DTO.Roles.User>();
-                AutoMapper.Mapper.CreateMap<DTO.Roles.UserRole, Renrotec.DAL.ObjectRelationalMapper.UserRole>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.UserRole, DTO.Roles.UserRole>();
-                AutoMapper.Mapper.CreateMap<DTO.Roles.Job, Renrotec.DAL.ObjectRelationalMapper.Job>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.Job, DTO.Roles.Job>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.User, Renrotec.DAL.User>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.User, DTO.Roles.User>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.UserRole, Renrotec.DAL.UserRole>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.UserRole, DTO.Roles.UserRole>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.Job, Renrotec.DAL.Job>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.Job, DTO.Roles.Job>();
                 // Job permissions, payment options, area access, adjustment reasons and workflows
                 // map record to DTO only, so these parts of a job are never written back through
                 // the mapper.
@@ -230,8 +224,8 @@ namespace Renrotec.DAL.ObjectRelationalMapper
                 AutoMapper.Mapper.CreateMap<JobAreasAccess, DTO.Roles.JobAreasAccess>();
                 AutoMapper.Mapper.CreateMap<JobAdjustmentReason, DTO.Roles.JobAdjustmentReason>();
                 AutoMapper.Mapper.CreateMap<JobWorkflow, DTO.Roles.JobWorkflow>();
-                AutoMapper.Mapper.CreateMap<DTO.Roles.UserJobRate, Renrotec.DAL.ObjectRelationalMapper.UserJobRate>(); 
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.UserJobRate, DTO.Roles.UserJobRate>();
+                AutoMapper.Mapper.CreateMap<DTO.Roles.UserJobRate, Renrotec.DAL.UserJobRate>(); 
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.UserJobRate, DTO.Roles.UserJobRate>();
 
                 // Self-maps let Mapper copy a DTO onto a new or existing object of the same type,
                 // member by member.
@@ -277,7 +271,7 @@ namespace Renrotec.DAL.ObjectRelationalMapper
 
                 //Media Library
 
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MediaItem, Renrotec.DAL.ObjectRelationalMapper.MediaItem>()
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MediaItem, Renrotec.DAL.MediaItem>()
                     .ForMember(ml => ml.ComponentMediaItems, o => o.Ignore())
                     .ForMember(ml => ml.ComponentCategoryMediaItems, o => o.Ignore())
                     .ForMember(ml => ml.MenuItemMediaItems, o => o.Ignore())
@@ -287,35 +281,35 @@ namespace Renrotec.DAL.ObjectRelationalMapper
                 // Writing a media item back leaves its links to components, categories, menu
                 // items, menus and tags untouched on the record, so those collections change only
                 // through their own records; reading a media item maps all members.
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.MediaItem,  Renrotec.DAL.DTO.MediaLibrary.MediaItem>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MenuMediaItem, Renrotec.DAL.ObjectRelationalMapper.MenuMediaItem>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.MenuMediaItem, Renrotec.DAL.DTO.MediaLibrary.MenuMediaItem>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MediaItemTag, Renrotec.DAL.ObjectRelationalMapper.MediaItemTag>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.MediaItemTag, Renrotec.DAL.DTO.MediaLibrary.MediaItemTag>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MediaType, Renrotec.DAL.ObjectRelationalMapper.MediaType>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.MediaType, Renrotec.DAL.DTO.MediaLibrary.MediaType>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MediaDisplayType, Renrotec.DAL.ObjectRelationalMapper.MediaDisplayType>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.MediaDisplayType, Renrotec.DAL.DTO.MediaLibrary.MediaDisplayType>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.ComponentMediaItem, Renrotec.DAL.ObjectRelationalMapper.ComponentMediaItem>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.ComponentMediaItem, Renrotec.DAL.DTO.MediaLibrary.ComponentMediaItem>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.ComponentCategoryMediaItem, Renrotec.DAL.ObjectRelationalMapper.ComponentCategoryMediaItem>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.ComponentCategoryMediaItem, Renrotec.DAL.DTO.MediaLibrary.ComponentCategoryMediaItem>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MenuItemMediaItem, Renrotec.DAL.ObjectRelationalMapper.MenuItemMediaItem>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.MenuItemMediaItem, Renrotec.DAL.DTO.MediaLibrary.MenuItemMediaItem>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MenuItemCategoryMediaItem, Renrotec.DAL.ObjectRelationalMapper.MenuItemCategoryMediaItem>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.MenuItemCategoryMediaItem, Renrotec.DAL.DTO.MediaLibrary.MenuItemCategoryMediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.MediaItem,  Renrotec.DAL.DTO.MediaLibrary.MediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MenuMediaItem, Renrotec.DAL.MenuMediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.MenuMediaItem, Renrotec.DAL.DTO.MediaLibrary.MenuMediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MediaItemTag, Renrotec.DAL.MediaItemTag>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.MediaItemTag, Renrotec.DAL.DTO.MediaLibrary.MediaItemTag>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MediaType, Renrotec.DAL.MediaType>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.MediaType, Renrotec.DAL.DTO.MediaLibrary.MediaType>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MediaDisplayType, Renrotec.DAL.MediaDisplayType>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.MediaDisplayType, Renrotec.DAL.DTO.MediaLibrary.MediaDisplayType>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.ComponentMediaItem, Renrotec.DAL.ComponentMediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ComponentMediaItem, Renrotec.DAL.DTO.MediaLibrary.ComponentMediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.ComponentCategoryMediaItem, Renrotec.DAL.ComponentCategoryMediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ComponentCategoryMediaItem, Renrotec.DAL.DTO.MediaLibrary.ComponentCategoryMediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MenuItemMediaItem, Renrotec.DAL.MenuItemMediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.MenuItemMediaItem, Renrotec.DAL.DTO.MediaLibrary.MenuItemMediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.MediaLibrary.MenuItemCategoryMediaItem, Renrotec.DAL.MenuItemCategoryMediaItem>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.MenuItemCategoryMediaItem, Renrotec.DAL.DTO.MediaLibrary.MenuItemCategoryMediaItem>();
 
                 //Sites
-                AutoMapper.Mapper.CreateMap<DTO.Sites.Site, Renrotec.DAL.ObjectRelationalMapper.Site>()
+                AutoMapper.Mapper.CreateMap<DTO.Sites.Site, Renrotec.DAL.Site>()
                     .ForMember(dest => dest.Phone, opt => opt.MapFrom(src => src.PhoneNumber));
                 // The record's Phone and the DTO's PhoneNumber are paired by hand in both
                 // directions; TimeZoneId is copied into BclTimeZoneId only when reading, so
                 // writing a site back does not set the record's time zone from the DTO.
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.Site, DTO.Sites.Site> ()
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.Site, DTO.Sites.Site> ()
                     .ForMember(dest => dest.BclTimeZoneId, opt => opt.MapFrom(src => src.TimeZoneId))
                     .ForMember(dest => dest.PhoneNumber, opt => opt.MapFrom(src => src.Phone));
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.Sites.SiteHour, Renrotec.DAL.ObjectRelationalMapper.SiteHour>();
-                AutoMapper.Mapper.CreateMap<Renrotec.DAL.ObjectRelationalMapper.SiteHour, Renrotec.DAL.DTO.Sites.SiteHour>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.Sites.SiteHour, Renrotec.DAL.SiteHour>();
+                AutoMapper.Mapper.CreateMap<Renrotec.DAL.SiteHour, Renrotec.DAL.DTO.Sites.SiteHour>();
 
                 //Sessions
                 AutoMapper.Mapper.CreateMap<DTO.Sessions.DailySession, Renrotec.DAL.EntityFramework.DailySession>();
@@ -324,9 +318,9 @@ namespace Renrotec.DAL.ObjectRelationalMapper
                 AutoMapper.Mapper.CreateMap<EntityFramework.DailySession, DTO.Sessions.DailySession>();
 
                 //Payments
-                AutoMapper.Mapper.CreateMap<DTO.Payments.PaymentReason, ObjectRelationalMapper.PaymentReason>();
+                AutoMapper.Mapper.CreateMap<DTO.Payments.PaymentReason, PaymentReason>();
                 // Payment reasons map both ways by member name.
-                AutoMapper.Mapper.CreateMap<ObjectRelationalMapper.PaymentReason, DTO.Payments.PaymentReason>();
+                AutoMapper.Mapper.CreateMap<PaymentReason, DTO.Payments.PaymentReason>();
                 // A coupon transaction response maps to a coupon transaction by matching member
                 // names; no record type is involved.
                 AutoMapper.Mapper.CreateMap<Renrotec.DAL.DTO.DataCards.Loyalty.CouponTransactionResponse, Renrotec.DAL.DTO.DataCards.Loyalty.CouponTransaction>();

@@ -24,11 +24,11 @@ namespace TorveTec.Application.Scheduler.Extensions
 
                 Logger.InfoFormat("Scheduling {0} to repeat every {1} minute(s) of an hour.", jobName, minutes);
 
-                scheduler.ScheduleJob(job, trigger);
+                scheduler.ScheduleJob(job, trigger).GetAwaiter().GetResult();
 
                 // This fires one extra run now; the cron schedule is unchanged.
                 if (startImmediately)
-                    scheduler.TriggerJob(job.Key);
+                    scheduler.TriggerJob(job.Key).GetAwaiter().GetResult();
             }
             catch (Exception err)
             {

@@ -41,7 +41,7 @@ using Renrotec.TransactionManagement;
 using Quartz;
 using Quartz.Impl;
 using Quartz.Spi;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
@@ -58,7 +58,7 @@ namespace Renrotec.WebServices.ConfigurationState
         /// <summary>
         /// Quartz scheduler owned by this state; it is paused and shut down in Dispose.
         /// </summary>
-        private readonly Quartz.IScheduler _scheduler = new StdSchedulerFactory().GetScheduler();
+        private readonly Quartz.IScheduler _scheduler = new StdSchedulerFactory().GetScheduler().GetAwaiter().GetResult();
 
         private readonly CompositeDisposable _subscriptions = new CompositeDisposable();
         /// <summary>
@@ -189,7 +189,7 @@ namespace Renrotec.WebServices.ConfigurationState
             DataTransferSchdlr.Start();
 
             // Started last, after every dependency its jobs may resolve has been built.
-            _scheduler.Start();
+            _scheduler.Start().GetAwaiter().GetResult();
         }
 
         private void WebOrderingApiStart(IObservable<OrderEntryConfiguration> configurationUpdatedAndAppStateReconfigured)
@@ -271,7 +271,7 @@ namespace Renrotec.WebServices.ConfigurationState
             // while they are being disposed.
             _subscriptions.Dispose();
 
-            _scheduler.PauseAll();
+            _scheduler.PauseAll().GetAwaiter().GetResult();
             DataTransferSchdlr.Dispose();
             CustomerDisplayMgr.Dispose();
             OfflineCreditCardThread.Dispose();
@@ -281,7 +281,7 @@ namespace Renrotec.WebServices.ConfigurationState
             this.ConfigurationLogger.Dispose();
             this.PmsAdapterFactory.Dispose();
             this.OfflineThread.Dispose();
-            _scheduler.Shutdown();
+            _scheduler.Shutdown().GetAwaiter().GetResult();
         }
 
         private void UpdateConfiguration(OrderEntryConfiguration config)

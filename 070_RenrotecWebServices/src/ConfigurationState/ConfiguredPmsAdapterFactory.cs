@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Renrotec.Common.Utils;
 using Renrotec.DAL.DTO.Payments;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Renrotec.WebServices.ConfigurationState
 {

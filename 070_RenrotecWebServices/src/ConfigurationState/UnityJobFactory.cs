@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Quartz;
 using Quartz.Simpl;
 using Quartz.Spi;

@@ -6,7 +6,6 @@ using System.ServiceModel;
 using Quartz;
 using Quartz.Impl;
 using Quartz.Util;
-using Quartz.Collection;
 using System.Configuration;
 using System.Net;
 using System.IO;
@@ -25,7 +24,7 @@ namespace CyvoFen.Scheduler
         private static ScheduleSingleton instance;
 
         private ISchedulerFactory quartzschedulefactory;
-        private IScheduler quartzschedule;
+        private Quartz.IScheduler quartzschedule;
         private QuartzJobStoreType quartzjobstoretype = QuartzJobStoreType.RAMJobStore;
 
         private const string GroupName = "Jobs";
@@ -68,7 +67,8 @@ namespace CyvoFen.Scheduler
                     properties["quartz.jobStore.tablePrefix"] = "QRTZ_"; 
                     properties["quartz.jobStore.lockHandler.type"] = "Quartz.Impl.AdoJobStore.UpdateLockRowSemaphore, Quartz";
                     properties["quartz.dataSource.default.connectionString"] = quartzconnectionstring; 
-                    properties["quartz.dataSource.default.provider"] = "SqlServer-20"; 
+                    properties["quartz.dataSource.default.provider"] = "SqlServer";
+                    properties["quartz.serializer.type"] = "binary"; 
                     quartzschedulefactory = new StdSchedulerFactory(properties);
                 }
                 else
@@ -77,9 +77,9 @@ namespace CyvoFen.Scheduler
                     quartzschedulefactory = new StdSchedulerFactory();
                 }
                 log.Debug("Quartz Schedule Factory Created");
-                quartzschedule = quartzschedulefactory.GetScheduler();
+                quartzschedule = quartzschedulefactory.GetScheduler().GetAwaiter().GetResult();
                 log.Debug("Starting Quartz Scheduler");
-                quartzschedule.Start();
+                quartzschedule.Start().GetAwaiter().GetResult();
                 log.Debug("Quartz schedule started");
                 return true;
             }
@@ -87,7 +87,7 @@ namespace CyvoFen.Scheduler
             {
                 if (quartzschedule != null && quartzschedule.IsStarted)
                 {
-                    quartzschedule.Shutdown(false);
+                    quartzschedule.Shutdown(false).GetAwaiter().GetResult();
                 }
                 log.Error(e);
                 return false;
@@ -96,7 +96,7 @@ namespace CyvoFen.Scheduler
 
         public void Stop()
         {
-            quartzschedule.Shutdown(false);
+            quartzschedule.Shutdown(false).GetAwaiter().GetResult();
         }
 
         private void InitSettings()
@@ -120,8 +120,8 @@ namespace CyvoFen.Scheduler
 
             bool IS_TRUE = true;
             log.Debug("Schedule Job Called");
-            JobDetail jobDetail = new JobDetail();
-            SimpleTrigger trigger;
+            JobDetailImpl jobDetail = new JobDetailImpl();
+            Quartz.Impl.Triggers.SimpleTriggerImpl trigger;
 
             jobDetail.Name = jobId.ToString();
             jobDetail.Group = GroupName;
@@ -154,7 +154,7 @@ namespace CyvoFen.Scheduler
             jobDetail.JobDataMap["WSEndpointAddress"] = WSEndpointAddress;
             jobDetail.JobDataMap["EndPointCallBackType"] = endPointCallBackType;
             
-            trigger = new SimpleTrigger(jobDetail.Name + ".Trigger", "Triggers");
+            trigger = new Quartz.Impl.Triggers.SimpleTriggerImpl(jobDetail.Name + ".Trigger", "Triggers");
             trigger.StartTimeUtc = Start.Value.ToUniversalTime();
             trigger.EndTimeUtc = End.Value.ToUniversalTime();
             
@@ -178,14 +178,14 @@ namespace CyvoFen.Scheduler
             {
                 if (Reoccuring == IS_TRUE)
                 {
-                    trigger.RepeatCount = SimpleTrigger.RepeatIndefinitely;
+                    trigger.RepeatCount = Quartz.Impl.Triggers.SimpleTriggerImpl.RepeatIndefinitely;
                 }
             }
             else
             {
                 trigger.RepeatCount = RepeatCount;
             }
-            quartzschedule.ScheduleJob(jobDetail, trigger);
+            quartzschedule.ScheduleJob(jobDetail, trigger).GetAwaiter().GetResult();
             log.Debug("Scheded Job:" + jobId.ToString());
             return jobId;
         }
@@ -208,7 +208,7 @@ namespace CyvoFen.Scheduler
             if (GetJobNamesFromQuartz().Contains(JobId.ToString()))
             {
                 log.Debug("Canceling Job:" + JobId.ToString());
-                quartzschedule.DeleteJob(JobId.ToString(), GroupName);
+                quartzschedule.DeleteJob(new JobKey(JobId.ToString(), GroupName)).GetAwaiter().GetResult();
                 return true;
             }
             else
@@ -220,7 +220,7 @@ namespace CyvoFen.Scheduler
 
         public bool CancelAllJobs()
         {
-            string[] jobNames = quartzschedule.GetJobNames(GroupName);
+            string[] jobNames = quartzschedule.GetJobKeys(Quartz.Impl.Matchers.GroupMatcher<JobKey>.GroupEquals(GroupName)).GetAwaiter().GetResult().Select(k => k.Name).ToArray();
             bool returnValue= false;
             foreach(string jobName in jobNames)
             {
@@ -237,7 +237,7 @@ namespace CyvoFen.Scheduler
         {
             if (GetJobNamesFromQuartz().Contains(jobId.ToString()))
             {
-                quartzschedule.PauseJob(jobId.ToString(), GroupName);
+                quartzschedule.PauseJob(new JobKey(jobId.ToString(), GroupName)).GetAwaiter().GetResult();
                 return true;
             }
             else
@@ -250,7 +250,7 @@ namespace CyvoFen.Scheduler
         {
             if (GetJobNamesFromQuartz().Contains(jobId.ToString()))
             {
-                quartzschedule.ResumeJob(jobId.ToString(), GroupName);
+                quartzschedule.ResumeJob(new JobKey(jobId.ToString(), GroupName)).GetAwaiter().GetResult();
                 return true;
             }
             else
@@ -319,15 +319,15 @@ namespace CyvoFen.Scheduler
             {
                 if (GetJobNamesFromQuartz().Contains(JobId.ToString()))
                 {
-                    JobDetail jobDetail = quartzschedule.GetJobDetail(JobId.ToString(), GroupName);
-                    Trigger trigger = quartzschedule.GetTrigger(JobId.ToString() + ".Trigger", "Triggers");
+                    IJobDetail jobDetail = quartzschedule.GetJobDetail(new JobKey(JobId.ToString(), GroupName)).GetAwaiter().GetResult();
+                    ITrigger trigger = quartzschedule.GetTrigger(new TriggerKey(JobId.ToString() + ".Trigger", "Triggers")).GetAwaiter().GetResult();
                     if (trigger == null)
                     {
                         jobState = ScheduleState.NotFound;
                     }
                     else
                     {
-                        jobState = quartzschedule.GetTriggerState(trigger.Name, trigger.Group);
+                        jobState = (ScheduleState)quartzschedule.GetTriggerState(trigger.Key).GetAwaiter().GetResult();
                     }
                 }
             }
@@ -345,8 +345,8 @@ namespace CyvoFen.Scheduler
             {
                 if (GetJobNamesFromQuartz().Contains(JobId.ToString()))
                 {
-                    JobDetail jobDetail = quartzschedule.GetJobDetail(JobId.ToString(), GroupName);
-                    Trigger trigger = quartzschedule.GetTrigger(JobId.ToString() + ".Trigger", "Triggers");
+                    IJobDetail jobDetail = quartzschedule.GetJobDetail(new JobKey(JobId.ToString(), GroupName)).GetAwaiter().GetResult();
+                    ITrigger trigger = quartzschedule.GetTrigger(new TriggerKey(JobId.ToString() + ".Trigger", "Triggers")).GetAwaiter().GetResult();
                     FileServicesJobInfo fileServicesJobInfo = new FileServicesJobInfo();
 
                     fileServicesJobInfo.Start = (DateTime)jobDetail.JobDataMap["Start"];
@@ -355,12 +355,12 @@ namespace CyvoFen.Scheduler
                     fileServicesJobInfo.RepeatCount = (int)jobDetail.JobDataMap["RepeatCount"];
                     fileServicesJobInfo.Reoccuring = (bool)jobDetail.JobDataMap["Reoccuring"];
                     fileServicesJobInfo.WSEndpointAddress = (string)jobDetail.JobDataMap["WSEndpointAddress"];
-                    DateTime? NextFire = trigger.GetNextFireTimeUtc();
+                    DateTime? NextFire = trigger.GetNextFireTimeUtc()?.UtcDateTime;
                     if (NextFire.HasValue)
                     {
                         fileServicesJobInfo.NextFire = NextFire.Value.ToLocalTime();
                     }
-                    DateTime? PreviousFire = trigger.GetPreviousFireTimeUtc();
+                    DateTime? PreviousFire = trigger.GetPreviousFireTimeUtc()?.UtcDateTime;
                     if (PreviousFire.HasValue)
                     {
                         fileServicesJobInfo.PreviousFire = PreviousFire.Value.ToLocalTime();
@@ -398,7 +398,7 @@ namespace CyvoFen.Scheduler
 
         private List<string> GetJobNamesFromQuartz()
         {
-            string[] jobNames = quartzschedule.GetJobNames(GroupName);
+            string[] jobNames = quartzschedule.GetJobKeys(Quartz.Impl.Matchers.GroupMatcher<JobKey>.GroupEquals(GroupName)).GetAwaiter().GetResult().Select(k => k.Name).ToArray();
             List<string> jobList = new List<string>();
             log.Debug("Job Names:");
             foreach (string jobName in jobNames)

@@ -2,7 +2,7 @@ using System.Collections.Concurrent;
 
 using Renrotec.PricingEngine;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using CyvoFen.OrderEntry.CustomerDisplay.Epson;
 using CyvoFen.OrderEntry.CustomerDisplay.HttpDisplay;

@@ -4,7 +4,6 @@ namespace Renrotec.DAL.DTO.Configuration
     using System.Collections.Generic;
 
     using Renrotec.DAL.DTO.MenuItems;
-    using Renrotec.DAL.Utilities;
 
     using System.Runtime.Serialization;
     using System.Xml.Serialization;

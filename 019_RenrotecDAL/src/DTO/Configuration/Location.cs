@@ -71,10 +71,10 @@ namespace Renrotec.DAL.DTO.Configuration
         public virtual List<User> AssignedUsers { get; set; }
         [XmlIgnore]
         [DataMember]
-        public virtual List<OrderType> AllowedOrderTypes { get; set; }
+        public virtual List<DTO.OrderType> AllowedOrderTypes { get; set; }
         [XmlIgnore]
         [DataMember]
-        public virtual OrderType? DefaultOrderType { get; set; }
+        public virtual DTO.OrderType? DefaultOrderType { get; set; }
 
         /// <summary>
         /// XML form of AllowedOrderTypes as integers; reading it builds a fresh list each time, so
@@ -91,7 +91,7 @@ namespace Renrotec.DAL.DTO.Configuration
                 var returnValue = new List<Int32>();
                 if (AllowedOrderTypes != null)
                 {
-                    foreach (OrderType value in AllowedOrderTypes)
+                    foreach (DTO.OrderType value in AllowedOrderTypes)
                     {
                         returnValue.Add((Int32)value);
                     }
@@ -106,12 +106,12 @@ namespace Renrotec.DAL.DTO.Configuration
                 {
                     AllowedOrderTypes.Clear();
                 }
-                AllowedOrderTypes = new List<OrderType>();
+                AllowedOrderTypes = new List<DTO.OrderType>();
                 // A null value throws here; integers with no matching OrderType are cast without
                 // any check.
                 foreach(Int32 item in value)
                 {
-                    AllowedOrderTypes.Add((OrderType) item);
+                    AllowedOrderTypes.Add((DTO.OrderType) item);
                 }
             }
         }
@@ -134,7 +134,7 @@ namespace Renrotec.DAL.DTO.Configuration
             {
                 // Setting -1 gives OrderType -1 rather than null, so a no-default value does not
                 // survive a round trip.
-                DefaultOrderType = (OrderType)value;
+                DefaultOrderType = (DTO.OrderType)value;
             }
         }
 

@@ -2,7 +2,6 @@ namespace Renrotec.DAL.DTO.Configuration
 {
     using System;
 
-    using Renrotec.DAL.Utilities;
 
     using System.Runtime.Serialization;
     

@@ -21,6 +21,6 @@ namespace Renrotec.DAL.DTO.Configuration
             return String.Format("{0} (COM{1})", Name, ComPort);
         }
         public int DeviceType { get; set; }
-        public List<Device> Devices { get; set; }
+        public List<Renrotec.DAL.Device> Devices { get; set; }
     }
 }

@@ -24,6 +24,6 @@ namespace Renrotec.DAL.DTO.Configuration
             return String.Format("{0} ({1}:{2})", Name, Host, PortNumber);
         }
         public int DeviceType { get; set; }
-        public List<Device> Devices { get; set; }
+        public List<Renrotec.DAL.Device> Devices { get; set; }
     }
 }

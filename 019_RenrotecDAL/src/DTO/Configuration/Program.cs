@@ -5,7 +5,6 @@ namespace Renrotec.DAL.DTO.Configuration
     using System.Linq;
     using System.Runtime.Serialization;
     
-    using Renrotec.DAL.Utilities;
     using Renrotec.DAL.DTO.Configuration.Programs;
 
     /// <summary>

@@ -26,6 +26,8 @@ namespace Renrotec.DAL.DTO.Configuration
     Time = 5,
     [EnumMember]
     Guid =6,
+    [EnumMember]
+    Utc = 7,
     /// <summary>
     /// 0xFFF is 4095, far above the scalar types 0-6, which leaves room to add more of them.
     /// </summary>

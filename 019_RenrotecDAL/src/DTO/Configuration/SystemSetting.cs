@@ -9,7 +9,6 @@ namespace Renrotec.DAL.DTO.Configuration
     /// <summary>
     /// Tells readers of Setting.Value how to interpret the string it holds.
     /// </summary>
-    public enum SettingValueType { String, Number, Integer, Float, Boolean, DateTime, Guid };
 
     [DataContract]
     public class SystemSetting

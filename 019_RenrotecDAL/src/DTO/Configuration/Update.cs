@@ -4,7 +4,6 @@ using Renrotec.DAL;
 using Renrotec.DAL.DTO.Configuration;
 using System.Runtime.Serialization;
 using System.ComponentModel;
-using Renrotec.DAL.Site;
 
 namespace Renrotec.DAL.DTO.Configuration
 {

@@ -98,7 +98,7 @@ namespace Renrotec.DAL.DTO.Customer
 
         [DataMember]
         [Obsolete("use loyaltyaccount.programenrollments")]
-        public virtual System.Collections.Generic.List<Renrotec.DAL.DTO.Loyalty.ProgramEnrollment> ProgramEnrollments { get; set; }
+        public virtual System.Collections.Generic.List<Renrotec.DAL.DTO.Customer.ProgramEnrollment> ProgramEnrollments { get; set; }
 
         /// <summary>
         /// Removes every group with this id; a null list or an unknown id does nothing.
@@ -274,7 +274,7 @@ namespace Renrotec.DAL.DTO.Customer
         /// </summary>
         public Customer()
         {
-            this.ProgramEnrollments = new List<Renrotec.DAL.DTO.Loyalty.ProgramEnrollment>();
+            this.ProgramEnrollments = new List<Renrotec.DAL.DTO.Customer.ProgramEnrollment>();
             this.LoyaltyAccount = new LoyaltyAccount();
         }
     }

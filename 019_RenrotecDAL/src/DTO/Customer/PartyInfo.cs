@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.DTO.Interface.Experiences;
 namespace Renrotec.DAL.DTO.Customer
 {
     [Serializable]

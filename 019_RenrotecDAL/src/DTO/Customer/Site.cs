@@ -62,9 +62,9 @@ namespace Renrotec.DAL.DTO.Customer
         public virtual System.Collections.Generic.List<Renrotec.DAL.DTO.Customer.Customer> Customers { get { return _customers; } set { _customers = value; } }
 
         [DataMember]
-        public virtual System.Collections.Generic.List<Renrotec.DAL.DTO.Site.AreaSite> AreaSites { get; set; }
+        public virtual System.Collections.Generic.List<Renrotec.DAL.DTO.Customer.AreaSite> AreaSites { get; set; }
 
         [DataMember]
-        public virtual System.Collections.Generic.List<Renrotec.DAL.DTO.Site.SiteHour> SiteHours { get; set; }
+        public virtual System.Collections.Generic.List<Renrotec.DAL.DTO.Sites.SiteHour> SiteHours { get; set; }
     }
 }

@@ -4,10 +4,7 @@ using System.Runtime.Serialization;
 using Renrotec.Common.Utilities;
 using Renrotec.DAL.DTO.DataCards.GiftCards;
 using Renrotec.DAL.DTO.DataCards.Loyalty;
-using Renrotec.DAL.DTO.Employees;
-using Renrotec.DAL.DTO.Nightclub;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.DTO.Prices;
 
 
 namespace Renrotec.DAL.DTO.OrderItems

@@ -20,6 +20,18 @@ namespace Renrotec.DAL.DTO.Payments
         /// Pending is 3, not 1, so it must not be treated as the step after Unknown.
         /// </summary>
         [EnumMember]
-        Pending = 3
+        Pending = 3,
+        [EnumMember]
+        Completed = 4,
+        [EnumMember]
+        Authorized = 5,
+        [EnumMember]
+        Failed = 6,
+        [EnumMember]
+        Success = 7,
+        [EnumMember]
+        Accepted = 8,
+        [EnumMember]
+        Paid = 9
     }
 }

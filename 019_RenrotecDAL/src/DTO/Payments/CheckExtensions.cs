@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Renrotec.DAL.DTO.DayParts;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.Repo;
 
 namespace Renrotec.DAL.DTO.Payments
 {

@@ -7,7 +7,6 @@ using Renrotec.Common.Utilities;
 using Renrotec.DAL.DTO.Interface;
 
 using NodaTime;
-using CyvoFen.Toolbox.Extensions;
 
 namespace Renrotec.DAL.DTO.Payments
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Renrotec.DAL.Model;
 
 namespace Renrotec.DAL.DTO.Payments
 {

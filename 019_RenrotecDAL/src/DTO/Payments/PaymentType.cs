@@ -39,6 +39,12 @@ namespace Renrotec.DAL.DTO.Payments
         /// </summary>
         [DisplayName(Name = "Unknown")]
         [EnumMember]
-        Unknown = 255
+        Unknown = 255,
+        [EnumMember]
+        Credit = 7,
+        [EnumMember]
+        Deposit = 8,
+        [EnumMember]
+        AlternatePayment = 9
     }
 }

@@ -24,6 +24,16 @@ namespace Renrotec.DAL.DTO.Payments
         /// Kept apart from the ordered states so new states fit below it.
         /// </summary>
         [EnumMember]
-        Unknown = int.MaxValue
+        Unknown = int.MaxValue,
+        [EnumMember]
+        Voided = 5,
+        [EnumMember]
+        Authorized = 6,
+        [EnumMember]
+        Approved = 7,
+        [EnumMember]
+        Pending = 8,
+        [EnumMember]
+        Closed = 9
     }
 }

@@ -21,7 +21,19 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         PreAuthorization = 4,
         [EnumMember]
-        PaymentAuthorization = 5
+        PaymentAuthorization = 5,
+        [EnumMember]
+        Authorize = 6,
+        [EnumMember]
+        CashPayment = 7,
+        [EnumMember]
+        CreditCard = 8,
+        [EnumMember]
+        Sale = 9,
+        [EnumMember]
+        Return = 10,
+        [EnumMember]
+        Capture = 11
     }
 
 }

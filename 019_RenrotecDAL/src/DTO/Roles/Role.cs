@@ -27,6 +27,6 @@ namespace Renrotec.DAL.DTO.Roles
         /// property name.
         /// </summary>
         [DataMember(Name = "PaymentOptions")]
-        public virtual List<PaymentOptions.JobPaymentOption> JobPaymentOptions { get; set; }
+        public virtual List<JobPaymentOption> JobPaymentOptions { get; set; }
     }
 }

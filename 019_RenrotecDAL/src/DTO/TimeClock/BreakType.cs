@@ -25,5 +25,10 @@ namespace Renrotec.DAL.DTO.TimeClock
         [EnumMember(Value = "2")]
         [XmlEnum("2")]
         UnPaidBreak,
+
+        /// <summary>
+        /// Same value as ShiftEnd: the punch starts or ends no break.
+        /// </summary>
+        None = ShiftEnd,
     }
 }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.Roles;
-using Renrotec.Data;
 using CyvoFen.Core.Localization;
 
 namespace Renrotec.DAL.DTO.TimeClock

@@ -1,4 +1,3 @@
-using Renrotec.DAL.Mapper.Cashouts;
 using Renrotec.DAL.Mapper.Payment;
 using System;
 using System.Collections.Generic;
@@ -8,14 +7,14 @@ namespace Renrotec.DAL.EntityFramework.LocalDatabase
     /// <summary>
     /// Adds cashout queries to the generic repository for this entity.
     /// </summary>
-    public interface ICashoutRepository : IRepository<Mapper.Cashouts.Cashout>
+    public interface ICashoutRepository : IRepository<Cashout>
     {
-        void AddNewCashout(Mapper.Cashouts.Cashout cashout);
+        void AddNewCashout(Cashout cashout);
 
         /// <summary>
         /// Finds the cashout linked to one clock-in punch by its id.
         /// </summary>
-        Mapper.Cashouts.Cashout GetCashoutByPunchInId(Guid punchInId);
+        Cashout GetCashoutByPunchInId(Guid punchInId);
 
         void UpdateCashout(Cashout cashout);
     

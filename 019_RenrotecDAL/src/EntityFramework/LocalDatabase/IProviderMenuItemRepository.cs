@@ -6,7 +6,7 @@ namespace Renrotec.DAL.EntityFramework.LocalDatabase
     /// <summary>
     /// Adds scan-code lookups to the generic repository for provider menu items.
     /// </summary>
-    public interface IProviderMenuItemRepository : IRepository<Mapper.Payment.ProviderMenuItem>
+    public interface IProviderMenuItemRepository : IRepository<ProviderMenuItem>
     {
         /// <summary>
         /// Returns a single item; the plural overload exists for codes shared by several items.

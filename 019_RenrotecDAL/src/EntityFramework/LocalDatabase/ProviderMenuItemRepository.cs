@@ -26,6 +26,12 @@ namespace Renrotec.DAL.EntityFramework.LocalDatabase
             return this._dataStore.GetAll<ProviderMenuItem>();
         }
 
+        public ProviderMenuItem Get(Guid id)
+        {
+            // Provider menu items are keyed by an integer id; see Get(int).
+            throw new NotSupportedException();
+        }
+
         public ProviderMenuItem Get(int id)
         {
             // First throws InvalidOperationException when no item has this id, unlike the

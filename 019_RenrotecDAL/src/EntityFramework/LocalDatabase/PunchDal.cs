@@ -221,7 +221,7 @@ namespace Renrotec.DAL.EntityFramework.LocalDatabase
                 var previousBreakPunch = ConvertPunchDataToPunch(possibleBreakPunch);
 
                 // Skip shift punches.
-                if (previousBreakPunch.BreakType == DtoPunch.BreakTypes.NoBreak)
+                if (previousBreakPunch.BreakType == DTO.TimeClock.BreakType.None)
                 {
                     continue;
                 }
@@ -255,7 +255,7 @@ namespace Renrotec.DAL.EntityFramework.LocalDatabase
                 var previousBreakPunch = ConvertPunchDataToPunch(possibleBreakPunch);
 
                 // Skip break punches.
-                if (previousBreakPunch.BreakType != DtoPunch.BreakTypes.NoBreak)
+                if (previousBreakPunch.BreakType != DTO.TimeClock.BreakType.None)
                 {
                     continue;
                 }

@@ -1,10 +1,6 @@
 using System;
 using Renrotec.Common.Exceptions;
-using Renrotec.DAL.Mapper.Common;
-using Renrotec.DAL.Mapper.Exceptions;
 using CyvoFen.Core;
-using CyvoFen.Toolbox.Extensions;
-using CyvoFen.Toolbox.Mapper.Exceptions;
 
 namespace Renrotec.DAL.Mapper.Configuration
 {

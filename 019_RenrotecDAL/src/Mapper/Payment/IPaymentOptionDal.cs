@@ -1,5 +1,4 @@
 using System;
-using Renrotec.DAL.Mapper.Common;
 
 namespace Renrotec.DAL.Mapper.Payment
 {

@@ -454,7 +454,7 @@ namespace Renrotec.KitchenEngine.FreshKDS
                 var jsonToSend = JsonConvert.SerializeObject(order);
                 request.AddParameter("application/json", jsonToSend, ParameterType.RequestBody);
 
-                restClient.BaseUrl = string.Format("{0}/integrators/kds-orders", ServerSystemSetting.FreshKDSUri);
+                restClient.BaseUrl = new Uri(string.Format("{0}/integrators/kds-orders", ServerSystemSetting.FreshKDSUri));
 
                 // Any failure, including an unparseable response body, is logged with the device
                 // ids and not rethrown, so other routes still send.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Practices.Unity.InterceptionExtension;
+using Unity.Interception.InterceptionBehaviors;
+using Unity.Interception.PolicyInjection.Pipeline;
 
 namespace Renrotec.WebServices.Aop.Behaviors
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Renrotec.Common.Events;
 using Renrotec.Common.Messages;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace CyvoFen.OrderEntry.CustomerDisplay.MessageHandling.Dispatchers
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using AutoMapper;
-using AutoMapper.QueryableExtensions;
 using Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Resolvers;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators;

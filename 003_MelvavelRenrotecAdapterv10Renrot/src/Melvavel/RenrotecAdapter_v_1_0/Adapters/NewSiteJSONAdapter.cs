@@ -10,7 +10,7 @@ using System.Data.Entity;
 using MELVAVEL.DAL.Infrastructure.DataAccessors;
 using MELVAVEL.DAL.Infrastructure.DatabaseContext;
 using System.Data.SqlServerCe;
-using QuickGraph;
+using QuikGraph;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 {

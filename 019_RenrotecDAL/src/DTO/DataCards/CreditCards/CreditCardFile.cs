@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Renrotec.DAL.DTO.Enums;
 using System.Xml.Serialization;
 using System.Web.Script.Serialization;
 using System.Xml.Schema;

@@ -4,7 +4,6 @@ using System.Linq;
 using Renrotec.DAL.DTO.Customer;
 using Renrotec.DAL.DTO.Payments;
 using System.Runtime.Serialization;
-using Renrotec.DAL.DTO.Enums;
 
 namespace Renrotec.DAL.DTO.DataCards.GiftCards
 {

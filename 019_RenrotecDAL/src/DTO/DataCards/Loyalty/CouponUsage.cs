@@ -12,7 +12,7 @@ namespace Renrotec.DAL.DTO.DataCards.Loyalty
         public CouponUsage()
         {
             // Program starts non-null so callers can set its fields without a null check.
-            Program = new Program();
+            Program = new DTO.Configuration.Program();
         }
 
         [DataMember]
@@ -25,7 +25,7 @@ namespace Renrotec.DAL.DTO.DataCards.Loyalty
         public string ErrorMessage { get; set; }
 
         [DataMember]
-        public Program Program { get; set; }
+        public DTO.Configuration.Program Program { get; set; }
 
         [DataMember]
         public string Result { get; set; }

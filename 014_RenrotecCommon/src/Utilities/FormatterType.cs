@@ -1,0 +1,8 @@
+namespace Renrotec.Common.Utilities
+{
+    public enum FormatterType
+    {
+        Binary,
+        Xml
+    }
+}

@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace Renrotec.Common.Exceptions
+{
+    [DataContract]
+    public class RenrotecInvalidBreakTypeException : RenrotecBaseException
+    {
+        public RenrotecInvalidBreakTypeException(string message) : base(message) { }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace Renrotec.Common.Exceptions
+{
+    [DataContract]
+    public class RenrotecInvalidComboException : RenrotecBaseException
+    {
+        public RenrotecInvalidComboException(string message) : base(message) { }
+    }
+}

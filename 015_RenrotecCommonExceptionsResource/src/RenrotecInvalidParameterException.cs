@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace Renrotec.Common.Exceptions
+{
+    [DataContract]
+    public class RenrotecInvalidParameterException : RenrotecBaseException
+    {
+        public RenrotecInvalidParameterException(string message) : base(message) { }
+    }
+}

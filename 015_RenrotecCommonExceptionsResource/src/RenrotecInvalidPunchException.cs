@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace Renrotec.Common.Exceptions
+{
+    [DataContract]
+    public class RenrotecInvalidPunchException : RenrotecBaseException
+    {
+        public RenrotecInvalidPunchException(string message) : base(message) { }
+    }
+}

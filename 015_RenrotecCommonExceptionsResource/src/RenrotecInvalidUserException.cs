@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace Renrotec.Common.Exceptions
+{
+    [DataContract]
+    public class RenrotecInvalidUserException : RenrotecBaseException
+    {
+        public RenrotecInvalidUserException(string message) : base(message) { }
+    }
+}

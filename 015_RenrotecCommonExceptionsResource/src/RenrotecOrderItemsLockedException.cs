@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace Renrotec.Common.Exceptions
+{
+    [DataContract]
+    public class RenrotecOrderItemsLockedException : RenrotecBaseException
+    {
+        public RenrotecOrderItemsLockedException(string message) : base(message) { }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace Renrotec.Common.Exceptions
+{
+    [DataContract]
+    public class RenrotecPrintersOfflineException : RenrotecBaseException
+    {
+        public RenrotecPrintersOfflineException(string message) : base(message) { }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace Renrotec.Common.Exceptions
+{
+    [DataContract]
+    public class RenrotecUnpaidBalanceException : RenrotecBaseException
+    {
+        public RenrotecUnpaidBalanceException(string message) : base(message) { }
+    }
+}

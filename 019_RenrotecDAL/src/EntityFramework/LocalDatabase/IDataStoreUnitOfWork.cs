@@ -1,0 +1,9 @@
+namespace Renrotec.DAL.EntityFramework.LocalDatabase
+{
+    /// <summary>
+    /// Unit of work over the local operational database (RenrotecDataEntities).
+    /// </summary>
+    public interface IDataStoreUnitOfWork : IUnitOfWork
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Renrotec.DAL
+{
+    /// <summary>
+    /// Lookups for ComponentSiteLocationRoute rows; Get and GetAll come from IRepository.
+    /// </summary>
+    public interface IComponentSiteLocationRouteRepository : IRepository<ComponentSiteLocationRoute>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Renrotec.DAL
+{
+    /// <summary>
+    /// Unit of work over the configuration database (RenrotecModelContainer).
+    /// </summary>
+    public interface IConfigurationUnitOfWork : IUnitOfWork
+    {
+    }
+}

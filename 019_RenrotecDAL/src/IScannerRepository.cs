@@ -1,0 +1,9 @@
+namespace Renrotec.DAL
+{
+    /// <summary>
+    /// Lookups for Scanner rows; Get and GetAll come from IRepository.
+    /// </summary>
+    public interface IScannerRepository : IRepository<Scanner>
+    {
+    }
+}
