@@ -8,6 +8,7 @@ namespace Renrotec.DAL
         Pole,
         PAX,
         Delphi,
-        OEDevice
+        OEDevice,
+        LED = 4
     }
 }

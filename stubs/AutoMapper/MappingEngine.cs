@@ -267,19 +267,15 @@ namespace AutoMapper
             foreach (var member in members)
             {
                 var memberName = SourceName(member);
-                if (name.Length > memberName.Length && name.StartsWith(memberName, StringComparison.OrdinalIgnoreCase))
+                if (name.Length > memberName.Length && name.StartsWith(memberName, StringComparison.OrdinalIgnoreCase)
+                    && HasSourcePath(MemberType(member), name.Substring(memberName.Length)))
                 {
                     var inner = ReadMember(member, source);
-                    var rest = name.Substring(memberName.Length);
                     if (inner == null)
                     {
-                        if (HasSourcePath(MemberType(member), rest))
-                        {
-                            return true;
-                        }
-                        continue;
+                        return true;
                     }
-                    if (TryGetSourceValue(inner, rest, out value, out valueType))
+                    if (TryGetSourceValue(inner, name.Substring(memberName.Length), out value, out valueType))
                     {
                         return true;
                     }

@@ -31,7 +31,8 @@ namespace System.Data.SqlServerCe
         }
 
         public override string CommandText { get; set; }
-        public override int CommandTimeout { get; set; } = 30;
+        /// <summary>Not used: waits for a locked database last the connection's "default lock timeout".</summary>
+        public override int CommandTimeout { get; set; }
         public override CommandType CommandType { get; set; } = CommandType.Text;
         public override bool DesignTimeVisible { get; set; }
         public override UpdateRowSource UpdatedRowSource { get; set; }
@@ -167,7 +168,6 @@ namespace System.Data.SqlServerCe
 
             var command = Connection.Inner.CreateCommand();
             command.CommandText = text;
-            command.CommandTimeout = CommandTimeout;
             // SQLite runs every statement of the connection inside its open transaction.
             var transaction = Transaction ?? Connection.CurrentTransaction;
             if (transaction != null)

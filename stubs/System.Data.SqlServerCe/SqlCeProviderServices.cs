@@ -5,7 +5,9 @@ namespace System.Data.SqlServerCe
     using System.Data.Common;
     using System.Data.Entity.Core.Common;
     using System.Data.Entity.Core.Common.CommandTrees;
+    using System.Data.Entity.Core.Metadata.Edm;
     using System.Data.SQLite.EF6;
+    using System.IO;
 
     public sealed class SqlCeProviderServices : DbProviderServices
     {
@@ -42,6 +44,12 @@ namespace System.Data.SqlServerCe
         protected override string GetDbProviderManifestToken(DbConnection connection)
         {
             return "4.0";
+        }
+
+        /// <summary>A SQL Server Compact database exists when its file does.</summary>
+        protected override bool DbDatabaseExists(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
+        {
+            return File.Exists(((SqlCeConnection)connection).DataSource);
         }
 
         protected override DbProviderManifest GetDbProviderManifest(string manifestToken)

@@ -16,6 +16,9 @@ namespace Renrotec.DAL.Configuration
     Credit = 1,
     Gift = 2,
     Loyalty = 4,
+    GiftCard = 5,
+    PhantomBrandedPrepaid = 6,
+    PrepaidGiftCard = 7
   }
 
   /// <summary>
@@ -43,7 +46,12 @@ namespace Renrotec.DAL.Configuration
     Chase = 13,
     Synergy = 15,
     Shift4Service = 18,
-    Shift4 = 19
+    Shift4 = 19,
+    CloudGC = 20,
+    GARNOVO = 21,
+    GARNOVOPax = 22,
+    GARNOVOSquare = 23,
+    IDTech = 24
   }
 
 }

@@ -24,6 +24,26 @@ namespace Renrotec.DAL.DTO
     [EnumMember()]
 	  Refund =4,
     [EnumMember()]
-    TaxExempt = 5
+    TaxExempt = 5,
+    [EnumMember]
+    Adjustment = 6,
+    [EnumMember]
+    DoNotSend = 7,
+    [EnumMember]
+    Item = 8,
+    [EnumMember]
+    ItemComplementary = 9,
+    [EnumMember]
+    ItemVoid = 10,
+    [EnumMember]
+    Membership = 11,
+    [EnumMember]
+    Order = 12,
+    [EnumMember]
+    PunchDelete = 13,
+    [EnumMember]
+    SaleItemPriceOverride = 14,
+    [EnumMember]
+    TaxOverride = 15
   }
 }

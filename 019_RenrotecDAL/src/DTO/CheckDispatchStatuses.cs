@@ -25,5 +25,9 @@ namespace Renrotec.DAL.DTO
     /// </summary>
     [EnumMember]
     Arrived = 0x08,
+    [EnumMember]
+    Fired = 9,
+    [EnumMember]
+    New = 10
   }
 }

@@ -26,6 +26,22 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Return = 6,
     [EnumMember]
-    Normal = 7
+    Normal = 7,
+    [EnumMember]
+    Adjustment = 8,
+    [EnumMember]
+    Cashout = 9,
+    [EnumMember]
+    Credit = 10,
+    [EnumMember]
+    HandHeld = 11,
+    [EnumMember]
+    Payment = 12,
+    [EnumMember]
+    Reference = 13,
+    [EnumMember]
+    Void = 14,
+    [EnumMember]
+    VoidCheck = 15
   }
 }

@@ -8,7 +8,7 @@ namespace Renrotec.DAL.DTO
     /// One qualifying group of a combo. MenuItemIds starts as an empty list.
     /// </summary>
     [Serializable]
-    public class ComboQualifier : Qualifier
+    public class ComboQualifier : Renrotec.DAL.DTO.Configuration.Qualifier
     {
         public ComboQualifier()
         {

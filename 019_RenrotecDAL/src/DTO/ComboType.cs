@@ -9,6 +9,8 @@ namespace Renrotec.DAL.DTO
         /// Zero, so an unset value reads as DiscountedPrice.
         /// </summary>
         DiscountedPrice = 0,
-        PrevailingPrice = 1
+        PrevailingPrice = 1,
+        Discount = 2,
+        Prevailing = 3
     }
 }

@@ -19,6 +19,8 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     DriveThru =3,
     [EnumMember]
-    KioskService =4
+    KioskService =4,
+    [EnumMember]
+    Training = 5
   }
 }

@@ -8,6 +8,10 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Sale = 0,
     [EnumMember]
-    Refund = 1
+    Refund = 1,
+    [EnumMember]
+    Deletion = 2,
+    [EnumMember]
+    Return = 3
   }
 }

@@ -39,6 +39,10 @@ namespace Renrotec.DAL.DTO
     /// </summary>
     [EnumMember]
     [Obsolete("Use Takeout instead", false)]
-    AdvanceOrder = 6
+    AdvanceOrder = 6,
+    [EnumMember]
+    Carryout = 7,
+    [EnumMember]
+    Sales = 8
  }
 }

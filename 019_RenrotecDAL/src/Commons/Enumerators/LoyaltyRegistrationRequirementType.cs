@@ -13,6 +13,7 @@ namespace Renrotec.DAL.Commons.Enumerators
     /// Default value: no Phone bit is set.
     /// </summary>
     NameEmailPhone = 0,
-    Phone = 1
+    Phone = 1,
+    None = 2
   }
 }

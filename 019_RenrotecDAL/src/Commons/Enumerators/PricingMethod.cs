@@ -13,5 +13,6 @@ namespace Renrotec.DAL.Commons.Enumerators
     GroupThreshold = 2,
     GroupAdjustedDeal = 3,
     UnitAdjustedDeal = 4,
+    UnitAdjusted = 5
   }
 }

@@ -11,5 +11,6 @@ namespace Renrotec.DAL.Commons.Enumerators
     /// </summary>
     GreaterCreditCardTips = 1,
     GreaterCreditCardTipsLessTipShareOwed = 2,
+    FinalizeCashOutWithoutApplyingTipShareRule = 3
   }
 }

@@ -26,6 +26,8 @@ namespace Renrotec.DAL.DTO.Configuration
 		/// Database file where users and roles are stored.
 		/// </summary>
     [EnumMember]	
-    UserDatabase = 257
+    UserDatabase = 257,
+    [EnumMember]
+    SiteDatabase = 258
   }
 }

@@ -18,6 +18,12 @@ namespace Renrotec.DAL.DTO.Management
     Second = 1,
 
     [EnumMember]
-    Day = 2
+    Day = 2,
+    [EnumMember]
+    All = 3,
+    [EnumMember]
+    FirstShift = 4,
+    [EnumMember]
+    SecondShift = 5
   }
 }

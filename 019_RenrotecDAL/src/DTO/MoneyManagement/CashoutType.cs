@@ -25,6 +25,10 @@ namespace Renrotec.DAL.DTO.MoneyManagement
 		/// Cash out for a cash drawer (withdrawal from the cash drawer, not an adjustment to a user's debits).
 		/// </summary>
     [EnumMember]
-    Drawer = 2
+    Drawer = 2,
+    [EnumMember]
+    Partial = 3,
+    [EnumMember]
+    HouseReport = 4
   }
 }

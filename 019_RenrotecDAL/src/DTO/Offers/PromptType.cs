@@ -11,6 +11,8 @@ namespace Renrotec.DAL.DTO.Offers
     None = 0,
     OfferNotYetAvailableProceed = 1,
     OfferExpiredProceed = 2,
-    OfferApplyToAllItems = 3
+    OfferApplyToAllItems = 3,
+    OfferExpired = 4,
+    OfflineRedeemableOfferExpired = 5
   }
 }

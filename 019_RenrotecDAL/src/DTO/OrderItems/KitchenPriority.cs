@@ -18,6 +18,14 @@ namespace Renrotec.DAL.DTO.OrderItems
         /// Maximum sits at int.MaxValue so it ranks above any priority added later.
         /// </summary>
         [EnumMember]
-        Maximum = int.MaxValue
+        Maximum = int.MaxValue,
+        [EnumMember]
+        FireNow = 2,
+        [EnumMember]
+        HighRush = 3,
+        [EnumMember]
+        Rush = 4,
+        [EnumMember]
+        Standard = 5
     }
 }

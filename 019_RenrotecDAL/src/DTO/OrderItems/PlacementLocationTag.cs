@@ -21,6 +21,36 @@ namespace Renrotec.DAL.DTO.OrderItems
         [EnumMember]
         BottomRight = 5,
         [EnumMember]
-        TopRight = 6
+        TopRight = 6,
+        [EnumMember]
+        Base = 7,
+        [EnumMember]
+        Common = 8,
+        [EnumMember]
+        FarLowerLeft = 9,
+        [EnumMember]
+        FarLowerRight = 10,
+        [EnumMember]
+        FarUpperLeft = 11,
+        [EnumMember]
+        FarUpperRight = 12,
+        [EnumMember]
+        FirstHalf = 13,
+        [EnumMember]
+        FirstQuarter = 14,
+        [EnumMember]
+        FourthQuarter = 15,
+        [EnumMember]
+        None = 16,
+        [EnumMember]
+        SecondHalf = 17,
+        [EnumMember]
+        SecondQuarter = 18,
+        [EnumMember]
+        ThirdQuarter = 19,
+        [EnumMember]
+        Whole = 20,
+        [EnumMember]
+        WholeItem = 21
     }
 }

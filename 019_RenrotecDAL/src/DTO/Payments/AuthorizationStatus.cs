@@ -32,6 +32,22 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Accepted = 8,
         [EnumMember]
-        Paid = 9
+        Paid = 9,
+        [EnumMember]
+        Canceled = 10,
+        [EnumMember]
+        Failure = 11,
+        [EnumMember]
+        FullyAuthorized = 12,
+        [EnumMember]
+        None = 13,
+        [EnumMember]
+        PaymentApproved = 14,
+        [EnumMember]
+        PaymentPending = 15,
+        [EnumMember]
+        PreAuth = 16,
+        [EnumMember]
+        Rejected = 17
     }
 }

@@ -11,6 +11,7 @@ namespace Renrotec.DAL.DTO.Payments
     public enum CardInfoReference
     {
         CardNumber = 0,
-        PhoneNumber = 1
+        PhoneNumber = 1,
+        GiftCardInquiry = 2
     }
 }

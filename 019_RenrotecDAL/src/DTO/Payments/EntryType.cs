@@ -23,7 +23,59 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         UseDevice = 5,
         [EnumMember]
-        UseDeviceKeypad = 6
+        UseDeviceKeypad = 6,
+        [EnumMember]
+        CardInserted = 7,
+        [EnumMember]
+        CardSwipe = 8,
+        [EnumMember]
+        Chip = 9,
+        [EnumMember]
+        ContactlessSwiped = 10,
+        [EnumMember]
+        Ecommerce = 11,
+        [EnumMember]
+        ForceSecureDevice = 12,
+        [EnumMember]
+        Insert = 13,
+        [EnumMember]
+        KEYED = 14,
+        [EnumMember]
+        KeyEntry = 15,
+        [EnumMember]
+        KeyedSecureStorage = 16,
+        [EnumMember]
+        MSR = 17,
+        [EnumMember]
+        MagStripeKeyed = 18,
+        [EnumMember]
+        ManualEntry = 19,
+        [EnumMember]
+        ManualReaderSwiped = 20,
+        [EnumMember]
+        ManualSwiped = 21,
+        [EnumMember]
+        Printed = 22,
+        [EnumMember]
+        PrintedNumber = 23,
+        [EnumMember]
+        Scanned = 24,
+        [EnumMember]
+        SecureDevice = 25,
+        [EnumMember]
+        SnapInsert = 26,
+        [EnumMember]
+        SnapSwipe = 27,
+        [EnumMember]
+        SwipeOrDip = 28,
+        [EnumMember]
+        SwipedCard = 29,
+        [EnumMember]
+        Tap = 30,
+        [EnumMember]
+        Uid = 31,
+        [EnumMember]
+        Unknown = 32
         
     }
 

@@ -6,6 +6,10 @@ namespace Renrotec.DAL.DTO.Payments
     public enum PaymentOptionInterface
     {
         None =0,
-        PMS =1
+        PMS =1,
+        AddNew = 2,
+        DueBill = 3,
+        InternalCompoundInterface = 4,
+        UCPayments = 5
     }
 }

@@ -45,6 +45,22 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Deposit = 8,
         [EnumMember]
-        AlternatePayment = 9
+        AlternatePayment = 9,
+        [EnumMember]
+        CardManagerGiftCard = 10,
+        [EnumMember]
+        CashChange = 11,
+        [EnumMember]
+        Check = 12,
+        [EnumMember]
+        Gift = 13,
+        [EnumMember]
+        Gratuity = 14,
+        [EnumMember]
+        PaidOut = 15,
+        [EnumMember]
+        Pre_Authorization = 16,
+        [EnumMember]
+        SaleCreditCardPayment = 17
     }
 }

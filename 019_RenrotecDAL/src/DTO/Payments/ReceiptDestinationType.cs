@@ -15,6 +15,8 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Printer = 1,
         [EnumMember]
-        None = 2
+        None = 2,
+        [EnumMember]
+        Offsite = 3
     }
 }

@@ -34,6 +34,12 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Pending = 8,
         [EnumMember]
-        Closed = 9
+        Closed = 9,
+        [EnumMember]
+        Opened = 10,
+        [EnumMember]
+        OrphanRefund = 11,
+        [EnumMember]
+        Refunded = 12
     }
 }

@@ -33,7 +33,27 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Return = 10,
         [EnumMember]
-        Capture = 11
+        Capture = 11,
+        [EnumMember]
+        AddedTip = 12,
+        [EnumMember]
+        GiftCard = 13,
+        [EnumMember]
+        None = 14,
+        [EnumMember]
+        PartialVoid = 15,
+        [EnumMember]
+        Payment = 16,
+        [EnumMember]
+        PetitePayment = 17,
+        [EnumMember]
+        Revenue = 18,
+        [EnumMember]
+        Reversal = 19,
+        [EnumMember]
+        Tender = 20,
+        [EnumMember]
+        VoidCapture = 21
     }
 
 }

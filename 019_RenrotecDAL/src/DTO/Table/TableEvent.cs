@@ -15,6 +15,12 @@ namespace Renrotec.DAL.DTO.Table
         [EnumMember]
         TableDirtied = 2,
         [EnumMember]
-        TableCleared = 3
+        TableCleared = 3,
+        [EnumMember]
+        TableDirty = 4,
+        [EnumMember]
+        TableOpened = 5,
+        [EnumMember]
+        TablePaid = 6
     }
 }

@@ -9,6 +9,14 @@ namespace Renrotec.DAL.DTO.TimeClock
     {
         Warning,       
         Alert,        
-        ActionTaken,        
+        ActionTaken,
+        Accountable = 3,
+        BreakAlert = 4,
+        BreakSkipped = 5,
+        BreakTimeExpired = 6,
+        ClockOut = 7,
+        ClockOutWarning = 8,
+        Logging = 9,
+        Reminder = 10        
     }
 }

@@ -33,5 +33,14 @@ namespace Renrotec.DAL.DTO.TimeClock
         [EnumMember(Value = "3")]
         [XmlEnum("3")]
         Declined = 3,
+        [EnumMember(Value = "4")]
+        [XmlEnum(Name = "4")]
+        NA = 4,
+        [EnumMember(Value = "5")]
+        [XmlEnum(Name = "5")]
+        Requested = 5,
+        [EnumMember(Value = "6")]
+        [XmlEnum(Name = "6")]
+        Unacknowledged = 6
     }
 }

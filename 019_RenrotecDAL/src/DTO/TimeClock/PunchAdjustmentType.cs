@@ -42,5 +42,20 @@ namespace Renrotec.DAL.DTO.TimeClock
         [XmlEnum("4")]
         [Description("Break type changed")]
         BreakTypeChanged,
+        [EnumMember(Value = "5")]
+        [XmlEnum(Name = "5")]
+        BreakType = 5,
+        [EnumMember(Value = "6")]
+        [XmlEnum(Name = "6")]
+        Create = 6,
+        [EnumMember(Value = "7")]
+        [XmlEnum(Name = "7")]
+        Delete = 7,
+        [EnumMember(Value = "8")]
+        [XmlEnum(Name = "8")]
+        Job = 8,
+        [EnumMember(Value = "9")]
+        [XmlEnum(Name = "9")]
+        Time = 9
     }
 }

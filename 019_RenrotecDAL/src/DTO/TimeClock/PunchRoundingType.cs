@@ -25,5 +25,11 @@ namespace Renrotec.DAL.DTO.TimeClock
         [EnumMember(Value = "2")]
         [XmlEnum("2")]
         Minute_ClockInDownClockOutUp,
+        [EnumMember(Value = "3")]
+        [XmlEnum(Name = "3")]
+        ClockInDown_ClockOutUp = 3,
+        [EnumMember(Value = "4")]
+        [XmlEnum(Name = "4")]
+        Minutes = 4
     }
 }

@@ -12,6 +12,8 @@ namespace Renrotec.DAL.DTO.Vault
     {
         [EnumMember] Credit = 0,
         [EnumMember] Debit = 1,
-        [EnumMember] Void = 2
+        [EnumMember] Void = 2,
+        [EnumMember]
+        VoidTransaction = 3
     }
 }

@@ -15,6 +15,17 @@ namespace Renrotec.DAL.Mapper.ApplicationMessage
         GiftCardBalanceAtLocation=7,
         GiftCardProofOfPurchaseReceiptAtLocation=8,
         StaffRequiredToOrderItem = 9,
-        MemoAddedToCheck = 10
+        MemoAddedToCheck = 10,
+        CashRequested = 11,
+        GiftCardReceiptPrint = 12,
+        MELDEVOCodeGiftCardReceipt = 13,
+        NEWWAITERCHECKMEMO = 14,
+        PRINTEDGIFTCARD = 15,
+        PRINTEDRECEIPT = 16,
+        ReceiptPrint = 17,
+        RequestAge = 18,
+        RequestAssist = 19,
+        RequestGiftCard = 20,
+        SDS_CreditCardTransaction = 21
     }
 }

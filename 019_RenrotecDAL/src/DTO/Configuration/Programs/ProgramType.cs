@@ -52,6 +52,8 @@ namespace Renrotec.DAL.DTO.Configuration.Programs
     /// int.MaxValue (2147483647), kept far apart from the other values.
     /// </summary>
     [EnumMember]
-    Custom = int.MaxValue
+    Custom = int.MaxValue,
+    [EnumMember]
+    Restaurant2 = 23
   }
 }

@@ -10,5 +10,7 @@ namespace Renrotec.DAL.DTO.Configuration.Programs
     /// </summary>
     Dollar,
     Quantity,
+    Currency = 2,
+    Money = 3
   }
 }

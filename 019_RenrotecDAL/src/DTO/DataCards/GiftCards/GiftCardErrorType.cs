@@ -189,6 +189,40 @@ namespace Renrotec.DAL.DTO.DataCards.GiftCards
     /// </summary>
     [EnumMember]
     NoError = int.MaxValue,
+    [EnumMember]
+    AccountExpired = 27,
+    [EnumMember]
+    AccountNotFound = 28,
+    [EnumMember]
+    CardNotActive = 29,
+    [EnumMember]
+    CommError = 30,
+    [EnumMember]
+    DuplicateTransactionFound = 31,
+    [EnumMember]
+    GenericError = 32,
+    [EnumMember]
+    HostError = 33,
+    [EnumMember]
+    InvalidCardNumber = 34,
+    [EnumMember]
+    InvalidCardPIN = 35,
+    [EnumMember]
+    MalformedTransaction = 36,
+    [EnumMember]
+    NetworkErr = 37,
+    [EnumMember]
+    None = 38,
+    [EnumMember]
+    Timeout = 39,
+    [EnumMember]
+    TransactionFailed = 40,
+    [EnumMember]
+    TransactionFailedExpiredCard = 41,
+    [EnumMember]
+    TransactionSecurityFailed = 42,
+    [EnumMember]
+    Error = 43
   }
   #endregion
 }

@@ -65,7 +65,15 @@ namespace Renrotec.DAL.DTO.DataCards.GiftCards
       /// </summary>
       [EnumMember]
       /// <summary>The gift card has failed.</summary>
-      Failed
+      Failed,
+      [EnumMember]
+      Approved = 9,
+      [EnumMember]
+      Complete = 10,
+      [EnumMember]
+      Denied = 11,
+      [EnumMember]
+      Failure = 12
     }
     #endregion
 }

@@ -94,6 +94,16 @@ namespace Renrotec.DAL.DTO.DataCards.GiftCards
 		[EnumMember]
     /// <summary>  Use when you receive the card back from a former redemption.</summary>
     Refund = 12,
+    [EnumMember]
+    Activation = 13,
+    [EnumMember]
+    AutomaticCashout = 14,
+    [EnumMember]
+    Reversal = 16,
+    [EnumMember]
+    Sale = 17,
+    [EnumMember]
+    UseCredit = 18
   }
   #endregion
 }

@@ -29,6 +29,14 @@ namespace Renrotec.DAL.DTO.DataCards.GiftCards
 		[EnumMember]
     /// <summary>Card is one which has a pre-set value.</summary>
     PresetValue = 2,
+    [EnumMember]
+    NormalGiftCard = 3,
+    [EnumMember]
+    PhysicalGiftCard = 4,
+    [EnumMember]
+    Stored = 5,
+    [EnumMember]
+    Visa = 6
   }
   #endregion
 }

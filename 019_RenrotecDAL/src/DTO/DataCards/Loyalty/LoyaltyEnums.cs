@@ -23,7 +23,11 @@ namespace Renrotec.DAL.DTO.DataCards.Loyalty
     Declined,
 
     [EnumMember]
-    Void
+    Void,
+    [EnumMember]
+    RedeemSuccess = 4,
+    [EnumMember]
+    VoidSuccess = 5
   }
 
   /// <summary>
@@ -33,6 +37,8 @@ namespace Renrotec.DAL.DTO.DataCards.Loyalty
   public enum OfferTransactionState
   {
     Unknown = 0,
-    Authorized
+    Authorized,
+    Completed = 2,
+    Redeemed = 3
   }
 }
