@@ -1,5 +1,5 @@
+using System.Data.Common;
 using System.Data.Entity;
-using System.Data.SqlClient;
 using Renrotec.DAL.Connection;
 
 
@@ -27,9 +27,11 @@ namespace Renrotec.DAL.EntityFramework
         {
         }
 
-        private static SqlConnection CreateConnection()
+        private static DbConnection CreateConnection()
         {
-            return new SqlConnection(LocalDatabaseParameters.Instance.ConnectionString);
+            var connection = DbProviderFactories.GetFactory(LocalDatabaseParameters.Instance.Provider).CreateConnection();
+            connection.ConnectionString = LocalDatabaseParameters.Instance.ConnectionString;
+            return connection;
         }
 
         #region Tables
