@@ -19,7 +19,6 @@ namespace Renrotec.AlertManagement
     using Renrotec.SessionManagement;
     using Renrotec.OrderManagement.Services.Checks;
     using Renrotec.OrderManagement.Services.Checks.Contracts;
-    using Renrotec.OrderManagement.Services.Orders;
     using Renrotec.AlertManagement.Enums;
     using MELVAVEL.DTOAdapter.CALSAVOModels;
     using Renrotec.CacheManagement.CALSAVOJsonDAL;
@@ -90,6 +89,9 @@ namespace Renrotec.AlertManagement
                     case AlertEventType.OnSubmit:
                     case AlertEventType.OnPrintCheck:
                     case AlertEventType.OnFinalize:
+                    case AlertEventType.ItemsAddedToCheck:
+                    case AlertEventType.PrintReceipt:
+                    case AlertEventType.OrderComplete:
                         PushNotificationFromUserSession(sessionId);
                         break;
                 }

@@ -196,8 +196,8 @@ namespace Renrotec.AuditLogManagement
                                 temp.TryGetValue(nameof(Payment.Amount), out var value);
                                 temp.TryGetValue(nameof(Payment.TipAmount), out var tipAmount);
                                 temp.TryGetValue(nameof(Payment.PaymentOptionId), out var paymentOptionId);
-                                temp.TryGetValue(nameof(CreditCardPayment.CardNumberDisplay), out var lastFourDigits);
-                                temp.TryGetValue(nameof(GiftCardPayment.GiftCardNumber),
+                                temp.TryGetValue(nameof(Payment.CardNumberDisplay), out var lastFourDigits);
+                                temp.TryGetValue(nameof(Payment.GiftCardNumber),
                                     out var giftCardNumber);
                                 temp.TryGetValue(nameof(Payment.ParentPaymentId), out var parentPaymentId);
 
@@ -331,7 +331,7 @@ namespace Renrotec.AuditLogManagement
                                 // makes the cast throw.
                                 if (reason != null)
                                 {
-                                    ((Dictionary<string, object>)reason).TryGetValue(nameof(VoidReason.Description),
+                                    ((Dictionary<string, object>)reason).TryGetValue(nameof(DAL.DTO.AdjustmentReason.Description),
                                         out tempMsg);
                                     if (tempMsg != null)
                                         tempMsgString = string.Format(", {0}",
@@ -350,8 +350,8 @@ namespace Renrotec.AuditLogManagement
                                 if (data.WcfEvent.Result.Value is IEnumerable)
                                 {
                                     var result = (Dictionary<string, object>)data.WcfEvent.Result.Value;
-                                    result.TryGetValue(nameof(LocalCommitTransactionResponseWcf.StatusMsg), out var statusMsg);
-                                    result.TryGetValue(nameof(LocalCommitTransactionResponseWcf.Succeeded), out var isSucceededValue);
+                                    result.TryGetValue("StatusMsg", out var statusMsg);
+                                    result.TryGetValue("Succeeded", out var isSucceededValue);
 
                                     if (isSucceededValue != null) bool.TryParse(isSucceededValue + "", out isSucceeded);
 
@@ -492,10 +492,10 @@ namespace Renrotec.AuditLogManagement
 
                             var addComboItemsDictionary = (Dictionary<string, object>)item.Value;
 
-                            addComboItemsDictionary.TryGetValue(nameof(ExtendedOrderItem.DisplayName), out var comboItemDisplayName);
-                            addComboItemsDictionary.TryGetValue(nameof(ExtendedOrderItem.ExtendedPrice), out var comboItemPrice);
-                            addComboItemsDictionary.TryGetValue(nameof(ExtendedOrderItem.Quantity), out var comboItemQuantity);
-                            addComboItemsDictionary.TryGetValue(nameof(ExtendedOrderItem.SeatNumber), out var comboItemSeatNumber);
+                            addComboItemsDictionary.TryGetValue(nameof(OrderItem.DisplayName), out var comboItemDisplayName);
+                            addComboItemsDictionary.TryGetValue(nameof(OrderItem.ExtendedPrice), out var comboItemPrice);
+                            addComboItemsDictionary.TryGetValue(nameof(OrderItem.Quantity), out var comboItemQuantity);
+                            addComboItemsDictionary.TryGetValue(nameof(OrderItem.SeatNumber), out var comboItemSeatNumber);
 
                             decimal comboItemExtendedPrice = 0;
                             if (comboItemPrice != null) decimal.TryParse(comboItemPrice + "", out comboItemExtendedPrice);
@@ -718,9 +718,9 @@ namespace Renrotec.AuditLogManagement
 
                             // The check id in the request picks the header's check, when the
                             // session has it.
-                            requestPrintedPaymentReceiptDictionary.TryGetValue(nameof(RequestPrintedPaymentReceipt.CheckId), out var requestPrintedPaymentReceiptCheckId);
-                            requestPrintedPaymentReceiptDictionary.TryGetValue(nameof(RequestPrintedPaymentReceipt.DestinationType), out var requestPrintedPaymentReceiptDestinationType);
-                            requestPrintedPaymentReceiptDictionary.TryGetValue(nameof(RequestPrintedPaymentReceipt.EmailAddress), out var requestPrintedPaymentReceiptEmailAddress);
+                            requestPrintedPaymentReceiptDictionary.TryGetValue(nameof(Receipt.CheckId), out var requestPrintedPaymentReceiptCheckId);
+                            requestPrintedPaymentReceiptDictionary.TryGetValue(nameof(Receipt.DestinationType), out var requestPrintedPaymentReceiptDestinationType);
+                            requestPrintedPaymentReceiptDictionary.TryGetValue(nameof(Receipt.EmailAddress), out var requestPrintedPaymentReceiptEmailAddress);
 
                             if (requestPrintedPaymentReceiptCheckId != null)
                             {
@@ -806,11 +806,11 @@ namespace Renrotec.AuditLogManagement
                                 decimal extendedPriceTemp = 0;
                                 string giftCardText = "";
 
-                                temp2.TryGetValue(nameof(ExtendedOrderItem.OrderItemId), out var orderItemIdValue);
-                                temp2.TryGetValue(nameof(ExtendedOrderItem.AdjustmentReasonId), out adjustmentReasonId);
-                                temp2.TryGetValue(nameof(ExtendedOrderItem.ExtendedAppliedAdjustmentAmount),
+                                temp2.TryGetValue(nameof(OrderItem.OrderItemId), out var orderItemIdValue);
+                                temp2.TryGetValue(nameof(OrderAdjustment.AdjustmentReasonId), out adjustmentReasonId);
+                                temp2.TryGetValue(nameof(OrderAdjustment.ExtendedAppliedAdjustmentAmount),
                                     out var extendedValue);
-                                temp2.TryGetValue(nameof(ExtendedOrderItem.GiftCardTransaction),
+                                temp2.TryGetValue(nameof(OrderItem.GiftCardTransaction),
                                     out var giftCardTransactionValue);
 
                                 decimal tempExtendedValue = 0;
@@ -1108,7 +1108,7 @@ namespace Renrotec.AuditLogManagement
                                 tempTempDictionary.TryGetValue(nameof(OrderItem.DisplayName), out var displayNameValue);
                                 tempTempDictionary.TryGetValue(nameof(OrderItem.ExtendedPrice), out var amountValue);
                                 tempTempDictionary.TryGetValue(nameof(OrderItem.Quantity), out var quantityValue);
-                                tempTempDictionary.TryGetValue(nameof(ExtendedOrderItem.SeatNumber), out var seatNumberValue);
+                                tempTempDictionary.TryGetValue(nameof(OrderItem.SeatNumber), out var seatNumberValue);
 
                                 decimal extendedPrice = 0;
                                 if (amountValue != null) decimal.TryParse(amountValue + "", out extendedPrice);
@@ -1192,7 +1192,7 @@ namespace Renrotec.AuditLogManagement
                             if (giftCardTransaction != null)
                             {
                                 ((Dictionary<string, object>)giftCardTransaction).TryGetValue(
-                                    nameof(GiftCardTransaction.GiftCardInfo),
+                                    nameof(DAL.DTO.DataCards.GiftCards.GiftCardTransaction.GiftCardInfo),
                                     out var check33);
 
                                 if (check33 != null)
@@ -1289,8 +1289,8 @@ namespace Renrotec.AuditLogManagement
                     if (data.WcfEvent.Result.Value is IEnumerable)
                     {
                         var temp = (Dictionary<string, object>)data.WcfEvent.Result.Value;
-                        temp.TryGetValue(nameof(CheckAdjustment2BooleanResponseWcf.Adjustments), out var array);
-                        temp.TryGetValue(nameof(CheckAdjustment2BooleanResponseWcf.CheckId), out var checkIdObject);
+                        temp.TryGetValue("Adjustments", out var array);
+                        temp.TryGetValue("CheckId", out var checkIdObject);
 
                         // The check comes from the result, because the request may not carry it in
                         // a usable position.
@@ -1317,10 +1317,10 @@ namespace Renrotec.AuditLogManagement
                                 var adjustmentTypeInfo = "";
                                 var description = "";
 
-                                temp1.TryGetValue(nameof(Adjustment.AdjustmentReasonId),
+                                temp1.TryGetValue(nameof(OrderAdjustment.AdjustmentReasonId),
                                     out tempAdjustmentReasonId);
-                                temp1.TryGetValue(nameof(Adjustment.AdjustmentAmount), out var adjustmentAmount);
-                                temp1.TryGetValue(nameof(Adjustment.IsPercentage), out var isPercentage);
+                                temp1.TryGetValue(nameof(OrderAdjustment.AdjustmentAmount), out var adjustmentAmount);
+                                temp1.TryGetValue(nameof(OrderAdjustment.IsPercentage), out var isPercentage);
                                 decimal adjustmentAmountDecimal = 0;
 
                                 if (adjustmentAmount != null)
@@ -1392,8 +1392,8 @@ namespace Renrotec.AuditLogManagement
                     if (data.WcfEvent.Result.Value is IEnumerable)
                     {
                         var temp = (Dictionary<string, object>)data.WcfEvent.Result.Value;
-                        temp.TryGetValue(nameof(CheckAdjustment2BooleanResponseWcf.Adjustments), out var removeCheckAdjustmentArray);
-                        temp.TryGetValue(nameof(CheckAdjustment2BooleanResponseWcf.CheckId), out var removeCheckAdjustmentCheckIdObject);
+                        temp.TryGetValue("Adjustments", out var removeCheckAdjustmentArray);
+                        temp.TryGetValue("CheckId", out var removeCheckAdjustmentCheckIdObject);
 
                         if (removeCheckAdjustmentCheckIdObject != null)
                         {

@@ -104,5 +104,15 @@ namespace Renrotec.AuditLogManagement
         /// </summary>
         [DeviceInformationAttribute("DrawerCashAmount", "Drawer Cash Amount")]
         DrawerCashAmount = 38,
+        [DeviceInformationAttribute("CheckCreate", "Check Created")]
+        CheckCreate = 39,
+        [DeviceInformationAttribute("CheckSubmit", "Check Submitted")]
+        CheckSubmit = 40,
+        [DeviceInformationAttribute("CheckUpdate", "Check Updated")]
+        CheckUpdate = 41,
+        [DeviceInformationAttribute("ServerPrintPaymentReceipt", "Payment Receipt Printed")]
+        ServerPrintPaymentReceipt = 42,
+        [DeviceInformationAttribute("ServerPrintOrderSummary", "Order Summary Printed")]
+        ServerPrintOrderSummary = 43,
     }
 }

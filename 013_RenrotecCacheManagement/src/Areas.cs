@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Renrotec.DAL;
-using Renrotec.DAL.Area;
 
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
 

@@ -1,29 +1,11 @@
 using System.Runtime.Serialization;
-using Renrotec.DAL.Display;
-using Renrotec.CacheManagement.Utilities;
 using Renrotec.Common;
 using Renrotec.DAL;
 using Renrotec.DAL.Configuration;
-using Renrotec.DAL.Files;
-using Renrotec.DAL.LaborManagement;
-using Renrotec.DAL.MenuProgramming;
-using Renrotec.DAL.MenuProgrammingTableAdapters;
-using Renrotec.DAL.Operations;
-using Renrotec.DAL.Operations.TransactionData.PickUpOccurrence;
-using Renrotec.DAL.Parties;
-using Renrotec.DAL.Routing;
-using Renrotec.DAL.Security;
-using Renrotec.DAL.Service;
-using Renrotec.DAL.SiteManagement;
-using Renrotec.DAL.FlowMenu;
-using Renrotec.DAL.PaymentGateway;
-using Renrotec.ServiceAgent.TorveTec.Services;
-using Renrotec.ServiceAgent.TorveTec.Proxies;
 using Renrotec.DAL.Localization;
 using log4net;
 using Unity;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
-using Renrotec.CacheManagement.Miscellaneous;
 
 namespace Renrotec.CacheManagement
 {

@@ -39,14 +39,44 @@ namespace Renrotec.CacheManagement
     using Renrotec.CacheManagement.WebOrdering.CacheData;
     using Renrotec.DAL.DTO.Drawer;
     using Renrotec.DAL.DTO.Teams;
-    using MELVAVEL.DTOAdapter.WebOrderingModels;
+    using Menu = Renrotec.DAL.DTO.MenuItems.Menu;
+    using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+    using User = Renrotec.DAL.DTO.Roles.User;
+    using Job = Renrotec.DAL.DTO.Roles.Job;
+    using Location = Renrotec.DAL.DTO.Configuration.Location;
+    using Area = Renrotec.DAL.DTO.Configuration.Area;
+    using Gratuity = Renrotec.DAL.DTO.Configuration.Gratuity;
+    using Program = Renrotec.DAL.DTO.Configuration.Program;
+    using Tax = Renrotec.DAL.DTO.MenuItems.Tax;
+    using LaborCategory = Renrotec.DAL.DTO.Configuration.LaborCategory;
+    using Printer = Renrotec.DAL.DTO.Configuration.Printer;
+    using Drawer = Renrotec.DAL.DTO.Configuration.Drawer;
+    using BreakSettings = Renrotec.DAL.DTO.TimeClock.BreakSettings;
+    using AccountLanguages = Renrotec.CacheManagement.Localization.AccountLanguages;
+    using AdjustmentReasonLocalizations = Renrotec.CacheManagement.Localization.AdjustmentReasonLocalizations;
+    using AreaLocalizations = Renrotec.CacheManagement.Localization.AreaLocalizations;
+    using ComponentCategoryLocalizations = Renrotec.CacheManagement.Localization.ComponentCategoryLocalizations;
+    using ComponentLocalizations = Renrotec.CacheManagement.Localization.ComponentLocalizations;
+    using ConvenienceCenterCategoryLocalizations = Renrotec.CacheManagement.Localization.ConvenienceCenterCategoryLocalizations;
+    using CourseLocalizations = Renrotec.CacheManagement.Localization.CourseLocalizations;
+    using GratuityLocalizations = Renrotec.CacheManagement.Localization.GratuityLocalizations;
+    using MenuItemCategoryLocalizations = Renrotec.CacheManagement.Localization.MenuItemCategoryLocalizations;
+    using MenuItemLocalizations = Renrotec.CacheManagement.Localization.MenuItemLocalizations;
+    using MenuLocalizations = Renrotec.CacheManagement.Localization.MenuLocalizations;
+    using PaymentOptionLocalizations = Renrotec.CacheManagement.Localization.PaymentOptionLocalizations;
+    using PromoItemLocalizations = Renrotec.CacheManagement.Localization.PromoItemLocalizations;
+    using ReceiptAccountSettingLocalizations = Renrotec.CacheManagement.Localization.ReceiptAccountSettingLocalizations;
+    using ReceiptLabelLocalizations = Renrotec.CacheManagement.Localization.ReceiptLabelLocalizations;
+    using ReceiptSiteSettingLocalizations = Renrotec.CacheManagement.Localization.ReceiptSiteSettingLocalizations;
+    using ServingOptionCategoryLocalizations = Renrotec.CacheManagement.Localization.ServingOptionCategoryLocalizations;
+    using ServingOptionLocalizations = Renrotec.CacheManagement.Localization.ServingOptionLocalizations;
+    using SiteLocalizations = Renrotec.CacheManagement.Localization.SiteLocalizations;
+    using TaxLocalizations = Renrotec.CacheManagement.Localization.TaxLocalizations;
     using Renrotec.CacheManagement.DTO;
     using Renrotec.CacheManagement.Localization;
     using System.Reactive.Linq;
     using MELVAVEL.DTOAdapter;
-    using MELVAVEL.DTOAdapter.GSRModels;
 
-    using Renrotec.DAL.DTO.OrderEntry.Payments;
 
     /// <summary>
     /// Process-wide cache of point-of-sale setup data. Each data group is stored in CachedData
@@ -1044,7 +1074,7 @@ namespace Renrotec.CacheManagement
                     {
                         // For a member type that is not in the refresh list, such as StockLevels,
                         // nothing matches and only the empty key swap and state change happen.
-                        if ((cacheType == CacheMemberType.ALL) || ((CacheMemberType)currentItem.Tag == cacheType))
+                        if ((cacheType == CacheMemberType.All) || ((CacheMemberType)currentItem.Tag == cacheType))
                         {
                             try
                             {
@@ -1082,7 +1112,7 @@ namespace Renrotec.CacheManagement
                     // ALL.
                     if (cacheType == CacheMemberType.UsersCache)
                     {
-                        Renrotec.ServiceAgent.RenrotecReporting.ClientProxy.RefreshReportingDatabase();
+                        /*CACHE-TMP*/ //Renrotec.ServiceAgent.RenrotecReporting.ClientProxy.RefreshReportingDatabase();
                     }
 
                     if (hasErrorInNewCache)

@@ -1,6 +1,5 @@
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
 using Renrotec.DAL;
-using Renrotec.DAL.Common;
 using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Configuration;

@@ -2,10 +2,8 @@ using System;
 using Renrotec.DAL;
 using Renrotec.DAL.Configuration;
 using MELVAVEL.DTOAdapter;
-using MELVAVEL.DTOAdapter.RESTfulData;
 using System.Collections.Generic;
 using Renrotec.DAL.DatabaseUpgrades;
-using Renrotec.DAL.DatabaseUpdates;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
 
 namespace Renrotec.CacheManagement

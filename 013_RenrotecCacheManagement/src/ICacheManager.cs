@@ -6,7 +6,6 @@ using Renrotec.Common;
 using Renrotec.Common.Messages;
 using Renrotec.Common.Session;
 using Renrotec.Common.Topic;
-using Renrotec.CommonUtil;
 using Renrotec.DAL;
 using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO;
@@ -14,7 +13,6 @@ using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.Customer;
 using Renrotec.DAL.DTO.Drawer;
 using Renrotec.DAL.DTO.LaborSchedules;
-using Renrotec.DAL.DTO.Menu;
 using Renrotec.DAL.DTO.MenuItems;
 using Renrotec.DAL.DTO.Roles;
 using Renrotec.DAL.DTO.Sites;
@@ -22,8 +20,7 @@ using Renrotec.DAL.DTO.Teams;
 using Renrotec.DAL.DTO.TimeClock;
 using Renrotec.DAL.DTO.UnavailableItems;
 using Renrotec.DAL.Localization;
-using Renrotec.ServiceAgent.RenrotecReporting;
-using MessageTypeEnum = Renrotec.Common.Messages.MessageTypeEnum;
+//CACHE-TMP using Renrotec.ServiceAgent.RenrotecReporting;
 using Renrotec.ServiceAgent.TorveTec;
 using System.Linq;
 using System.Reactive.Subjects;
@@ -31,6 +28,22 @@ using System.Reactive.Linq;
 using Renrotec.CacheManagement.DTO;
 using Newtonsoft.Json;
 using MELVAVEL.DTOAdapter.CALSAVOModels;
+using Menu = Renrotec.DAL.DTO.MenuItems.Menu;
+using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+using User = Renrotec.DAL.DTO.Roles.User;
+using Job = Renrotec.DAL.DTO.Roles.Job;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
+using Site = Renrotec.DAL.DTO.Sites.Site;
+using AdjustmentReason = Renrotec.DAL.DTO.AdjustmentReason;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+using Combo = Renrotec.DAL.DTO.Combo;
+using Program = Renrotec.DAL.DTO.Configuration.Program;
+using Tax = Renrotec.DAL.DTO.MenuItems.Tax;
+using Gratuity = Renrotec.DAL.DTO.Configuration.Gratuity;
+using LaborCategory = Renrotec.DAL.DTO.Configuration.LaborCategory;
+using Printer = Renrotec.DAL.DTO.Configuration.Printer;
+using Drawer = Renrotec.DAL.DTO.Configuration.Drawer;
+using BreakSettings = Renrotec.DAL.DTO.TimeClock.BreakSettings;
 
 namespace Renrotec.CacheManagement
 {
@@ -119,26 +132,26 @@ namespace Renrotec.CacheManagement
         /// Updates the teams cache on behalf of a device and user. When isBatch is true the teams
         /// arrive as part of a batch of changes rather than as a single edit.
         /// </summary>
-        bool UpdateTeamCache(Guid deviceId, Guid userId, Teams teams, bool isBatch = false);
+        bool UpdateTeamCache(Guid deviceId, Guid userId, DAL.DTO.Teams.Teams teams, bool isBatch = false);
 
         /// <summary>
         /// Updates the drawer assignments cache with the assignments sent by a device, returning
         /// whether the update was taken.
         /// </summary>
-        bool UpdateDrawerAssignmentCache(Guid deviceId, DrawerAssignments drawerAssignments);
+        bool UpdateDrawerAssignmentCache(Guid deviceId, DAL.DTO.Drawer.DrawerAssignments drawerAssignments);
 
         /// <summary>
         /// Device, user and the hide flag are nullable, so a caller may send stock levels without
         /// naming a source. The immediateUpdate flag and the optional full StockLevels object let a
         /// caller choose how the change is applied.
         /// </summary>
-        bool SetStockLevels(Guid? deviceId, Guid? userId, bool? hideUnavailableInUI, List<StockLevel> menuItems, List<StockLevel> components, bool immediateUpdate, StockLevels stockLevels = null);
+        bool SetStockLevels(Guid? deviceId, Guid? userId, bool? hideUnavailableInUI, List<StockLevel> menuItems, List<StockLevel> components, bool immediateUpdate, DAL.DTO.UnavailableItems.StockLevels stockLevels = null);
 
         /// <summary>
         /// Replaces the labor schedules cache with the given schedules, returning whether the
         /// update was taken.
         /// </summary>
-        bool UpdateLaborScheduleCache(LaborSchedules laborschedules);
+        bool UpdateLaborScheduleCache(DAL.DTO.LaborSchedules.LaborSchedules laborschedules);
 
         /// <summary>
         /// Overload of the notification-based UpdateCALSAVOJsonCache that takes an already parsed CALSAVO
@@ -221,27 +234,27 @@ namespace Renrotec.CacheManagement
         /// <summary>
         /// Provides access to the UnavailableItems cache.
         /// </summary>
-        IUpdatableCacheEntry<UnavailableItems> UnavailableItems { get; }
+        IUpdatableCacheEntry<DAL.DTO.UnavailableItems.UnavailableItems> UnavailableItems { get; }
 
         /// <summary>
         /// Provides access to the StockLevels cache.
         /// </summary>
-        IUpdatableCacheEntry<StockLevels> StockLevels { get; }
+        IUpdatableCacheEntry<DAL.DTO.UnavailableItems.StockLevels> StockLevels { get; }
 
         /// <summary>
         /// Provides access to the Teams cache.
         /// </summary>
-        IUpdatableCacheEntry<Teams> Teams { get; }
+        IUpdatableCacheEntry<DAL.DTO.Teams.Teams> Teams { get; }
 
         /// <summary>
         /// Provides access to the DrawerAssignments cache.
         /// </summary>
-        IUpdatableCacheEntry<DrawerAssignments> DrawerAssignments { get; }
+        IUpdatableCacheEntry<DAL.DTO.Drawer.DrawerAssignments> DrawerAssignments { get; }
 
         /// <summary>
         /// Provides access to the LaborSchedules cache.
         /// </summary>
-        IUpdatableCacheEntry<LaborSchedules> LaborSchedules { get; }
+        IUpdatableCacheEntry<DAL.DTO.LaborSchedules.LaborSchedules> LaborSchedules { get; }
 
         /// <summary>
         /// Provides access to the CALSAVO Lookup Table Json.

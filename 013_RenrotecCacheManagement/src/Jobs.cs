@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Renrotec.DAL;
-using Renrotec.DAL.Roles;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
 using Renrotec.DAL.DTO.Roles;
+using Job = Renrotec.DAL.DTO.Roles.Job;
 
 namespace Renrotec.CacheManagement
 {

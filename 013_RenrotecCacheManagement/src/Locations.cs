@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
 
 namespace Renrotec.CacheManagement
 {

@@ -13,7 +13,6 @@ namespace Renrotec.CacheManagement
 
     using Renrotec.Common.Utils;
 
-    using RENROTECException = Renrotec.Common.RENROTECException;
     using Location = Renrotec.DAL.DTO.Configuration.Location;
     using MenuItem = Renrotec.DAL.MenuItem;
 

@@ -41,5 +41,10 @@ namespace Renrotec.Common
         {
             return "{0}:business_date_start_time".FormatWith(SiteId);
         }
+
+        public static RedisKey RedundancyBackupLastConnectedTicks()
+        {
+            return "{0}:redundancy_backup_last_connected_ticks".FormatWith(SiteId);
+        }
     }
 }

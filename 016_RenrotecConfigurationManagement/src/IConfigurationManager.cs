@@ -7,6 +7,12 @@ using Renrotec.DAL;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.MenuItems;
 using System.ServiceModel;
+using Gratuity = Renrotec.DAL.DTO.Configuration.Gratuity;
+using Printer = Renrotec.DAL.DTO.Configuration.Printer;
+using Scale = Renrotec.DAL.DTO.Configuration.Scale;
+using MenuItemCategory = Renrotec.DAL.DTO.MenuItems.MenuItemCategory;
+using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
 
 namespace Renrotec.ConfigurationManagement
 {

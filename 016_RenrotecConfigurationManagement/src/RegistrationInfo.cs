@@ -27,7 +27,8 @@ namespace Renrotec.ConfigurationManagement
             /// </summary>
             Online = 0,
             Invalid,
-            Offline
+            Offline,
+            Unknown
         }
 
         public RegistrationInfo(Guid registrationId)

@@ -465,7 +465,7 @@ namespace Renrotec.PaymentManagement
         private RenrotecMessage CreateMessage(CashPaymentResponse ar, RenrotecEvent paymentEvent)
         {           
             var payload = PrepareMessagePayload(ar, paymentEvent);
-            var message = new RenrotecMessage(RenrotecTopic.Payment, RenrotecEvent.CashSaleRespRcvd, ar.PaymentInfo.DeviceId, MessagePriorityType.Medium)
+            var message = new RenrotecMessage(RenrotecTopic.Payment, RenrotecEvent.CashSaleRespRcvd, MessagePriorityType.Medium, ar.PaymentInfo.DeviceId)
                               {
                                   SessionId = ar.PaymentInfo.SessionId,
                                   SourceId = ar.PaymentInfo.DeviceId,

@@ -280,8 +280,8 @@ namespace Renrotec.PaymentManagement
         {
             string payload = PrepareMessagePayload(response, RenrotecEvent.DepositApplied);
 
-            var message = new RenrotecMessage(RenrotecTopic.Payment, RenrotecEvent.DepositApplied, response.PaymentInfo.DeviceId,
-                                                                  MessagePriorityType.High)
+            var message = new RenrotecMessage(RenrotecTopic.Payment, RenrotecEvent.DepositApplied, MessagePriorityType.High,
+                                                                  response.PaymentInfo.DeviceId)
             {
                 SessionId = response.PaymentInfo.SessionId,
                 SourceId = response.PaymentInfo.DeviceId,

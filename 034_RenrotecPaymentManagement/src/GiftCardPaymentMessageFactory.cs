@@ -46,7 +46,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreatePaymentAuthorizationResponseMessage(GiftCardResponse ar)
         {
             string theMessage = PrepareMessagePayload(ar, RenrotecEvent.GiftCardPaymentResponse);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardAuthorizationResponse, ar.PaymentInfo.DeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardAuthorizationResponse, MessagePriorityType.Normal, ar.PaymentInfo.DeviceId)
             {
                 SessionId = ar.PaymentInfo.SessionId,
                 SourceId = ar.PaymentInfo.DeviceId,
@@ -59,7 +59,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreatePaymentCaptureResponseMessage(GiftCardResponse ar)
         {
            string theMessage = PrepareMessagePayload(ar, RenrotecEvent.GiftCardPaymentResponse);
-           RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardCaptureResponse, ar.PaymentInfo.DeviceId, MessagePriorityType.Normal)
+           RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardCaptureResponse, MessagePriorityType.Normal, ar.PaymentInfo.DeviceId)
             {
                 SessionId = ar.PaymentInfo.SessionId,
                 SourceId = ar.PaymentInfo.DeviceId,
@@ -72,7 +72,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreatePaymentSaleResponseMessage(GiftCardResponse ar)
         {
             string theMessage = PrepareMessagePayload(ar, RenrotecEvent.GiftCardPaymentResponse);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardSaleResponse, ar.PaymentInfo.DeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardSaleResponse, MessagePriorityType.Normal, ar.PaymentInfo.DeviceId)
             {
                 SessionId = ar.PaymentInfo.SessionId,
                 SourceId = ar.PaymentInfo.DeviceId,
@@ -85,7 +85,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreatePaymentRefundMessage(GiftCardResponse r)
         {
             string theMessage = PrepareMessagePayload(r, RenrotecEvent.GiftCardRefundResponce);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardRefundResponce, r.PaymentInfo.DeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardRefundResponce, MessagePriorityType.Normal, r.PaymentInfo.DeviceId)
             {
                 SessionId = r.PaymentInfo.SessionId,
                 SourceId = r.PaymentInfo.DeviceId,

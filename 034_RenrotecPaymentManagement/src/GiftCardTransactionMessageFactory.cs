@@ -46,7 +46,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateActivationMessage(Guid sendingDeviceId, GiftCardTransactionResponse data)
         {
             string theMessage = PrepareMessagePayload(sendingDeviceId, data, RenrotecEvent.GiftCardActivated);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardActivated, sendingDeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardActivated, MessagePriorityType.Normal, sendingDeviceId)
             {
                 SessionId = data.SessionId,
                 SourceId = sendingDeviceId,
@@ -59,7 +59,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateReloadMessage(Guid sendingDeviceId, GiftCardTransactionResponse data)
         {
             string theMessage = PrepareMessagePayload(sendingDeviceId, data, RenrotecEvent.GiftCardReloaded);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardReloaded, sendingDeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardReloaded, MessagePriorityType.Normal, sendingDeviceId)
             {
                 SessionId = data.SessionId,
                 SourceId = sendingDeviceId,
@@ -72,7 +72,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateCashoutMessage(Guid sendingDeviceId, GiftCardTransactionResponse data)
         {
             string theMessage = PrepareMessagePayload(sendingDeviceId, data, RenrotecEvent.GiftCardCashout);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardCashout, sendingDeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardCashout, MessagePriorityType.Normal, sendingDeviceId)
             {
                 SessionId = data.SessionId,
                 SourceId = sendingDeviceId,
@@ -85,7 +85,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateRefundMessage(Guid sendingDeviceId, GiftCardTransactionResponse data, Payment payment)
         {
             string theMessage = PrepareMessagePayload(sendingDeviceId, data, RenrotecEvent.GiftCardRefundResponce, payment);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardRefundResponce, sendingDeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardRefundResponce, MessagePriorityType.Normal, sendingDeviceId)
             {
                 SessionId = data.SessionId,
                 SourceId = sendingDeviceId,
@@ -98,7 +98,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateSaleMessage(Guid sendingDeviceId, GiftCardTransactionResponse data, Payment payment)
         {
             string theMessage = PrepareMessagePayload(sendingDeviceId, data, RenrotecEvent.GiftCardPaymentResponse, payment);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardSaleResponse, sendingDeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.GiftCardSaleResponse, MessagePriorityType.Normal, sendingDeviceId)
             {
                 SessionId = data.SessionId,
                 SourceId = sendingDeviceId,

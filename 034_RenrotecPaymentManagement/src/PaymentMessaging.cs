@@ -229,7 +229,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateCreditCardAuthorizationResponseMessage(CreditCardResponse ar)
         {
             string theMessage = PrepareMessagePayload(ar, RenrotecEvent.CreditCardAuthorization);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.CreditCardAuthorization, ar.PaymentInfo.DeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.CreditCardAuthorization, MessagePriorityType.Normal, ar.PaymentInfo.DeviceId)
             {
                 SessionId = ar.PaymentInfo.SessionId,
                 SourceId = ar.PaymentInfo.DeviceId,
@@ -246,7 +246,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateCreditCardSaleResponseMessage(CreditCardResponse ar)
         {
             string theMessage = PrepareMessagePayload(ar, RenrotecEvent.CreditCardPaymentResponse);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.CreditCardPaymentResponse, ar.PaymentInfo.DeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.CreditCardPaymentResponse, MessagePriorityType.Normal, ar.PaymentInfo.DeviceId)
             {
                 SessionId = ar.PaymentInfo.SessionId,
                 SourceId = ar.PaymentInfo.DeviceId,
@@ -263,7 +263,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateCreditCardCaptureSaleResponseMessage(CreditCardResponse ar)
         {
             string theMessage = PrepareMessagePayload(ar, RenrotecEvent.CreditCardPaymentResponse);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.CreditCardCaptureSale, ar.PaymentInfo.DeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.CreditCardCaptureSale, MessagePriorityType.Normal, ar.PaymentInfo.DeviceId)
             {
                 SessionId = ar.PaymentInfo.SessionId,
                 SourceId = ar.PaymentInfo.DeviceId,
@@ -280,7 +280,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateCreditCardVoidPaymentResponseMessage(CreditCardResponse ar)
         {
             string theMessage = PrepareMessagePayload(ar, RenrotecEvent.CreditCardPaymentResponse);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.VoidCreditCardPayment, ar.PaymentInfo.DeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.VoidCreditCardPayment, MessagePriorityType.Normal, ar.PaymentInfo.DeviceId)
             {
                 SessionId = ar.PaymentInfo.SessionId,
                 SourceId = ar.PaymentInfo.DeviceId,
@@ -297,7 +297,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateCreditCardVoidAuthorizationResponseMessage(CreditCardResponse ar)
         {
             string theMessage = PrepareMessagePayload(ar, RenrotecEvent.VoidCreditCardAuthorizationResponse);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.VoidCreditCardAuthorizationResponse, ar.PaymentInfo.DeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.VoidCreditCardAuthorizationResponse, MessagePriorityType.Normal, ar.PaymentInfo.DeviceId)
             {
                 SessionId = ar.PaymentInfo.SessionId,
                 SourceId = ar.PaymentInfo.DeviceId,
@@ -314,7 +314,7 @@ namespace Renrotec.PaymentManagement
         public static RenrotecMessage CreateCreditCardRefundResponseMessage(CreditCardResponse ar)
         {
             string theMessage = PrepareMessagePayload(ar, RenrotecEvent.CreditCardRefundResponce);
-            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.CreditCardRefundResponce, ar.PaymentInfo.DeviceId, MessagePriorityType.Normal)
+            RenrotecMessage gm = new RenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.CreditCardRefundResponce, MessagePriorityType.Normal, ar.PaymentInfo.DeviceId)
             {
                 SessionId = ar.PaymentInfo.SessionId,
                 SourceId = ar.PaymentInfo.DeviceId,

@@ -517,6 +517,16 @@ namespace Renrotec.PricingEngine
             return returnValue;
         }
 
+        public decimal GetNonDefaultComponentsPrice( OrderItem orderItem )
+        {
+            return PriceForNonDefaults( orderItem, true, false );
+        }
+
+        public decimal GetNonDefaultServingOptionsPrice( OrderItem orderItem )
+        {
+            return PriceForNonDefaults( orderItem, false, true );
+        }
+
         /// <summary>
         /// A null list yields an empty list. A null element makes PriceByOrderItem throw, which
         /// aborts the batch after earlier items were already repriced in place.

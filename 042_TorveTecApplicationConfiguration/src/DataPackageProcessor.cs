@@ -16,6 +16,8 @@ using TorveTec.Infrastructure.Storage.TorveTec.Entities;
 using TorveTec.Infrastructure.Storage.TorveTec.Repositories;
 using TorveTec.Infrastructure.Storage.TorveTec.UnitOfWork;
 using PublishStatusType = TorveTec.Infrastructure.ServiceAgent.MELVAVEL.Data.PublishStatusType;
+using Notification = TorveTec.Infrastructure.Storage.TorveTec.Entities.Notification;
+using DataPackage = TorveTec.Application.ConfigurationChangeManager.Data.DataPackage;
 
 namespace TorveTec.Application.ConfigurationChangeManager
 {
@@ -72,7 +74,7 @@ namespace TorveTec.Application.ConfigurationChangeManager
                 // Truly unapplied
                 foreach (var notification in repository.GetReadyToApplyNotifications().Distinct())
                 {
-                    result.Add(DataPackageReturn(notification, (int)Notification.PublishStatusType.Acknowledged));
+                    result.Add(DataPackageReturn(notification, (int)PublishStatusType.Acknowledged));
                 }
 
                 // In progress
@@ -82,7 +84,7 @@ namespace TorveTec.Application.ConfigurationChangeManager
                     // progress appears once, as Acknowledged.
                     if (result.Where(dp => dp.PackageId == notification.NotificationId).Count() == 0)
                     {
-                        result.Add(DataPackageReturn(notification, (int)Notification.PublishStatusType.Installing));
+                        result.Add(DataPackageReturn(notification, (int)PublishStatusType.Installing));
                     }
                 }
             }
@@ -140,7 +142,7 @@ namespace TorveTec.Application.ConfigurationChangeManager
                 // Truly applied
                 foreach (var notification in repository.GetApplySuccessfulNotifications(startDate, endDate).Distinct())
                 {
-                    result.Add(DataPackageReturn(notification, (int)Notification.PublishStatusType.Installed));
+                    result.Add(DataPackageReturn(notification, (int)PublishStatusType.Installed));
                 }
 
                 // Failed notifications
@@ -148,7 +150,7 @@ namespace TorveTec.Application.ConfigurationChangeManager
                 {
                     if (result.Where(dp => dp.PackageId == notification.NotificationId).Count() == 0)
                     {
-                        result.Add(DataPackageReturn(notification, (int)Notification.PublishStatusType.Failed));
+                        result.Add(DataPackageReturn(notification, (int)PublishStatusType.Failed));
                     }
                 }
             }

@@ -11,9 +11,7 @@ using TorveTec.Domain.Model.Aggregates.FileIOAggregate;
 using TorveTec.Infrastructure.ServiceAgent.MELVAVEL;
 using TorveTec.Infrastructure.ServiceAgent.MELVAVEL.IntegrationTypes;
 using TorveTec.Infrastructure.Storage.TorveTec;
-using TorveTec.Infrastructure.Storage.TorveTec.BusinessCaseWorkFlow;
 using TorveTec.Infrastructure.Storage.TorveTec.Entities;
-using TorveTec.Infrastructure.Storage.TorveTec.Enums;
 using TorveTec.Infrastructure.Storage.TorveTec.Repositories;
 using TorveTec.Infrastructure.Storage.TorveTec.UnitOfWork;
 using log4net;
@@ -88,6 +86,15 @@ namespace TorveTec.Application.ConfigurationChangeManager
 
         Log.Error(ex);
         throw;
+      }
+    }
+
+    public List<Notification> GetList()
+    {
+      using (var uow = new TorveTecUnitOfWork())
+      {
+        var notificationRepository = new NotificationRepository(uow);
+        return notificationRepository.GetAll().Select(n => Mapper.Map<NotificationEntity, Notification>(n)).ToList();
       }
     }
 
@@ -215,7 +222,7 @@ namespace TorveTec.Application.ConfigurationChangeManager
 
       if (readyToApply)
       {
-        if (notification.ApplyType == (int) ApplyType.ApplyNow)
+        if (notification.ApplyType == (int) NotificationEntity.ApplyPackageTypes.ApplyNow)
         {
           // This re-reads every stored payload of the notification. The check depends on later
           // stages having higher status values.

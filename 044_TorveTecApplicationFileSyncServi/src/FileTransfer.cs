@@ -1,4 +1,5 @@
 using TorveTec.Infrastructure.Storage;
+using Renrotec.Common;
 using StackExchange.Redis;
 using System;
 using System.Collections.Generic;

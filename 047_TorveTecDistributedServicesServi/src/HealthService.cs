@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 
 using Metrics;
-using Metrics.Core.HealthCheck;
+using static Metrics.Core.HealthCheck;
 
 namespace TorveTec.DistributedServices.ServiceHost
 {

@@ -18,6 +18,7 @@ using System.Threading.Tasks;
 using System.Timers;
 using TorveTec.DistributedServices.ServiceHost.Health;
 using TorveTec.Application.ServerSyncManager;
+using TorveTec.Application.ServerSyncManager.Infrastructure.Common;
 using TorveTec.Infrastructure.Storage;
 using TorveTec.Application.ConfigurationChangeManager;
 
@@ -63,7 +64,7 @@ namespace TorveTec.DistributedServices.ServiceHost
 
                 // Check if there is already a Remote running in Primary mode.  If so, 
                 // then our configuration said this should be a Backup to that server, so we'll abort.
-                if (AppSettings.Mode == TorveTec.Application.ServerSyncManager.InstanceRedundancyMode.Primary)
+                if (AppSettings.Mode == InstanceRedundancyMode.Primary)
                 {
                     if (ServiceDiscoverer.InstanceIsDetectedOnAnotherMachine(Constants.DISCOVERY_SCOPE_REMOTE) == true)
                     {
@@ -128,7 +129,7 @@ namespace TorveTec.DistributedServices.ServiceHost
         private void RegisterHealthChecks()
         {
             Metrics.HealthChecks.UnregisterAllHealthChecks();
-            if (AppSettings.Mode == TorveTec.Application.ServerSyncManager.InstanceRedundancyMode.Primary)
+            if (AppSettings.Mode == InstanceRedundancyMode.Primary)
             {
                 Metrics.HealthChecks.RegisterHealthCheck(new BackupServerHasConnectedHealthCheck("Backup Server Connected"));
             }
@@ -157,7 +158,7 @@ namespace TorveTec.DistributedServices.ServiceHost
 
             // Publish the Health Service to discovery
             ServiceHost healthServiceHost = new ServiceHost(typeof(HealthService));
-            bool enabled = AppSettings.Mode == TorveTec.Application.ServerSyncManager.InstanceRedundancyMode.Primary;
+            bool enabled = AppSettings.Mode == InstanceRedundancyMode.Primary;
             AddDiscoverableEndpoint(healthServiceHost, Constants.DISCOVERY_SCOPE_REMOTE, enabled);
             this.serviceHosts.Add(healthServiceHost);
 
@@ -224,7 +225,7 @@ namespace TorveTec.DistributedServices.ServiceHost
         /// <param name="e">          </param>
         private async void BeginSynchronization(object sender, System.Timers.ElapsedEventArgs e)
         {
-            if (AppSettings.Mode == TorveTec.Application.ServerSyncManager.InstanceRedundancyMode.Primary)
+            if (AppSettings.Mode == InstanceRedundancyMode.Primary)
             {
                 Log.Debug("Skipping synchronization because we are running as a Primary");
                 return;

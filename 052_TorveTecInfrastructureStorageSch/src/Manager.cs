@@ -268,7 +268,7 @@ namespace TorveTec.Infrastructure.Storage.Schema
                             meldevo.Dispose();
                         }
                         meldevo = new SqlCommand(commandText, new SqlConnection(String.IsNullOrEmpty(connectionString) ? ConnectionString : connectionString));
-                        meldevo.CommandType = CommandType.Text;
+                        meldevo.CommandType = System.Data.CommandType.Text;
                         meldevo.CommandTimeout = 180; // seconds - index creation needs the longer timeout
                         meldevo.Parameters.Add("@ReturnValue", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
                         meldevo.Connection.Open();

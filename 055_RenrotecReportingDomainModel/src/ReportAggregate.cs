@@ -7,7 +7,6 @@ using Renrotec.Reporting.Domain.DTO.Entities;
 using Renrotec.Reporting.Domain.Model.Aggregates;
 using log4net;
 using CyvoFen.Core.DTO.Reporting.Adjustments;
-using CyvoFen.Core.DTO.Reporting.Cashout;
 using CyvoFen.Core.DTO.Reporting.Dsr;
 using CyvoFen.Core.DTO.Reporting.Labor;
 using CyvoFen.Core.DTO.Reporting.MoneyManagement;

@@ -5,16 +5,11 @@ using System.Linq;
 using System.Windows.Forms;
 using CyvoFen.Reporting.BI.DTO.Sales.UserSessions;
 using CyvoFen.Reporting.BI.DTO.Sales.Checks;
-using CyvoFen.Reporting.BI.DTO.Employees;
 using CyvoFen.Reporting.BI.DTO.Sales.OrderItems;
 using CyvoFen.Reporting.BI.DTO.Sales.Payments;
 using log4net;
 using CyvoFen.Reporting.BI.DTO.Sales;
-using CyvoFen.Reporting.BI.DTO.Sales.SalesItems;
-using CyvoFen.Reporting.BI.DTO.Sales.Charges;
 using System.Reflection;
-using CyvoFen.Reporting.BI.DTO.Tenders;
-using CyvoFen.Reporting.BI.DTO.Shared.POSErrors;
 
 
 

@@ -11,10 +11,9 @@ using log4net.Config;
 using System.Runtime.InteropServices;
 using Renrotec.Reports.Properties;
 using System.IO.Compression;
-using Renrotec.Reports.Classes.ItemReportTypes;
+using static Renrotec.Reports.Classes.ItemReportTypes;
 using Renrotec.Reports.Reports;
 using CyvoFen.Reporting.BI.Classes;
-using CyvoFen.Reporting.BI.Classes.Chits;
 
 namespace Renrotec.Reports
 {

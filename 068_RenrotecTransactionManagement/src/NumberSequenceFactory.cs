@@ -16,9 +16,11 @@ namespace Renrotec.TransactionManagement
                     break;
                 // Credit card file numbers use 99999 where the other ranges use int.MaxValue.
                 case NumberSequenceRange.CreditCardFileNumber:
+                case NumberSequenceRange.PayerId:
                     sequence = new NumberSequence(range.ToString(), 1, 99999, 1);
                     break;
                 case NumberSequenceRange.CheckNumber:
+                case NumberSequenceRange.Check:
             sequence = new NumberSequence(range.ToString(), 1, int.MaxValue, 1);
                     break;
             }

@@ -10,6 +10,8 @@ namespace Renrotec.TransactionManagement
         PreOrder,
         WebPreOrder,
         CreditCardFileNumber,
-        CheckNumber
+        CheckNumber,
+        Check,
+        PayerId
     }
 }

@@ -21,6 +21,7 @@ using TransactionResult = Renrotec.DAL.DTO.Vault.TransactionResult;
 using CreditRequest = Renrotec.DAL.DTO.Vault.CreditRequest;
 using DebitRequest = Renrotec.DAL.DTO.Vault.DebitRequest;
 using VoidRequest = Renrotec.DAL.DTO.Vault.VoidRequest;
+using TransactionStatus = Renrotec.DAL.DTO.Vault.TransactionStatus;
 
 #endregion
 
@@ -200,7 +201,7 @@ namespace Renrotec.VaultManagement
                 {
                     result.ApprovedAmount = 0M;
                     result.Status = TransactionStatus.Declined;
-                    result.ResultCode = ErrorCode.InsufficientFunds;
+                    result.ResultCode = ErrorCode.InsufficientFund;
                 }
 
                 // Balance is reported after the decision on both paths, so a declined debit shows
@@ -242,17 +243,18 @@ namespace Renrotec.VaultManagement
                         client.ClientCredentials.UserName.Password = GetDataVaultSetting("Password");
                     }
 
-                    AdvancePaymentService.DebitRequest vaultRequest =
-                            new AdvancePaymentService.DebitRequest
+                    AdvancePaymentService.VoidRequest vaultRequest =
+                            new AdvancePaymentService.VoidRequest
                             {
                                 BusinessDate = ApplicationSettings.GetCurrentBusinessDateAsDateTimeLocalPleaseDoNotUseThis(),
                                 TransactionRequestId = request.TransactionRequestId,
                                 SiteId = request.SiteId,
                                 VaultId = vaultId,
                                 SessionId = request.SessionId,
+                                TransactionId = request.TransactionId,
                             };
 
-                    AdvancePaymentService.TransactionResult vaultResponse = client.DebitVault(vaultId, vaultRequest);
+                    AdvancePaymentService.TransactionResult vaultResponse = client.VoidTransaction(vaultId, vaultRequest);
 
                     if (vaultResponse != null)
                     {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CyvoFen.Reporting.BI.Classes.CheckFilter;
+using static CyvoFen.Reporting.BI.Classes.CheckFilter;
 using CyvoFen.Reporting.BI.DTO.Sales.Checks;
 using CyvoFen.Reporting.BI.DTO.Sales.Payments;
 using CyvoFen.Reporting.BI.DTO.Sales.UserSessions;

@@ -8,10 +8,7 @@ using CyvoFen.Reporting.BI;
 using CyvoFen.Reporting.BI.DTO.Labor;
 using CyvoFen.Reporting.BI.DTO.TimeClock;
 using Renrotec.Common.Utils;
-using Renrotec.Common.DTO.Sales;
 using System.Globalization;
-using CyvoFen.Core.DTO.Reporting.Common;
-using CyvoFen.Reporting.BI.DTO.Common;
 
 namespace CyvoFen.Reporting.Domain.ReportBuilder
 {

@@ -8,6 +8,7 @@ using CyvoFen.Reporting.BI.DTO.Sales.Checks;
 using CyvoFen.Reporting.BI.DTO.Sales.Payments;
 using CyvoFen.Core.DTO.Reporting.User;
 using Payment = CyvoFen.Reporting.BI.DTO.Sales.Payments.Payment;
+using IPayment = CyvoFen.Core.DTO.Reporting.Payments.IPayment;
 
 
 namespace CyvoFen.Reporting.Domain.ReportBuilder

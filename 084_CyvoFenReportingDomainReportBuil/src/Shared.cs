@@ -14,7 +14,6 @@ using CyvoFen.Reporting.BI.DTO.Sales.Checks;
 using CyvoFen.Reporting.BI.DTO.Sales.OrderItems;
 using CyvoFen.Reporting.BI.DTO.Sales.Orders;
 using CyvoFen.Reporting.BI.DTO.Sales.Payments;
-using CyvoFen.Reporting.BI.DTO.Sales.ServiceCharges;
 
 namespace CyvoFen.Reporting.Domain.ReportBuilder
 {

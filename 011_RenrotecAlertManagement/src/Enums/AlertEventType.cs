@@ -8,6 +8,9 @@ namespace Renrotec.AlertManagement.Enums
         /// <summary>
         /// This takes the implicit value 3.
         /// </summary>
-        OnFinalize
+        OnFinalize,
+        ItemsAddedToCheck = 4,
+        PrintReceipt = 5,
+        OrderComplete = 6
     }
 }

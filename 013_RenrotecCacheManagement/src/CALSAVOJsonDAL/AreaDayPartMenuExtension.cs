@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using MELVAVEL.DTOAdapter;
+using CALSAVOModels = MELVAVEL.DTOAdapter.CALSAVOModels;
 using Renrotec.DAL;
 
 namespace Renrotec.CacheManagement.CALSAVOJsonDAL

@@ -8,6 +8,7 @@ using Renrotec.DAL.DTO.Interface;
 
 namespace Renrotec.CacheManagement.CALSAVOJsonDAL
 {
+    using Device = Renrotec.DAL.Device;
     /// <summary>
     /// Device conversions. The same Device mapping appears three times here, so a new field has to
     /// be added to every copy.

@@ -1,10 +1,8 @@
 using MELVAVEL.DTOAdapter.CALSAVOModels;
 using Renrotec.DAL;
-using Renrotec.DAL.Infrastructure;
 using System.Collections.Generic;
 using System.Linq;
 using Renrotec.Common;
-using CyvoFen.Toolbox.Info;
 
 namespace Renrotec.CacheManagement.CALSAVOJsonDAL
 {

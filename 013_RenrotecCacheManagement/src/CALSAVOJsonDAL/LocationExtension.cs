@@ -7,6 +7,7 @@ using Renrotec.DAL.DTO.Configuration;
 
 namespace Renrotec.CacheManagement.CALSAVOJsonDAL
 {
+    using Locations = MELVAVEL.DTOAdapter.CALSAVOModels.Locations;
     /// <summary>
     /// Builds location objects from cached records, optionally enriched with area, order type and
     /// printer data taken from other caches.

@@ -8,6 +8,7 @@ using MenuItem2 = Renrotec.DAL.DTO.MenuItems.MenuItem;
 
 namespace Renrotec.CacheManagement.CALSAVOJsonDAL
 {
+    using MenuItems = MELVAVEL.DTOAdapter.CALSAVOModels.MenuItems;
     /// <summary>
     /// Extension methods that turn cached CALSAVO JSON menu item records into data-layer MenuItem
     /// objects or DTO MenuItem2 objects, pulling related rows from the same cache.

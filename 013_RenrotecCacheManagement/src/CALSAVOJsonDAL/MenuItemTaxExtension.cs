@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MELVAVEL.DTOAdapter.CALSAVOModels;
 using Renrotec.DAL;
-using MenuItemTax = Renrotec.DAL.DTO.MenuItems.MenuItemTax;
 
 namespace Renrotec.CacheManagement.CALSAVOJsonDAL
 {

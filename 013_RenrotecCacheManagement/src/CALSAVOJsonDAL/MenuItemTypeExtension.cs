@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MELVAVEL.DTOAdapter.CALSAVOModels;
 using Renrotec.DAL;
-using MenuItemType = Renrotec.DAL.DTO.MenuItems.MenuItemType;
 
 namespace Renrotec.CacheManagement.CALSAVOJsonDAL
 {

@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace Renrotec.CacheManagement.CALSAVOJsonDAL
 {
+    using Sites = MELVAVEL.DTOAdapter.CALSAVOModels.Sites;
     /// <summary>
     /// Extension methods that map cached site records into data-layer sites and the DTO form that
     /// carries opening hours.

@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace Renrotec.CacheManagement.CALSAVOJsonDAL
 {
+    using Taxes = MELVAVEL.DTOAdapter.CALSAVOModels.Taxes;
     /// <summary>
     /// Extension methods that map cached tax records into data-layer taxes and menu-item tax DTOs.
     /// </summary>

@@ -8,6 +8,13 @@ using System.Linq;
 
 namespace Renrotec.DAL.Configuration
 {
+    using AdjustmentReason = Renrotec.DAL.DTO.AdjustmentReason;
+    using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+    using Gratuity = Renrotec.DAL.DTO.Configuration.Gratuity;
+    using Program = Renrotec.DAL.DTO.Configuration.Program;
+    using SalesCategory = Renrotec.DAL.DTO.MenuItems.SalesCategory;
+    using Tax = Renrotec.DAL.DTO.MenuItems.Tax;
+    using WebOrderingArea = Renrotec.DAL.DTO.WebOrderingArea;
     /// <summary>
     /// Encapsulates definition (lookup) configuration elements.
     /// Every configuration element is always present.  It will never be null.

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace Renrotec.DAL.Configuration
 {
+    using Device = Renrotec.DAL.DTO.Configuration.Device;
     /// <summary>
     /// Encapsulates hardware configuration elements.
     /// Every configuration element is always present.  It will never be null.

@@ -5,6 +5,9 @@ using System.Collections.Generic;
 
 namespace Renrotec.DAL.Configuration
 {
+    using Job = Renrotec.DAL.DTO.Roles.Job;
+    using LaborCategory = Renrotec.DAL.DTO.Configuration.LaborCategory;
+    using User = Renrotec.DAL.DTO.Roles.User;
     /// <summary>
     /// Encapsulates labor configuration elements.
     /// Every configuration element is always present.  It will never be null.

@@ -6,6 +6,12 @@ using Renrotec.DAL.DTO.MenuItems;
 
 namespace Renrotec.DAL.Configuration
 {
+    using Combo = Renrotec.DAL.DTO.Combo;
+    using Component = Renrotec.DAL.DTO.MenuItems.Component;
+    using ComponentCategory = Renrotec.DAL.DTO.MenuItems.ComponentCategory;
+    using Menu = Renrotec.DAL.DTO.MenuItems.Menu;
+    using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+    using ServingOption = Renrotec.DAL.DTO.MenuItems.ServingOption;
     /// <summary>
     /// Encapsulates menu configuration elements.
     /// Every configuration element is always present.  It will never be null.

@@ -1,6 +1,7 @@
 using Renrotec.DAL.DTO.Sites;
 namespace Renrotec.DAL.Configuration
 {
+    using Site = Renrotec.DAL.DTO.Sites.Site;
     public class OrderEntryConfiguration
     {
         private static OrderEntryConfiguration instance;

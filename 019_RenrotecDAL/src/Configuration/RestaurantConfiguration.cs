@@ -6,6 +6,8 @@ using System.Collections.Generic;
 
 namespace Renrotec.DAL.Configuration
 {
+    using Area = Renrotec.DAL.DTO.Configuration.Area;
+    using Location = Renrotec.DAL.DTO.Configuration.Location;
     /// <summary>
     /// Encapsulates restaurant configuration elements.
     /// Every configuration element is always present.  It will never be null.

@@ -44,6 +44,10 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     SaleItemPriceOverride = 14,
     [EnumMember]
-    TaxOverride = 15
+    TaxOverride = 15,
+    [EnumMember]
+    VoidReason = 16,
+    [EnumMember]
+    PriceOverride = 17
   }
 }

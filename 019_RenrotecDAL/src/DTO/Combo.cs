@@ -4,6 +4,8 @@ using Renrotec.DAL.DTO.MenuItems;
 
 namespace Renrotec.DAL.DTO
 {
+    using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+    using Tax = Renrotec.DAL.DTO.MenuItems.Tax;
     /// <summary>
     /// Menu combo definition. The constructor sets ComboQualifiers to an empty list so callers can
     /// add to it without a null check.

@@ -167,6 +167,9 @@ namespace Renrotec.DAL.DTO
     Ticket = 36,
     [EnumMember(Value = "37")]
     [XmlEnum(Name = "37")]
-    Value = 37
+    Value = 37,
+    [EnumMember(Value = "38")]
+    [XmlEnum(Name = "38")]
+    Simple = 38
   }
 }

@@ -1,10 +1,11 @@
 using AutoMapper;
 using TorveTec.Domain.Model.Aggregates.DataPackageAggregate;
-using TorveTec = TorveTec.Infrastructure.Storage.TorveTec;
 using TorveTec.Infrastructure.ServiceAgent.RENROTEC;
 
 namespace TorveTec.Application.ConfigurationChangeManager.Profiles
 {
+    using TorveTec = TorveTec.Infrastructure.Storage.TorveTec;
+
     public class AutoMapperConfiguration
     {
         public static void Configure()

@@ -3,10 +3,13 @@ using log4net;
 using Metrics;
 using Metrics.Core;
 using TorveTec.Infrastructure.Storage;
+using Renrotec.Common;
 using System.Reflection;
 
 namespace TorveTec.DistributedServices.ServiceHost.Health
 {
+    using HealthCheckResult = Metrics.HealthCheckResult;
+
     internal class BackupServerHasConnectedHealthCheck : HealthCheck
     {
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

@@ -1,5 +1,4 @@
 using System;
-using TorveTec.Application.FileSyncServices.FileSyncHelpers;
 using log4net;
 using Metrics;
 using Metrics.Core;
@@ -7,6 +6,8 @@ using System.Reflection;
 
 namespace TorveTec.DistributedServices.ServiceHost.Health
 {
+    using HealthCheckResult = Metrics.HealthCheckResult;
+
     internal class DatabaseSyncHealthCheck : HealthCheck
     {
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

@@ -6,6 +6,8 @@ using System.Reflection;
 
 namespace TorveTec.DistributedServices.ServiceHost.Health
 {
+    using HealthCheckResult = Metrics.HealthCheckResult;
+
     internal class RedisSyncHealthCheck : HealthCheck
     {
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

@@ -4,13 +4,13 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 
-namespace TorveTec.Infrastructure.Storage.Renrotec.Repositories
+namespace TorveTec.Infrastructure.Storage
 {
 	/// <summary>
 	/// Base data access for one entity type; every operation goes through the single unit of work
 	/// given at construction.
 	/// </summary>
-	public class GenericRepository<TEntity> where TEntity : Entity
+	public class Repository<TEntity> : IRepository<TEntity> where TEntity : Entity
 	{
 		private readonly IQueryableUnitOfWork _UnitOfWork;
 
@@ -19,7 +19,7 @@ namespace TorveTec.Infrastructure.Storage.Renrotec.Repositories
 		/// 	repository by declaring this as a constructor injected dependency.
 		/// </summary>
 		/// <param name="unitOfWork"> </param>
-		public GenericRepository(IQueryableUnitOfWork unitOfWork)
+		public Repository(IQueryableUnitOfWork unitOfWork)
 		{
 			// Fail at construction rather than on the first query, since every member dereferences
 			// the unit of work.

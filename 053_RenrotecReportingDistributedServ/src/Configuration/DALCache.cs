@@ -7,6 +7,8 @@ using Renrotec.DAL;
 using Renrotec.DAL.DTO;
 using log4net;
 using BiDtoSales = CyvoFen.Reporting.BI.DTO.Sales;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+using AdjustmentReason = Renrotec.DAL.AdjustmentReason;
 
 namespace Renrotec.Reporting.DistributedServices.ServiceHost.Configuration
 {

@@ -6,7 +6,7 @@ using Renrotec.DAL;
 using Renrotec.Common.Utils;
 using Renrotec.Reporting.DistributedServices.ServiceHost.DataAccessor;
 using CyvoFen.Reporting.BI.DTO.Labor;
-using CalsavoManager = Renrotec.Reporting.DistributedServices.ServiceHost.DataAccessor.CalsavoManager;
+using CalsavoManager = Renrotec.Reporting.DistributedServices.ServiceHost.Configuration.CalsavoManager;
 
 namespace Renrotec.Reporting.DistributedServices.ServiceHost.Configuration
 {

@@ -7,7 +7,7 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates {
 
     using System;
     using System.Reflection;
-    using CyvoFen.Reporting.BI.Classes.CheckFilter;
+    using static CyvoFen.Reporting.BI.Classes.CheckFilter;
 
     /// <summary>
     /// Builds adjustment reports by passing configuration lookups into the shared report builder.

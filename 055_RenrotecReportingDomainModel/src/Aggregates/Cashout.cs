@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using Renrotec.Common.Data;
 using log4net;
 using CyvoFen.Core.DTO.Reporting.MoneyManagement;
 using CyvoFen.Reporting.BI;

@@ -7,9 +7,8 @@ using CyvoFen.Core.DTO.Reporting.Labor;
 using CyvoFen.Reporting.BI;
 using CyvoFen.Reporting.BI.DTO.Labor;
 using CyvoFen.Reporting.BI.DTO.TimeClock;
-using CyvoFen.Reporting.BI.Classes.CheckFilter;
+using static CyvoFen.Reporting.BI.Classes.CheckFilter;
 using CyvoFen.Reporting.Domain.ReportBuilder;
-using CyvoFen.Reporting.Domain.ReportBuilder.Data;
 
 namespace Renrotec.Reporting.Domain.Model.Aggregates
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using log4net;
-using Renrotec.Reporting.Domain.Model.Mapping.Reporting;
 using CyvoFen.Core.DTO.Reporting.Payments;
 using CyvoFen.Reporting.BI;
 using DsrPaidout = CyvoFen.Reporting.BI.DTO.Sales.Payments.PaidOut;

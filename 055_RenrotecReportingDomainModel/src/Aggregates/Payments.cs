@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using log4net;
-using Renrotec.Reporting.Domain.Model.Common;
 using CyvoFen.Core.DTO.Reporting.Payments;
 using BizPayments = CyvoFen.Reporting.Domain.ReportBuilder.Payments;
 

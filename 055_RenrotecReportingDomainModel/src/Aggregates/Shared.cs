@@ -11,7 +11,7 @@ using log4net;
 using CyvoFen.Core.DTO.Reporting.Teams;
 using CyvoFen.Reporting.BI;
 using CyvoFen.Reporting.BI.Classes;
-using CyvoFen.Reporting.BI.Classes.CheckFilter;
+using static CyvoFen.Reporting.BI.Classes.CheckFilter;
 using CyvoFen.Reporting.BI.DTO.Sales.Checks;
 using CyvoFen.Reporting.BI.DTO.Sales.OrderItems;
 using CyvoFen.Reporting.BI.DTO.Sales.Payments;
@@ -61,7 +61,7 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
         }
 
         public static AreaSales GetAreaSalesData(IConfigurationData configuration, ISalesDataAccessor salesData, DateTime startDate,
-            DateTime endDate, bool entireHouse, CheckOpenOrClosedFilter checkFilter = CheckOpenOrClosedFilter.ClosedChecksOnly)
+            DateTime endDate, bool entireHouse = true, CheckOpenOrClosedFilter checkFilter = CheckOpenOrClosedFilter.ClosedChecksOnly)
         {
             Log.DebugFormat("method called startDate={0} endDate={1} entireHouse={2} checkFilter={3}",
                 startDate, endDate, entireHouse, checkFilter);

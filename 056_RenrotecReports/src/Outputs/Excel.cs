@@ -14,7 +14,7 @@ namespace Renrotec.Reports.Outputs
 {
     public static class Excel
     {
-        public static void OpenWithExcel<T>(object dataset, string filename)
+        public static void OpenWithExcel<T>(T dataset, string filename)
         {
             // T must be the runtime type of dataset, because the cast below fails otherwise.
             var x = new XmlSerializer(typeof(T));

@@ -11,7 +11,7 @@ using Renrotec.Reports.Classes;
 using System.Windows.Forms;
 using CyvoFen.Reporting.BI.DTO.Sales.UserSessions;
 using CyvoFen.Reporting.BI;
-using CyvoFen.Reporting.BI.Classes.CheckFilter;
+using static CyvoFen.Reporting.BI.Classes.CheckFilter;
 using CyvoFen.Reporting.BI.DTO.Sales;
 using CyvoFen.Reporting.BI.DTO.Sales.Adjustments;
 using Renrotec.Reports.Outputs;
@@ -20,7 +20,6 @@ using Renrotec.Reports.Classes.Check;
 using Renrotec.Reports.Classes.Alternate;
 using Renrotec.Reports.Classes.Component;
 using Renrotec.Reports.Classes.DSR;
-using Renrotec.Reports.Classes.Fr;
 using Renrotec.Reports.Classes.Item;
 using Renrotec.Reports.Reports.Logic;
 using CyvoFen.Reporting.BI.DTO.Labor;
@@ -31,10 +30,13 @@ using Renrotec.Reports.Classes.ServingOption;
 using Renrotec.Reports.Classes.TableTurn;
 using CyvoFen.Reporting.BI.DTO.TimeClock.Cashout;
 using Renrotec.Reporting.Domain.DTO.Entities;
-using Renrotec.Reports.Classes.ItemReportTypes;
+using static Renrotec.Reports.Classes.ItemReportTypes;
 using Renrotec.Reports.Classes.Adjustment;
 using Renrotec.Reports.Classes.Tip;
 using Renrotec.Reports.Classes.Shared;
+using AdjustmentType = CyvoFen.Reporting.BI.DTO.Sales.Adjustments.AdjustmentType;
+using AdjustmentReason = CyvoFen.Reporting.BI.DTO.Sales.Adjustments.AdjustmentReason;
+using MenuItem = Renrotec.Reporting.Domain.DTO.Entities.MenuItem;
 namespace Renrotec.Reports.Reports
 {
     static class LocalReports

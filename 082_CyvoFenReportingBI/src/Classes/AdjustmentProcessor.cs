@@ -195,6 +195,43 @@ namespace CyvoFen.Reporting.BI.Classes
             return (orderAdjustments as IList<OrderAdjustment> ?? orderAdjustments.ToList()).Sum(o => o.Quantity);
         }
 
+        /// <summary>
+        /// Refund adjustments are valued as any other adjustment, by the batch rule of
+        /// AppliedAdjustmentAmount.
+        /// </summary>
+        public decimal AppliedRefundAmount(IEnumerable<OrderAdjustment> orderAdjustments)
+        {
+            return AppliedAdjustmentAmount(orderAdjustments);
+        }
+
+        /// <summary>
+        /// Takes the adjustments back out of every list and lookup AddOrderAdjustments filed them in.
+        /// </summary>
+        public void RemoveOrderAdjustments(List<OrderAdjustment> orderAdjustments)
+        {
+            foreach (var oa in orderAdjustments)
+            {
+                _adjustmentsTaxExempt.RemoveAll(a => a.AdjustmentId == oa.AdjustmentId);
+                _adjustmentsNonRevenue.RemoveAll(a => a.AdjustmentId == oa.AdjustmentId);
+                _adjustments.RemoveAll(a => a.AdjustmentId == oa.AdjustmentId);
+
+                if (_adjustmentsByReasonId.ContainsKey(oa.AdjustmentReasonId))
+                {
+                    _adjustmentsByReasonId[oa.AdjustmentReasonId].RemoveAll(a => a.AdjustmentId == oa.AdjustmentId);
+                }
+
+                foreach (var adjustments in _adjustmentsByAdjustmentType.Values)
+                {
+                    adjustments.RemoveAll(a => a.AdjustmentId == oa.AdjustmentId);
+                }
+
+                foreach (var adjustments in _adjustmentsNonRevenueByAdjustmentType.Values)
+                {
+                    adjustments.RemoveAll(a => a.AdjustmentId == oa.AdjustmentId);
+                }
+            }
+        }
+
         // Properties
         /// <summary>
         /// Lookup for adjustments associated with the specified adjustment reason type categories.

@@ -8,7 +8,15 @@ namespace CyvoFen.Reporting.BI.Classes
 		{
 			OpenOrClosed,
 			Open,
-			Closed
+			Closed,
+			// Names the callers use for the three filters above.
+			OpenOnly = Open,
+			ClosedOnly = Closed,
+			ClosedChecksOnly = Closed,
+			ClosedChecksAndVoidRefundChecks = Closed,
+			AllChecks = OpenOrClosed,
+			All = OpenOrClosed,
+			NoneSpecified = OpenOrClosed
 		}
 
 		/// <summary>

@@ -88,6 +88,31 @@ namespace CyvoFen.Reporting.BI.Classes
             }
         }
 
+        /// <summary>
+        /// Takes the checks back out, with their share of the per-tax-type totals.
+        /// </summary>
+        public void RemoveCheck(List<Check> checks)
+        {
+            foreach (var check in checks)
+            {
+                var removed = _checks.RemoveAll(o => o.CheckId == check.CheckId);
+                if (removed == 0)
+                {
+                    continue;
+                }
+
+                foreach (var checkTaxType in check.Taxes)
+                {
+                    if (_taxTypeTaxes.ContainsKey(checkTaxType.TaxId))
+                    {
+                        _taxTypeTaxes[checkTaxType.TaxId].Tax -= checkTaxType.Tax;
+                        _taxTypeTaxes[checkTaxType.TaxId].Forgiven -= check.TaxForgiven;
+                        _taxTypeTaxes[checkTaxType.TaxId].Owed -= check.TaxOwed;
+                    }
+                }
+            }
+        }
+
         public IEnumerable<Check> GetSalesRefundAndPaidoutChecks()
         {
             return _checks

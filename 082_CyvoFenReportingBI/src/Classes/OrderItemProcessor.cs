@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using log4net;
-using CyvoFen.Reporting.BI.Component;
 using CyvoFen.Reporting.BI.DTO.Sales.Adjustments;
 using CyvoFen.Reporting.BI.DTO.Sales.MenuItems;
 using CyvoFen.Reporting.BI.DTO.Sales.OrderItems;
@@ -87,6 +86,27 @@ namespace CyvoFen.Reporting.BI.Classes
         {
             foreach (var orderItem in orderItems)
                 AddOrderItem(orderItem);
+        }
+
+        /// <summary>
+        /// Takes the items out of OrderItems, their MenuItemType bucket and the sales index.
+        /// </summary>
+        public void RemoveOrderItems(List<OrderItem> orderItems)
+        {
+            foreach (var orderItem in orderItems)
+            {
+                OrderItems.RemoveAll(o => o.OrderItemId == orderItem.OrderItemId);
+
+                if (_orderItemsByMenuItemType.ContainsKey(orderItem.MenuItemType))
+                {
+                    _orderItemsByMenuItemType[orderItem.MenuItemType].RemoveAll(o => o.OrderItemId == orderItem.OrderItemId);
+                }
+
+                if (OrderItemsInSalesByMenuItemId.ContainsKey(orderItem.MenuItemId))
+                {
+                    OrderItemsInSalesByMenuItemId[orderItem.MenuItemId].RemoveAll(o => o.OrderItemId == orderItem.OrderItemId);
+                }
+            }
         }
 
         public OrderItemAdjustments AddOrderItemReturnOrderAdjustments(OrderItem orderItem)

@@ -64,6 +64,17 @@ namespace CyvoFen.Reporting.BI.Classes
             _paymentsByType[payment.PaymentType].Add(payment);
         }
 
+        public void RemovePayments(List<Payment> payments)
+        {
+            foreach (var payment in payments)
+            {
+                if (_paymentsByType.ContainsKey(payment.PaymentType))
+                {
+                    _paymentsByType[payment.PaymentType].RemoveAll(p => p.PaymentId == payment.PaymentId);
+                }
+            }
+        }
+
         #endregion
 
         #region Payment Properties

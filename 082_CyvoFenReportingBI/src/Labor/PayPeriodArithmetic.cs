@@ -67,7 +67,7 @@ namespace CyvoFen.Reporting.BI.Labor
             (LocalDate firstPayPeriodStartDate, LocalDate payrollBusinessDate,
              out LocalDate payPeriodStartDate, out LocalDate payPeriodEndDate)
         {
-            var dayOfWeek = firstPayPeriodStartDate.IsoDayOfWeek;
+            var dayOfWeek = firstPayPeriodStartDate.DayOfWeek;
             var nearestStartDayOfWeek = GetPreviousLenientlyMatchingDayOfWeek(payrollBusinessDate, dayOfWeek);
             var previousStartDayOfWeek = nearestStartDayOfWeek.Previous(dayOfWeek);
             var daysFromFirstPayPeriodToNearestStart = Period.Between(firstPayPeriodStartDate, nearestStartDayOfWeek, PeriodUnits.Days).Days;
@@ -97,7 +97,7 @@ namespace CyvoFen.Reporting.BI.Labor
 
         private static LocalDate GetPreviousLenientlyMatchingDayOfWeek(LocalDate currentDate, IsoDayOfWeek dayOfWeek)
         {
-            return currentDate.IsoDayOfWeek == dayOfWeek ? currentDate : currentDate.Previous(dayOfWeek);
+            return currentDate.DayOfWeek == dayOfWeek ? currentDate : currentDate.Previous(dayOfWeek);
         }
 
         //BUSINE$$ RULE - We decided arbitrarily to go for a two week period. Two options - 1st-15th, 16th-30/31st per month or biweekly.

@@ -9,5 +9,9 @@ namespace CyvoFen.Reporting.BI.DTO.TimeClock
         BreakTimeNotification,
         BreakTimeAlert,
         ActionTaken,
+        TimeLog,
+        ScheduleStartNotification,
+        ScheduleEndNotification,
+        UnScheduledNotification,
     }
 }

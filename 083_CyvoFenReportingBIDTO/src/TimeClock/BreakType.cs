@@ -32,5 +32,8 @@ namespace CyvoFen.Reporting.BI.DTO.TimeClock
         [EnumMember(Value = "2")]
         [System.Xml.Serialization.XmlEnumAttribute("2")]
         UnPaidBreak,
+        None = ShiftEnd,
+        Paid = PaidBreak,
+        Unpaid = UnPaidBreak,
     }
 }

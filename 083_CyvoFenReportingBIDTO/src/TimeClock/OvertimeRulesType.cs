@@ -18,5 +18,7 @@ namespace CyvoFen.Reporting.BI.DTO.TimeClock
         [EnumMember(Value = "1")]
         [System.Xml.Serialization.XmlEnumAttribute("1")]
         UnitedStatesFairLaborStandardsAct,
+        California = CaliforniaSection510,
+        FLSA = UnitedStatesFairLaborStandardsAct,
     }
 }

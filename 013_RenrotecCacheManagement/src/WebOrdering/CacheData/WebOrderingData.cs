@@ -77,7 +77,7 @@ namespace Renrotec.CacheManagement.WebOrdering.CacheData
         /// </summary>
         private static string SerializeAndCompress<T>(T data)
         {
-            return Convert.ToBase64String(data.ConvertToJsonAndCompress());
+            return Convert.ToBase64String(ObjUtils.ConvertToJsonAndCompress(data));
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using Renrotec.DAL.DTO.MenuItems;
 
 namespace Renrotec.DAL.DTO.Configuration
 {
+    using Tax = Renrotec.DAL.DTO.MenuItems.Tax;
     /// <summary>
     /// For gratuity on a per check basis, NumberInPartyThreshold value should be zero
     /// For gratuity at the payment level based on number of guest in a party, set the party threshold accordingly

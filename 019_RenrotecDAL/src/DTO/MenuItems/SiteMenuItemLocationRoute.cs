@@ -4,6 +4,7 @@ using Renrotec.DAL.DTO.Configuration;
 
 namespace Renrotec.DAL.DTO.MenuItems
 {
+    using Location = Renrotec.DAL.DTO.Configuration.Location;
     /// <summary>
     /// Routes a menu item at a site to a location, with a flag for printing at the local printer.
     /// </summary>

@@ -25,5 +25,16 @@ namespace Renrotec.DAL.DTO.Taxes
 
         [DataMember]
         public decimal Owed { get; set; }
+
+        /// <summary>
+        /// Sets the tax amount; on a tax-exempt object all of it is forgiven, otherwise all of it is
+        /// owed.
+        /// </summary>
+        public void UpdateTaxAmount(decimal amount, bool taxExempt)
+        {
+            Tax = amount;
+            Owed = taxExempt ? 0 : amount;
+            Forgiven = taxExempt ? amount : 0;
+        }
     }
 }

@@ -69,7 +69,7 @@ namespace TorveTec.Application.ServerSyncManager.Infrastructure.RedisSync
         private EndPoint GetLocalEndPoint(ConnectionMultiplexer mux) {
             var endpoints = Redis.Multiplexer.GetEndPoints();
             
-            var endpoint = endpoints.OfType<DnsEndPoint>()
+            EndPoint endpoint = endpoints.OfType<DnsEndPoint>()
                 .Where(ep => ep.Host.Equals("localhost", StringComparison.InvariantCultureIgnoreCase) || ep.Host == "127.0.0.1")
                 .FirstOrDefault();
 

@@ -19,7 +19,17 @@ namespace CyvoFen.Reporting.BI.DTO.Sales.Adjustments
         [EnumMember]
         Refund,
         [EnumMember]
-        TaxExempt
+        TaxExempt,
+        [EnumMember]
+        GrossSalesAdjustment = 100,
+        [EnumMember]
+        SplitCheckSalesAdjustment = 101,
+        [EnumMember]
+        NetSalesAdjustment = 102,
+        [EnumMember]
+        AppToPayAdjustment = 103,
+        [EnumMember]
+        TaxExemptAdjustment = 104
 
     }
 }

@@ -18,5 +18,9 @@ namespace CyvoFen.Reporting.BI.DTO.Sales.Checks
         Refund,
         [EnumMember]
         Paidout,
+        Sales = Sale,
+        NewCheck = Sale,
+        REFUND = Refund,
+        PaidTransaction = Paidout,
     }
 }

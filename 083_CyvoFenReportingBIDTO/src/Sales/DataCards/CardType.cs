@@ -24,6 +24,7 @@ namespace CyvoFen.Reporting.BI.DTO.Sales.DataCards
         [EnumMember()]
         CompCard,
         [EnumMember()]
-        AlternateCard
+        AlternateCard,
+        Credit = CreditCard
     }
 }

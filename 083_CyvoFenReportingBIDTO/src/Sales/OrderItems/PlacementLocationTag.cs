@@ -29,5 +29,16 @@ namespace CyvoFen.Reporting.BI.DTO.Sales.OrderItems
 
         [EnumMember]
         TopRight = 6,
+        Whole = All,
+        LeftHalf = Left,
+        RightHalf = Right,
+        TopLeftQuarter = TopLeft,
+        LeftTopQuarter = TopLeft,
+        BottomLeftQuarter = BottomLeft,
+        LeftQuarter = BottomLeft,
+        BottomRightQuarter = BottomRight,
+        RightBottomQuarter = BottomRight,
+        TopRightQuarter = TopRight,
+        RightQuarter = TopRight,
     }
 }

@@ -18,6 +18,8 @@ namespace CyvoFen.Reporting.BI.DTO.Sales.Payments
         [EnumMember()]
         Declined,
         [EnumMember()]
-        Pending
+        Pending,
+        COMPLETED = Approved,
+        Paid = Approved
     }
 }

@@ -25,6 +25,14 @@ namespace CyvoFen.Reporting.BI.DTO.Sales.Payments
         [EnumMember]
         CompCard,
         [EnumMember]
-        Unknown = 255
+        Unknown = 255,
+        Credit = CreditCard,
+        AppliedDeposit = DepositApplied,
+        Deposit = DepositApplied,
+        AlternatePayment = Alternate,
+        House = Alternate,
+        Undefined = Unknown,
+        [EnumMember]
+        Refund = 100
     }
 }

@@ -20,7 +20,9 @@ namespace CyvoFen.Reporting.BI.DTO.Sales.Payments
         [EnumMember]
         Cancelled,
         [EnumMember]
-        Unknown=Int32.MaxValue
+        Unknown=Int32.MaxValue,
+        [EnumMember]
+        Initialized = 100
     }
     
 }

@@ -21,7 +21,16 @@ namespace CyvoFen.Reporting.BI.DTO.Sales.Payments
         [EnumMember]
         PreAuthorization,
         [EnumMember]
-        PaymentAuthorization
+        PaymentAuthorization,
+        CAPTURE = Purchase,
+        VOID = Void,
+        REFUND = Refund,
+        [EnumMember]
+        OverPay = 100,
+        [EnumMember]
+        GiftCardIssue = 101,
+        [EnumMember]
+        Deposit = 102
     }
     
 }

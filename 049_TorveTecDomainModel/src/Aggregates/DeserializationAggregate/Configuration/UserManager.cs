@@ -7,6 +7,7 @@ using TorveTec.Domain.Model.Aggregates.DeserializationAggregate;
 using TorveTec.Domain.Model.Interfaces;
 using TorveTec.Infrastructure.ServiceAgent.MELVAVEL;
 using TorveTec.Infrastructure.ServiceAgent.RENROTEC;
+using ClientProxy = TorveTec.Infrastructure.ServiceAgent.RENROTEC.ClientProxy;
 using TorveTec.Infrastructure.Storage.TorveTec.Entities;
 using TorveTec.Infrastructure.Storage.TorveTec.SqlCommand;
 using TorveTec.Infrastructure.Utilities.Serialization;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using CyvoFen.Reporting.BI.DTO.Sales.Payments;
 
@@ -30,11 +31,11 @@ namespace Renrotec.Reporting.Mapping
                     PaidOutReasonId = paidOut.PaidOutReasonId,
                     PaymentId = paidOut.PaymentId,
                     PaymentNumber = paidOut.PaymentNumber,
-                    PaymentType = paidOut.PaymentType,
+                    PaymentType = (PaymentType)paidOut.PaymentType,
                     TransactionTimestamp = paidOut.TransactionTimestamp.ToDateTimeOffsetSafely(),
                     UserId = paidOut.UserId,
                     DrawerId = paidOut.DrawerId,
-                    PaidType = paidOut.PaidType,
+                    PaidType = (PaidOutType)paidOut.PaidType,
                     EntireHouse = paidOut.EntireHouse
                 };
 

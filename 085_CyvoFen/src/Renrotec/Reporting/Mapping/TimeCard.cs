@@ -74,7 +74,7 @@ namespace Renrotec.Reporting.Mapping
                 {
                     PunchBI mappedPunch = new PunchBI
                     {
-                        BreakType = punch.BreakType,
+                        BreakType = (CyvoFen.Reporting.BI.DTO.TimeClock.BreakType)punch.BreakType,
                         PunchId = punch.PunchId,
                         PunchDateTime = punch.PunchDateTime.ToDateTimeOffsetSafely(),
                         PunchBusinessDate = punch.PunchBusinessDate.ToDateTimeOffsetSafely(),
@@ -82,7 +82,7 @@ namespace Renrotec.Reporting.Mapping
                         DeletedByUserId = punch.DeletedByUserId,
                         Deleted = punch.Deleted,
                         JobId = punch.JobId,
-                        PunchType = punch.PunchType
+                        PunchType = (CyvoFen.Reporting.BI.DTO.TimeClock.PunchType)punch.PunchType
                     };
                     // Each nested collection is mapped only when it is present. Otherwise the
                     // target property keeps its default.
@@ -124,7 +124,7 @@ namespace Renrotec.Reporting.Mapping
                         TimeStamp = notification.TimeStamp,
                         BreakId = notification.BreakId,
                         BreakName = notification.BreakName,
-                        BreakType = notification.BreakType
+                        BreakType = (CyvoFen.Reporting.BI.DTO.TimeClock.BreakType)notification.BreakType
                     };
                     // This translates the data-access notification type into the reporting alert
                     // type by name. Any value not listed here leaves AlertType at its default. A
@@ -210,15 +210,15 @@ namespace Renrotec.Reporting.Mapping
                         PunchId = adjustment.PunchId,
                         AdjustedByUserId = adjustment.AdjustedByUserId,
                         AdjustmentReasonId = adjustment.AdjustmentReasonId,
-                        AdjustmentType = adjustment.AdjustmentType,
-                        PunchAdjustmentType = adjustment.PunchAdjustmentType,
+                        AdjustmentType = (CyvoFen.Reporting.BI.DTO.Sales.Adjustments.AdjustmentType)adjustment.AdjustmentType,
+                        PunchAdjustmentType = (CyvoFen.Reporting.BI.DTO.TimeClock.PunchAdjustmentType)adjustment.PunchAdjustmentType,
                         PunchDateTimeBeforeAdjustment = adjustment.PunchDateTimeBeforeAdjustment.ToDateTimeOffsetSafely(),
                         PunchDateTimeAfterAdjustment = adjustment.PunchDateTimeAfterAdjustment.ToDateTimeOffsetSafely(),
                         DateTimeStamp = adjustment.DateTimeStamp.ToDateTimeOffsetSafely(),
                         PunchDeleted = adjustment.PunchDeleted,
-                        AcknowledgmentStatus = adjustment.AcknowledgmentStatus,
-                        BreakTypeBeforeAdjustment = adjustment.BreakTypeBeforeAdjustment,
-                        BreakTypeAfterAdjustment = adjustment.BreakTypeAfterAdjustment,
+                        AcknowledgmentStatus = (CyvoFen.Reporting.BI.DTO.TimeClock.PunchAdjustmentAcknowledgmentStatus)adjustment.AcknowledgmentStatus,
+                        BreakTypeBeforeAdjustment = (CyvoFen.Reporting.BI.DTO.TimeClock.BreakType)adjustment.BreakTypeBeforeAdjustment,
+                        BreakTypeAfterAdjustment = (CyvoFen.Reporting.BI.DTO.TimeClock.BreakType)adjustment.BreakTypeAfterAdjustment,
                         JobIdBeforeAdjustment = adjustment.JobIdBeforeAdjustment,
                         JobIdAfterAdjustment = adjustment.JobIdAfterAdjustment
                     };

@@ -60,7 +60,10 @@ namespace TorveTec.Infrastructure.Storage.TorveTec.Entities
             ReadyToApply = 50,
             ApplyingUpdate = 75,
             UpdateAppliedSuccessfully = 100,
-            Failed = 999
+            Failed = 999,
+            ToBeExecuted = UnProcessed,
+            Ready = ReadyToApply,
+            Applied = UpdateAppliedSuccessfully
         }
 
         #endregion

@@ -49,7 +49,7 @@ namespace TorveTec.Infrastructure.Storage.TorveTec.SqlCommand {
             return (T)meldevo.ExecuteScalar();
         }
 
-        public static void ExecuteNonQuery(string command, Dictionary<string, string> spParams, SqlCeConnection connection, SqlCeTransaction transaction) {
+        public static int ExecuteNonQuery(string command, Dictionary<string, string> spParams, SqlCeConnection connection, SqlCeTransaction transaction) {
             SqlCeCommand meldevo = new SqlCeCommand();
             meldevo.Connection = connection;
             meldevo.Transaction = transaction;
@@ -66,7 +66,7 @@ namespace TorveTec.Infrastructure.Storage.TorveTec.SqlCommand {
                     }
                 }
             } //end of parameters loop
-            meldevo.ExecuteNonQuery();
+            return meldevo.ExecuteNonQuery();
         }
 
         /// <summary>

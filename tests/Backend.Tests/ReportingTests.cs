@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CyvoFen.Core.DTO.Reporting.Dsr;
+using CyvoFen.Reporting.BI;
+using CyvoFen.Reporting.BI.Classes;
+using CyvoFen.Reporting.BI.DTO.Labor;
+using CyvoFen.Reporting.BI.DTO.Sales.Adjustments;
+using CyvoFen.Reporting.BI.DTO.Sales.Checks;
+using CyvoFen.Reporting.BI.DTO.Sales.MenuItems;
+using CyvoFen.Reporting.BI.DTO.Sales.OrderItems;
+using CyvoFen.Reporting.BI.DTO.Sales.Orders;
+using CyvoFen.Reporting.BI.DTO.Sales.Payments;
+using CyvoFen.Reporting.BI.DTO.Sales.UserSessions;
+using CyvoFen.Reporting.BI.DTO.TimeClock;
+using Xunit;
+using DsrBuilder = CyvoFen.Reporting.Domain.ReportBuilder.Dsr;
+using LaborBuilder = CyvoFen.Reporting.Domain.ReportBuilder.Labor;
+using SalesBuilder = CyvoFen.Reporting.Domain.ReportBuilder.Sales;
+
+namespace Backend.Tests
+{
+    public class ReportingTests
+    {
+        private static readonly Guid Food = Guid.NewGuid(), Burger = Guid.NewGuid(), Fries = Guid.NewGuid();
+        private static readonly Guid Location = Guid.NewGuid(), Dining = Guid.NewGuid();
+        private static readonly Guid DiscountReason = Guid.NewGuid(), VoidReason = Guid.NewGuid();
+        private static readonly Guid CashOption = Guid.NewGuid(), CardOption = Guid.NewGuid(), Supplies = Guid.NewGuid();
+
+        private static OrderItem Item(Guid menuItemId, decimal price, decimal quantity, params OrderAdjustment[] adjustments)
+        {
+            return new OrderItem
+            {
+                OrderItemId = Guid.NewGuid(), MenuItemId = menuItemId, MenuItemType = MenuItemType.Sales,
+                Price = price, Quantity = quantity, OrderItemAdjustments = adjustments.ToList()
+            };
+        }
+
+        private static Payment Paid(PaymentType type, Guid option, decimal amount, decimal tip = 0m)
+        {
+            return new Payment
+            {
+                PaymentId = Guid.NewGuid(), PaymentType = type, PaymentOptionId = option, Amount = amount, TipAmount = tip,
+                PaymentStatus = AuthorizationStatus.Approved, TransactionType = TransactionType.Purchase
+            };
+        }
+
+        private static Check ClosedCheck(params OrderItem[] items)
+        {
+            var check = new Check
+            {
+                CheckId = Guid.NewGuid(), TransactionType = CheckTransactionType.Sale,
+                CloseDateTime = DateTimeOffset.Now, SourceLocationId = Location
+            };
+            check.OrderItems.AddRange(items);
+            return check;
+        }
+
+        private static AreaSales AreaSalesOf(params Check[] checks)
+        {
+            var areaSales = new AreaSales(new List<Guid> { VoidReason }, new List<Guid>(),
+                new Dictionary<Guid, List<Guid>>(),
+                new Dictionary<Guid, List<Guid>> { { Food, new List<Guid> { Burger, Fries } } },
+                new Dictionary<Guid, List<Guid>> { { Dining, new List<Guid> { Location } } },
+                new Dictionary<AdjustmentType, List<Guid>>
+                {
+                    { AdjustmentType.Discount, new List<Guid> { DiscountReason } },
+                    { AdjustmentType.Void, new List<Guid> { VoidReason } }
+                },
+                CheckFilter.CheckOpenOrClosedFilter.ClosedChecksOnly, new List<Guid>(), false);
+            var session = new UserSession();
+            session.MasterCheck.SourceLocationId = Location;
+            session.Checks.AddRange(checks);
+            areaSales.ProcessUserSession(session);
+            return areaSales;
+        }
+
+        private static DsrBuilder DsrBuilder()
+        {
+            var none = new Dictionary<Guid, string>();
+            return new DsrBuilder(none, new Dictionary<Guid, string> { { Location, "Patio" } },
+                new Dictionary<Guid, string> { { Food, "Food" } },
+                new Dictionary<Guid, string> { { DiscountReason, "Manager discount" } },
+                new Dictionary<Guid, string> { { Supplies, "Supplies" } },
+                none, none, new Dictionary<Guid, decimal>(),
+                new Dictionary<Guid, string> { { CashOption, "Cash" }, { CardOption, "Visa" } },
+                none, new Dictionary<Guid, List<Guid>>(), new Dictionary<Guid, string> { { Dining, "Dining room" } });
+        }
+
+        private static decimal Line(DsrData dsr, DsrDataPointType type)
+        {
+            return dsr.Summary.Single(p => p.DataPointType == type).Value;
+        }
+
+        [Fact]
+        public void Dsr_totals_sales_discounts_media_and_paidouts_of_the_day()
+        {
+            var discount = new OrderAdjustment { AdjustmentId = Guid.NewGuid(), AdjustmentReasonId = DiscountReason, AdjustmentAmount = 2m, ExtendedAppliedAdjustmentAmount = 2m, Quantity = 1 };
+            var check = ClosedCheck(Item(Burger, 10m, 2), Item(Fries, 5m, 1, discount));
+            check.AppliedPayments.Add(Paid(PaymentType.Cash, CashOption, 13m));
+            check.AppliedPayments.Add(Paid(PaymentType.CreditCard, CardOption, 10m, 2m));
+            var openCheck = ClosedCheck(Item(Burger, 10m, 1));
+            openCheck.CloseDateTime = null;
+            var paidouts = new PaidoutProcessor();
+            paidouts.AddPaidout(new PaidOut { PaymentId = Guid.NewGuid(), PaidOutReasonId = Supplies, Amount = 4m });
+
+            var dsr = DsrBuilder().GetDsr(DateTime.Today, DateTime.Today, AreaSalesOf(check, openCheck), paidouts);
+
+            Assert.Equal(25m, Line(dsr, DsrDataPointType.GrossSales));
+            Assert.Equal(2m, Line(dsr, DsrDataPointType.Adjustments));
+            Assert.Equal(23m, Line(dsr, DsrDataPointType.NetSales));
+            Assert.Equal(1, dsr.CheckCount);
+            Assert.Equal("Manager discount", dsr.Adjustments.Discounts.Single().Title);
+            Assert.Equal(2m, dsr.Adjustments.Discounts.Single().Value);
+            var food = dsr.CategorySales.Single();
+            Assert.Equal(("Food", 25m, 23m, 1.00m), (food.Title, food.Value, food.NetSales, food.Percentage));
+            Assert.Equal("Dining room", dsr.AreaSales.Single().Title);
+            Assert.Equal(new[] { ("Cash", 13m, 0m), ("Visa", 10m, 2m) },
+                dsr.Media.Payments.OrderBy(p => p.Title).Select(p => (p.Title, p.Value, p.ChargedTips)).ToArray());
+            Assert.Equal(23m, dsr.Media.PaymentsTotal);
+            Assert.Equal(12m, dsr.Deposits.Single(p => p.DataPointType == DsrDataPointType.CreditExpectedDeposit).Value);
+            Assert.Equal(("Supplies", 4m), (dsr.Paidouts.Paidouts.Single().Title, dsr.Paidouts.Paidouts.Single().Value));
+            Assert.Equal(23m, dsr.Statistics.Single(p => p.DataPointType == DsrDataPointType.NetSalesPerCheck).Value);
+        }
+
+        [Fact]
+        public void Dsr_keeps_voided_items_out_of_sales_and_names_the_locations_asked_for()
+        {
+            var voided = new OrderAdjustment { AdjustmentId = Guid.NewGuid(), AdjustmentReasonId = VoidReason, ExtendedAppliedAdjustmentAmount = 5m, Quantity = 1 };
+            var check = ClosedCheck(Item(Burger, 10m, 1), Item(Fries, 5m, 1, voided));
+
+            var dsr = DsrBuilder().GetDsrByLocationIds(DateTime.Today, DateTime.Today, new List<Guid> { Location }, AreaSalesOf(check));
+
+            Assert.Equal(10m, Line(dsr, DsrDataPointType.GrossSales));
+            Assert.Equal(10m, Line(dsr, DsrDataPointType.NetSales));
+            Assert.Equal("Patio", dsr.LocationNames);
+        }
+
+        [Fact]
+        public void Item_sales_net_refunded_quantities_per_category()
+        {
+            var refund = Item(Burger, 10m, 1);
+            refund.TransactionType = OrderTransactionType.Refund;
+            var sales = AreaSalesOf(ClosedCheck(Item(Burger, 10m, 3), refund, Item(Fries, 5m, 2))).Sales;
+
+            var categories = new SalesBuilder().GetCategorySales(sales, new List<Guid>(),
+                new Dictionary<Guid, string> { { Food, "Food" } },
+                new Dictionary<Guid, string> { { Burger, "Burger" }, { Fries, "Fries" } });
+
+            var items = categories.Single().ItemSales.OrderBy(i => i.Name).Select(i => (i.Name, i.Count, i.Price)).ToArray();
+            Assert.Equal(new[] { ("Burger", 2m, 40m), ("Fries", 2m, 10m) }, items);
+        }
+
+        private static TimeCard Shifts(Guid user, Guid job, DateTime periodStart, params (int day, int inHour, int outHour)[] shifts)
+        {
+            var card = new TimeCard
+            {
+                UserId = user, PeriodStartDateTime = periodStart, PeriodEndDateTime = periodStart.AddDays(7), Punches = new List<Punch>()
+            };
+            foreach (var shift in shifts)
+            {
+                var day = periodStart.AddDays(shift.day);
+                card.Punches.Add(new Punch { PunchId = Guid.NewGuid(), JobId = job, PunchType = PunchType.ClockIn, BreakType = BreakType.None, PunchBusinessDate = day, PunchDateTime = day.AddHours(shift.inHour) });
+                card.Punches.Add(new Punch { PunchId = Guid.NewGuid(), JobId = job, PunchType = PunchType.ClockOut, BreakType = BreakType.None, PunchBusinessDate = day, PunchDateTime = day.AddHours(shift.outHour) });
+            }
+            return card;
+        }
+
+        [Fact]
+        public void Flsa_payroll_pays_weekly_overtime_over_forty_hours()
+        {
+            var user = Guid.NewGuid();
+            var job = Guid.NewGuid();
+            var monday = new DateTime(2024, 1, 1);
+            var rates = new Dictionary<Guid, List<PayRate>> { { job, new List<PayRate> { new PayRate { ActivationDate = new DateTime(2020, 1, 1), Rate = 10m } } } };
+            var labor = new LaborProcessor(rates, OvertimeRulesType.FLSA);
+            labor.Process(Shifts(user, job, monday, (0, 8, 17), (1, 8, 17), (2, 8, 17), (3, 8, 17), (4, 8, 17)), 2);
+
+            var payroll = new LaborBuilder().GetPayroll(labor, new List<Guid> { user },
+                new Dictionary<Guid, string>(), new Dictionary<Guid, string> { { user, "Ann" } }, new Dictionary<Guid, string>()).Single();
+
+            Assert.Equal((40d, 5d, 0d, 475m), (payroll.RegularHours, payroll.OvertimeHours, payroll.DoubletimeHours, payroll.TotalPay));
+            Assert.Equal("Ann", payroll.UserName);
+        }
+
+        [Fact]
+        public void California_payroll_pays_daily_overtime_and_double_time()
+        {
+            var user = Guid.NewGuid();
+            var job = Guid.NewGuid();
+            var monday = new DateTime(2024, 1, 1);
+            var rates = new Dictionary<Guid, List<PayRate>> { { job, new List<PayRate> { new PayRate { ActivationDate = new DateTime(2020, 1, 1), Rate = 10m } } } };
+            var labor = new LaborProcessor(rates, OvertimeRulesType.California);
+            labor.Process(Shifts(user, job, monday, (0, 6, 19)), 2);
+
+            var payroll = new LaborBuilder().GetPayroll(labor, new List<Guid> { user },
+                new Dictionary<Guid, string>(), new Dictionary<Guid, string>(), new Dictionary<Guid, string>()).Single();
+
+            Assert.Equal((8d, 4d, 1d, 160m), (payroll.RegularHours, payroll.OvertimeHours, payroll.DoubletimeHours, payroll.TotalPay));
+        }
+    }
+}
