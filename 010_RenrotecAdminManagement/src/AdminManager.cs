@@ -23,6 +23,7 @@ using log4net;
 using System.Reflection;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
+using Permissions = Renrotec.DAL.DTO.Permissions;
 
 namespace Renrotec.AdminManagement
 {

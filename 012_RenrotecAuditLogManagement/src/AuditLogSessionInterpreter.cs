@@ -1017,7 +1017,7 @@ namespace Renrotec.AuditLogManagement
                                 {
                                     UserId = new Guid(data.UserId + ""),
                                     UserName = userName,
-                                    Action = orderItem.MenuItemType == MenuItemType.ComboMenuItem
+                                    Action = orderItem.MenuItemType == DAL.DTO.MenuItemType.ComboMenuItem
                                         ? "Combo Added to Check"
                                         : orderItem.IsChildItem
                                             ? "Combo Added to Check"

@@ -15,5 +15,6 @@ namespace Renrotec.DAL
         public string Name { get; set; }
         public int ComPort { get; set; }
         public bool Disabled { get; set; }
+        public virtual ICollection<Device> Devices { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.Vault;
+using TransactionType = Renrotec.DAL.DTO.Vault.TransactionType;
 
 namespace Renrotec.PaymentProcessor
 {

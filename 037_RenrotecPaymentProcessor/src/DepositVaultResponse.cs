@@ -1,6 +1,7 @@
 using System;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.Vault;
+using TransactionType = Renrotec.DAL.DTO.Vault.TransactionType;
 using System.Runtime.Serialization;
 
 namespace Renrotec.PaymentProcessor

@@ -4,7 +4,6 @@ using Renrotec.Common.Exceptions;
 using Renrotec.Common.Utilities;
 using Renrotec.DAL;
 using Renrotec.DAL.DTO.Configuration;
-using Renrotec.DAL.DTO.LookUps;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.PaymentProcessor.Adapter;
 using Renrotec.PaymentProcessor.Adapter.Alternate;

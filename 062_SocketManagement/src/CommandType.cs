@@ -1,29 +1,32 @@
 using System.Xml.Serialization;
 using System;
 
-[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
-[System.SerializableAttribute()]
-public enum CommandType {
+namespace Renrotec.SocketManagement.Schema
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    public enum CommandType {
     
-    SoftwareUpdate,
+        SoftwareUpdate,
     
-    AssistanceRequest,
+        AssistanceRequest,
     
-    LockDevice,
+        LockDevice,
     
-    SessionChanged,
+        SessionChanged,
 
-    ApplicationReload,
+        ApplicationReload,
 
-    OSReboot,
+        OSReboot,
     
-    DataUpdate,
+        DataUpdate,
     
-    HealthCheck,
+        HealthCheck,
 
-    OrderStatus,
+        OrderStatus,
 
-    DeviceMode,
+        DeviceMode,
 
-    PaymentStatus
+        PaymentStatus
+    }
 }

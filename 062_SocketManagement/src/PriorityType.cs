@@ -1,11 +1,14 @@
 using System.Xml.Serialization;
 using System;
 
-[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
-[System.SerializableAttribute()]
-public enum PriorityType {
+namespace Renrotec.SocketManagement.Schema
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    public enum PriorityType {
     
-    High,
+        High,
     
-    Low,
+        Low,
+    }
 }

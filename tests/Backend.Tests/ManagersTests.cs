@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Renrotec.DAL.DTO.Audit;
+using Renrotec.DAL;
+using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.FileUpdateQueue;
+using Renrotec.PricingEngine;
 using Renrotec.TransactionManagement;
 using Xunit;
 
@@ -47,6 +50,45 @@ namespace Backend.Tests
             Assert.Equal(42, header.CheckNumber);
             Assert.Equal("Payment Applied", header.AuditLogSessionDetails.Single().Action);
             Assert.Equal(12.5m, header.AuditLogSessionDetails.Single().Amount);
+        }
+
+        [Fact]
+        public void PricingManager_PricesAnOrderItemFromBaseHalfComponentAndPercentServingOption()
+        {
+            var menu = new InMemoryMenu();
+            var menuItem = new MenuItem { MenuItemId = Guid.NewGuid() };
+            menuItem.PricingLevelJunctions.Add(new PricingLevelJunction { PricingLevel = new PricingLevel { Price = 8.00 } });
+            menu.MenuItems[menuItem.MenuItemId] = menuItem;
+            var cheese = new Component { ComponentId = Guid.NewGuid(), ComponentCategoryId = Guid.NewGuid(), PricingLevelJunctions = new List<PricingLevelJunction>
+            {
+                new PricingLevelJunction { PricingLevel = new PricingLevel { Layer = 1, Price = 1.00 } },
+                new PricingLevelJunction { PricingLevel = new PricingLevel { Layer = 2, Price = 1.50 } }
+            } };
+            menu.Components[cheese.ComponentId] = cheese;
+            var large = new ServingOption { ServingOptionId = Guid.NewGuid(), ChangeMenuItemTotalPriceByPct = 0.10 };
+            menu.ServingOptions[large.ServingOptionId] = large;
+
+            var orderItem = new OrderItem { MenuId = Guid.NewGuid(), MenuItemId = menuItem.MenuItemId };
+            orderItem.Components.Add(new OrderItemComponent { ComponentId = cheese.ComponentId, PlacementLocation = PlacementLocationTag.Left });
+            orderItem.ServingOptions.Add(new OrderItemServingOption { ServingOptionId = large.ServingOptionId });
+
+            var priced = new PricingManager(menu, menu, menu).PriceByOrderItem(orderItem);
+
+            // Half of the one-layer cheese price, then 10% on the whole subtotal.
+            Assert.Equal(0.50m, priced.Components.Single().Price);
+            Assert.Equal(9.35m, priced.Price);
+        }
+
+        private class InMemoryMenu : IMenuItemDal, IComponentDal, IServingOptionDal
+        {
+            public readonly Dictionary<Guid, MenuItem> MenuItems = new Dictionary<Guid, MenuItem>();
+            public readonly Dictionary<Guid, Component> Components = new Dictionary<Guid, Component>();
+            public readonly Dictionary<Guid, ServingOption> ServingOptions = new Dictionary<Guid, ServingOption>();
+
+            public MenuItem SelectRecordById(Guid id) => MenuItems[id];
+            public MenuItem GetSiteMenuItem(Guid menuItemId, Guid siteId) => MenuItems[menuItemId];
+            Component IComponentDal.SelectRecordById(Guid id) => Components[id];
+            ServingOption IServingOptionDal.SelectRecordById(Guid id) => ServingOptions[id];
         }
     }
 }

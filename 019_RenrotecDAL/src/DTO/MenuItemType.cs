@@ -170,6 +170,9 @@ namespace Renrotec.DAL.DTO
     Value = 37,
     [EnumMember(Value = "38")]
     [XmlEnum(Name = "38")]
-    Simple = 38
+    Simple = 38,
+    [EnumMember(Value = "39")]
+    [XmlEnum(Name = "39")]
+    ComboMenuItem = 39
   }
 }

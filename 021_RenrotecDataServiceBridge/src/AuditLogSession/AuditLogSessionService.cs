@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 using Renrotec.DataService.ServiceBus.Data;
-using Renrotec.DataService.ServiceBus.Data.WebService;
 using log4net;
 using Renrotec.Common.Utils;
 

@@ -1,6 +1,5 @@
 using System.ServiceModel;
 using Renrotec.DataService.ServiceBus.Data;
-using Renrotec.DataService.ServiceBus.Data.WebService;
 
 namespace Renrotec.DataService.Bridge.AuditLogSession
 {

@@ -9,6 +9,8 @@ namespace Renrotec.DataService.ServiceBus.Data.Paidout
     public enum PaidoutDataCommandType
     {
         [EnumMember]
-        SendPaidout
+        SendPaidout,
+
+        PaidOut = SendPaidout
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Renrotec.DAL;
 using Renrotec.DAL.DTO.TimeClock;
+using User = Renrotec.DAL.User;
 
 namespace Renrotec.TimeClockManagement.DTO
 {

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using CyvoFen.Framework.Azure.Redis.Contracts;
-using CyvoFen.Framework.Core.Exceptions;
 using CyvoFen.Framework.Core.Extensions;
 using CyvoFen.Framework.Core.Serialization.Contracts;
 

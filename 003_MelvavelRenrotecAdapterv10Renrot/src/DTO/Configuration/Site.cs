@@ -6,7 +6,6 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Configuration
     using System.ComponentModel.DataAnnotations.Schema;
 
     using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuItems;
-    using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Types;
 
     /// <summary>
     /// Root of the site-data package, holding address, business hours, settings, devices, users and

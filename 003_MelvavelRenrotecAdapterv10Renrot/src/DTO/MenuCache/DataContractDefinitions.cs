@@ -167,7 +167,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache
         public PricingOverrides PricingOverrides { get; set; }
 
         [DataMember]
-        public MenuItems MenuItems { get; set; }
+        public Composite.MenuItems MenuItems { get; set; }
         [DataMember]
         public Courses Courses { get; set; }
         [DataMember]

@@ -1,7 +1,6 @@
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Pricing
 {
     using System;
-    using MELVAVEL.DataIntegration.Common.Base;
 
     /// <summary>
     /// Reason for an adjustment; IsPercentage tells whether DefaultAmount is a percentage or an

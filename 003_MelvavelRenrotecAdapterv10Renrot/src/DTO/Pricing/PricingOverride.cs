@@ -1,6 +1,5 @@
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Pricing
 {
-    using MELVAVEL.DataIntegration.Common.Base;
     using System.Collections.Generic;
     using System;
     using System.ComponentModel.DataAnnotations;

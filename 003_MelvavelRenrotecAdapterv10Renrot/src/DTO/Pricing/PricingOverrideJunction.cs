@@ -2,8 +2,6 @@ using System;
 using Renrotec.Integration.Attributes;
 
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuItems;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Orders;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Queue;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Pricing
 {

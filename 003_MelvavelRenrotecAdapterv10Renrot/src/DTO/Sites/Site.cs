@@ -3,7 +3,6 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Sites
     using System;
     using System.Collections.Generic;
 
-    using MELVAVEL.DataIntegration.Common.Base;
 
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;

@@ -30,5 +30,16 @@ namespace Renrotec.DAL.DTO.TimeClock
         /// Same value as ShiftEnd: the punch starts or ends no break.
         /// </summary>
         None = ShiftEnd,
+
+        /// <summary>
+        /// Same value as ShiftEnd: a working (non-break) punch.
+        /// </summary>
+        Work = ShiftEnd,
+
+        UnpaidBreak = UnPaidBreak,
+
+        Paid = PaidBreak,
+
+        Unpaid = UnPaidBreak,
     }
 }

@@ -18,5 +18,9 @@ namespace Renrotec.DAL.DTO.TimeClock
         [EnumMember(Value = "1")]
         [XmlEnum("1")]
         ClockOut,
+
+        In = ClockIn,
+
+        Out = ClockOut,
     }
 }

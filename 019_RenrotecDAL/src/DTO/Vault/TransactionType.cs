@@ -14,6 +14,9 @@ namespace Renrotec.DAL.DTO.Vault
         [EnumMember] Debit = 1,
         [EnumMember] Void = 2,
         [EnumMember]
-        VoidTransaction = 3
+        VoidTransaction = 3,
+        [EnumMember] CreditVault = 4,
+        [EnumMember] DebitVault = 5,
+        [EnumMember] Preauth = 6
     }
 }

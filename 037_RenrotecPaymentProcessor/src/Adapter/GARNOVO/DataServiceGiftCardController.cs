@@ -6,7 +6,6 @@ using System.ServiceModel;
 using AutoMapper;
 using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO.Configuration;
-using Renrotec.DAL.DTO.CreditCards;
 using Renrotec.DAL.DTO.Customer;
 using Renrotec.DAL.DTO.DataCards.GiftCards;
 using Renrotec.DAL.DTO.Payments;

@@ -3,7 +3,6 @@ namespace Renrotec.PaymentProcessor.Adapter.GARNOVO {
     using System.Globalization;
     using System.Threading.Tasks;
     using Common.Utils;
-    using DAL.DTO.Orders;
     using DAL.DTO.Payments;
     using Renrotec.PaymentManagement.Enum;
     using Renrotec.PaymentManagement.Objects;

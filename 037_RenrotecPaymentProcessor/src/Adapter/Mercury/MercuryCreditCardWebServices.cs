@@ -371,5 +371,20 @@ namespace Renrotec.PaymentProcessor.Adapter.Mercury
         #endregion private
 
         #endregion ICreditCardWebServices
+
+        public CreditCardVaultResponse SaveCreditCard(Payment pmt)
+        {
+            throw new NotSupportedException();
+        }
+
+        public CreditCardVaultResponse DeleteCreditCard(Payment pmt)
+        {
+            throw new NotSupportedException();
+        }
+
+        public CreditCardPaymentResponse SaleFromCardOnFile(Payment request)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.PaymentManagement.Manager;
 
 namespace Renrotec.PaymentProcessor.Adapter.Mercury
 {

@@ -1,4 +1,3 @@
-using CyvoFen.OrderEntry.CalculationEngine.Helpers;
 
 namespace Renrotec.PaymentProcessor.Adapter.Mercury
 {

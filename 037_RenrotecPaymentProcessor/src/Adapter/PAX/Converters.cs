@@ -3,11 +3,8 @@ namespace Renrotec.PaymentProcessor.Adapter.PAX
     using System;
     using System.Collections.Concurrent;
     using System.ComponentModel;
-    using DAL.DTO.Configuration.PaymentOptions;
     using Common.Exceptions;
     using PaymentManagement.Enum;
-    using PaymentManagement.Objects.PaxS300;
-    using PaymentProcessor.Exceptions;
 
     /// <summary>
     /// Numeric values are sent to and read from the terminal as codes, so members must keep their

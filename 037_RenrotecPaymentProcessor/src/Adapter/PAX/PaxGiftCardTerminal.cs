@@ -1,5 +1,3 @@
-using Renrotec.Common.Configuration.Settings;
-using Renrotec.Common.Enumerations.Application.MasterFile;
 using Renrotec.Common.Utils;
 using Renrotec.DAL.DTO.DataCards.GiftCards;
 using Renrotec.DAL.DTO.Interface;

@@ -2,14 +2,9 @@ using PaygatewayNET;
 using System;
 using System.Security.Cryptography.X509Certificates;
 using RestSharp;
-using Renrotec.DAL.DTO.Members;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.Models.Enums;
 using Renrotec.DAL.Models;
 using log4net;
-using Renrotec.PaymentManagement.Interface;
-using Renrotec.DAL.ExceptionHandling;
-using Renrotec.DAL.ExceptionHandling.Exceptions;
 using Renrotec.Common.Utilities;
 
 namespace Renrotec.PaymentProcessor.Adapter.PPI

@@ -12,7 +12,6 @@ using Renrotec.DAL.DTO.DataCards;
 using Renrotec.DAL.DTO.DataCards.GiftCards;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.Mapper.Payment;
-using Renrotec.PaymentProcessor.Adapter.PayWare;
 using Renrotec.PaymentProcessor.MercuryDSI;
 using log4net;
 using Paygateway;

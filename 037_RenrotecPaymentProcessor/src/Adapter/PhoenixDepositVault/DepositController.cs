@@ -2,6 +2,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PhoenixDepositVault
 {
     using DAL.DTO.Payments;
     using DAL.DTO.Vault;
+    using TransactionType = DAL.DTO.Vault.TransactionType;
     using VaultManagement;
     using Common.Session;
     using System;

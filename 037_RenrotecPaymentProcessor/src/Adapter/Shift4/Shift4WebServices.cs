@@ -368,5 +368,20 @@ namespace Renrotec.PaymentProcessor.Adapter.Shift4
         }
 
         #endregion private methods
+
+        public CreditCardVaultResponse SaveCreditCard(Payment pmt)
+        {
+            throw new NotSupportedException();
+        }
+
+        public CreditCardVaultResponse DeleteCreditCard(Payment pmt)
+        {
+            throw new NotSupportedException();
+        }
+
+        public CreditCardPaymentResponse SaleFromCardOnFile(Payment request)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -6,19 +6,14 @@ using System.Xml;
 using System.Xml.Serialization;
 using Renrotec.Common.Utils;
 using Renrotec.DAL.Configuration;
-using Renrotec.DAL.Constants;
 using Renrotec.DAL.DTO.DataCards.CreditCards;
 using Renrotec.DAL.DTO.DataCards.GiftCards;
-using Renrotec.DAL.DTO.Payments.Enums;
-using Renrotec.OE.PaymentProcessor.Adapter;
 using Renrotec.PaymentProcessor.Adapter.GARNOVO;
-using Renrotec.PaymentProcessor.Adapter.PaymentMethodsUtil;
 using Renrotec.PaymentProcessor.Adapter.Slipstream.Dto;
 using Renrotec.PaymentProcessor.Adapter.Slipstream.Extension;
 using Renrotec.PaymentProcessor.Adapter.Slipstream.Utils;
 using log4net;
 using CyvoFen.OrderEntry.PmsManagement;
-using Renrotec.PaymentProcessor.Factories;
 using Renrotec.DAL.DTO.Payments;
 
 namespace Renrotec.PaymentProcessor.Adapter.Slipstream

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Renrotec.Common.Constants;
 using Renrotec.DAL.DTO.Payments;
 
 namespace Renrotec.PaymentProcessor.Adapter.TSYS

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Renrotec.PaymentManagement.Objects;
-using Renrotec.PaymentProcessor.Adapter.TSYS.Messages.Response;
 using log4net;
 
 namespace Renrotec.PaymentProcessor.Adapter.TSYS

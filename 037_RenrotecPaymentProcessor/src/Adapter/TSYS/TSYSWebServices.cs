@@ -354,5 +354,19 @@ namespace Renrotec.PaymentProcessor.Adapter.TSYS
 
         private static readonly ILog Log = LogManager.GetLogger("TSYS");
 
+        public CreditCardVaultResponse SaveCreditCard(Payment pmt)
+        {
+            throw new NotSupportedException();
+        }
+
+        public CreditCardVaultResponse DeleteCreditCard(Payment pmt)
+        {
+            throw new NotSupportedException();
+        }
+
+        public CreditCardPaymentResponse SaleFromCardOnFile(Payment request)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

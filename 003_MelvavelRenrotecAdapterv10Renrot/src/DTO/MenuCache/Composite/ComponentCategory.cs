@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Melvavel.RenrotecDataAdapter_v_1_0.Common;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite
 {

@@ -1,5 +1,4 @@
 using System;
-using Melvavel.RenrotecDataAdapter_v_1_0.Common;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite
 {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 
+using Course = Renrotec.WinApi.DTO.MenuCache.Composite.Course;
+
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite
 {
     [Serializable()]

@@ -3,7 +3,6 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Comp
     using System;
     using System.Collections.Generic;
     using System.Runtime.Serialization;
-    using MELVAVEL.DataIntegration.Common.Interfaces;
 
     /// <summary>
     /// Wrapper for a list of tags, exposed through ICompositeEntity.

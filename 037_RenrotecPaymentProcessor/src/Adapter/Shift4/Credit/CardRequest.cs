@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.PaymentProcessor.Adapter.Shift4.Models.Request;
 
 namespace Renrotec.PaymentProcessor.Adapter.Shift4.Credit
 {
