@@ -1,4 +1,6 @@
 namespace DataExporter.TimeClockService {
+    using Renrotec.DAL.DTO.TimeClock;
+    using Renrotec.WebServices.Data;
     using System;
     
     

@@ -73,7 +73,7 @@ namespace Renrotec.GuestEngine.GuestManagement
             switch (guestMgmt)
             {
                 case GUEST_MGMT_QSR: //  "QSR"
-                    tableMgmt = TableManagement.Instance;
+                    tableMgmt = QSRAdapter.TableManagement.Instance;
                     break;
                 case GUEST_MGMT_SIM: //  "GuestManagementSimulator"
                 default:

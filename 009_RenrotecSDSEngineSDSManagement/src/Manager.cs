@@ -18,7 +18,7 @@ namespace Renrotec.SDSEngine.SDSManagement
                 // Messages are sent only when legacy SDS messages are enabled, except the
                 // PizzaTrackerNoItemFound code, which always goes through; anything else is
                 // silently dropped.
-                if (ApplicationSettings.EnableLegacySDSMessages || shortDescription == ApplicationMessage.ApplicationMessageCode.PizzaTrackerNoItemFound.ToString())
+                if (ApplicationSettings.EnableLegacySDSMessages || shortDescription == DAL.Mapper.ApplicationMessage.ApplicationMessageCode.PizzaTrackerNoItemFound.ToString())
                 {
                     serviceDisplaySystem.SendMessage(shortDescription, sdsMessageText, tableId, areaExternalCode);
                 }

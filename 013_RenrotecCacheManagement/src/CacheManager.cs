@@ -1112,7 +1112,7 @@ namespace Renrotec.CacheManagement
                     // ALL.
                     if (cacheType == CacheMemberType.UsersCache)
                     {
-                        /*CACHE-TMP*/ //Renrotec.ServiceAgent.RenrotecReporting.ClientProxy.RefreshReportingDatabase();
+                        Renrotec.ServiceAgent.RenrotecReporting.ClientProxy.RefreshReportingDatabase();
                     }
 
                     if (hasErrorInNewCache)

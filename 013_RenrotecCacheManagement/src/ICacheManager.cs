@@ -20,7 +20,7 @@ using Renrotec.DAL.DTO.Teams;
 using Renrotec.DAL.DTO.TimeClock;
 using Renrotec.DAL.DTO.UnavailableItems;
 using Renrotec.DAL.Localization;
-//CACHE-TMP using Renrotec.ServiceAgent.RenrotecReporting;
+using Renrotec.ServiceAgent.RenrotecReporting;
 using Renrotec.ServiceAgent.TorveTec;
 using System.Linq;
 using System.Reactive.Subjects;

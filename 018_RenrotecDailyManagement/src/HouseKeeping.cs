@@ -291,7 +291,7 @@ namespace Renrotec.DailyManagement
             return punchData?.Punch;
         }
 
-        private void SendMissingCashouts(IEnumerable<Cashout> cashouts, DateTime businessDate)
+        private void SendMissingCashouts(IEnumerable<Renrotec.DAL.DTO.MoneyManagement.Cashout> cashouts, DateTime businessDate)
         {
             if (MsmqRepository.GetRetryCashoutCount() > UNSYNCED_DATA_LIMIT)
             {

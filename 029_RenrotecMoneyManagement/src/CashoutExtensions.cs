@@ -1,18 +1,11 @@
 using System;
 using System;
 using Renrotec.DAL.EntityFramework;
-using Renrotec.MoneyManagement.Interfaces;
 using System.Transactions;
 using Renrotec.DAL;
-using Renrotec.TransactionManagement.Interfaces;
 using Renrotec.Common;
 using Renrotec.Common.Utilities;
 using Renrotec.TransactionManagement;
-using Renrotec.DrawerManagement.Interfaces;
-using Renrotec.SessionManagement.Interfaces;
-using Renrotec.DAL.Enumerations;
-using Renrotec.MessageManagement.Interfaces;
-using Renrotec.MessageManagement;
 namespace Renrotec.MoneyManagement
 {
     /// <summary>

@@ -15,7 +15,6 @@ using Renrotec.DAL.DTO.TimeClock;
 using Renrotec.DAL.EntityFramework;
 using Renrotec.DAL.EntityFramework.LocalDatabase;
 using Renrotec.DrawerManagement;
-using Renrotec.MessageManagement;
 using Renrotec.MoneyManagement.CashedoutCheck;
 using Renrotec.Reporting.Application.Interface;
 using Renrotec.SessionManagement;
@@ -29,6 +28,7 @@ using CyvoFen.Core.DTO.Reporting.Payments;
 using CyvoFen.Core.DTO.Reporting.Sales;
 using CyvoFen.Core.DTO.Reporting.Shared;
 using Cashout = Renrotec.DAL.DTO.MoneyManagement.Cashout;
+using Punch = Renrotec.DAL.DTO.TimeClock.Punch;
 
 namespace Renrotec.MoneyManagement
 {
@@ -206,7 +206,7 @@ namespace Renrotec.MoneyManagement
                 // NonCashedOutChecks adds a team session once per matching check, so the same
                 // session can be sent more than once.
                 sessions.ToList()
-                    .ForEach(s => MessageManagement.DataServiceBus.Send(serverId, RenrotecEvent.CheckpadCashedoutWithUserSessionQueue, s));
+                    .ForEach(s => DataService.Agent.DataServiceBus.Send(serverId, RenrotecEvent.CheckpadCashedoutWithUserSessionQueue, s));
 
                 DataServiceBus.SendCashoutCommand(cashout);
 

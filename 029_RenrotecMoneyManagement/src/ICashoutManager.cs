@@ -187,6 +187,6 @@ namespace Renrotec.MoneyManagement
 		/// <summary>
 		/// Returns the cashout records of the DAL type for the given business date.
 		/// </summary>
-		IEnumerable<DAL.Cashout> GetCashOuts(DateTime businessdate);
+		IEnumerable<DAL::Cashout> GetCashOuts(DateTime businessdate);
 	}
 }

@@ -3,7 +3,6 @@ using System;
 using DAL = Renrotec.DAL.DTO.MoneyManagement;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.TimeClock;
-using CyvoFen.Core.DTO.Messaging;
 #endregion
 
 namespace Renrotec.MoneyManagement

@@ -9,7 +9,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using Renrotec.Common;
 using Renrotec.Common.Utils;
-using Resource = Renrotec.NotificationManagement.OfflineQueue.Resource;
 using log4net;
 
 namespace Renrotec.PaymentManagement.OfflineQueue

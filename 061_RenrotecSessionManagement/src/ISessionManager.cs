@@ -1,3 +1,7 @@
+using OrderType = Renrotec.DAL.DTO.OrderType;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
+using User = Renrotec.DAL.DTO.Roles.User;
+using Renrotec.DAL.Responses;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,5 @@
+using CyvoFen.Framework.Core;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,8 +15,6 @@ using Renrotec.Common.Topic;
 using Renrotec.CacheManagement;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Messages;
-using Renrotec.Common.Messages.Order;
-using Renrotec.Common.PubSub;
 using Renrotec.Common.Utils;
 using Renrotec.CacheManagement;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
@@ -28,12 +28,10 @@ using NodaTime;
 using Payment = Renrotec.DAL.DTO.Payments.Payment;
 using UserSession = Renrotec.Common.Session.UserSession;
 
-using Renrotec.OrderEntry.PaymentMethodManager;
 using Renrotec.Common.Exceptions.Resources;
 using System.Threading;
 using Unity;
 using CyvoFen.OrderEntry.CalculationEngine;
-using Renrotec.Common.Session.DataFlags;
 using Renrotec.TransactionManagement;
 
 

@@ -1,9 +1,8 @@
+using OrderType = Renrotec.DAL.DTO.OrderType;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ServiceModel;
-using Renrotec.Common.Auth;
-using Renrotec.Common.Configuration;
 using Renrotec.Common.Events;
 using Renrotec.Common.Session;
 using Renrotec.Common.Utilities;
@@ -11,7 +10,6 @@ using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.Mapper.Payment;
 using Renrotec.Common.Messages;
-using Renrotec.Common.Serialization;
 using Renrotec.Common.Topic;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
@@ -20,14 +18,12 @@ using Renrotec.TransactionManagement;
 using Renrotec.Common.Utils;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Table;
-using Renrotec.DAL.DTO.TaxEngine;
 using Renrotec.TaxEngine.Management;
 using CyvoFen.OrderEntry.CalculationEngine;
 using log4net;
 using System.Linq;
 using Renrotec.Common;
 using Renrotec.DAL;
-using Renrotec.DAL.Repository;
 
 namespace Renrotec.SessionManagement
 {
@@ -372,7 +368,7 @@ namespace Renrotec.SessionManagement
                     var orderItems = check.GetOrderItemList();
                     if (orderItems != null && orderItems.Count > 0)
                     {
-                        CheckChangedEventArgs evtArgs = new CheckChangedEventArgs(session, session.DeviceId, CheckChangedEventType.CheckLinked, orderItems)
+                        CheckChangedEventArgs evtArgs = new CheckChangedEventArgs(session, session.DeviceId, CheckChangedEventType.CheckLinked, orderItems.ToList())
                                                             {CheckId = check.CheckId};
                         OnCheckChanged(null, evtArgs);
                     }
@@ -617,7 +613,7 @@ namespace Renrotec.SessionManagement
                     var session = GetUserSession(sessionId);
                     if (session != null && ObjectStore.UpdateCheckItemOrderType(sessionId, checkId, items, type, _currentConfiguration, TaxEngineManager))
                     {
-                        this.OnCheckChanged(null, new CheckChangedEventArgs(session, deviceId, CheckChangedEventType.BatchAmended, items) { CheckId = checkId });
+                        this.OnCheckChanged(null, new CheckChangedEventArgs(session, deviceId, CheckChangedEventType.BatchAmended, session.GetCheckById(checkId).GetOrderItemList().Where(x => items.Contains(x.OrderItemId)).ToList()) { CheckId = checkId });
                         var check = session.GetCheckById(checkId);
                         if (check != null)
                         {

@@ -1,3 +1,7 @@
+using StockLevels = Renrotec.DAL.DTO.UnavailableItems.StockLevels;
+using Resources = Renrotec.Common.Exceptions.Resources;
+using OrderType = Renrotec.DAL.DTO.OrderType;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -135,13 +139,13 @@ namespace Renrotec.SessionManagement
                     session.RemoveCheck(check);
                 }
 
-                if (check.OrderType == OrderType.Unknown)
+                if (check.OrderType == OrderType.UNKNOWN)
                 {
                     // An unknown order type becomes EatIn only when the active destination type is
                     // negative or undefined in OrderType. Otherwise it stays Unknown, and the log
                     // line reports that unchanged value.
                     if (session.ActiveDestinationType < 0 || !Enum.IsDefined(typeof(OrderType), session.ActiveDestinationType))
-                        check.OrderType = OrderType.EatIn;
+                        check.OrderType = OrderType.DineIn;
                     Log.DebugFormat("Check {0} OrderType changed from UNKNOWN to {1}", check.CheckId, check.OrderType);
                 }
 

@@ -18,7 +18,6 @@ using Renrotec.Common.Topic;
 using Renrotec.Common.Utilities;
 using Renrotec.CacheManagement;
 using Renrotec.Common.Utils;
-using ItemLockType = Renrotec.Common.Session.ItemLockType;
 using UserSession = Renrotec.Common.Session.UserSession;
 using log4net;
 using Newtonsoft.Json;

@@ -1,3 +1,4 @@
+using OrderType = Renrotec.DAL.DTO.OrderType;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -636,7 +637,7 @@ namespace Renrotec.SessionManagement
 
             // The order type and handling are set before the session is moved, so the session no
             // longer shows in the normal lists.
-            session.MasterCheck.OrderType = OrderType.PREORDER;
+            session.MasterCheck.OrderType = OrderType.PreOrder;
 
             //set the session status to PreOrder so it will not appear in the lists.
             session.SessionHandling = UserSessionHandling.PRE_ORDER;

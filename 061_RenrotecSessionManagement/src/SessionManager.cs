@@ -1,3 +1,5 @@
+using Location = Renrotec.DAL.DTO.Configuration.Location;
+using AreaDayPartMenu = Renrotec.DAL.AreaDayPartMenu;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -6,7 +6,6 @@ using log4net.Appender;
 using log4net.Core;
 using log4net.Layout;
 using Renrotec.Common;
-using Renrotec.ConfigurationManagement.ConfigContainer;
 
 namespace Renrotec.TableManagement
 {

@@ -520,6 +520,38 @@ namespace Renrotec.TimeClockManagement
         }
 
         /// <summary>
+        /// The older form: the tip is looked up among the user's punches of the current pay period.
+        /// </summary>
+        [Obsolete("", true)]
+        public Tip AdjustTip(Guid userId, Guid tipId, decimal tipAmount, Guid requestedByUserId, Guid deviceId)
+        {
+            var punch = TimeCardManager.Instance.GetTimeCard(userId).Punches.FirstOrDefault(p => p.DeclaredTip != null && p.DeclaredTip.TipId == tipId);
+            if (punch == null)
+            {
+                throw new FaultException<RenrotecTimeClockCannotAdjustTipException>(new RenrotecTimeClockCannotAdjustTipException(CommonResource.timeclock_tip_not_declared), CommonResource.timeclock_tip_not_declared);
+            }
+            return AdjustPunchTip(punch.PunchId, tipId, tipAmount, requestedByUserId, deviceId);
+        }
+
+        /// <summary>
+        /// The older form, without an adjustment reason.
+        /// </summary>
+        [Obsolete()]
+        public Punch ChangePunchJob(Guid userId, Guid punchId, Guid jobId, Guid requestedByUserId, Guid deviceId)
+        {
+            return AdjustPunchJob(userId, punchId, Guid.Empty, jobId, requestedByUserId, deviceId);
+        }
+
+        /// <summary>
+        /// The older form, without an adjustment reason.
+        /// </summary>
+        [Obsolete()]
+        public Punch ChangePunchBreakType(Guid userId, Guid punchId, BreakType breakType, Guid requestedByUserId, Guid deviceId)
+        {
+            return AdjustPunchBreakType(userId, punchId, Guid.Empty, Guid.NewGuid(), breakType, requestedByUserId, deviceId);
+        }
+
+        /// <summary>
         /// Wraps ClockOutAtTime with server time.
         /// </summary>
         public TimeClockResponse ClockOut(Guid userId, BreakType breakType, Guid requestedByUserId, Guid deviceId, Guid jobId, decimal declaredTip, bool cashoutUser, bool overrideSchedule, Guid overrideScheduleByUserId, int breakId = 0)

@@ -1,3 +1,4 @@
+namespace CyvoFen.Communications.Scheduler.FileServer {
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
 [System.ServiceModel.ServiceContractAttribute(ConfigurationName="IFileServerService")]
 public interface IFileServerService
@@ -62,4 +63,5 @@ public interface IFileServerService
     [System.ServiceModel.FaultContractAttribute(typeof(CyvoFenFileServer.Exceptions.DifsDataErrorException), Action="http://tempuri.org/IFileServerService/GetPackageStatusDifsDataErrorExcept" +
         "ionFault", Name="DifsDataErrorException", Namespace="http://schemas.datacontract.org/2004/07/CyvoFenFileServer.Exceptions")]
     CyvoFenFileServer.Dao.Dto.PackageStatusDTO[] GetPackageStatus(System.Nullable<System.Guid> jobId, System.Nullable<System.Guid> packageId, System.Nullable<System.DateTime> minDate, System.Nullable<System.DateTime> maxDate);
+}
 }

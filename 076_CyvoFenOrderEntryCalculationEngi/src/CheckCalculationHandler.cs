@@ -17,6 +17,10 @@ using CyvoFen.Toolbox;
 
 namespace CyvoFen.OrderEntry.CalculationEngine
 {
+    using AdjustmentReason = Renrotec.DAL.DTO.AdjustmentReason;
+    using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+    using Gratuity = Renrotec.DAL.DTO.Configuration.Gratuity;
+
     public class CheckCalculationHandler
     {
         private readonly ILookup<AdjustmentReason> _adjustmentReasonLookup;

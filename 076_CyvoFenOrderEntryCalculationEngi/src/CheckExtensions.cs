@@ -5,7 +5,6 @@ using Renrotec.Common.Utilities;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
 using CyvoFen.OrderEntry.CalculationEngine;
-using CyvoFen.Toolbox.Math;
 
 namespace CyvoFen.OrderEntry.CalculationEngine
 {

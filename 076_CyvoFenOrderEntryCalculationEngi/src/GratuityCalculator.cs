@@ -1,7 +1,6 @@
 using System;
 using CyvoFen.Core.DTO.Data;
 using CyvoFen.OrderEntry.CalculationEngine;
-using CyvoFen.Toolbox.Math;
 
 namespace CyvoFen.OrderEntry.CalculationEngine
 {

@@ -48,6 +48,10 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     VoidReason = 16,
     [EnumMember]
-    PriceOverride = 17
+    PriceOverride = 17,
+    [EnumMember]
+    Exclude = 18,
+    [EnumMember]
+    Free = 19
   }
 }

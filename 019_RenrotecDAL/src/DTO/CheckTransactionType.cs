@@ -42,6 +42,8 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Void = 14,
     [EnumMember]
-    VoidCheck = 15
+    VoidCheck = 15,
+    [EnumMember]
+    NewCheck = Sale
   }
 }

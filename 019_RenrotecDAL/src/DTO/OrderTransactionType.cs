@@ -12,6 +12,8 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Deletion = 2,
     [EnumMember]
-    Return = 3
+    Return = 3,
+    [EnumMember]
+    Credit = 4
   }
 }

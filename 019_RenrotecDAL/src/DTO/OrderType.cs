@@ -43,6 +43,8 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Carryout = 7,
     [EnumMember]
-    Sales = 8
+    Sales = 8,
+    [EnumMember]
+    CommentOrder = 9
  }
 }

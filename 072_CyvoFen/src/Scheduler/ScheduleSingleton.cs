@@ -11,6 +11,7 @@ using System.Net;
 using System.IO;
 
 using CyvoFen.Scheduler.Exceptions;
+using CyvoFen.Communications.Scheduler.FileServer;
 
 namespace CyvoFen.Scheduler
 {
@@ -293,6 +294,7 @@ namespace CyvoFen.Scheduler
 
                             WebResponse resp = request.GetResponse();
                             log.InfoFormat("Executed call to provider. {0} ret:{1}", WSEndpointAddress, resp);
+                            resp.Close();
                             executed = true;
                         }
                         catch (Exception ex) {

@@ -38,6 +38,18 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
     public static class Checks
     {
         /// <summary>
+        /// The data-layer enums and the reporting enums number their members differently, so a
+        /// value is mapped by member name, and by number only where the reporting enum lacks the name.
+        /// </summary>
+        private static TEnum MapEnum<TEnum>(Enum value) where TEnum : struct
+        {
+            TEnum mapped;
+            return Enum.TryParse(value.ToString(), out mapped) && Enum.IsDefined(typeof(TEnum), mapped)
+                ? mapped
+                : (TEnum)Enum.ToObject(typeof(TEnum), Convert.ToInt64(value));
+        }
+
+        /// <summary>
         /// Maps a Collection of Renrotec Checks to a Collection of CyvoFen Checks.
         /// </summary>
         /// <param name="checks">The Renrotec Checks to map.</param>
@@ -55,7 +67,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
         /// </summary>
         /// <param name="check">The Renrotec Check to map.</param>
         /// <returns>The new CyvoFen Check.</returns>
-        public static Check MapCheck(Renrotec.DAL.DTO.Payments.Check check)
+        public static Check MapCheck(this Renrotec.DAL.DTO.Payments.Check check)
         {
             // Scalar fields are copied first. Every date field goes through ToDateTimeOffsetSafely
             // so that all reporting timestamps use the same conversion.
@@ -74,7 +86,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                     NumberInParty = check.NumberInParty,
                     OpenDateTime = check.OpenDateTime.ToDateTimeOffsetSafely(),
                     OrderPlacedDateTime = check.OrderPlacedDateTime.ToDateTimeOffsetSafely(),
-                    OrderType = check.OrderType,
+                    OrderType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Orders.OrderType>(check.OrderType),
                     ParentCheckId = check.ParentCheckId,
                     ParentUserSessionId = check.ParentUserSessionId,
                     PickupTime = check.PickupTime.ToDateTimeOffsetSafely(),
@@ -86,7 +98,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                     SubTotal = check.SubTotal,
                     SubmitToKitchenTime = check.SubmitToKitchenTime.ToDateTimeOffsetSafely(),
                     TaxTotal = check.TaxTotal,
-                    TransactionType = check.TransactionType,
+                    TransactionType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Checks.CheckTransactionType>(check.TransactionType),
                     Total = check.Total
                 };
 
@@ -232,16 +244,16 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                         IsTaxable = orderItem.IsTaxable,
                         TaxExempt = orderItem.TaxExempt,
                         IsZeroValue = orderItem.IsZeroValue,
-                        KitchenPriorityLevel = orderItem.KitchenPriorityLevel,
+                        KitchenPriorityLevel = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.OrderItems.KitchenPriority>(orderItem.KitchenPriorityLevel),
                         MenuId = orderItem.MenuId,
                         MenuItemCategoryId = orderItem.MenuItemCategoryId,
                         MenuItemId = orderItem.MenuItemId,
-                        MenuItemType = orderItem.MenuItemType,
+                        MenuItemType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.MenuItems.MenuItemType>(orderItem.MenuItemType),
                         MiscItemAmount = orderItem.MiscItemAmount,
                         NumberOfPlacements = orderItem.NumberOfPlacements,                        
                         OwnerId = orderItem.OwnerId,
                         OrderItemId = orderItem.OrderItemId,
-                        OrderType = orderItem.OrderType,
+                        OrderType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Orders.OrderType>(orderItem.OrderType),
                         OrderedBy = orderItem.OrderedBy,
                         OriginalMenuItemId = orderItem.OriginalMenuItemId,
                         ParentOrderItemId = orderItem.ParentOrderItemId,
@@ -253,7 +265,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                         SubmittedBy = orderItem.SubmittedBy,
                         Tax = orderItem.Tax,
                         TaxablePrice = orderItem.TaxablePrice,
-                        TransactionType = orderItem.TransactionType
+                        TransactionType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Orders.OrderTransactionType>(orderItem.TransactionType)
                     };
 
                 // Each nested collection or object is mapped only when present, so absent data
@@ -330,7 +342,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                             ComponentId = component.ComponentId,
                             Name = component.Name,
                             OrderItemComponentId = component.OrderItemComponentId,
-                            PlacementLocation = component.PlacementLocation,
+                            PlacementLocation = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.OrderItems.PlacementLocationTag>(component.PlacementLocation),
                             Price = component.Price,
                             PricingOverrideId = component.PricingOverrideId,
                             Tax = component.Tax,
@@ -444,8 +456,8 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                     TransactionDateTime = giftCardTransaction.TransactionDateTime.ToDateTimeOffsetSafely(),
                     TransactionId = giftCardTransaction.TransactionId,
                     TransactionNumber = giftCardTransaction.TransactionNumber,
-                    TransactionStatus = giftCardTransaction.TransactionStatus,
-                    TransactionType = giftCardTransaction.TransactionType
+                    TransactionStatus = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.DataCards.GiftCards.GiftCardTransactionState>(giftCardTransaction.TransactionStatus),
+                    TransactionType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.DataCards.GiftCards.GiftCardTransactionType>(giftCardTransaction.TransactionType)
                 };
             if (giftCardTransaction.GiftCardInfo != null)
             {
@@ -465,15 +477,15 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                 {
                     Balance = giftCard.Balance,
                     CardNumber = giftCard.CardNumber,
-                    CardStatus = giftCard.CardStatus,
-                    EnteredHow = giftCard.EnteredHow,
+                    CardStatus = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.DataCards.CardState>(giftCard.CardStatus),
+                    EnteredHow = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.DataCards.EntryType>(giftCard.EnteredHow),
                     ExpirationMonth = giftCard.ExpirationMonth,
                     ExpirationYear = giftCard.ExpirationYear,
                     GiftCardId = giftCard.GiftCardId,
                     PaymentOptionId = giftCard.PaymentOptionId,
                     PinCode = giftCard.PinCode,
                     ProgramExternalCode = giftCard.ProgramExternalCode,
-                    Type = giftCard.Type
+                    Type = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.DataCards.GiftCards.GiftCardType>(giftCard.Type)
                 };
             if (giftCard.CardSwipeInfo != null)
             {
@@ -499,7 +511,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                     pymentMapping.Amount = py.Amount;
                     pymentMapping.Notes = py.Notes;
                     pymentMapping.PaymentId = py.PaymentId;
-                    pymentMapping.PaymentType = py.PaymentType;
+                    pymentMapping.PaymentType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Payments.PaymentType>(py.PaymentType);
                     pymentMapping.TransactionTimestamp = py.TransactionTimestamp.ToDateTimeOffsetSafely();
                     pymentMapping.UserId = py.UserId;
                     pymentMapping.BusinessDate = py.BusinessDate.ToDateTimeOffsetSafely();
@@ -540,7 +552,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                     PaymentId = py.GetPaymentId(),
                     Amount = py.GetAmount(),
                     Notes = py.GetNotes(),                    
-                    PaymentType = py.GetPaymentType(),
+                    PaymentType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Payments.PaymentType>(py.GetPaymentType()),
                     TransactionTimestamp = py.TransactionTimestamp.ToDateTimeOffsetSafely(),
                     UserId = py.GetUserId(),
                     BusinessDate = py.BusinessDate.ToDateTimeOffsetSafely(),
@@ -554,16 +566,16 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                     InsertionOrder = py.InsertionOrder,
                     ParentPaymentId = py.ParentPaymentId,
                     PaymentOptionId = py.PaymentOptionId,
-                    PaymentStatus = py.PaymentStatus,
-                    PreviousTransactionStatus = py.PreviousTransactionStatus,
-                    ProcessedBy = py.ProcessedBy,
+                    PaymentStatus = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Payments.AuthorizationStatus>(py.PaymentStatus),
+                    PreviousTransactionStatus = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Payments.TransactionState>(py.PreviousTransactionStatus),
+                    ProcessedBy = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Payments.ProcessedByType>(py.ProcessedBy),
                     ReferenceCode = py.ReferenceCode,
                     SessionId = py.SessionId,
                     SequenceNumber = py.SequenceNumber,
                     Tender = py.Tender,
                     TipAmount = py.TipAmount,
-                    TransactionStatus = py.TransactionStatus,
-                    TransactionType = py.TransactionType,
+                    TransactionStatus = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Payments.TransactionState>(py.TransactionStatus),
+                    TransactionType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Payments.TransactionType>(py.TransactionType),
                     VaultReferenceId = py.VaultReferenceId,
                     Voided = py.Voided,
                     Offline = py.Offline
@@ -590,7 +602,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
             {
                 ApprovalCode = receiptInfo.ApprovalCode,
                 CheckId = receiptInfo.CheckId,
-                DestinationType = receiptInfo.DestinationType,
+                DestinationType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.Receipts.ReceiptDestinationType>(receiptInfo.DestinationType),
                 EmailAddress = receiptInfo.EmailAddress,
                 Memo = receiptInfo.Memo,
                 PaymentId = receiptInfo.PaymentId,
@@ -621,13 +633,13 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
                     CardNumber = cardDetails.CardNumber,
                     CardVerification = cardDetails.CardVerification,
                     City = cardDetails.City,
-                    EnteredHow = cardDetails.EnteredHow,
+                    EnteredHow = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.DataCards.EntryType>(cardDetails.EnteredHow),
                     Expiration = cardDetails.Expiration,
                     ExpirationMonth = cardDetails.ExpirationMonth,
                     ExpirationYear = cardDetails.ExpirationYear,
                     FirstName = cardDetails.FirstName,
                     LastName = cardDetails.LastName,
-                    PayCardType = cardDetails.PayCardType,
+                    PayCardType = MapEnum<CyvoFen.Reporting.BI.DTO.Sales.DataCards.CardType>(cardDetails.PayCardType),
                     SignatureImage = cardDetails.SignatureImage,
                     State = cardDetails.State,
                     ZipCode = cardDetails.ZipCode,

@@ -40,6 +40,52 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         OrphanRefund = 11,
         [EnumMember]
-        Refunded = 12
+        Refunded = 12,
+        [EnumMember]
+        Adjusted = 13,
+        [EnumMember]
+        Complete = 14,
+        [EnumMember]
+        Completed = 15,
+        [EnumMember]
+        CreditVaultFailed = 16,
+        [EnumMember]
+        CreditVaultSucceeded = 17,
+        [EnumMember]
+        DebitVaultFailed = 18,
+        [EnumMember]
+        DebitVaultSucceeded = 19,
+        [EnumMember]
+        Decline = 20,
+        [EnumMember]
+        Default = 21,
+        [EnumMember]
+        Denied = 22,
+        [EnumMember]
+        Done = 23,
+        [EnumMember]
+        DoneVoid = 24,
+        [EnumMember]
+        Error = 25,
+        [EnumMember]
+        Failed = 26,
+        [EnumMember]
+        Failure = 27,
+        [EnumMember]
+        InProcess = 28,
+        [EnumMember]
+        NotSet = 29,
+        [EnumMember]
+        NotStarted = 30,
+        [EnumMember]
+        Open = 31,
+        [EnumMember]
+        Processing = 32,
+        [EnumMember]
+        Submitted = 33,
+        [EnumMember]
+        Suspect = 34,
+        [EnumMember]
+        Void = 35
     }
 }

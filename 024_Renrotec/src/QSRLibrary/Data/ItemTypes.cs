@@ -14,6 +14,7 @@ namespace Renrotec.QSRLibrary.Data
         MixedItem = 4,   /* mixed parent ID - not used for output */
         SideItem = 5,    /* not used for output */
         Condiment = 6,   /* not used for output */
-        PizzaSection = 7
+        PizzaSection = 7,
+        Menu = FoodItem   /* a plain menu item (SDS message text), shown as a regular food item */
     }
 }

@@ -1,0 +1,7 @@
+namespace Renrotec.SDSEngine.Interfaces
+{
+    public interface IServiceDisplaySystemFactory
+    {
+        IServiceDisplaySystem GetServiceDisplaySystem();
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading.Tasks;
+using CyvoFen.Scheduler;
+using Xunit;
+
+namespace Backend.Tests
+{
+    public class SchedulerTests : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly string _callbackUri;
+        // The WCF service class, created per call by its host.
+        private readonly CyvoFen.Scheduler.Scheduler _scheduler = new CyvoFen.Scheduler.Scheduler();
+
+        public SchedulerTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _listener.Prefixes.Add("http://localhost:" + port + "/");
+            _listener.Start();
+            _callbackUri = "http://localhost:" + port + "/json/SubmitScheduledOrderToKitchen?sessionId={0}";
+        }
+
+        public void Dispose() => _listener.Close();
+
+        private Guid AddJobOneSecondAhead()
+        {
+            var at = DateTime.Now.AddSeconds(1);
+            return _scheduler.AddJobWithURI(at, at, ScheduleInterval.Secondly, 0, false, _callbackUri, Guid.NewGuid());
+        }
+
+        [Fact]
+        public void AddJobWithURI_PostsTheSessionIdToTheUriAtItsTime()
+        {
+            var jobId = AddJobOneSecondAhead();
+
+            var received = _listener.GetContextAsync();
+            Assert.True(received.Wait(TimeSpan.FromSeconds(10)), "no POST arrived");
+            var request = received.Result.Request;
+            string body;
+            using (var reader = new StreamReader(request.InputStream)) body = reader.ReadToEnd();
+            received.Result.Response.Close();
+
+            Assert.Equal("POST", request.HttpMethod);
+            Assert.Equal(jobId.ToString(), request.QueryString["sessionId"]);
+            Assert.Equal("{\"sessionId\":\"" + jobId + "\"}", body);
+        }
+
+        [Fact]
+        public void PausedJob_DoesNotFire_AndCancelRemovesIt()
+        {
+            var jobId = AddJobOneSecondAhead();
+            Assert.True(_scheduler.PauseJob(jobId));
+            Assert.Equal(ScheduleState.Paused, _scheduler.GetJobScheduleState(jobId));
+
+            var received = _listener.GetContextAsync();
+            Assert.False(received.Wait(TimeSpan.FromSeconds(3)), "a paused job fired");
+
+            Assert.True(_scheduler.CancelJob(jobId));
+            Assert.Equal(ScheduleState.NotFound, _scheduler.GetJobScheduleState(jobId));
+            Assert.ThrowsAny<FaultException>(() => _scheduler.GetJobInfo(jobId));
+        }
+
+        [Fact]
+        public void UnknownJobs_AreRefused()
+        {
+            var unknown = Guid.NewGuid();
+            Assert.False(_scheduler.PauseJob(unknown));
+            Assert.False(_scheduler.ResumeJob(unknown));
+            Assert.False(_scheduler.CancelJob(unknown));
+        }
+
+        [Fact]
+        public void AddJobWithURI_WithoutJobId_IsRefused()
+        {
+            var at = DateTime.Now.AddMinutes(1);
+            Assert.ThrowsAny<FaultException>(() => _scheduler.AddJobWithURI(at, at, ScheduleInterval.Secondly, 0, false, _callbackUri, Guid.Empty));
+        }
+
+        [Fact]
+        public void UpdateJob_KeepsTheJobsRestfulCallback()
+        {
+            var jobId = AddJobOneSecondAhead();
+            var later = DateTime.Now.AddMinutes(5);
+
+            _scheduler.UpdateJob(later, later, ScheduleInterval.Minutely, 0, false, _callbackUri, jobId);
+
+            var info = _scheduler.GetJobInfo(jobId);
+            Assert.Equal(EndPointCallBackType.Restful, info.EndPointCallBackType);
+            Assert.Equal(ScheduleInterval.Minutely, info.Interval);
+            Assert.True(_scheduler.CancelJob(jobId));
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Renrotec.Common.Session;
+using Renrotec.DAL.DTO.OrderItems;
+using Renrotec.SessionManagement;
+using Xunit;
+
+namespace Backend.Tests
+{
+    public class SessionTests
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        [Fact]
+        public void SessionWithOrderIsSavedByThePersistenceStrategyAndLoadedBack()
+        {
+            var strategyType = typeof(SessionManager).Assembly.GetType("PersistentData.PersistenceStrategy");
+            var folder = Path.Combine(Path.GetTempPath(), "sessions-" + Guid.NewGuid());
+            var strategy = Activator.CreateInstance(strategyType, Any, null, new object[] { Guid.NewGuid(), folder, 3 }, null);
+
+            var manager = SessionManager.CreateEmptySessionManagerForTesting(null);
+            var deviceId = Guid.NewGuid();
+            var session = UserSession.Create(deviceId, Guid.NewGuid(), Guid.NewGuid(), new NodaTime.LocalDate(2026, 12, 13), 1);
+            var store = typeof(SessionManager).GetField("_sessionStore", Any).GetValue(manager);
+            Assert.True((bool)store.GetType().GetMethod("Add").Invoke(store, new object[] { session }));
+
+            var added = manager.AddSuspenseListItem(session.SessionId, deviceId,
+                new[] { new OrderItem { DisplayName = "Burger", MenuItemId = Guid.NewGuid() } }, false).ToList();
+            strategyType.GetMethod("SavePeriodicFile").Invoke(strategy, new object[] { manager });
+
+            var args = new object[] { Guid.NewGuid(), null };
+            Assert.True((bool)strategyType.GetMethod("TryLoad").Invoke(strategy, args));
+            var loaded = ((SessionManager)args[1]).GetUserSession(session.SessionId);
+            Assert.NotNull(loaded);
+            Assert.Equal(added.Single().OrderItemId, loaded.Order.GetOrderItemList().Single().OrderItemId);
+        }
+
+        [Fact]
+        public void ParkedSessionComesBackParkedFromTheNewestFile()
+        {
+            var strategyType = typeof(SessionManager).Assembly.GetType("PersistentData.PersistenceStrategy");
+            var folder = Path.Combine(Path.GetTempPath(), "sessions-" + Guid.NewGuid());
+            var strategy = Activator.CreateInstance(strategyType, Any, null, new object[] { Guid.NewGuid(), folder, 2 }, null);
+
+            var manager = SessionManager.CreateEmptySessionManagerForTesting(null);
+            var session = UserSession.Create(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), new NodaTime.LocalDate(2026, 12, 13), 2);
+            var store = typeof(SessionManager).GetField("_sessionStore", Any).GetValue(manager);
+            store.GetType().GetMethod("Add").Invoke(store, new object[] { session });
+            strategyType.GetMethod("SavePeriodicFile").Invoke(strategy, new object[] { manager });
+            manager.ParkUserSession(session.SessionId);
+            System.Threading.Thread.Sleep(1100);
+            strategyType.GetMethod("SavePeriodicFile").Invoke(strategy, new object[] { manager });
+
+            var args = new object[] { Guid.NewGuid(), null };
+            Assert.True((bool)strategyType.GetMethod("TryLoad").Invoke(strategy, args));
+            var loaded = (SessionManager)args[1];
+            Assert.Null(loaded.GetUserSession(session.SessionId));
+            Assert.NotNull(loaded.GetParkedUserSession(session.SessionId));
+        }
+    }
+}
