@@ -110,15 +110,15 @@ namespace System.Data.SqlServerCe
                 throw new SqlCeException(ex.Message, ex);
             }
 
+            // An ambient System.Transactions transaction is not joined on open: under Mono, opening
+            // a WCF host or client leaves one open on the calling thread for good, and a connection
+            // joined to it would hold the database's write lock until the process ends.
             RegisterServerFunctions();
-
-            if (Transaction.Current != null)
-                EnlistTransaction(Transaction.Current);
         }
 
         /// <summary>
-        /// Joins an ambient System.Transactions transaction: a local transaction runs until the
-        /// ambient one commits or rolls back.
+        /// Joins a System.Transactions transaction when asked: a local transaction runs until it
+        /// commits or rolls back.
         /// </summary>
         public override void EnlistTransaction(Transaction transaction)
         {

@@ -29,6 +29,16 @@ namespace Renrotec.CacheManagement.DTO
         [EnumMember]
         ClosedExpiresNextNormalOpening,
         [EnumMember]
-        ClosedIndefinite
+        ClosedIndefinite,
+
+        // The names 010 and 070 use for the same states.
+        Auto = None,
+        DeTouched = None,
+        Open = OpenExpiresNextNormalClosing,
+        OpenOverrideClosed = OpenExpiresNextNormalClosing,
+        ForceOpen = OpenIndefinite,
+        Closed = ClosedExpiresNextNormalOpening,
+        CloseOverrideOpened = ClosedExpiresNextNormalOpening,
+        ForceClosed = ClosedIndefinite
     }
 }

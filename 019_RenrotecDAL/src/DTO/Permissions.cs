@@ -343,5 +343,38 @@ namespace Renrotec.DAL.DTO
     /// the POS ones.
     /// </summary>
     ConceptAdministrator = 2500,
+
+    // Permission code 64 under the name 010 uses.
+    OpenClose = AllowUserOpenClose,
+    // Further codes that 010 allows in training mode.
+    NotClockedInPOSTransactions = 100,
+    ClockOut,
+    TransferCheck,
+    ModifyPrices,
+    PrintChecks,
+    PerformDrops,
+    PerformPayouts,
+    HousePayouts,
+    ProgPayouts,
+    Drawers,
+    MachineJPClear,
+    PerformProgRefunds,
+    ProgressiveWinPickup,
+    ProgressiveMachineMove,
+    ProgressiveOverride,
+    ClockIn,
+    Offline,
+    ReportBugOrOpinion,
+    PlayerSignupTransactions,
+    SiteLock,
+    AttendantCall,
+    TransferTablePlayers,
+    Assistant,
+    ReissueCheck,
+    Logout,
+    PromosCanDoit,
+    ReprintReceipt,
+    TicketRedemption,
+    TableRating
   }
 }

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using MELVAVEL.DTOAdapter.CALSAVOModels;
+using Newtonsoft.Json;
+using Renrotec.CacheManagement;
+using Renrotec.Common.Utilities;
+using Renrotec.ConfigurationManagement;
+using Renrotec.DAL;
+using Renrotec.DAL.Connection;
+using Renrotec.DAL.DatabaseUpgrades;
+using Xunit;
+
+namespace Backend.Tests
+{
+    /// <summary>Prepares the configuration database and the cached file once and starts the cache on them.</summary>
+    public class StartedCache
+    {
+        public StartedCache()
+        {
+            CacheTests.PrepareDatabaseAndCachedFile();
+            CacheManager.Instance.Startup();
+        }
+    }
+
+    public class CacheTests : IClassFixture<StartedCache>
+    {
+        internal static readonly Guid UserId = Guid.NewGuid();
+        private static readonly Guid DeviceId = Guid.NewGuid();
+        private static readonly Guid RegistrationId = Guid.NewGuid();
+        private static readonly Guid PrinterId = Guid.NewGuid();
+        private static readonly Guid AreaId = Guid.NewGuid();
+        private static readonly Guid LocationId = Guid.NewGuid();
+
+        /// <summary>
+        /// The configuration database gets its default configurations and a registered device
+        /// through the DAL; the pushed CALSAVO snapshot is the cached file the cache starts from.
+        /// </summary>
+        internal static void PrepareDatabaseAndCachedFile()
+        {
+            File.Delete(ConfigurationDatabaseParameters.Instance.ConnectionString);
+            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+            using (var db = new RenrotecModelContainer())
+            {
+                var applicationType = new ApplicationType { ApplicationTypeId = Guid.NewGuid(), Name = "POS" };
+                db.ApplicationTypes.Add(applicationType);
+                db.ApplicationConfigurations.Add(new ApplicationConfiguration { ApplicationConfigurationId = Guid.NewGuid(), ApplicationTypeId = applicationType.ApplicationTypeId });
+                db.DeviceConfigurations.Add(new DeviceConfiguration { DeviceConfigurationId = Guid.NewGuid() });
+                db.ListenerTypes.Add(new ListenerType { ListenerTypeId = Guid.NewGuid(), Name = "Location" });
+                db.SaveChanges();
+            }
+            using (var dal = new DeviceDal())
+            {
+                dal.SetDeviceRegistrationId(DeviceId, RegistrationId);
+            }
+
+            var snapshot = new CALSAVO { PaymentOptionInActiveSites = new List<PaymentOptionInActiveSites>() };
+            snapshot.Devices.Add(new Devices { DeviceId = DeviceId, Name = "Till 1", PrinterId = PrinterId });
+            snapshot.Printers.Add(new Printers { PrinterId = PrinterId, Name = "Kitchen" });
+            snapshot.Areas.Add(new Areas { AreaId = AreaId, Name = "Patio" });
+            snapshot.Locations.Add(new Locations { LocationId = LocationId, AreaId = AreaId, Name = "Table 7", IsActive = true });
+            snapshot.Users.Add(new Users { UserId = UserId, UserName = "ann", FullName = "Ann Server", KeyCode = "4321" });
+            FileCache.Save(FileCache.CacheType.CALSAVOJsonData, Convert.ToBase64String(ObjUtils.ConvertToJsonAndCompressNewtonsoft(snapshot)));
+        }
+
+        [Fact]
+        public void Startup_FromDatabaseAndCachedFile_ServesConfiguration()
+        {
+            var configuration = new ConfigurationManager();
+
+            Assert.Equal("Table 7", configuration.GetLocationById(LocationId).Name);
+            Assert.Equal("Kitchen", configuration.GetDevicePrinter(DeviceId).Name);
+
+            var registration = configuration.RegisterDevice(RegistrationId);
+            Assert.Equal(DeviceId, registration.DeviceId);
+            Assert.Equal(RegistrationInfo.RegistrationStatus.Online, registration.Status);
+            Assert.Equal(RegistrationInfo.RegistrationStatus.Unknown, configuration.RegisterDevice(Guid.NewGuid()).Status);
+        }
+    }
+}

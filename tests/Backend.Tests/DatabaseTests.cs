@@ -1,0 +1,59 @@
+using System;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using Renrotec.DAL;
+using Renrotec.DAL.Connection;
+using Renrotec.DAL.DatabaseUpgrades;
+using Xunit;
+
+namespace Backend.Tests
+{
+    public class DatabaseTests
+    {
+        private static string NewConfigurationDatabase()
+        {
+            var path = ConfigurationDatabaseParameters.Instance.ConnectionString;
+            File.Delete(path);
+            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+            return path;
+        }
+
+        [Fact]
+        public void UpdateDatabase_CreatesConfigurationDatabase_DalWritesAndReadsIt()
+        {
+            NewConfigurationDatabase();
+
+            using (var dal = new PaidOutReasonDal())
+            {
+                dal.InsertRecord(new PaidOutReason { PaidOutReasonId = Guid.NewGuid(), Name = "Tips" }, Guid.Empty);
+                dal.InsertRecord(new PaidOutReason { PaidOutReasonId = Guid.NewGuid(), Name = "Delivery", IsSystemGenerated = true }, Guid.Empty);
+            }
+            using (var dal = new PaidOutReasonDal())
+            {
+                Assert.Equal(new[] { "Delivery", "Tips" }, dal.SelectRecordAll().Select(r => r.Name));
+                Assert.True(dal.SelectRecordAll().First().IsSystemGenerated);
+                Assert.Null(dal.SelectRecordById(Guid.NewGuid()));
+            }
+        }
+
+        [Fact]
+        public void UpdateDatabase_AddsColumnMissingFromExistingTable()
+        {
+            var path = NewConfigurationDatabase();
+            using (var connection = new SqlCeConnection("Data Source=" + path))
+            {
+                connection.Open();
+                new SqlCeCommand("ALTER TABLE PaidOutReasons DROP COLUMN ExternalCode2", connection).ExecuteNonQuery();
+            }
+
+            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+
+            using (var dal = new PaidOutReasonDal())
+            {
+                dal.InsertRecord(new PaidOutReason { PaidOutReasonId = Guid.NewGuid(), Name = "Tips", ExternalCode2 = "T2" }, Guid.Empty);
+                Assert.Equal("T2", dal.SelectRecordAll().Single().ExternalCode2);
+            }
+        }
+    }
+}
