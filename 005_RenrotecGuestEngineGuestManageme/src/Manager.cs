@@ -8,6 +8,7 @@ using Renrotec.Common.Messages;
 using Renrotec.Common.Topic;
 using Renrotec.Common.Utils;
 using Renrotec.Common.Utilities;
+using CyvoFen.Framework.Core;
 using Renrotec.DAL;
 using Renrotec.GuestEngine.Interfaces;
 using log4net;

@@ -7,7 +7,7 @@ namespace Renrotec.PaymentManagement.Helpers
 {
     public static class Clone
     {
-        public static Payment CreatePayment(Payment payment)
+        public static Payment CreatePayment(this Payment payment)
         {
             // Uses the runtime type, so a subclass instance round-trips with its own fields.
             XmlSerializer xmlSerializer = new XmlSerializer(payment.GetType());

@@ -21,6 +21,7 @@ using Renrotec.SessionManagement;
 using NodaTime;
 using log4net;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
+using DestinationType = Renrotec.DAL.DTO.Payments.ReceiptDestinationType;
 
 namespace Renrotec.AuditLogManagement
 {
@@ -761,7 +762,7 @@ namespace Renrotec.AuditLogManagement
 
                                         break;
 
-                                    case (int)DestinationType.Print:
+                                    case (int)DestinationType.Printer:
                                         requestPrintedPaymentReceiptDestinationTypeString = "Printed";
                                         break;
 

@@ -30,7 +30,7 @@ namespace Renrotec.CacheManagement
             DAL.UnityConfiguration.Configure(container);
 
             // The singleton is started the first time it is resolved, not at registration.
-            container.RegisterType<ICacheManager, CacheManager>(
+            container.RegisterType<ICacheManager>(
                 new ContainerControlledLifetimeManager(),
                 new InjectionFactory(c =>
                     {

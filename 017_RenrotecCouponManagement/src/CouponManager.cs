@@ -28,6 +28,7 @@ using Renrotec.Common.Utils;
 using Renrotec.DAL.DTO.Offers;
 using Renrotec.TransactionManagement;
 using ProcessCouponResponse = Renrotec.CouponManagement.Contracts.ProcessCouponResponse;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 
 namespace Renrotec.CouponManagement
 {

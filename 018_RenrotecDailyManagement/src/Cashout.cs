@@ -6,15 +6,13 @@ using Renrotec.DAL.Configuration;
 using CyvoFen.OrderEntry.CalculationEngine;
 using CyvoFen.Toolbox;
 using Renrotec.DAL.DTO;
-using Renrotec.DAL.DTO.Card;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
-using DateExtensions = Renrotec.Common.Utils.DateExtensions;
 using Renrotec.Common.Utils;
 using Renrotec.DAL.DTO.Management;
 using Renrotec.SessionManagement;
 using Renrotec.Common.Session;
-using Renrotec.DAL.DTO.Transaction.QuickService;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
 
 namespace Renrotec.DailyManagement
 {

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Threading;
 using Renrotec.Common;
 using Renrotec.Common.Events;
-using Renrotec.Common.Extensions;
 using Renrotec.Common.Messages;
 using Renrotec.Common.Session;
 using Renrotec.Common.Topic;
@@ -526,7 +525,7 @@ namespace Renrotec.DailyManagement
 
         public void AdvanceToScheduledCurrentBusinessDate()
         {
-            var zonedDateTime = ApplicationSettings.Clock.Now.InZone(ApplicationSettings.GetSystemDateTimeZone());
+            var zonedDateTime = ApplicationSettings.Clock.GetCurrentInstant().InZone(ApplicationSettings.GetSystemDateTimeZone());
             var localDateTime = zonedDateTime.LocalDateTime;
             var currentBusinessDate = ApplicationSettings.GetCurrentBusinessDate();
             var actualBusinessDate = ApplicationSettings.GetConfiguredBusinessDate(localDateTime);
@@ -838,7 +837,7 @@ namespace Renrotec.DailyManagement
             {
                 try
                 {
-                    var zonedDateTime = ApplicationSettings.Clock.Now;
+                    var zonedDateTime = ApplicationSettings.Clock.GetCurrentInstant();
                     _sessionManager.CreateEodSnapshotFile(zonedDateTime);
                 }
                 finally

@@ -51,6 +51,15 @@ namespace Renrotec.DAL
             return output;
         }
 
+        public List<Location> SelectActiveTables()
+        {
+            StartUncommittedReadScope();
+            var output = (from location in DataContext.Locations where location.IsActive select location).ToList();
+            EndUncommittedReadScope(true);
+
+            return output;
+        }
+
         public override Guid InsertRecord(Location entity, Guid currentUser)
         {
             throw new NotImplementedException();

@@ -14,6 +14,8 @@ using Renrotec.DataService.Agent.DataReaderService;
 using Renrotec.DAL.DTO.Composite;
 using Renrotec.DAL.DTO.MoneyManagement;
 using Renrotec.DAL.DTO.Payments;
+using CheckResult = Renrotec.OrderManagement.Data.SearchResults.CheckResult;
+using CheckSearchCriteria = Renrotec.OrderManagement.Data.CheckSearchCriteria;
 
 namespace Renrotec.DataService.Agent
 {

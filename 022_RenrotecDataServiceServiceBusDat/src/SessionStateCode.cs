@@ -28,6 +28,16 @@ namespace Renrotec.DataService.ServiceBus.Data
         Scheduled = 7,
         [EnumMember]
         Cashedout = 8,
+        [EnumMember]
+        Open = 9,
+        [EnumMember]
+        InPlay = 10,
+        [EnumMember]
+        Locked = 11,
+        [EnumMember]
+        CashedOut = 12,
+        [EnumMember]
+        Undefined = 13,
         /// <summary>
         /// Set to Int32.MaxValue so it sorts after any state added later.
         /// </summary>

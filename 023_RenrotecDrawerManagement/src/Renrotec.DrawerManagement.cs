@@ -17,6 +17,7 @@ using Unity;
 using Renrotec.CacheManagement;
 using Renrotec.SessionManagement;
 using Renrotec.ConfigurationManagement;
+using DrawerAssignments = Renrotec.DAL.DTO.Drawer.DrawerAssignments;
 
 namespace Renrotec.DrawerManagement
 {

@@ -5,7 +5,6 @@ using System.IO.Compression;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Windows.Forms;
-using Renrotec.Common.DTOs;
 using Renrotec.Common.Utilities;
 using Renrotec.WinApi.Objects;
 using JsonPrettyPrinterPlus;

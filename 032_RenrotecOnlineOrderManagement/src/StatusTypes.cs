@@ -13,6 +13,9 @@ namespace Renrotec.OnlineOrderManagement
         MaximumOnlineOrdersExceeded,
         KitchenClosed,
         DuplicateSession,
-        Unknown
+        Unknown,
+        WebSessionCountLimitReached,
+        SubmitSuccess,
+        InvalidSubmit
     }
 }

@@ -143,7 +143,7 @@ namespace Renrotec.OrderManagement
                 });
 
             // -1 if comboOrderItem is a refund, otherwise 1
-            int sign = comboOrderItem.TransactionType == OrderTransactionType.Void ? -1 : 1;
+            int sign = comboOrderItem.TransactionType == OrderTransactionType.Refund ? -1 : 1;
 
             decimal amountToDiscount = 0;
             // Any combo type other than Discount or ComboPrice leaves amountToDiscount at zero, so
@@ -167,7 +167,7 @@ namespace Renrotec.OrderManagement
                     }
 
                     break;
-                case ComboType.ComboPrice:
+                case ComboType.DiscountedPrice:
                     // A combo price is turned into a discount as the gap between the children's
                     // total and the combo price. Example: children total 11.00, combo price 8.00,
                     // no up-charge, quantity 1 gives a discount of 3.00. Only the combo-price term
@@ -282,7 +282,7 @@ namespace Renrotec.OrderManagement
                 {
                     var transactionType = CheckTransactionType.Sale;
 
-                    if (orderOrderItem.TransactionType == OrderTransactionType.Void)
+                    if (orderOrderItem.TransactionType == OrderTransactionType.Refund)
                     {
                         // if order is a void order, create a refund check (the order won't have check so hardcode refund)
                         transactionType = CheckTransactionType.Refund;
@@ -759,7 +759,7 @@ namespace Renrotec.OrderManagement
                     {
                         checkTransactionType = check.TransactionType;
                     }
-                    else if (comboItem.TransactionType == OrderTransactionType.Void)
+                    else if (comboItem.TransactionType == OrderTransactionType.Refund)
                     {
                         checkTransactionType = CheckTransactionType.Refund;
                     }

@@ -1,18 +1,15 @@
 using AutoMapper;
 using MELVAVEL.DTOAdapter.CALSAVOModels;
-using MELVAVEL.CALSAVOProcess.StoredProcedures.ChangeCheckLockAndStatus;
 using Renrotec.CacheManagement;
 using Renrotec.Common;
 using Renrotec.Common.Events;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Session;
-using Renrotec.Common.Utilities.Math;
 using Renrotec.Common.Utils;
 using Renrotec.Common.WCF;
 using Renrotec.DAL;
 using Renrotec.DAL.Commons.Enumerators;
-using Renrotec.DAL.Commons.Loyalty;
 using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Audit;
@@ -20,7 +17,6 @@ using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.MenuItems;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.Overloads;
 using Renrotec.FileUpdateQueue;
 using Renrotec.OrderManagement.Data;
 using Renrotec.OrderManagement.Extensions;
@@ -31,11 +27,6 @@ using Renrotec.TransactionManagement;
 using log4net;
 using NodaTime;
 using CyvoFen.OrderEntry.CalculationEngine;
-using CyvoFen.OrderEntry.CalculationEngine.CalculationHandlerData;
-using CyvoFen.OrderEntry.ScannerManagement.Adapter;
-using CyvoFen.OrderEntry.ScannerManagement.Contracts;
-using CyvoFen.OrderEntry.ScannerManagement.Core;
-using CyvoFen.OrderEntry.ScannerManagement.Motorola.Core;
 using CyvoFen.Toolbox;
 using System;
 using System.Collections.Generic;
@@ -43,6 +34,11 @@ using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using ComboQualifier = Renrotec.OrderManagement.Data.ComboQualifier;
+using Combo = Renrotec.DAL.DTO.Combo;
+using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+using MenuItemType = Renrotec.DAL.DTO.MenuItemType;
+using AdjustmentReason = Renrotec.DAL.DTO.AdjustmentReason;
 
 namespace Renrotec.OrderManagement
 {
@@ -131,7 +127,7 @@ namespace Renrotec.OrderManagement
                                                .ToHashSet();
       // The adjustment-reason tables are indexed by type, so a configuration with no Combo or
       // TaxExcluded entry makes this lookup throw instead of returning an empty set.
-      var excludeTaxExemptItems = _configuration.Definitions.AdjustmentReasonsByType[AdjustmentType.TaxExcluded].Select(a => a.AdjustmentReasonId)
+      var excludeTaxExemptItems = _configuration.Definitions.AdjustmentReasonsByType[AdjustmentType.TaxExempt].Select(a => a.AdjustmentReasonId)
                                                 .ToHashSet();
 
       // parentOrderItemIds is a deferred Distinct query, so it is evaluated again for every item
@@ -549,7 +545,7 @@ namespace Renrotec.OrderManagement
       Log.DebugFormat("Creating Combo {0} for sessionId {1}", combo.MenuItem.Name, check.ParentUserSessionId);
       // On a return check the combo item is marked as a return, and later its adjustment and
       // upcharge change sign.
-      var transactionType = OrderTransactionType.Sales;
+      var transactionType = OrderTransactionType.Sale;
       if (check.TransactionType == CheckTransactionType.Return)
         transactionType = OrderTransactionType.Return;
       // Create the combo item from MenuItem (common values)
@@ -699,7 +695,7 @@ namespace Renrotec.OrderManagement
           }
           else
           {
-            adjustmentAmount = combo.ComboType == ComboType.Discounted ? combo.AdjustmentReason.DefaultAmount * comboOrderItem.Quantity : combo.AdjustmentReason.DefaultAmount;
+            adjustmentAmount = combo.ComboType == ComboType.DiscountedPrice ? combo.AdjustmentReason.DefaultAmount * comboOrderItem.Quantity : combo.AdjustmentReason.DefaultAmount;
           }
 
           if (comboOrderItem.TransactionType == OrderTransactionType.Return)
@@ -708,7 +704,7 @@ namespace Renrotec.OrderManagement
             upCharge *= -1;
           }
 
-          if (combo.ComboType == ComboType.Discounted)
+          if (combo.ComboType == ComboType.DiscountedPrice)
           {
             ApplyComboDiscountedPrice(comboOrderItem, combo, adjustmentAmount, upCharge, validatedOrderItems);
           }
@@ -798,7 +794,7 @@ namespace Renrotec.OrderManagement
     /// </summary>
     public decimal GetUpcharges(Combo combo, List<OrderItem> orderItems)
     {
-      if (combo.ComboType == ComboType.Discounted)
+      if (combo.ComboType == ComboType.DiscountedPrice)
         return 0;
 
       var upcharges = GetComboUpcharges(combo, orderItems);
@@ -1414,7 +1410,7 @@ namespace Renrotec.OrderManagement
         check.RemoveOrderItem(orderItem);
         check.UpdateSubtotal(_checkCalculationHandler);
 
-        return new Tuple<OrderItem, List<OrderItem>>(orderItem, childItems);
+        return new Tuple<OrderItem, List<OrderItem>>(orderItem, childItems.ToList());
       }
 
       return new Tuple<OrderItem, List<OrderItem>>(new OrderItem(), new List<OrderItem>());

@@ -1,16 +1,13 @@
 using Renrotec.Common;
 using Renrotec.Common.Session;
-using Renrotec.Common.Validation;
 using Renrotec.DAL;
 using Renrotec.DAL.DTO;
-using Renrotec.DAL.DTO.AdjustmentReasons;
 using Renrotec.DAL.DTO.MenuItems;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.DAL.DTO.OrderManagement;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.DTO.Phases;
-using Renrotec.DAL.DTO.Redemptions;
 using Renrotec.OrderManagement.Data;
+using AdjustmentReason = Renrotec.DAL.DTO.AdjustmentReason;
+using Combo = Renrotec.DAL.DTO.Combo;
 using System;
 using  Renrotec.PricingEngine;
 using System.Collections.Generic;

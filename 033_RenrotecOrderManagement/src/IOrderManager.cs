@@ -7,7 +7,7 @@ using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.OnlineOrderManagement;
 using Renrotec.OrderManagement.Data;
-using CyvoFen.OrderEntry.ScannerManagement.Data;
+using ProviderMenuItem = Renrotec.DAL.EntityFramework.ProviderMenuItem;
 using System;
 using System.Collections.Generic;
 

@@ -3,6 +3,7 @@ using Renrotec.Common.Session;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.OrderManagement.Data;
+using Qualifier = Renrotec.DAL.DTO.Configuration.Qualifier;
 
 namespace Renrotec.OrderManagement
 {

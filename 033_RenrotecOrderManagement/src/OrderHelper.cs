@@ -11,6 +11,7 @@ using Renrotec.DAL.DTO.Payments;
 using Renrotec.SessionManagement;
 using Renrotec.TransactionManagement;
 using log4net;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 
 namespace Renrotec.OrderManagement
 {

@@ -6,32 +6,24 @@ namespace Renrotec.OrderManagement
     using Renrotec.Common;
     using Renrotec.Common.Exceptions;
     using Renrotec.Common.Exceptions.Resources;
-    using Renrotec.Common.Domain;
     using Renrotec.Common.Events;
     using Renrotec.Common.Session;
-    using Renrotec.Common.Session.Handlers;
     using Renrotec.Common.Utilities;
     using Renrotec.Common.Utils;
     using Renrotec.Common.WCF;
     using Renrotec.ConfigurationManagement;
     using Renrotec.DAL;
     using Renrotec.DAL.Configuration;
-    using Renrotec.DAL.Customer;
     using Renrotec.DAL.DTO;
     using Renrotec.DAL.DTO.Configuration;
     using Renrotec.DAL.DTO.OrderItems;
     using Renrotec.DAL.DTO.Payments;
     using Renrotec.DAL.DTO.Roles;
-    using Renrotec.DAL.Utilities;
     using Renrotec.KitchenEngine.KitchenManagement;
-    using Renrotec.KitchenEngine.Utilities;
     using Renrotec.KitchenEngine.Interfaces;
     using Renrotec.MemberManagement;
-    using Renrotec.OfferManagement.Models;
     using Renrotec.OrderManagement.Data;
-    using Renrotec.OrderManagement.Factories;
     using Renrotec.OrderManagement.Handlers;
-    using Renrotec.OrderManagement.Properties;
     using Renrotec.PricingEngine;
     using Renrotec.PrintEngine.PrintManagement;
     using Renrotec.SessionManagement;
@@ -43,8 +35,9 @@ namespace Renrotec.OrderManagement
     using System.Collections.Generic;
     using System.Linq;
     using System.ServiceModel;
-    using Renrotec.Common.Session.Extensions;
     using Renrotec.DAL.DTO.Interface;
+    using KitchenDisplayMode = Renrotec.DAL.DTO.KitchenDisplayMode;
+    using OrderType = Renrotec.DAL.DTO.OrderType;
 
     public partial class OrderManager : IOrderManager
     {

@@ -17,6 +17,8 @@ using Renrotec.Common.Exceptions.Resources;
 using Renrotec.OnlineOrderManagement;
 using Renrotec.OrderManagement.Data;
 using Renrotec.PaymentManagement;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 
 namespace Renrotec.OrderManagement
 {
@@ -498,7 +500,7 @@ namespace Renrotec.OrderManagement
 
             Log.DebugFormat("Added to  PreOrder: {0}", pre.PreOrderId);
 
-            return StatusTypes.Succeeded;
+            return StatusTypes.Successful;
         }
 
         private StatusTypes SubmitWebApiTakeOutOrDeliveryOrder(UserSession userSession, Guid deviceId, string customerName)
@@ -598,7 +600,7 @@ namespace Renrotec.OrderManagement
                         new FaultReason(CommonResource.faultreason_OnlineSessionSchedulingFailed));
                 }
 
-                status = StatusTypes.Succeeded;
+                status = StatusTypes.Successful;
             }
             catch (Exception ex)
             {
@@ -905,7 +907,7 @@ namespace Renrotec.OrderManagement
 
             Log.DebugFormat("Added to Local PreOrder: {0}", pre.PreOrderId);
 
-            return StatusTypes.Succeeded;
+            return StatusTypes.Successful;
         }
         
         #endregion OnlineOrders

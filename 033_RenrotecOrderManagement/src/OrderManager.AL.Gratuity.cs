@@ -3,22 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using Renrotec.CacheManagement;
 using Renrotec.Common;
-using Renrotec.Common.Application;
 using Renrotec.Common.Events;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
-using Renrotec.Common.Extensions;
 using Renrotec.Common.Session;
 using Renrotec.Common.Utilities;
 using Renrotec.Common.Utils;
 using Renrotec.Common.WCF;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Configuration;
-using Renrotec.DAL.DTO.OrderEntry.Men;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.OrderManagement.Data;
 using Renrotec.SessionManagement;
-using CyvoFen.Core.Localization.Exceptions;
 
 namespace Renrotec.OrderManagement
 {

@@ -13,16 +13,12 @@ using Renrotec.DAL;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.Configuration.Programs;
-using Renrotec.DAL.DTO.ConfigurationTransactions;
 using Renrotec.DAL.DTO.Customer;
 using Renrotec.DAL.DTO.DataCards.Loyalty;
 using Renrotec.DAL.DTO.Roles;
 using Renrotec.DAL.DTO.Taxes;
-using Renrotec.DAL.Transactions;
-using Renrotec.DAL.Transactions.Configuration;
 using Renrotec.MemberManagement;
 using Renrotec.SessionManagement;
-using CyvoFen.Core.Localization.Exceptions;
 
 namespace Renrotec.OrderManagement
 {

@@ -8,7 +8,6 @@ using Renrotec.CacheManagement;
 using Renrotec.Common;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Session;
-using Renrotec.Common.Session.EventArguments;
 using Renrotec.Common.Utilities;
 using Renrotec.Common.Utils;
 using Renrotec.ConfigurationManagement;
@@ -17,25 +16,15 @@ using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Audit;
 using Renrotec.DAL.DTO.Configuration;
-using Renrotec.DAL.DTO.KitchenEngine;
-using Renrotec.DAL.DTO.MemberManagement;
-using Renrotec.DAL.DTO.Menu;
 using Renrotec.DAL.DTO.MenuItems;
-using Renrotec.DAL.DTO.Online;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.DTO.Qualifier;
-using Renrotec.DAL.DTO.QueueService.OrderEntry;
-using Renrotec.DAL.DTO.Reporting;
-using Renrotec.DAL.DTO.Schedule;
-using Renrotec.DAL.Repository;
 using Renrotec.KitchenEngine.Interfaces;
 using Renrotec.KitchenEngine.KitchenManagement;
 using Renrotec.MemberManagement;
 using Renrotec.OfferManagement.Contracts;
 using Renrotec.OnlineOrderManagement;
 using Renrotec.OrderManagement.Data;
-using Renrotec.OrderManagement.DataMapper;
 using Renrotec.OrderManagement.Handlers;
 using Renrotec.OrderManagement.Validation;
 using Renrotec.PrintEngine.PrintManagement;
@@ -46,17 +35,11 @@ using Renrotec.TransactionManagement;
 using Renrotec.VaultManagement;
 using log4net;
 using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
-using BatchRequest = Renrotec.OrderEntry.Online.BatchRequest;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 using CyvoFen.Core;
-using CyvoFen.Core.DTO.Menu;
-using NSConfiguration = CyvoFen.Core.DTO.Configuration;
-using ParentMenuItem = Renrotec.DAL.DTO.MenuItems.ParentMenuItem;
 using Renrotec.AuditLogManagement;
-using Renrotec.MemberManagement.Models;
-using Action = Renrotec.DAL.DTO.Audit.Action;
-using Renrotec.Common.Holiday;
-using MenuItemsHelper = Renrotec.BusinessLogic.MenuItemsHelper;
-using Renrotec.Common.Utils.COF;
+using MenuItemType = Renrotec.DAL.DTO.MenuItemType;
+using Scale = Renrotec.DAL.DTO.Configuration.Scale;
 
 namespace Renrotec.OrderManagement
 {
@@ -68,6 +51,8 @@ namespace Renrotec.OrderManagement
 
         #endregion
         #region Private Members
+
+        private static readonly ILog Log = LogManager.GetLogger(typeof(OrderManager));
 
         private ISessionManager sessionManager = SessionManager.CreateInstance();
 
@@ -220,13 +205,13 @@ namespace Renrotec.OrderManagement
                 // orders are only submitted. Any other type returns false without submitting.
                 switch (type)
                 {
-                    case OrderType.DINE_IN:
+                    case OrderType.DineIn:
                         SubmitDineInOrderAndSendToKitchen(GetUserSession(sessionId), deviceId, type, guestName);
                         retVal = true;
                         break;
-                    case OrderType.DRIVE_THRU:
-                    case OrderType.TO_GO:
-                    case OrderType.DELIVERY:
+                    case OrderType.DriveThru:
+                    case OrderType.Takeout:
+                    case OrderType.Delivery:
                         SubmitTakeoutOrder(sessionId, deviceId, type, guestName);
                         retVal = true;
                         break;

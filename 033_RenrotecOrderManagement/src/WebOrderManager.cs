@@ -10,6 +10,7 @@ using Renrotec.SessionManagement;
 using Renrotec.OrderManagement.Extensions;
 using Renrotec.AuditLogManagement;
 using Renrotec.Common.Utilities;
+using Renrotec.Common.Utils;
 using Newtonsoft.Json.Linq;
 
 namespace Renrotec.OrderManagement
@@ -80,7 +81,7 @@ namespace Renrotec.OrderManagement
                     // logging, auditing or handling, so handlers always see plain JSON.
                     if (request.IsCompressed)
                     {
-                        request.Data = ObjUtils.DecompressAndConvertFromJsonNewtonsoft<JToken>(Convert.FromBase64String(request.Data));
+                        request.Data = ObjUtils.DecompressAndConvertFromJsonNewtonsoft<JToken>(Convert.FromBase64String((string)request.Data));
                     }
 
                     if (registration.IsLoggable)
@@ -95,7 +96,7 @@ namespace Renrotec.OrderManagement
                         AuditLog(request.Type, request.Data);
                     }
 
-                    var responseData = registration.Handle(request.Data);
+                    var responseData = registration.Handle((JToken)request.Data);
 
                     response.Success = true;
                     response.Data = responseData;

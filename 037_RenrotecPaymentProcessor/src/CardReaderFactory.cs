@@ -40,7 +40,7 @@ namespace Renrotec.PaymentProcessor
                     return new PaxGiftCardTerminal(paxClient);
                 }
             }
-            return (IExternalCardReader)null;
+            return default(Maybe<IExternalCardReader>);
         }
     }
 }

@@ -1,3 +1,4 @@
+using Renrotec.PaymentProcessor.Adapter.PhoenixDepositVault;
 using Renrotec.PaymentProcessor.Adapter.GARNOVO;
 
 namespace Renrotec.PaymentProcessor

@@ -50,7 +50,7 @@ namespace Renrotec.PaymentProcessor
                 }
             }
 
-            return (IExternalCardReader)null;
+            return default(Maybe<IExternalCardReader>);
         }
 
         public Result<IGiftCardController, string> GetControllerForBinRange(Guid sendingDeviceId, string maskedOrFullCardNumber)
@@ -190,7 +190,7 @@ namespace Renrotec.PaymentProcessor
             }
             else
             {
-                return (IExternalCardReader)null;
+                return default(Maybe<IExternalCardReader>);
             }
         }
 

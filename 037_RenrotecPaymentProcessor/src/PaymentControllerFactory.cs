@@ -14,6 +14,7 @@ using Renrotec.PaymentProcessor.Adapter.Mercury;
 using Renrotec.PaymentProcessor.Adapter.Offline;
 using Renrotec.PaymentProcessor.Adapter.PAX;
 using Renrotec.PaymentProcessor.Adapter.PMS;
+using Renrotec.PaymentProcessor.Adapter.PhoenixDepositVault;
 using Renrotec.PaymentProcessor.Adapter.PPI;
 using Renrotec.PaymentProcessor.Adapter.Shift4;
 using Renrotec.PaymentProcessor.Adapter.TSYS;
@@ -97,7 +98,7 @@ namespace Renrotec.PaymentProcessor
                 case CreditGateway.HeartlandService:
                     // Convert.ToInt32 throws FormatException when these settings are not integers,
                     // for example "12a".
-                    return new HeartlandWebServices(new Adapter.Heartland.RequestHeader(
+                    return new Adapter.Heartland.HeartlandWebServices(new Adapter.Heartland.RequestHeader(
                                                   Convert.ToInt32(GetHeartlandLicenseId()),
                                                   Convert.ToInt32(GetHeartlandSiteId()),
                                                   Convert.ToInt32(GetHeartlandDeviceId()),

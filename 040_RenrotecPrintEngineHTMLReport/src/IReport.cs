@@ -1,6 +1,5 @@
 using CyvoFen.Core.DTO.Data;
 using CyvoFen.Core.DTO.Reporting;
-using CyvoFen.Core.Enumeration;
 
 namespace Renrotec.PrintEngine.HTMLReport
 {

@@ -7,6 +7,7 @@ using CyvoFen.Core.DTO.Data;
 using CyvoFen.Core.DTO.Printing;
 using CyvoFen.Core.DTO.Reporting;
 using Check = Renrotec.DAL.DTO.Payments.Check;
+using Payment = Renrotec.DAL.DTO.Payments.Payment;
 using Renrotec.PrintEngine.PrintManagement.PrinterAPIs;
 using Renrotec.DAL.DTO.Configuration;
 

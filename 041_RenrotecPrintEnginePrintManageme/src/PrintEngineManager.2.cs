@@ -4,6 +4,7 @@ using System.Linq;
 using AutoMapper;
 using MELVAVEL.DTOAdapter;
 using MELVAVEL.DTOAdapter.CALSAVOModels;
+using StaffFacingSiteSettings = Renrotec.Common.Utils.StaffFacingSiteSettings;
 using System.ServiceModel;
 using System.Threading.Tasks;
 using Renrotec.CacheManagement;
@@ -17,7 +18,6 @@ using Renrotec.Common.Exceptions.Resources;
 //---------------
 using Renrotec.Common.Utilities;
 using Renrotec.Common.Utils;
-using Renrotec.Common.ScreenTempConversionManagement;
 using Renrotec.ConfigurationManagement;
 using Renrotec.DAL;
 using Renrotec.DAL.DTO.Payments;
@@ -25,46 +25,27 @@ using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Customer;
 using Renrotec.DAL.DTO.MenuItems;
-using Renrotec.DAL.DTO.Orders;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.Mapper.Payment;
-using Renrotec.DAL.Mapper.Orders;
-using Renrotec.OrderEntry.CalculationEngine;
 using Renrotec.SessionManagement;
-using Renrotec.Printer;
 using Renrotec.PrintEngine.PrintManagement.Data;
-using Renrotec.PrintEngine.PrintManagement.PrintContents;
-using Renrotec.PrintEngine.PrintManagement.Sale3Xml;
 using Renrotec.PrintEngine.PrintManagement.ReceiptPrinter;
-using Renrotec.PrintEngine.PrintManagement.ReceiptPrinter.Reports;
-using Renrotec.PrintEngine.PrintManagement.ReceiptPrinter.Reports.ScreenProgramTemplates;
-using Renrotec.PrintEngine.PrintManagement.ReceiptPrinter.Sale3;
-using Renrotec.PrintEngine.PrintManagement.ReceiptPrinter.Pacific;
-using Renrotec.PrintEngine.PrintManagement.HTMLPrintManagement.Actions;
-using Renrotec.PrintEngine.PrintManagement.HTMLPrintManagement.Delegates.HTMLPrintDelegates;
-using Renrotec.PrintEngine.PrintManagement.HTMLPrintManagement.HtmlPrintLanguages;
-using Renrotec.PrintEngine.PrintManagement.HTMLPrintManagement.HtmlPrintLanguages.HPQLanguage;
-using Renrotec.SMTPManagement;
 using CyvoFen.Core.Localization;
-using Order = Renrotec.DAL.DTO.Orders.Order;
 using Payment = Renrotec.DAL.DTO.Payments.Payment;
-using Saga = Renrotec.DAL.DTO.Orders.Saga;
-using SalesItem = Renrotec.DAL.DTO.Orders.SalesItem;
-using Summary = Renrotec.DAL.DTO.Orders.Summary;
 using GuestReceiptPrintOptions = CyvoFen.Core.DTO.Data.GuestReceiptPrintOptions;
 
 using CyvoFen.Reporting.Mapping;
 using CyvoFen.OrderEntry.CalculationEngine;
-using CyvoFen.PrinterManagement;
 
 using log4net;
+using CyvoFen.Framework.Core;
 using Renrotec.PrintEngine.HTMLReport;
-using Renrotec.PrintEngine.HTMLReport.Enums;
-using ComboComponent = Renrotec.DAL.DTO.OrderItems.ComboComponent;
 using CyvoFen.Reporting.BI;
-using EpsonStatusAPI;
 using System.Collections.Concurrent;
 using System.Linq.Expressions;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 
 namespace Renrotec.PrintEngine.PrintManagement
 {

@@ -5,6 +5,7 @@ namespace Renrotec.PrintEngine.PrintManagement
     using CyvoFen.Reporting.BI;
     using CyvoFen.Reporting.Mapping;
     using Renrotec.CacheManagement;
+    using Renrotec.PrintEngine.HTMLReport.Receipts;
     using Renrotec.CacheManagement.CALSAVOJsonDAL;
     using Renrotec.Common.Exceptions;
     using Renrotec.Common.Exceptions.Resources;
@@ -23,6 +24,7 @@ namespace Renrotec.PrintEngine.PrintManagement
     using Renrotec.DAL.Localization;
     using Renrotec.PrintEngine.PrintManagement.Data;
     using Renrotec.PrintEngine.PrintManagement.ReceiptPrinter;
+    using GuestReceipt = Renrotec.PrintEngine.PrintManagement.ReceiptPrinter.GuestReceipt;
     using Renrotec.SessionManagement;
     using CyvoFen.Core.DTO.Printing;
     using CyvoFen.Core.DTO.Reporting;
@@ -33,6 +35,9 @@ namespace Renrotec.PrintEngine.PrintManagement
     using System.Collections.Generic;
     using System.Linq;
     using System.ServiceModel;
+    using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+    using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+    using MenuItemType = Renrotec.DAL.DTO.MenuItemType;
 
     public partial class PrintEngineManager : IPrintEngineManager, IDisposable
     {
@@ -104,7 +109,7 @@ namespace Renrotec.PrintEngine.PrintManagement
 
             try
             {
-                Log.DebugFormat("PrintGiftCardReceipt() - Session Id = {0}, Device Id = {1}, Printing gitfcardmessage...",us.Identifier,deviceId);
+                Log.DebugFormat("PrintGiftCardReceipt() - Session Id = {0}, Device Id = {1}, Printing gitfcardmessage...",us.SessionId,deviceId);
 
                 // The session must hold a check with an order item for this transaction. Otherwise
                 // nothing prints and the exception is logged and rethrown.

@@ -9,24 +9,22 @@ using System.IO;
 using Renrotec.CacheManagement;
 using Renrotec.Common;
 using Renrotec.Common.Exceptions;
-using Renrotec.Common.Report;
 using Renrotec.Common.Session;
 using Renrotec.Common.Utilities;
 using Renrotec.DAL;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.Localization;
+using Payment = Renrotec.DAL.DTO.Payments.Payment;
 using Renrotec.PrintEngine.HTMLReport;
 using Renrotec.PrintEngine.HTMLReport.Receipts;
 using Renrotec.PrintEngine.HTMLReport.Reports;
 using Renrotec.SessionManagement;
 using log4net;
-using CyvoFen.Core.DTO.Configuration;
 using CyvoFen.Core.DTO.Data;
 using CyvoFen.Core.DTO.Printing;
 using CyvoFen.OrderEntry.CalculationEngine;
 using CyvoFen.OrderEntry.PrinterManagement;
-using CyvoFen.OrderEntry.PrinterManagement.StatusHandler;
 using CyvoFen.Reporting.BI;
 using Check = CyvoFen.Core.DTO.Data.Check;
 using Renrotec.PrintEngine.HTMLReport.Interfaces;
@@ -35,7 +33,6 @@ using CyvoFen.Core.Localization;
 using CyvoFen.Core.DTO.Reporting;
 using Printer = Renrotec.DAL.Printer;
 using System.Xml.Serialization;
-using MELVAVEL.DTOAdapter.Transaction;
 using AutoMapper;
 using CyvoFen.Reporting.Mapping;
 
@@ -234,7 +231,7 @@ namespace Renrotec.PrintEngine.PrintManagement
             LocationPrinterDal dal = new LocationPrinterDal();
             // Only the first printer mapped to the location is used, and a mapping without a
             // printer is treated as no printer at all.
-            LocationPrinter locationPrinter = dal.SelectRecordByLocation(locationId).FirstOrDefault();
+            Renrotec.DAL.LocationPrinter locationPrinter = dal.SelectRecordByLocation(locationId).FirstOrDefault();
             if (locationPrinter == null || locationPrinter.Printer == null)
             {
                 Log.WarnFormat("No printer available for location {0}", locationId);

@@ -22,21 +22,13 @@ using Renrotec.PrintEngine.HTMLReport;
 using Renrotec.PrintEngine.HTMLReport.Interfaces;
 using Renrotec.PrintEngine.HTMLReport.Reports;
 using Renrotec.PrintEngine.PrintManagement.Data;
-using Renrotec.PrintEngine.PrintManagement.Exceptions;
-using Renrotec.PrintEngine.PrintManagement.HtmlPrinter;
-using Renrotec.PrintEngine.PrintManagement.LabelPrinter;
-using Renrotec.PrintEngine.PrintManagement.Printer;
-using Renrotec.PrintEngine.PrintManagement.Printer.Tasks;
 using Renrotec.PrintEngine.PrintManagement.ReceiptPrinter;
-using Renrotec.PrintEngine.PrintManagement.ReceiptPrinter.ThermalPrinter;
-using Renrotec.PrintEngine.PrintManagement.ThermalPrinter;
 using Renrotec.Common.Utils;
-using Renrotec.PrintEngine.PrintManagement.Data.SummaryReport;
 using Renrotec.SessionManagement;
-using Renrotec.SMTPManagement;
 using CyvoFen.Core.Localization;
-using CyvoFen.OrderEntry.CalculationEngine.Online;
 using CyvoFen.Reporting.Mapping;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 
 namespace Renrotec.PrintEngine.PrintManagement
 {
@@ -308,7 +300,7 @@ namespace Renrotec.PrintEngine.PrintManagement
             };
 
             // The user name and number come from the user database, looked up by the punch's user.
-            var serverInfo = GetServerInfo(punch.UserId, Guid.Empty, queryUserDatabase: true);
+            var serverInfo = GetServerInfo(punch.UserId, Guid.Empty, getFullName: true);
             var timeCard = new CyvoFen.Core.DTO.Printing.TimeCard()
             {
                 PeriodStartDate = periodStartDateTime,
@@ -515,7 +507,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                 ReportEndDate = timeCard.PeriodEndDateTime
             };
 
-            var serverInfo = GetServerInfo(timeCard.UserId, Guid.Empty, queryUserDatabase: true);
+            var serverInfo = GetServerInfo(timeCard.UserId, Guid.Empty, getFullName: true);
             var cardData = new CyvoFen.Core.DTO.Printing.TimeCard()
             {
                 PeriodStartDate = timeCard.PeriodStartDateTime,

@@ -7,27 +7,19 @@ using Renrotec.CacheManagement;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
 using Renrotec.DAL;
 using Renrotec.DAL.DTO;
-using Renrotec.DAL.DTO.DailySales;
-using Renrotec.DAL.DTO.DailySales.ReceiptPrintData;
-using Renrotec.DAL.DTO.Menu.Enums;
 using Renrotec.DAL.DTO.MenuItems;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.DAL.DTO.PaymentConfiguration;
-using Renrotec.DAL.DTO.ReceiptPrintConfiguration;
-using Renrotec.DAL.DTO.Tenders;
-using Renrotec.DAL.DTO.TouchscreenConfiguration;
 using Renrotec.DAL.Localization;
-using Renrotec.DAL.v10;
 using Renrotec.PrintEngine.HTMLReport;
-using Renrotec.PrintEngine.HTMLReport.Helpers;
-using Renrotec.PrintEngine.PrintManagement.CheckInformationPrintManager;
-using Renrotec.PrintEngine.PrintManagement.CheckInformationPrintManager.DataLoader;
-using Renrotec.PrintEngine.PrintManagement.PrinterManager;
-using Renrotec.PrintEngine.PrintManagement.PrinterManager.PrintBuilder;
 using log4net;
 using CyvoFen.Core.DTO.Data;
 using CyvoFen.Core.Localization;
 using Component = CyvoFen.Core.DTO.Data.Component;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+using Combo = Renrotec.DAL.DTO.Combo;
+using MenuItemComponent = Renrotec.DAL.MenuItemComponent;
+using MenuItemType = Renrotec.DAL.DTO.MenuItemType;
+using Weight = CyvoFen.Core.DTO.Data.Weight;
 
 #endregion
 

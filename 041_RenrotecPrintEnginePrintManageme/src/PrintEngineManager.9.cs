@@ -30,6 +30,8 @@ using Renrotec.PrintEngine.HTMLReport.Interfaces;
 using Renrotec.PrintEngine.PrintManagement.Data;
 using Check = Renrotec.DAL.DTO.Payments.Check;
 using ConfigurationManager = Renrotec.ConfigurationManagement.ConfigurationManager;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
+using Printer = Renrotec.DAL.DTO.Configuration.Printer;
 using MELVAVELCheck = CyvoFen.Core.DTO.Data.Check;
 using MELVAVELPrintRequest = CyvoFen.Core.DTO.Reporting.PrintRequest;
 
@@ -448,7 +450,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                     {
                         var breakNotif = new CyvoFen.Core.DTO.Printing.BreakNotification
                         {
-                            BusinessDate = bn.TimeStamp.GetConfiguredBusinessDateLegacy(),
+                            BusinessDate = ApplicationSettings.GetConfiguredBusinessDateLegacy(bn.TimeStamp),
                             BreakType = (int)userBreak.BreakType,
                             BreakLabel = userBreak.BreakLabel,
                             NotificationDateTime = bn.Schedule,
@@ -499,7 +501,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                     {
                         var breakNotif = new CyvoFen.Core.DTO.Printing.BreakNotification
                         {
-                            BusinessDate = bn.TimeStamp.GetConfiguredBusinessDateLegacy(),
+                            BusinessDate = ApplicationSettings.GetConfiguredBusinessDateLegacy(bn.TimeStamp),
                             BreakType = (int)userBreak.BreakType,
                             NotificationDateTime = bn.Schedule,
                             NotificationType = bn.NotificationType.ToString("G"),
@@ -557,7 +559,7 @@ namespace Renrotec.PrintEngine.PrintManagement
         {
             var printerId = ValidatTimeClockPrinter();
 
-            var payPeriodEndDateTime = periodEndDateTime.GetPayPeriodEndDateTime();
+            var payPeriodEndDateTime = ApplicationSettings.GetPayPeriodEndDateTime(periodEndDateTime);
             // The period spans 7 or 14 days back from the pay period end, e.g. an end of the 15th
             // with two-week periods starts on the 1st.
             var payPeriodStartDateTime = (ApplicationSettings.ServerSite.OneWeekPayPeriod) ? payPeriodEndDateTime.AddDays(-7) : payPeriodEndDateTime.AddDays(-14);

@@ -11,36 +11,27 @@ namespace Renrotec.PrintEngine.PrintManagement {
     using Renrotec.SessionManagement;
     using Renrotec.Common.Exceptions;
     using Renrotec.Common.Topic;
-    using Renrotec.DAL.DTO.CashManagement;
     using Renrotec.DAL.DTO.Configuration;
     using Renrotec.DAL.DTO.Customer;
-    using Renrotec.DAL.DTO.LocationManagement;
     using Renrotec.DAL.DTO.Payments;
-    using Renrotec.DAL.DTO.TimeKeeping;
     using CyvoFen.Core.DTO.Data;
-    using CyvoFen.Core.DTO.Reporting.BI;
     using CyvoFen.OrderEntry.PrinterManagement;
-    using CyvoFen.OrderEntry.PrinterManagement.Print.Entities;
     using Renrotec.Common.Messages;
     using Renrotec.Common.Utilities;
     using Renrotec.Common.Utils;
     using System.Reactive.Linq;
     using System.Reactive.Subjects;
     using System.ServiceModel;
-    using MELVAVEL.V2.WCF.CloudService.Host;
-    using MELVAVEL.DTOAdapter.SDFDAL;
     using Renrotec.CacheManagement;
     using MELVAVEL.DTOAdapter.CALSAVOModels;
+    using StaffFacingSiteSettings = Renrotec.Common.Utils.StaffFacingSiteSettings;
     using AutoMapper;
     using Dtos = CyvoFen.Core.DTO.Data;
     using Renrotec.PrintEngine.HTMLReport;
-    using CyvoFen.Core.DTO.Localization;
     using CyvoFen.Core.Localization;
     using CyvoFen.OrderEntry.CalculationEngine;
 	using CyvoFen.Reporting.Mapping;
-    using CyvoFen.Reporting.Data;
     using Renrotec.CacheManagement.CALSAVOJsonDAL;
-    using Renrotec.DAL.DTO.Payments.OrderItems;
     using Printer = Renrotec.DAL.DTO.Configuration.Printer;
     using Check = Renrotec.DAL.DTO.Payments.Check;
     using Payment = Renrotec.DAL.DTO.Payments.Payment;
@@ -48,9 +39,8 @@ namespace Renrotec.PrintEngine.PrintManagement {
     using OrderItem = Renrotec.DAL.DTO.OrderItems.OrderItem;
     using OrderType = Renrotec.DAL.DTO.OrderType;
     using CheckTransactionType = Renrotec.DAL.DTO.CheckTransactionType;
-    using CyvoFen.Core.DTO.PrintGenerators;
     using System.IO;
-    using Renrotec.PrintEngine.PrintManagement.Extensions;
+    using Location = Renrotec.DAL.DTO.Configuration.Location;
 
     /// <summary>
     /// Implementation of the Renrotec Printing services. This includes printing of all Renrotec Restaurant receipts.

@@ -37,7 +37,7 @@ namespace Renrotec.PrintEngine.PrintManagement
          container.RegisterType<IPrintableDocument, PrintableDocument>();
          // The factory always hands back the shared PrintEngineManager.Instance, so each resolve
          // yields that one object and not a new one.
-         container.RegisterType<IPrintEngineManager, PrintEngineManager>(new InjectionFactory(c => PrintEngineManager.Instance));
+         container.RegisterType<IPrintEngineManager>(new InjectionFactory(c => PrintEngineManager.Instance));
 
          CyvoFen.OrderEntry.PrinterManagement.UnityConfiguration.Configure(container);
       }

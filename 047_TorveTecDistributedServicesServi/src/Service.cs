@@ -203,6 +203,10 @@ namespace TorveTec.DistributedServices.ServiceHost
                 endpoint.Behaviors.Add(discoveryBehavior);
             }
 
+            // Mono's WCF has no UDP discovery or announcement endpoint: the service stays at its configured address.
+            if (Type.GetType("Mono.Runtime") != null)
+                return;
+
             ServiceDiscoveryBehavior sdb = new ServiceDiscoveryBehavior();
             sdb.AnnouncementEndpoints.Add(new UdpAnnouncementEndpoint());
             serviceHost.Description.Behaviors.Add(sdb);

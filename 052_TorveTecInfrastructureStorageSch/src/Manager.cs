@@ -3,10 +3,14 @@ using System.Data;
 using System.Linq;
 using System.IO;
 using System.Data.SqlClient;
+using System.Data.SqlServerCe;
 using System.Reflection;
 using System.Configuration;
 using System.Collections.Generic;
 using log4net;
+using Renrotec.DAL.DatabaseUpgrades;
+using TorveTec.Infrastructure.Storage.RenrotecOrderEntry;
+using TorveTec.Infrastructure.Storage.TorveTec.UnitOfWork;
 
 namespace TorveTec.Infrastructure.Storage.Schema
 {
@@ -53,6 +57,18 @@ namespace TorveTec.Infrastructure.Storage.Schema
             RemoteVersion libraryVersion = LibraryRemoteVersion;
 
             Log.InfoFormat("UpdateSchema called. Library Schema Number {0}", libraryVersion.Value);
+
+            // SQL Server Compact (SQLite here) cannot run the T-SQL scripts: its tables come from the EF6 models.
+            var torveTecConnection = ConfigurationManager.ConnectionStrings[TORVETEC_CONNECTION_KEY];
+            if (torveTecConnection?.ProviderName == "System.Data.SqlServerCe.4.0")
+            {
+                // TorveTecUnitOfWork builds its model as it is made, so its file must exist first.
+                if (!File.Exists(new SqlCeConnectionStringBuilder(torveTecConnection.ConnectionString).DataSource))
+                    new SqlCeEngine(torveTecConnection.ConnectionString).CreateDatabase();
+                using (var context = new TorveTecUnitOfWork()) CyvoFenDatabaseUpdater.UpdateDatabase(context);
+                using (var context = new OrderEntryContext()) CyvoFenDatabaseUpdater.UpdateDatabase(context);
+                return;
+            }
 
             UpdateOEDatabase();
         }

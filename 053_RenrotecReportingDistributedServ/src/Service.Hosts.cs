@@ -1,5 +1,8 @@
+using System.Configuration;
 using System.Reflection;
 using log4net;
+using Renrotec.Common.Utils;
+using StackExchange.Redis;
 
 namespace Renrotec.Reporting.DistributedServices.ServiceHost
 {
@@ -12,6 +15,12 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost
 
         public void Start()
         {
+            // The business date is the order-entry server's, which it keeps in Redis.
+            var redis = ConfigurationManager.ConnectionStrings["Redis"];
+            var options = ConfigurationOptions.Parse(redis != null ? redis.ConnectionString : "localhost:6379");
+            options.AbortOnConnectFail = false;
+            ApplicationSettings.BusinessDateStorage = new RedisBusinessDateStorage(ConnectionMultiplexer.Connect(options).GetDatabase());
+
             _reportHandlerServiceHost = new System.ServiceModel.ServiceHost(typeof(ReportHandlerService));
             _reportHandlerServiceHost.Open();
             _healthServiceHost = new System.ServiceModel.ServiceHost(typeof(HealthService));

@@ -404,7 +404,11 @@ namespace Renrotec.ScheduleManagement
     public enum JobType
     {
         Check,
-        Session
+        Session,
+        Receipt,
+        PreOrder,
+        SubmitToKitchenJobAuto,
+        SubmitToKitchenJobManual
     }
 
     [Serializable]
@@ -425,6 +429,8 @@ namespace Renrotec.ScheduleManagement
         Error,
         Blocked,
         None,
-        NotFound
+        NotFound,
+        NotScheduled,
+        MarkedForCancellation
     }
 }

@@ -20,7 +20,9 @@ namespace Renrotec.ServiceAgent.TorveTec
         public enum PayloadStatus
         {
             Complete = 100,
-            Failed = 999
+            Failed = 999,
+            Error = Failed,
+            FileProcessingFailedPermanentlyDalException = Failed
         }
 
         /// <summary>

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Renrotec.Common.Devices;
-using Renrotec.Common.PrintQueue;
 using Renrotec.Common.Session;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Composite;
 using Renrotec.DAL.DTO.Configuration;
-using Renrotec.DAL.DTO.DeviceTransaction;
 using System.Threading.Tasks;
 using Location = Renrotec.DAL.DTO.Configuration.Location;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 using Renrotec.DAL.DTO.Table;
 using Renrotec.DAL.Mapper.ApplicationMessage;
 

@@ -46,6 +46,7 @@ using CyvoFen.OrderEntry.CalculationEngine;
 using Location = Renrotec.DAL.DTO.Configuration.Location;
 using LocationLayout = Renrotec.DAL.DTO.Configuration.LocationLayout;
 using Layout = Renrotec.DAL.DTO.Configuration.Layout;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 #endregion
 
 

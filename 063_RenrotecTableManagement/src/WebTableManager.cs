@@ -70,7 +70,7 @@ namespace Renrotec.TableManagement
                     {
                         // Compressed payloads arrive as base64 of compressed JSON and are replaced
                         // by the parsed token before logging or handling.
-                        request.Data = ObjUtils.DecompressAndConvertFromJsonNewtonsoft<JToken>(Convert.FromBase64String(request.Data));
+                        request.Data = ObjUtils.DecompressAndConvertFromJsonNewtonsoft<JToken>(Convert.FromBase64String((string)request.Data));
                     }
                     if (handler.IsLoggable)
                     {
@@ -82,7 +82,7 @@ namespace Renrotec.TableManagement
                     {
                         AuditLog(request.Type, request.Data);
                     }
-                    var result = handler.Handle(request.Data);
+                    var result = handler.Handle((JToken)request.Data);
                     // Success is set only when Handle returns; on an exception it stays at its
                     // default.
                     response.Success = true;

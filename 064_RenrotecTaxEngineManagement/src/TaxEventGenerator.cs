@@ -66,7 +66,7 @@ namespace Renrotec.TaxEngine.Management
         {
             // All three message kinds share this topic and event; only the names in the payload
             // tell them apart.
-            return new RenrotecMessage(RenrotecTopic.CheckOrderTopic, RenrotecEvent.TaxCalculationUpdated, deviceId)
+            return new RenrotecMessage(RenrotecTopic.CheckOrderTopic, RenrotecEvent.TaxCalculationUpdated, deviceId, MessagePriorityType.Normal)
             {
                 SessionId = sessionId,
                 BroadcastLocalMessages = broadcastMessages

@@ -683,7 +683,7 @@ namespace Renrotec.TimeClockManagement
 
                 Log.DebugFormat("TimeCardManager TimeCardManagerid:{0}", activeTimeCardsId.ToString());
 
-                if (!activeTimeCardsId.IsEmpty() && Directory.Exists(timeCardFolder))
+                if (!ObjUtils.IsEmpty(activeTimeCardsId) && Directory.Exists(timeCardFolder))
                 {
                     //grab all files in timecard folder with activetimecards.tmp.* and find the newest one (based on last modified date)
 
@@ -881,7 +881,7 @@ namespace Renrotec.TimeClockManagement
                     LastModifiedDateTime = DateTime.Now,
                     HasAdjustmentsDeclined = punch.HasAdjustmentsDeclined,
                     HasAdjustmentsUnacknowledged = punch.HasAdjustmentsUnacknowledged,
-                    PunchData = pd.Serialize()
+                    PunchData = ObjUtils.Serialize(pd, FormatterType.Xml)
                 };
 
                 punchDal.InsertRecord(dbPunch, editedByUserId);
@@ -985,9 +985,9 @@ namespace Renrotec.TimeClockManagement
                 var punchDal = new PunchDal();
                 var dbPunch = punchDal.SelectRecordById(punchId);
                 dbPunch.LastModifiedDateTime = DateTime.Now;
-                var pd = (PunchData)dbPunch.PunchData.Deserialize();
+                var pd = (PunchData)ObjUtils.Deserialize(dbPunch.PunchData, FormatterType.Xml);
                 pd.Punch.BreakNotifications.Add(notification);
-                dbPunch.PunchData = pd.Serialize();
+                dbPunch.PunchData = ObjUtils.Serialize(pd, FormatterType.Xml);
                 punchDal.UpdateRecord(dbPunch, SystemSettings.RenrotecSystemUserId);
 
                 DataServiceBus.SendCommand(pd.Punch, LaborDataCommandType.UpdateClock, punchId);
@@ -1018,7 +1018,7 @@ namespace Renrotec.TimeClockManagement
                 dbPunch.HasAdjustmentsDeclined = punch.HasAdjustmentsDeclined;
                 dbPunch.HasAdjustmentsUnacknowledged = punch.HasAdjustmentsUnacknowledged;
                 var pd = new PunchData { Punch = punch };
-                dbPunch.PunchData = pd.Serialize();
+                dbPunch.PunchData = ObjUtils.Serialize(pd, FormatterType.Xml);
                 punchDal.UpdateRecord(dbPunch, editedByUserId);
 
                 DataServiceBus.SendCommand(punch, LaborDataCommandType.UpdateClock, punch.PunchId);
@@ -1682,7 +1682,7 @@ namespace Renrotec.TimeClockManagement
             if (punch == null)
                 return null;
 
-            PunchData pd = (PunchData)punch.PunchData.Deserialize();
+            PunchData pd = (PunchData)ObjUtils.Deserialize(punch.PunchData, FormatterType.Xml);
             pd.Punch.PunchDateTime = punch.PunchDateTime;
 
             return pd.Punch;
@@ -1839,7 +1839,7 @@ namespace Renrotec.TimeClockManagement
             var dbPunch = punchDal.SelectRecordById(punch.PunchId);
             dbPunch.Deleted = true;
             var pd = new PunchData { Punch = punch };
-            dbPunch.PunchData = pd.Serialize();
+            dbPunch.PunchData = ObjUtils.Serialize(pd, FormatterType.Xml);
             punchDal.UpdateRecord(dbPunch, editedByUserId);
 
             DataServiceBus.SendCommand(punch, LaborDataCommandType.UpdateClock, punch.PunchId);

@@ -17,6 +17,7 @@ using Renrotec.MoneyManagement;
 using Renrotec.TimeClockManagement.Overrides;
 using log4net;
 using System.Reflection;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
 
 namespace Renrotec.TimeClockManagement
 {

@@ -9,7 +9,7 @@ namespace Renrotec.TimeClockManagement
         public static void Configure(IUnityContainer container)
         {
             MoneyManagement.UnityConfiguration.Configure(container);
-            container.RegisterType<ITimeClockFactory, TimeClockFactory>(new InjectionFactory(c =>
+            container.RegisterType<ITimeClockFactory>(new InjectionFactory(c =>
             {
                 return new TimeClockFactory(() => c.Resolve<ICashoutManager>());
             }));

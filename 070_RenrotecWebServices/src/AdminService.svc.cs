@@ -14,7 +14,6 @@ using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO.Management;
 using Renrotec.DAL.DTO.Roles;
 using Renrotec.DAL.DTO.TimeClock;
-using Renrotec.DAL.Enums;
 using Renrotec.DrawerManagement;
 using Renrotec.PrintEngine.PrintManagement;
 using Renrotec.PrintEngine.PrintManagement.Data;
@@ -27,6 +26,8 @@ using Renrotec.WebServices.WCF;
 using log4net;
 using Metrics;
 using NodaTime;
+using User = Renrotec.DAL.DTO.Roles.User;
+using Job = Renrotec.DAL.DTO.Roles.Job;
 
 namespace Renrotec.WebServices
 {
@@ -218,7 +219,7 @@ namespace Renrotec.WebServices
         /// <returns>true if successfull</returns>
         public bool PrintHouseCashoutByBusinessDate(Guid deviceId, DateTime businessDate)
         {
-            return PrintCashoutByWorkShift(deviceId, businessDate, DailyManagement.Cashout.CashoutType.House, WorkShift.All);
+            return PrintCashoutByWorkShift(deviceId, businessDate, CashoutType.House, WorkShift.All);
         }
 
         public bool PrintHouseCashSummaryByBusinessDate(DateTime businessDate, WorkShift workShift)
@@ -266,7 +267,7 @@ namespace Renrotec.WebServices
         /// <param name="coType">Either house cashout or server cashout</param>
         /// <param name="workShift">Work shift filter</param>
         /// <returns>true if successfull</returns>
-        public bool PrintCashoutByWorkShift(Guid deviceId, DateTime businessDate, DailyManagement.Cashout.CashoutType coType, WorkShift workShift)
+        public bool PrintCashoutByWorkShift(Guid deviceId, DateTime businessDate, CashoutType coType, WorkShift workShift)
         {
             Validators.ValidateDeviceWithThrowExceptionOption(deviceId);
 
@@ -284,7 +285,7 @@ namespace Renrotec.WebServices
 
             #region Print house cashout by area.
             var cashout = new DailyManagement.Cashout(_dailyManager, _sessionManager, _configuration);
-            cashout.CreateCashout(businessDate, coType, Guid.Empty, workShift);
+            cashout.CreateCashout(businessDate, (DailyManagement.Cashout.CashoutType)coType, Guid.Empty, workShift);
 
             var engine = PrintEngineManager.Instance;
             var cashoutType = (PrintEngine.PrintManagement.Data.Cashout.CashoutType)Convert.ToInt32(coType);

@@ -19,13 +19,12 @@ namespace Renrotec.WebServices
     using Renrotec.Common.Events;
     using Renrotec.Common.Exceptions;
     using Renrotec.Common.Exceptions.Resources;
-    using Renrotec.Common.Exceptions.Validation;
     using Renrotec.Common.Messages;
     using Renrotec.Common.Topic;
     using Renrotec.Common.Utilities;
     using Renrotec.Common.Utils;
     using Renrotec.ConfigurationManagement;
-    using Renrotec.ConfigurationManagement.Configuration;
+    using CyvoFen.Device.Messages;
     using Renrotec.DAL;
     using Renrotec.DAL.Commons.Enumerators;
     using Renrotec.DAL.Configuration;
@@ -43,9 +42,8 @@ namespace Renrotec.WebServices
     using Renrotec.DAL.DTO.UnavailableItems;
     using Renrotec.DAL.EntityFramework;
     using Renrotec.DAL.EntityFramework.LocalDatabase;
-    using Renrotec.OrderManagement.Common;
     using Renrotec.ServiceAgent.TorveTec;
-    using Renrotec.ServiceAgent.TorveTec.ClientProxy;
+    using static Renrotec.ServiceAgent.TorveTec.ClientProxy;
     using Renrotec.SessionManagement;
     using Renrotec.SocketManagement;
     using Renrotec.TableManagement;
@@ -63,6 +61,27 @@ namespace Renrotec.WebServices
     using Location = Renrotec.DAL.DTO.Configuration.Location;
     using LocationLayout = Renrotec.DAL.DTO.Configuration.LocationLayout;
     using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+    using AdjustmentReason = Renrotec.DAL.DTO.AdjustmentReason;
+    using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+    using ApplicationConfiguration = Renrotec.DAL.DTO.Configuration.ApplicationConfiguration;
+    using ComponentCategoryMediaItem = Renrotec.DAL.DTO.MediaLibrary.ComponentCategoryMediaItem;
+    using ComponentMediaItem = Renrotec.DAL.DTO.MediaLibrary.ComponentMediaItem;
+    using Device = Renrotec.DAL.DTO.Configuration.Device;
+    using MediaDisplayType = Renrotec.DAL.DTO.MediaLibrary.MediaDisplayType;
+    using MediaItem = Renrotec.DAL.DTO.MediaLibrary.MediaItem;
+    using MediaItemTag = Renrotec.DAL.DTO.MediaLibrary.MediaItemTag;
+    using MediaType = Renrotec.DAL.DTO.MediaLibrary.MediaType;
+    using Menu = Renrotec.DAL.DTO.MenuItems.Menu;
+    using MenuItemCategory = Renrotec.DAL.DTO.MenuItems.MenuItemCategory;
+    using MenuItemCategoryMediaItem = Renrotec.DAL.DTO.MediaLibrary.MenuItemCategoryMediaItem;
+    using MenuItemMediaItem = Renrotec.DAL.DTO.MediaLibrary.MenuItemMediaItem;
+    using MenuMediaItem = Renrotec.DAL.DTO.MediaLibrary.MenuMediaItem;
+    using PaidOutReason = Renrotec.DAL.DTO.Payments.PaidOutReason;
+    using Printer = Renrotec.DAL.DTO.Configuration.Printer;
+    using Program = Renrotec.DAL.DTO.Configuration.Program;
+    using Site = Renrotec.DAL.DTO.Sites.Site;
+    using StaffFacingSiteSetting = Renrotec.DAL.DTO.Sites.StaffFacingSiteSetting;
+    using LayoutSiteSetting = Renrotec.DAL.DTO.Sites.LayoutSiteSetting;
 
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
     [PerformanceCounters("Renrotec.WebServices.ConfigurationService", "RENROTEC Configuration web service API")]
@@ -157,7 +176,7 @@ namespace Renrotec.WebServices
             var returnValue = false;
             if (notificationPayloadId != Guid.Empty)
             {
-                RenrotecServices.NotificationPayloadServiceProxy.UpdateNotificationPayloadStatus(notificationPayloadId, ERROR_DEFAULT);
+                UpdateNotificationPayloadStatus(notificationPayloadId, ERROR_DEFAULT);
             }
 
             switch (info.Type)
@@ -1182,7 +1201,7 @@ namespace Renrotec.WebServices
             }
             finally
             {
-                if (requestKey != Guid.Empty) RenrotecServices.NotificationPayloadServiceProxy.UpdateNotificationPayloadStatus(requestKey, status);
+                if (requestKey != Guid.Empty) UpdateNotificationPayloadStatus(requestKey, status);
             }
 
             return retVal;
@@ -1194,11 +1213,11 @@ namespace Renrotec.WebServices
             {
                 _cacheManager.RefreshSingleCache(cacheItem);
 
-                // currently we are using CacheMemberType.SiteStatus for chnage of Operatation Mode
+                // currently we are using CacheMemberType.SiteOpenState for chnage of Operatation Mode
                 // We need to notify the clients of a mode change for them to refersh their status
                 // That is why I am sending this Ping message, does not matter if it is OFB or offline.
                 // If device is not registered, you will not receive the ping
-                if (cacheItem == CacheMemberType.SiteStatus)
+                if (cacheItem == CacheMemberType.SiteOpenState)
                 {
                     var sitestatusmessage = new RenrotecMessage { Topic = RenrotecTopic.Notification_Device, SourceId = SystemSettings.RenrotecSystemUserId, Event = RenrotecEvent.Ping };
                     foreach (var deviceId in _sessionManager.GetAllListeners())
@@ -1220,12 +1239,12 @@ namespace Renrotec.WebServices
 
         public bool IsDataCacheReady()
         {
-            return _cacheManager.CurrentState == CachingStatusType.Ready;
+            return _cacheManager.CurrentState == CachingStatusType.Completed;
         }
 
         public DateTime GetMenuDataCacheTimestamp()
         {
-            return _cacheManager.GetTimeStamp(CacheMemberType.MenuData);
+            return _cacheManager.GetTimeStamp(CacheMemberType.JsonFile);
         }
 
         public void SetLaborScheduleCache(string requestKeyValue, string data)
@@ -1254,7 +1273,7 @@ namespace Renrotec.WebServices
             }
             finally
             {
-                if (requestKey != Guid.Empty) RenrotecServices.NotificationPayloadServiceProxy.UpdateNotificationPayloadStatus(requestKey, status);
+                if (requestKey != Guid.Empty) UpdateNotificationPayloadStatus(requestKey, status);
             }
         }
 
@@ -1283,7 +1302,7 @@ namespace Renrotec.WebServices
                 status = PayloadStatus.FileProcessingFailedPermanentlyDalException;
                 retVal = false;
             }
-            if (requestKey != Guid.Empty) RenrotecServices.NotificationPayloadServiceProxy.UpdateNotificationPayloadStatus(requestKey, status);
+            if (requestKey != Guid.Empty) UpdateNotificationPayloadStatus(requestKey, status);
 
             return retVal;
         }
@@ -1596,8 +1615,8 @@ namespace Renrotec.WebServices
 
                     #region DB Update
                     _cacheManager.CALSAVOJson.UpdateCacheValue(_cacheManager.CALSAVOJson.CacheData);
-                    RefreshCacheMember(CacheMemberType.SiteStatus);
-                    RefreshCacheMember(CacheMemberType.SiteUsers);
+                    RefreshCacheMember(CacheMemberType.SiteOpenState);
+                    RefreshCacheMember(CacheMemberType.UsersCache);
                     #endregion
                 }
                 catch (Exception ex)
@@ -1609,7 +1628,7 @@ namespace Renrotec.WebServices
                 }
                 finally
                 {
-                    if (requestKey != Guid.Empty) RenrotecServices.NotificationPayloadServiceProxy.UpdateNotificationPayloadStatus(requestKey, status);
+                    if (requestKey != Guid.Empty) UpdateNotificationPayloadStatus(requestKey, status);
                 }
             }
 
@@ -1618,12 +1637,12 @@ namespace Renrotec.WebServices
 
         public DateTime GetLaborScheduleDataCacheTimestamp()
         {
-            return _cacheManager.GetTimeStamp(CacheMemberType.LaborScheduleData);
+            return _cacheManager.GetTimeStamp(CacheMemberType.LaborSchedules);
         }
 
         public DateTime GetCALSAVOJsonDataCacheTimestamp()
         {
-            return _cacheManager.GetTimeStamp(CacheMemberType.CALSAVOJsonCacheData);
+            return _cacheManager.GetTimeStamp(CacheMemberType.CALSAVOJsonCache);
         }
 
         #endregion //////////////////////////////////////////////////////////////////
@@ -1696,7 +1715,7 @@ namespace Renrotec.WebServices
                     deviceId, userId, menuItems.Count, components.Count, servingOptions.Count);
 
                 _cacheManager.SetUnavailableItems(deviceId, userId, menuItems, components, servingOptions, hideUnavailableInUI);
-                retVal = GetCacheTimeStamp(CacheMemberType.UnavailableMenuItems);
+                retVal = GetCacheTimeStamp(CacheMemberType.UnavailableItems);
             }
             catch (Exception ex)
             {
@@ -1709,7 +1728,7 @@ namespace Renrotec.WebServices
 
         public DateTime GetPublishedUnavailableItemsTimestamp()
         {
-            return GetCacheTimeStamp(CacheMemberType.UnavailableMenuItems);
+            return GetCacheTimeStamp(CacheMemberType.UnavailableItems);
         }
 
         public UnavailableItems GetPublishedUnavailableItems(Guid deviceId)
@@ -1745,7 +1764,7 @@ namespace Renrotec.WebServices
                 Log.DebugFormat("PublishStockLevels called deviceId={0} userId={1} hideUnavailableInUI={2} menuItems={3} components={4}",
                     deviceId, userId, hideUnavailableInUI, menuItems.Count, components.Count);
 
-                _cacheManager.SetStockLevels(deviceId, userId, hideUnavailableInUI, menuItems, components);
+                _cacheManager.SetStockLevels(deviceId, userId, hideUnavailableInUI, menuItems, components, true);
                 retVal = this.GetCacheTimeStamp(CacheMemberType.StockLevels);
             }
             catch (Exception ex)
@@ -1845,7 +1864,7 @@ namespace Renrotec.WebServices
             try
             {
                 _cacheManager.UpdateLaborScheduleCache(laborschedules);
-                retVal = this.GetCacheTimeStamp(CacheMemberType.LaborScheduleData);
+                retVal = this.GetCacheTimeStamp(CacheMemberType.LaborSchedules);
             }
             catch (Exception ex)
             {
@@ -1858,7 +1877,7 @@ namespace Renrotec.WebServices
 
         public DateTime GetPublishedLaborSchedulesTimestamp()
         {
-            return this.GetCacheTimeStamp(CacheMemberType.LaborScheduleData);
+            return this.GetCacheTimeStamp(CacheMemberType.LaborSchedules);
         }
 
         public LaborSchedules GetPublishedLaborSchedules()
@@ -1884,7 +1903,7 @@ namespace Renrotec.WebServices
             try
             {
                 _cacheManager.UpdateCALSAVOJsonCache(CALSAVOJson);
-                retVal = this.GetCacheTimeStamp(CacheMemberType.CALSAVOJsonCacheData);
+                retVal = this.GetCacheTimeStamp(CacheMemberType.CALSAVOJsonCache);
             }
             catch (Exception ex)
             {
@@ -1897,7 +1916,7 @@ namespace Renrotec.WebServices
 
         public DateTime GetPublishedCALSAVOJsonTimestamp()
         {
-            return this.GetCacheTimeStamp(CacheMemberType.CALSAVOJsonCacheData);
+            return this.GetCacheTimeStamp(CacheMemberType.CALSAVOJsonCache);
         }
 
         public Dictionary<Guid, List<Guid>> GetLocationIdsByAreaId()
@@ -2036,6 +2055,11 @@ namespace Renrotec.WebServices
         {
             Log.Warn("Obsolete method called.");
             return this._configurationManager.AddUpdateMenu(menu);
+        }
+
+        public string GetSessionManagerXml()
+        {
+            return ObjUtils.GetXmlString((SessionManager)_sessionManager);
         }
 
         [Obsolete("Obsolete method")]

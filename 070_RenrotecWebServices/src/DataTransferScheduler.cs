@@ -11,9 +11,7 @@ using Renrotec.Common.Session;
 using Renrotec.SessionManagement;
 using log4net;
 using Renrotec.MessageManagement;
-using Renrotec.DAL.EntityMapper;
 using Renrotec.DailyManagement;
-using Renrotec.DailyManagement.Models;
 
 namespace Renrotec.WebServices
 {

@@ -1,9 +1,7 @@
 using Renrotec.CacheManagement;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
 using Renrotec.Common.Exceptions;
-using Renrotec.Common.LightWeight.Session;
 using Renrotec.Common.Session;
-using Renrotec.Common.SettingsManagement;
 using Renrotec.Common.Utils;
 using Renrotec.DAL.DTO.Drawer;
 using Renrotec.DrawerManagement;

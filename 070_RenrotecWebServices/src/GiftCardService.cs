@@ -20,7 +20,6 @@ using Renrotec.MemberManagement;
 using Renrotec.PrintEngine.PrintManagement;
 using Renrotec.WebServices.WCF;
 using Renrotec.DAL;
-using Renrotec.DAL.Factory;
 using Renrotec.PaymentManagement;
 using Renrotec.SessionManagement;
 using Renrotec.CacheManagement;
@@ -29,6 +28,7 @@ using log4net;
 using Renrotec.WebServices.Performance;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
+using User = Renrotec.DAL.DTO.Roles.User;
 
 namespace Renrotec.WebServices
 {
@@ -148,7 +148,7 @@ namespace Renrotec.WebServices
             var giftCardTransactionResponse = _giftCardManager.ExchangeCard(userId, devicedId, oldCardNumber, new GiftCard
             {
                 CardNumber = newCardNumber,
-                EnteredHow = EntryType.Manual_Entry
+                EnteredHow = EntryType.Manual
             });
 
             return GetCardInformationResponse(giftCardTransactionResponse);
@@ -225,7 +225,7 @@ namespace Renrotec.WebServices
                     giftCard.CardSwipeInfo = ((CardSwipe)request.AccountIdentifier).Swipe;
                     giftCard.CardNumber = ((CardSwipe)request.AccountIdentifier).CardNumber;
                     break;
-                case EntryType.Manual_Entry:
+                case EntryType.Manual:
                     giftCard.CardNumber = ((CardNumber)request.AccountIdentifier).PrintedCardNumber;
                     break;
             }

@@ -4,11 +4,11 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Session;
-using Renrotec.DailyManagement.Cashout;
 using Renrotec.DAL.DTO.Management;
 using Renrotec.DAL.DTO.Roles;
 using Renrotec.DAL.DTO.TimeClock;
 using Renrotec.WebServices.Data;
+using User = Renrotec.DAL.DTO.Roles.User;
 
 namespace Renrotec.WebServices
 {

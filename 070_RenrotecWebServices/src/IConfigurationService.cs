@@ -4,6 +4,7 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using Renrotec.Common.Exceptions;
 using Renrotec.ConfigurationManagement;
+using CyvoFen.Device.Messages;
 using Renrotec.CacheManagement;
 using Renrotec.CacheManagement.DTO;
 using Renrotec.DAL.DTO;

@@ -9,6 +9,7 @@ using Renrotec.DAL.DTO.Composite;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.TeamManagement.Response;
 using Renrotec.WebServices.Data;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 
 namespace Renrotec.WebServices
 {

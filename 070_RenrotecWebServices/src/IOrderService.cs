@@ -16,7 +16,10 @@ using Renrotec.OrderManagement;
 using Renrotec.OrderManagement.Data;
 using Renrotec.OrderManagement.Data.WebOrdering;
 using Renrotec.ScheduleManagement;
-using CyvoFen.OrderEntry.ScannerManagement.Data;
+using OrderType = Renrotec.DAL.DTO.OrderType;
+using ExpediteReason = Renrotec.DAL.DTO.OrderItems.ExpediteReason;
+using MoveOrCopyPreOrderToLocationResponse = Renrotec.DAL.Responses.MoveOrCopyPreOrderToLocationResponse;
+using ProviderMenuItem = Renrotec.DAL.EntityFramework.ProviderMenuItem;
 
 namespace Renrotec.WebServices
 {

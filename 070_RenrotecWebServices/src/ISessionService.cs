@@ -5,7 +5,6 @@ using System.ServiceModel.Web;
 using System.Threading.Tasks;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Session;
-using Renrotec.DailyManagement.Cashout;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Customer;
 using Renrotec.DAL.DTO.Management;
@@ -14,6 +13,9 @@ using Renrotec.DAL.DTO.Roles;
 using Renrotec.DAL.DTO.Sessions;
 using Renrotec.OrderManagement.Data;
 using Renrotec.OrderManagement.Data.SearchResults;
+using Customer = Renrotec.DAL.DTO.Customer.Customer;
+using Cashout = Renrotec.DAL.DTO.MoneyManagement.Cashout;
+using UserSession = Renrotec.Common.Session.UserSession;
 
 namespace Renrotec.WebServices
 {

@@ -4,9 +4,7 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
 using Renrotec.DAL.DTO.TimeClock;
-using Renrotec.Services;
 using Renrotec.WebServices.Data;
-using Renrotec.WebServices.Requests.TimeClock;
 
 namespace Renrotec.WebServices
 {

@@ -11,15 +11,9 @@ using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Session;
 using Renrotec.Common.WCF;
 using Renrotec.CouponManagement;
-using Renrotec.Da;
-using Renrotec.Da.v1_0;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.Interface;
-using Renrotec.DAL.DTO.Tables;
-using Renrotec.DAL.DTO.Team;
-using Renrotec.DAL.DTO.WeighIns;
 using Renrotec.DailyManagement;
-using Renrotec.Member;
 using Renrotec.MemberManagement;
 using Renrotec.MoneyManagement;
 using Renrotec.OfferManagement;
@@ -39,7 +33,6 @@ using Renrotec.Common;
 using Renrotec.Common.Utils;
 using NodaTime;
 using Renrotec.AlertManagement;
-using Renrotec.DAL.DTO.Log;
 
 namespace Renrotec.WebServices
 {

@@ -2,51 +2,28 @@ using Renrotec.CacheManagement;
 using Renrotec.Common;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
-using Renrotec.Common.FrameworkCore;
-using Renrotec.Common.FrameworkCore.Resources;
-using Renrotec.Common.Network;
 using Renrotec.Common.Session;
 using Renrotec.DAL;
-using Renrotec.DAL.DTO.CheckDetails;
-using Renrotec.DAL.DTO.Common;
-using Renrotec.DAL.DTO.Common.Command;
-using Renrotec.DAL.DTO.Common.Enums;
-using Renrotec.DAL.DTO.Discount;
-using Renrotec.DAL.DTO.DrawerManagement;
-using Renrotec.DAL.DTO.Items;
-using Renrotec.DAL.DTO.Messages;
-using Renrotec.DAL.DTO.Money;
-using Renrotec.DAL.DTO.OrderEntryScreen;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.DAL.DTO.OrderItems.Enums;
-using Renrotec.DAL.DTO.Pricing;
-using Renrotec.DAL.DTO.Session;
 using Renrotec.DAL.DTO.UnavailableItems;
 using Renrotec.MemberManagement;
 using Renrotec.MoneyManagement;
 using Renrotec.OrderManagement;
 using Renrotec.OrderManagement.Handlers.WebOrdering;
 using Renrotec.OrderManagement.Handlers.WebOrdering.Checks;
-using Renrotec.OrderManagement.Handlers.WebOrdering.Coupons;
 using Renrotec.OrderManagement.Handlers.WebOrdering.Sites;
-using Renrotec.OrderManagement.Handlers.WebOrdering.Tables;
 using Renrotec.OrderManagement.Services.Checks.Contracts;
-using Renrotec.OrderManagement.Services.Coupons.Contracts;
-using Renrotec.OrderManagement.Services.Sites.Contracts;
-using Renrotec.OrderManagement.Services.Tables.Contracts;
 using Renrotec.ScheduleManagement;
 using Renrotec.ServiceAgent.TorveTec;
 using Renrotec.SessionManagement;
 using Renrotec.TableManagement;
 using Renrotec.WebServices.Data;
-using Renrotec.WebServices.Data.Aloha;
 using Renrotec.WebServices.Performance;
 using Renrotec.WebServices.WCF;
 using NodaTime;
 using CyvoFen.Framework.Core;
 using CyvoFen.Framework.Core.Serialization;
 using CyvoFen.Framework.Core.Serialization.Contracts;
-using CyvoFen.Framework.Core.Serialization.Contracts.Exceptions;
 using System;
 using System.Data.Entity;
 using System.Linq;
@@ -60,7 +37,7 @@ namespace Renrotec.WebServices
     {
         #region Retrieve Operations
 
-        public async Task<RetrieveAdvanceOrderBySessionIdResponse> RetrieveAdvanceOrderBySessionId(Guid deviceId, Guid sessionId, bool returnItemsWithUnavailableStocksList)
+        public async Task<RetrieveAdvanceOrderBySessionIdResponse> RetrieveAdvanceOrderBySessionIdShared(Guid deviceId, Guid sessionId, bool returnItemsWithUnavailableStocksList)
         {
             Validators.ValidateDeviceWithThrowExceptionOption(deviceId, true);
             var userSession = _sessionManager.GetUserSessionByDeviceId(deviceId);
@@ -109,7 +86,7 @@ namespace Renrotec.WebServices
                 // session id, and Guid.Empty there means nothing was unparked.
                 if (returnItemsWithUnavailableStocksList)
                 {
-                    unparkSessionResponse = await UnparkSession2(session.SessionId, deviceId, locationId, OrderEntryInstanceContext.UserId);
+                    unparkSessionResponse = await UnparkAdvanceOrderSession(session.SessionId, deviceId, locationId, OrderEntryInstanceContext.UserId);
                     retrieveAdvancedOrderBySessionIdResponse.ItemsWithInsufficientStocks = unparkSessionResponse.ItemsWithInsufficientStocks;
                     // ItemsWithInsufficientStocks is copied from the response before this null
                     // check runs, so a null unparkSessionResponse would already have failed on
@@ -138,7 +115,7 @@ namespace Renrotec.WebServices
             return retrieveAdvancedOrderBySessionIdResponse;
         }
 
-        public async Task<UnparkSessionResponse> UnparkSession2(Guid sessionId, Guid deviceId, Guid locationId, Guid ownerId)
+        public async Task<UnparkSessionResponse> UnparkAdvanceOrderSession(Guid sessionId, Guid deviceId, Guid locationId, Guid ownerId)
         {
             // An empty location fails here with a location fault before any device check or
             // session lookup runs.

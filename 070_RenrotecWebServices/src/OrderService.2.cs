@@ -1,10 +1,7 @@
 using Audit.WCF;
 using Renrotec.Common;
-using Renrotec.Common.AccessControl;
-using Renrotec.Common.Configuration;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
-using Renrotec.Common.Extensions;
 using Renrotec.Common.Infrastructure;
 using Renrotec.Common.Session;
 using Renrotec.Common.Utils;
@@ -12,49 +9,24 @@ using Renrotec.Common.WCF;
 using Renrotec.DAL;
 using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO;
-using Renrotec.DAL.DTO.Adjustments;
-using Renrotec.DAL.DTO.Carts;
-using Renrotec.DAL.DTO.ExternalSystemConfiguration;
-using Renrotec.DAL.DTO.MemberManagement;
-using Renrotec.DAL.DTO.Menu;
-using Renrotec.DAL.DTO.OfferManagement;
-using Renrotec.DAL.DTO.OnlineOrder;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.DAL.DTO.OrderItems.Fees;
-using Renrotec.DAL.DTO.PaymentProcessing;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.PreOrder;
-using Renrotec.DAL.DTO.PricingEngine;
-using Renrotec.DAL.DTO.Promotions;
-using Renrotec.DAL.DTO.Reports.OrderReport.DineIn;
-using Renrotec.DAL.DTO.Reports.OrderReport.Refund;
-using Renrotec.DAL.DTO.Reports.OrderReport.RoomCharge;
-using Renrotec.DAL.DTO.Reports.OrderReport.Void;
-using Renrotec.DAL.DTO.Reports.Summary;
-using Renrotec.DAL.DTO.Reports.UnpaidOrderReport;
-using Renrotec.DAL.DTO.Reservations;
-using Renrotec.DAL.DTO.Rooms;
 using Renrotec.DAL.DTO.TimeClock;
 using Renrotec.JukeboxManagement;
-using Renrotec.JukeboxManagement.DTO;
 using Renrotec.MemberManagement;
 using Renrotec.OrderManagement;
 using Renrotec.OrderManagement.Data;
-using Renrotec.OrderManagement.Listener;
 using Renrotec.PaymentManagement;
 using Renrotec.PrintEngine.PrintManagement;
 using Renrotec.TableManagement;
 using Renrotec.TransactionManagement;
 using Renrotec.VaultManagement;
-using Renrotec.WebServices.Helpers;
 using Renrotec.WebServices.Performance;
 using Renrotec.WebServices.WCF;
 using log4net;
 using CyvoFen.OrderEntry.CalculationEngine;
-using CyvoFen.OrderEntry.PaymentProcessingSkin;
 using CyvoFen.OrderEntry.PmsManagement;
-using CyvoFen.Queuing.Publishing;
-using CyvoFen.Queuing.WcfHelpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,42 +36,30 @@ using Renrotec.AlertManagement;
 using Renrotec.AuditLogManagement;
 using Renrotec.CacheManagement;
 using Renrotec.CouponManagement;
-using Renrotec.DAL.DTO.OrderItems.Combos;
-using Renrotec.DAL.DTO.PaymentQueues;
-using Renrotec.DAL.DTO.ReportServices;
-using Renrotec.DAL.DTO.Services;
 using Renrotec.DAL.DTO.UnavailableItems;
-using Renrotec.DAL.DTO.ValetPanel;
 using Renrotec.DailyManagement;
 using Renrotec.DrawerManagement;
-using Renrotec.Logging;
 using Renrotec.MessageManagement;
 using Renrotec.OfferManagement;
 using Renrotec.OnlineOrderManagement;
 using Renrotec.PaymentManagement.Objects;
-using Renrotec.PaymentManagement.Objects.Card.Tokenization;
-using Renrotec.PaymentManagement.Objects.PaymentProvider.Wigo;
-using Renrotec.PaymentProcessor.Managers;
-using Renrotec.PaymentProcessor.Providers;
 using Renrotec.PricingEngine;
-using Renrotec.ReportingManager;
 using Renrotec.ScheduleManagement;
 using Renrotec.ServiceAgent.TorveTec;
 using Renrotec.SessionManagement;
-using Renrotec.SessionManagement.Attributes;
 using Renrotec.TeamManagement;
-using Renrotec.TextMessagingManagement.Manager;
 using Renrotec.TimeClockManagement;
 using NodaTime;
 
 using CyvoFen.OrderEntry;
 using CyvoFen.OrderEntry.CoinDispenserManagement;
-using CyvoFen.OrderEntry.PmsManagement.DataObjects;
-using CyvoFen.OrderEntry.Providers;
 using CyvoFen.OrderEntry.ScaleManagement;
 using CyvoFen.OrderEntry.ScannerManagement;
-using CyvoFen.OrderEntry.Usb.DigitalWallet;
 using StackExchange.Redis;
+using OrderType = Renrotec.DAL.DTO.OrderType;
+using MoveOrCopyPreOrderToLocationResponse = Renrotec.DAL.Responses.MoveOrCopyPreOrderToLocationResponse;
+using MenuItemType = Renrotec.DAL.DTO.MenuItemType;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
 
 namespace Renrotec.WebServices
 {
@@ -510,7 +470,7 @@ namespace Renrotec.WebServices
                 // ProcessScheduledSession.
                 if (ApplicationSettings.GetConfiguredBusinessDateLegacy(currentUserSession.MasterCheck.PickupTime.Value) == ApplicationSettings.GetCurrentBusinessDateAsDateTimeLocalPleaseDoNotUseThis())
                 {
-                    var currentSession = _orderManager.ProcessScheduledSession(ref currentUserSession,deviceId);
+                    var currentSession = _orderManager.ProcessScheduledSession(ref currentUserSession,deviceId, false);
                     var locationId = currentSession.LocationId;
 
                     // The processed session is closed and the device is detached before the

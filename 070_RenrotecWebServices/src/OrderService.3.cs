@@ -7,13 +7,10 @@ using Renrotec.AuditLogManagement;
 using Renrotec.Common;
 using Renrotec.Common.Session;
 using Renrotec.Common.Utils;
-using Renrotec.Common.Utils.OfferConstants;
-using Renrotec.Common.Utils.TypeConverters;
 using Renrotec.CouponManagement;
 using Renrotec.CouponManagement.Contracts;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.DAL.DTO.OrderQueues;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.MoneyManagement;
 using Renrotec.OfferManagement;
@@ -22,9 +19,7 @@ using Renrotec.OrderManagement;
 using Renrotec.OrderManagement.Data;
 using Renrotec.PrintEngine.PrintManagement;
 using Renrotec.PricingEngine;
-using Renrotec.TableManagement.Eventation;
 using Renrotec.TransactionManagement;
-using Renrotec.TransactionManagement.Objects;
 
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
@@ -39,7 +34,6 @@ using System.ServiceModel.Discovery;
 using Renrotec.ServiceAgent.TorveTec;
 using System.IdentityModel.Tokens;
 using Renrotec.SocketManagement;
-using Renrotec.PricingEngine.Proxy.DTO;
 
 namespace Renrotec.WebServices
 {

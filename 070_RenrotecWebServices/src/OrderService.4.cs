@@ -41,7 +41,7 @@ namespace Renrotec.WebServices
             // A null check returns false before session validation, so a null check with a bad
             // session gives false instead of a fault.
             if (check == null) return false;
-            Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId, doThrow: true);
+            Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId, throwException: true);
             var activeSession = _sessionManager.GetUserSession(sessionId);
 
             // The first check in a session takes the master check's number, and every later check
@@ -77,7 +77,7 @@ namespace Renrotec.WebServices
         { 
             Log.DebugFormat("CreateCheck:  SessionId = {0}, DeviceId = {1}, CheckId = {2}, TransactionType = {3}, OrderType = {4}", sessionId, deviceId, checkId, checkType, orderType);
             var ret = false;
-            Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId, doThrow: true);
+            Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId, throwException: true);
 
             // An empty check id is rejected as a fault before the session is asked to create
             // anything.
@@ -117,7 +117,7 @@ namespace Renrotec.WebServices
              Log.DebugFormat("DeleteCheck:  SessionId = {0}, DeviceId = {1}, CheckId = {2}", sessionId, deviceId , checkId);
 
             var ret = false;
-            Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId, doThrow: true);
+            Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId, throwException: true);
 
             if (ObjUtils.IsEmpty(checkId))
             {

@@ -10,7 +10,6 @@ using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.Utilities;
 using Renrotec.OrderManagement;
 using Renrotec.OrderManagement.Data;
 using Renrotec.PrintEngine.PrintManagement;
@@ -21,14 +20,14 @@ using Renrotec.Common.Session;
 using Renrotec.Common.Utilities;
 using Renrotec.Common.Utils;
 using Renrotec.Common.WCF;
-using Renrotec.Common.WebServices;
 using Renrotec.WebServices.WCF;
 using Renrotec.WebServices.Performance;
-using Renrotec.WebServices.Validations;
 using log4net;
 using Renrotec.WebServices.Data;
 using Audit.WCF;
 using CyvoFen.OrderEntry.ScannerManagement;
+using MenuItemType = Renrotec.DAL.DTO.MenuItemType;
+using SessionStore = Renrotec.OrderManagement.Data.SessionStore;
 
 namespace Renrotec.WebServices
 {

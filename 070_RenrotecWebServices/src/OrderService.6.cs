@@ -7,7 +7,6 @@ using Renrotec.DAL;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.DAL.DTO.OrderModifier;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.PreOrder;
 using Renrotec.OnlineOrderManagement;
@@ -20,26 +19,20 @@ using Renrotec.WebServices.Performance;
 using Renrotec.WebServices.ValidationHandlers;
 using Renrotec.WebServices.WCF;
 using Newtonsoft.Json;
-using CyvoFen.CashTransactionService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
-using CyvoFen.OrderEntry.Web.Data;
 using Renrotec.TransactionManagement;
 using Audit.WCF;
 using Renrotec.AuditLogManagement;
-using CyvoFen.OrderEntry.WebApiRequests;
-using CyvoFen.OrderEntry.Utilities;
-using Renrotec.WebServices.ApplicationMetrics;
 using Renrotec.TeamManagement;
-using CyvoFen.SessionManager;
-using CyvoFen.OrderEntry.Analytics;
 using CyvoFen.OrderEntry.CalculationEngine;
-using CyvoFen.JukeBox.Contract;
-using CyvoFen.OrderEntry.ScaleManager;
 using System.Data.SqlClient;
 using System.Data;
+using OrderType = Renrotec.DAL.DTO.OrderType;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
+using Area = Renrotec.DAL.DTO.Configuration.Area;
 
 namespace Renrotec.WebServices
 {

@@ -173,7 +173,7 @@ namespace Renrotec.WebServices
                                         break;
                                     case MenuItemType.CashoutGiftCard:
                                         voidMethod = VoidCashoutGiftCard;
-                                        type = GiftCardTransactionType.ReturnCahs;
+                                        type = GiftCardTransactionType.Cashout;
                                         break;
                                     // Any other menu item type carrying a gift-card transaction is
                                     // rejected, which faults the whole request before any

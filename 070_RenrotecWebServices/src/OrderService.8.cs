@@ -11,7 +11,6 @@ using Renrotec.DAL.DTO.Payments;
 using Renrotec.OrderManagement;
 using Renrotec.OrderManagement.Data;
 using Renrotec.SessionManagement;
-using Renrotec.WebServices.AuditLog;
 using Renrotec.WebServices.Data;
 using Renrotec.WebServices.Performance;
 using Renrotec.WebServices.ValidationHandlers;

@@ -24,11 +24,12 @@ using Renrotec.OrderManagement.Data;
 using CheckExtensions = CyvoFen.OrderEntry.CalculationEngine.CheckExtensions;
 using CyvoFen.OrderEntry.CalculationEngine;
 
-using Renrotec.Common.ServiceFactory;
 
 using log4net;
 
 using Audit.WCF;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 
 namespace Renrotec.WebServices
 {

@@ -19,9 +19,6 @@ namespace Renrotec.WebServices
     using Renrotec.DAL.DTO;
     using Renrotec.DAL.DTO.OrderItems;
     using Renrotec.DAL.DTO.Payments;
-    using Renrotec.DAL.Interfaces.RenrotecGlobalServiceApi;
-    using Renrotec.DAL.Legacy;
-    using Renrotec.DAL.Mapper.Menu;
     using Renrotec.DAL.Mapper.OrderItem;
     using Renrotec.MemberManagement;
     using Renrotec.OrderManagement;
@@ -33,8 +30,6 @@ namespace Renrotec.WebServices
     using Renrotec.TableManagement;
     using Renrotec.TransactionManagement;
     using Renrotec.WebServices.Data;
-    using Renrotec.WebServices.DTO;
-    using Renrotec.WebServices.InternalDataStructures;
     using Renrotec.WebServices.Performance;
     using Renrotec.WebServices.WCF;
 
@@ -43,6 +38,7 @@ namespace Renrotec.WebServices
     using CyvoFen.Framework.Core.Serialization;
     using CyvoFen.Framework.Core.Serialization.Contracts;
     using CyvoFen.OrderEntry.ScaleManagement;
+    using OrderType = Renrotec.DAL.DTO.OrderType;
 
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
     [SaveOperationContextInSynchronizationContext]

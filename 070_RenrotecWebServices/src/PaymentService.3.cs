@@ -3,56 +3,37 @@ using Renrotec.Common;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Infrastructure;
-using Renrotec.Common.ModelBase;
-using Renrotec.Common.O2O;
 using Renrotec.Common.Session;
 using Renrotec.Common.Utils;
 using Renrotec.DAL;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.DTO.Rewards;
 using Renrotec.DAL.DTO.Taxes;
 using Renrotec.DAL.Mapper.Payment;
 using Renrotec.OrderManagement.Extensions;
 using Renrotec.PaymentManagement;
 using Renrotec.PaymentManagement.OfflineQueue;
-using Renrotec.PaymentManagement.Vault.VaultCard;
 using Renrotec.PaymentProcessor;
 using Renrotec.SessionManagement;
 using Renrotec.TableManagement;
 using Renrotec.WebServices.Data;
 using Renrotec.WebServices.Performance;
 using Renrotec.WebServices.WCF;
-using Renrotec.WebServices.WCF.Extenstion;
-using Renrotec.WebServices.WCF.PreElegibilityAgent_v1_2;
-using Renrotec.WebServices.WCF.RewardsExceptionAgent_v1_2;
-using JettyCyvoFen.CouponDiscountEngine;
 using Audit.WCF;
 using log4net;
 using Metrics.Utils;
 using CyvoFen.Framework;
-using CyvoFen.Framework.Caching;
 using CyvoFen.OrderEntry.CalculationEngine;
-using CyvoFen.OrderEntry.CalculationEngine.Discount;
-using CyvoFen.OrderEntry.CalculationEngine.Payment;
-using CyvoFen.OrderEntry.Utilities;
-using CyvoFen.Rewards.IssuanceEngine;
 using NodaTime;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
-using static Renrotec.DAL.Vault.Common.IVault;
-using VaultCard = Renrotec.DAL.DTO.Guests.VaultCard;
-using VaultCardList = Renrotec.DAL.DTO.Guests.VaultCardList;
-using VaultToken = Renrotec.DAL.DTO.Guests.VaultToken;
-using VaultTokenList = Renrotec.DAL.DTO.Guests.VaultTokenList;
 using Guid = System.Guid;
 using Renrotec.VaultManagement;
 using System.ServiceProcess;
 using Renrotec.SocketManagement;
-using Renrotec.DAL.Vault.Common;
 using Renrotec.ConfigurationManagement;
 using Renrotec.PrintEngine.PrintManagement;
 using Renrotec.ServiceAgent.TorveTec;
@@ -199,7 +180,7 @@ namespace Renrotec.WebServices
                 SetCheckNumberOnPayment(creditCardPayment, check);
                 ValidateAuthorizationAmountIsNotMoreThanBalanceDue(creditCardPayment, check);
 
-                using (TimedLock.Lock(check.CheckId, acquireLockTimeout: TimeSpan.FromSeconds(5), lockDuration: TimeSpan.FromSeconds(120), lockOriginator: LockOriginator.AuthorizePayment, checkCookie: null))
+                using (TimedLock.Lock(check.CheckId, acquisitionTimeout: TimeSpan.FromSeconds(5), expirationTimeout: TimeSpan.FromSeconds(120), lockOriginator: LockOriginator.AuthorizePayment, deviceId: null))
                 {
                     switch (creditCardPayment.PaymentType)
                     {
@@ -348,7 +329,7 @@ namespace Renrotec.WebServices
 
             try
             {
-                using (TimedLock.Lock(request.CheckId, acquireLockTimeout: TimeSpan.FromSeconds(5), lockDuration: TimeSpan.FromSeconds(120), lockOriginator: LockOriginator.AuthorizePayment, checkCookie: null))
+                using (TimedLock.Lock(request.CheckId, acquisitionTimeout: TimeSpan.FromSeconds(5), expirationTimeout: TimeSpan.FromSeconds(120), lockOriginator: LockOriginator.AuthorizePayment, deviceId: null))
                 {
                     var senderSession = _sessionManager.GetUserSession(request.SessionId);
 

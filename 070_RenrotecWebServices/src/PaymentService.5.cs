@@ -8,26 +8,19 @@ using AutoMapper;
 using Renrotec.AlertManagement.Enums;
 using Renrotec.AlertManagement.Interfaces;
 using Renrotec.Common;
-using Renrotec.Common.Configuration;
-using Renrotec.Common.Enums;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Infrastructure;
-using Renrotec.Common.Logging;
 using Renrotec.Common.Session;
 using Renrotec.Common.Utilities;
-using Renrotec.Common.Writers;
 using Renrotec.DAL;
 using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.DataCards.GiftCards;
 using Renrotec.DAL.DTO.MenuItems;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.Enums;
 using Renrotec.DAL.Mapper.Configuration;
 using Renrotec.DAL.Mapper.Payment;
-using Renrotec.DAL.Mapper.Session;
-using Renrotec.ModifierManagement;
 using Renrotec.OrderManagement;
 using Renrotec.OrderManagement.Data;
 using Renrotec.PaymentManagement;
@@ -42,20 +35,19 @@ using Renrotec.WebServices.Performance;
 using Renrotec.WebServices.WCF;
 using log4net;
 using CyvoFen.OrderEntry.PmsManagement;
-using CompedType = Renrotec.DAL.DTO.Payments.CompedType;
 using Payment = Renrotec.DAL.DTO.Payments.Payment;
 using PaymentReason = Renrotec.DAL.DTO.Payments.PaymentReason;
 using TransactionType = Renrotec.DAL.DTO.Payments.TransactionType;
-using VoidReason = Renrotec.DAL.DTO.Payments.VoidReason;
 
 namespace Renrotec.WebServices
 {
-    [SaveOperationContextInSynchronizationContext]
-    [LogUnhandledExceptions]
-    [PerformanceCounters(
-        "Renrotec.WebServices.PaymentService",
-        "RENROTEC Payment web service API"
-    )]
+    // The class attributes below repeat those on PaymentService.cs (same partial class); kept as comments.
+    // [SaveOperationContextInSynchronizationContext]
+    // [LogUnhandledExceptions]
+    // [PerformanceCounters(
+    //     "Renrotec.WebServices.PaymentService",
+    //     "RENROTEC Payment web service API"
+    // )]
     public partial class PaymentService : IPaymentService
     {
 

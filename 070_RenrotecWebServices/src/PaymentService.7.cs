@@ -20,33 +20,18 @@ namespace Renrotec.WebServices
     using Renrotec.Common.Utilities;
     using Renrotec.DAL;
     using Renrotec.DAL.DTO;
-    using Renrotec.DAL.DTO.Alert;
     using Renrotec.DAL.DTO.Configuration;
     using Renrotec.DAL.DTO.DataCards.GiftCards;
     using Renrotec.DAL.DTO.Payments;
     using Renrotec.DAL.Mapper.ApplicationMessage;
     using Renrotec.DAL.Mapper.Configuration;
-    using Renrotec.DAL.Mapper.Offer;
-    using Renrotec.DAL.Mapper.PayType;
-    using Renrotec.DAL.Mapper.Payments;
-    using Renrotec.DAL.Mapper.PriceDisplaySetting;
-    using Renrotec.DAL.Mapper.Sales.SpecialItems;
-    using Renrotec.DAL.Session;
-    using Renrotec.DAL.Sitemng;
     using Renrotec.Common.Infrastructure;
-    using Renrotec.OfferManagement.Interfaces;
-    using Renrotec.OfferManagement.SessionRelated;
     using Renrotec.PaymentManagement;
     using Renrotec.PrintEngine.PrintManagement;
-    using Renrotec.PrintEngine.PrintManagement.Interfaces;
-    using Renrotec.PricingEngine.Engine;
-    using Renrotec.PricingEngine.Object;
     using Renrotec.ServiceAgent;
     using Renrotec.ServiceAgent.TorveTec;
-    using Renrotec.ServiceAgent.Sessions;
     using Renrotec.WebServices.Performance;
     using Renrotec.WebServices.WCF;
-    using ApplicationMessage = Renrotec.DAL.DTO.ApplicationMessages.ApplicationMessage;
     using Area = Renrotec.DAL.Area;
     using MELVAVEL.DTOAdapter.CALSAVOModels;
     using Location = Renrotec.DAL.DTO.Configuration.Location;
@@ -149,7 +134,7 @@ namespace Renrotec.WebServices
             var receipt = new Receipt
             {
                 CheckId = checkId,
-                DestinationType = ReceiptDestinationType.Print,
+                DestinationType = ReceiptDestinationType.Printer,
                 EmailAddress = toAddresses.Split(',').ToList()
             };
 
@@ -182,7 +167,7 @@ namespace Renrotec.WebServices
             {
                 payments.AddRange(check.AppliedPayments.Where(payment => payment.ParentPaymentId == paymentId));
             }
-            return payments.Any(o => o.TransactionType == TransactionType.Vold_Transaction);
+            return payments.Any(o => o.TransactionType == TransactionType.Void);
         }
 
         private static GiftCard ToGiftCard(PaymentCard paymentCard)
@@ -193,7 +178,7 @@ namespace Renrotec.WebServices
 
             switch (paymentCard.EnteredHow)
             {
-                case EntryType.Swiped:
+                case EntryType.Swipe:
                     result.CardSwipeInfo = paymentCard.CardSwipeInfo.Copy();
                     break;
 

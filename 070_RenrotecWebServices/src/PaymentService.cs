@@ -15,17 +15,12 @@ namespace Renrotec.WebServices
     using Renrotec.DAL;
     using Renrotec.DAL.Configuration;
     using Renrotec.DAL.DTO;
-    using Renrotec.DAL.DTO.CreditCards;
-    using Renrotec.DAL.DTO.CreditCards.Objects;
     using Renrotec.DAL.DTO.DataCards.CreditCards;
     using Renrotec.DAL.DTO.Payments;
     using Renrotec.DAL.Mapper.Payment;
-    using Renrotec.DAL.Mapper.Receipt;
     using Renrotec.PaymentManagement;
     using Renrotec.DAL.DTO.DataCards.GiftCards;
-    using Renrotec.DAL.DTO.Payments.DisplayObjects;
     using Renrotec.MemberManagement;
-    using Renrotec.MemberManagement.Managers;
     using Renrotec.ConfigurationManagement;
     using Renrotec.PrintEngine.PrintManagement;
     using Renrotec.SessionManagement;
@@ -34,7 +29,6 @@ namespace Renrotec.WebServices
     using log4net;
     using System.ServiceModel;
     using Renrotec.TableManagement;
-    using Renrotec.Common.Configuration;
     using Renrotec.TransactionManagement;
     using Renrotec.Common.Utils;
     using Renrotec.PaymentManagement.Objects;
@@ -43,15 +37,16 @@ namespace Renrotec.WebServices
     using Renrotec.CacheManagement;
     using Renrotec.DrawerManagement;
     using Renrotec.AlertManagement.Interfaces;
-    using Renrotec.PaymentManagement.Exceptions;
     using CyvoFen.OrderEntry.CalculationEngine;
     using CyvoFen.OrderEntry.CoinDispenserManagement;
     using CyvoFen.OrderEntry.CoinDispenserManagement.Commands;
     using System.Collections.Concurrent;
     using System.Threading;
     using System.Security.Cryptography.X509Certificates;
+    using CyvoFen.Framework.Core;
 
     using Resources = Renrotec.Common.Exceptions.Resources;
+    using OrderType = Renrotec.DAL.DTO.OrderType;
 
     /// <summary>
     /// The main payment service.

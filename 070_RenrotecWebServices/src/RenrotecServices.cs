@@ -15,16 +15,15 @@ using System.Diagnostics;
 using System.Threading;
 using System.Xml.Linq;
 using Renrotec.WebServices.Performance;
-using Renrotec.WebServices.Transactions;
 using Owin;
 using Microsoft.Owin.Hosting;
-using CyvoFen.OrderEntry.ScannerManagement.Interfaces;
 using StackExchange.Redis;
 using log4net.Appender;
 using log4net.Repository;
 using System.Net;
 using CyvoFen.OrderEntry.PmsManagement;
 using CyvoFen.OrderEntry.ScaleManagement;
+using CyvoFen.OrderEntry.ScannerManagement;
 using CyvoFen.OrderEntry.CoinDispenserManagement;
 
 using Metrics;
@@ -49,7 +48,6 @@ using Renrotec.TableManagement;
 using Renrotec.VaultManagement;
 using Renrotec.PaymentManagement;
 
-using Renrotec.ServiceAgent.TorveTec.MELVAVELServiceReference;
 using Renrotec.SessionManagement;
 using Renrotec.TimeClockManagement;
 using Renrotec.TextMessagingManagement;
@@ -63,17 +61,16 @@ using Renrotec.MoneyManagement;
 using Renrotec.Common.Exceptions;
 using Renrotec.SocketManagement;
 using Renrotec.Common.Utils;
-using Renrotec.ServiceAgent.TorveTec.Helpers;
 using Renrotec.DrawerManagement;
 using Renrotec.WebServices.SignalR;
-using Renrotec.MoneyManagement.Interfaces;
 using Renrotec.GuestEngine.GuestManagement;
 using log4net;
 using CyvoFen.Framework.SignalR.Listener;
 using Newtonsoft.Json;
 using Renrotec.PaymentProcessor;
-using CyvoFen.OrderEntry.CoinDispenserManagement.Interfaces;
-using CyvoFen.OrderEntry.ScaleManagement.Interfaces;
+
+using Renrotec.DAL.DatabaseUpgrades;
+using ConfigurationManager = System.Configuration.ConfigurationManager;
 
 namespace Renrotec.WebServices
 {
@@ -623,6 +620,14 @@ namespace Renrotec.WebServices
 		/// </summary>
 		private void AddDiscoverableEndpoint(ServiceHost serviceHost)
 		{
+			// Mono's WCF discovery rejects the UDP discovery endpoint and fails to announce when the
+			// host opens, so under Mono this instance is not discoverable by other instances.
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+			{
+				Log.Warn("WCF UDP discovery is not available under Mono; this instance is not announced.");
+				return;
+			}
+
 			var extension = new XElement(IPADDRESS_COLLECTION,
 				(from address in GetMachineIPv4Addresses()
 				select new XElement(IPADDRESS, address.ToString())).ToArray());
@@ -735,7 +740,8 @@ namespace Renrotec.WebServices
 		/// </summary>
 		private static void SetDefaultThreadCurrentCulture()
 		{
-			uint lcid = GetSystemDefaultLCID();
+			// kernel32 exists only on Windows; under Mono the system locale is the installed culture.
+			uint lcid = Environment.OSVersion.Platform == PlatformID.Unix ? (uint)CultureInfo.InstalledUICulture.LCID : GetSystemDefaultLCID();
 
 			if (lcid <= int.MaxValue)
 			{

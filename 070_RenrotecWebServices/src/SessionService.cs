@@ -40,6 +40,9 @@ using Renrotec.SessionManagement;
 using Renrotec.WebServices.WCF;
 
 using log4net;
+using Customer = Renrotec.DAL.DTO.Customer.Customer;
+using UserSession = Renrotec.Common.Session.UserSession;
+using Payment = Renrotec.DAL.DTO.Payments.Payment;
 
 
 namespace Renrotec.WebServices
@@ -110,7 +113,7 @@ namespace Renrotec.WebServices
 
 			bool retval = false;
 
-			retval = _sessionManager.CloseSession(renrotecSessionId);
+			retval = _sessionManager.CloseSession(renrotecSessionId, false);
 
 			return retval;
 		}
@@ -505,7 +508,7 @@ namespace Renrotec.WebServices
 			return ObjUtils.GetXmlString<List<UserSession>>(GetUserSessions(businessDate) as List<UserSession>);
 		}
 
-		public Renrotec.DAL.DTO.Management.Cashout GetCashoutByDate(DateTime businessDate, Renrotec.DailyManagement.Cashout.CashoutType cashoutType, Guid cashoutTypeFilter, WorkShift workShift)
+		public Renrotec.DAL.DTO.MoneyManagement.Cashout GetCashoutByDate(DateTime businessDate, Renrotec.DAL.DTO.Management.CashoutType cashoutType, Guid cashoutTypeFilter, WorkShift workShift)
 		{
 			IList<UserSession> sessions = GetUserSessionsForBusinessDate(businessDate);
 			List<UserSession> sessions2 = new List<UserSession>();
@@ -513,9 +516,9 @@ namespace Renrotec.WebServices
 				sessions2 = sessions.ToList();
 			Renrotec.DailyManagement.Cashout chashoutManagement = new Renrotec.DailyManagement.Cashout(_dailyManager, _sessionManager, _configuration);
 
-			chashoutManagement.CreateCashout(businessDate, cashoutType, cashoutTypeFilter, workShift, sessions2);
-			Mapper.CreateMap<Renrotec.DailyManagement.Cashout, Renrotec.DAL.DTO.Management.Cashout>();
-			Renrotec.DAL.DTO.Management.Cashout clientCashout = new Renrotec.DAL.DTO.Management.Cashout();
+			chashoutManagement.CreateCashout(businessDate, (Renrotec.DailyManagement.Cashout.CashoutType)cashoutType, cashoutTypeFilter, workShift, sessions2);
+			Mapper.CreateMap<Renrotec.DailyManagement.Cashout, Renrotec.DAL.DTO.MoneyManagement.Cashout>();
+			Renrotec.DAL.DTO.MoneyManagement.Cashout clientCashout = new Renrotec.DAL.DTO.MoneyManagement.Cashout();
 			Mapper.Map(chashoutManagement, clientCashout);
 			return clientCashout;
 		}
@@ -911,7 +914,7 @@ namespace Renrotec.WebServices
 
 			Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId, true);
 
-			return await _orderManager.FinalizeActiveSessionBySessionIdAsync(sessionId, deviceId, userId, true, false);
+			return _orderManager.FinalizeActiveSessionBySessionIdAsync(sessionId, deviceId, userId, true, false);
 		}
 
 		public IList<Check> ReopenCheck(Guid sessionId, Guid deviceId, int checkNumber)

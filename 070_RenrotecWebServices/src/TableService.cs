@@ -11,9 +11,7 @@ using Renrotec.Common.Session;
 using Renrotec.Common.Utilities;
 using Renrotec.CouponManagement;
 using Renrotec.DAL.DTO.Customer;
-using Renrotec.DAL.DTO.Lookup;
 using Renrotec.DAL.DTO.Table;
-using Renrotec.DAL.Enums;
 using Renrotec.MoneyManagement;
 using Renrotec.OrderManagement;
 using Renrotec.PaymentManagement;
@@ -31,7 +29,7 @@ namespace Renrotec.WebServices
     /// <summary>
     /// Table Service Layer Manager
     /// </summary>
-    [PerformanceCounters(instanceName: "Renrotec.WebServices.TableService", categoryHelp: "RENROTEC Table web service API")]
+    [PerformanceCounters("Renrotec.WebServices.TableService", "RENROTEC Table web service API")]
     [LogUnhandledExceptions]
     [SaveOperationContextInSynchronizationContext]
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]

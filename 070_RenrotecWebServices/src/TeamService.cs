@@ -5,14 +5,10 @@ using System.Reflection;
 using System.ServiceModel;
 using Renrotec.AdminManagement;
 using Renrotec.AlertManagement;
-using Renrotec.AlertManagement.Context;
 using Renrotec.CacheManagement;
 using Renrotec.CacheManagement.DTO;
-using Renrotec.CacheManagement.DTO.AlertArgs;
-using Renrotec.CacheManagement.DTO.AlertData;
 using Renrotec.Common;
 using Renrotec.Common.Events;
-using Renrotec.Common.Events.Request;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Session;
@@ -22,32 +18,16 @@ using Renrotec.DAL.DTO.Teams;
 using Renrotec.MessageManagement;
 using Renrotec.SessionManagement;
 using Renrotec.TeamManagement;
-using Renrotec.WebServices.Validation;
 using log4net;
 using Renrotec.TableManagement;
-using Renrotec.OrderManagement.Events;
 using Renrotec.ScheduleManagement;
-using Renrotec.DAL.EntityMapper;
 using System.Reactive.Disposables;
-using Renrotec.CacheManagement.DTO.Configuration;
 using Renrotec.ConfigurationManagement;
-using Renrotec.Common.Utils.Result;
-using Renrotec.DAL.DTO.RequestData;
 using Renrotec.MoneyManagement;
 using Renrotec.DrawerManagement;
 using Renrotec.TimeClockManagement;
 using Guid = System.Guid;
-using Renrotec.AdminManagement.Models;
 using Renrotec.DAL;
-using Renrotec.DAL.DTO.Licenses;
-using Renrotec.DAL.Licenses;
-using CyvoFen.Core.DTO.Request;
-using Renrotec.Common.Utils.Result.Extensions;
-using Renrotec.ScheduleManagement.BookingsByDay.Specification;
-using Renrotec.ScheduleManagement.Models;
-using Renrotec.DAL.Response.Export;
-using Renrotec.DAL.DTO.ReceiptPrintingLogs;
-using Renrotec.DailyManagement.Models;
 using Renrotec.DailyManagement;
 using Renrotec.WebServices.Performance;
 using Renrotec.WebServices.ValidationHandlers;
@@ -122,7 +102,7 @@ namespace Renrotec.WebServices {
                         Log.DebugFormat("DeleteTeam: Team has open checks in one or more locations.");
                         return new Renrotec.TeamManagement.Response.DeleteTeamResponse
                         {
-                            ErrorCode = TeamManagement.Response.ServerTeamsResponseCode.Error,
+                            ErrorCode = TeamManagement.Response.ServerTeamsResponseCode.TeamHasOpenChecks,
                             ErrorMessage = "Team has open checks in one or more locations.",
                             ResponseData = openChecksList
                         };
@@ -173,13 +153,13 @@ namespace Renrotec.WebServices {
                         Log.DebugFormat("UnassignLocationsFromTeam: Team has open checks in one or more locations.");
                         return new Renrotec.TeamManagement.Response.AssignLocationsToTeamResponse
                         {
-                            ErrorCode = TeamManagement.Response.ServerTeamsResponseCode.Error,
+                            ErrorCode = TeamManagement.Response.ServerTeamsResponseCode.TeamHasOpenChecks,
                             ErrorMessage = CommonResource.team_has_open_checks,
                             ResponseData = validationResult.Where(l => locationIds.Contains(l.LocationId)).ToList()
                         };
                     }
                     var response = _teamManager.UnassignLocationsFromTeam(deviceId, userId, pair.Key, pair.Value, isBatch);
-                    if (response.ErrorCode != TeamManagement.Response.ServerTeamsResponseCode.OK) {
+                    if (response.ErrorCode != TeamManagement.Response.ServerTeamsResponseCode.Success) {
                         return response;
                     }
                 }

@@ -26,10 +26,11 @@ using CyvoFen.Core.DTO.Reporting;
 using SortOption = CyvoFen.Core.DTO.Reporting.SortOption;
 using ReportType = CyvoFen.Core.DTO.Reporting.ReportType;
 using Metrics;
+using PrintRequest = Renrotec.WebServices.Data.PrintRequest;
 
 namespace Renrotec.WebServices
 {
-    [PerformanceCounters(counterCategory: "Renrotec.WebServices.TimeClockService", counterCategoryHelp: "RENROTEC Time Clock web service API")]
+    [PerformanceCounters("Renrotec.WebServices.TimeClockService", "RENROTEC Time Clock web service API")]
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
     [SaveOperationContextInSynchronizationContext]
     [LogUnhandledExceptions]

@@ -25,7 +25,6 @@ using Renrotec.AlertManagement;
 using Renrotec.NotificationManagement;
 using Renrotec.TimeClockManagement;
 using Renrotec.TransactionManagement;
-using Renrotec.WebServices.DataServices;
 using Unity;
 using Unity.Lifetime;
 using Unity.Injection;
@@ -81,6 +80,9 @@ using Renrotec.WebServices.ConfigurationState;
 using Renrotec.DAL.Interface;
 using Renrotec.OrderManagement.Services.Checks;
 using Quartz.Spi;
+
+using Gratuity = Renrotec.DAL.DTO.Configuration.Gratuity;
+using AdjustmentReason = Renrotec.DAL.DTO.AdjustmentReason;
 
 namespace Renrotec.WebServices
 {
@@ -219,14 +221,14 @@ namespace Renrotec.WebServices
                 .RegisterType<IWebOrderHandler, SiteMenuItemsHandler>("SiteMenuItemsHandler")
                 .RegisterType<IWebOrderHandler, SiteServingOptionCategoriesHandler>("SiteServingOptionCategoriesHandler")
                 .RegisterType<IWebOrderHandler, SiteServingOptionsHandler>("SiteServingOptionsHandler")
-                .RegisterType<IWebOrderHandler, SiteTransactionLogHandler>("SiteTransactionLogHandler", new InjectionFactory(c => new SiteTransactionLogHandler(c.Resolve<ISerializer>("JsonSerializer"))))
+                .RegisterType<IWebOrderHandler>("SiteTransactionLogHandler", new InjectionFactory(c => new SiteTransactionLogHandler(c.Resolve<ISerializer>("JsonSerializer"))))
                 .RegisterType<IWebOrderHandler, SiteUnavailableItemsHandler>("SiteUnavailableItemsHandler")
                 .RegisterType<IWebOrderHandler, SiteStockLevelsHandler>("SiteStockLevelsHandler")
                 .RegisterType<IWebOrderHandler, SitePublishStockLevelsHandler>("SitePublishStockLevelsHandler")
                 .RegisterType<IWebOrderHandler, SiteGenerateTransactionIdHandler>("SiteGenerateTransactionIdHandler")
-                .RegisterType<IWebOrderManager, WebOrderManager>(new ContainerControlledLifetimeManager(), new InjectionFactory(c => new WebOrderManager(c.Resolve<IWebOrderHandler[]>(), c.Resolve<ISerializer>("JsonSerializer"), c.Resolve<ISessionManager>())))
+                .RegisterType<IWebOrderManager>(new ContainerControlledLifetimeManager(), new InjectionFactory(c => new WebOrderManager(c.Resolve<IWebOrderHandler[]>(), c.Resolve<ISerializer>("JsonSerializer"), c.Resolve<ISessionManager>())))
                 .RegisterType<IWebTableHandler, ResetTableHandler>("ResetTableHandler")
-                .RegisterType<IWebTableManager, WebTableManager>(new ContainerControlledLifetimeManager(), new InjectionFactory(c => new WebTableManager(c.Resolve<IWebTableHandler[]>(), c.Resolve<ISerializer>("JsonSerializer"), c.Resolve<ISessionManager>())))
+                .RegisterType<IWebTableManager>(new ContainerControlledLifetimeManager(), new InjectionFactory(c => new WebTableManager(c.Resolve<IWebTableHandler[]>(), c.Resolve<ISerializer>("JsonSerializer"), c.Resolve<ISessionManager>())))
                 .RegisterInstance<IMessagePublisher<WebOrderingResponse>>(new TopicClientService<WebOrderingResponse>(
                     AzureConfigurationManager.Configuration.Namespace.Topics.ElementAt(0)?.ConnectionString, 
                     AzureConfigurationManager.Configuration.Namespace.Topics.ElementAt(0)?.Path), new ContainerControlledLifetimeManager())
@@ -247,11 +249,11 @@ namespace Renrotec.WebServices
                                                                         TaskPoolScheduler.Default,
                                                                         new InjectionParameter<Guid>(ApplicationSettings.SiteServerId),
                                                                         new InjectionParameter<string>("Notify")))
-                .RegisterType<IHubConnectionService, HubConnectionService>(
+                .RegisterType<IHubConnectionService>(
                     "BroadcastHub", 
                     new InjectionFactory(c => new HubConnectionService("BroadcastHub", ApplicationSettings.SiteServerId.ToString(), TaskPoolScheduler.Default, "JoinGroup", "LeaveGroup")
                     .Register(c.Resolve<IHubListener>("WOAPIHubListener"))))   
-                .RegisterType<IHubConnectionService, HubConnectionService>(
+                .RegisterType<IHubConnectionService>(
                     "OrderEntryEventHub",
                     new InjectionFactory(c => new HubConnectionService("OrderEntryEventHub", ApplicationSettings.SiteServerId.ToString(), TaskPoolScheduler.Default, "JoinGroup", "LeaveGroup")
                     .Register(c.Resolve<IHubListener>("OrderEntryEventHubNotifier"))))
@@ -259,7 +261,7 @@ namespace Renrotec.WebServices
                 .RegisterType<IWOAPISubscriber, WOAPISubscriber>(new InjectionConstructor(
                     new ResolvedParameter<IHubConnectionService[]>(),
                     new InjectionParameter<SystemSettings>(SystemSettings.Instance)))
-                .RegisterType<ISerializer, JsonSerializer>("JsonSerializer")
+                .RegisterType<ISerializer, CyvoFen.Framework.Core.Serialization.JsonSerializer>("JsonSerializer")
                 .RegisterType<ICheckSearchManagerFactory, CheckSearchFactory>()
                 .RegisterType<IDataAccess<MenuItemCategory>, MenuItemCategoryDal>()
                 .RegisterType<HouseKeeping>()
@@ -312,13 +314,13 @@ namespace Renrotec.WebServices
           .RegisterType<MsmqServiceHost<Renrotec.DataService.Bridge.PaidoutSession.IPaidoutService, Renrotec.DataService.Bridge.PaidoutSession.PaidoutServiceDeadLetterReader>>(new InjectionFactory(a => new MsmqServiceHost<Renrotec.DataService.Bridge.PaidoutSession.IPaidoutService, Renrotec.DataService.Bridge.PaidoutSession.PaidoutServiceDeadLetterReader>(() => SystemSettingsHelper.GetDataServicePaidoutSessionDeadLetterQueueName(), null)))
           .RegisterType<MsmqServiceHost<Renrotec.DataService.Bridge.CashoutSession.ICashoutService, Renrotec.DataService.Bridge.CashoutSession.CashoutService>>(new InjectionFactory(a => new MsmqServiceHost<Renrotec.DataService.Bridge.CashoutSession.ICashoutService, Renrotec.DataService.Bridge.CashoutSession.CashoutService>(() => SystemSettingsHelper.GetDataServiceCashoutSessionQueueName(), () => SystemSettingsHelper.GetDataServiceCashoutSessionDeadLetterQueueName())))
 
-          .RegisterType<IMsmqServiceHost, MsmqServiceHost<Renrotec.DataService.Bridge.GuestSession.IGuestSessionService, Renrotec.DataService.Bridge.GuestSession.GuestSessionService>>("GuestSessionService",     new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.GuestSession.IGuestSessionService, Renrotec.DataService.Bridge.GuestSession.GuestSessionService>>()))
-          .RegisterType<IMsmqServiceHost, MsmqServiceHost<Renrotec.DataService.Bridge.GuestSession.IGuestSessionService, Renrotec.DataService.Bridge.GuestSession.GuestSessionServiceDeadLetterReader>>("GuestSessionServiceDLQ", new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.GuestSession.IGuestSessionService, Renrotec.DataService.Bridge.GuestSession.GuestSessionServiceDeadLetterReader>>()))
-          .RegisterType<IMsmqServiceHost, MsmqServiceHost<Renrotec.DataService.Bridge.TimecardSession.ITimecardService, Renrotec.DataService.Bridge.TimecardSession.TimecardService>>("TimecardService",       new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.TimecardSession.ITimecardService, Renrotec.DataService.Bridge.TimecardSession.TimecardService>>()))
-          .RegisterType<IMsmqServiceHost, MsmqServiceHost<Renrotec.DataService.Bridge.TimecardSession.ITimecardService, Renrotec.DataService.Bridge.TimecardSession.TimecardServiceDeadLetterReader>>("TimecardServiceDLQ", new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.TimecardSession.ITimecardService, Renrotec.DataService.Bridge.TimecardSession.TimecardServiceDeadLetterReader>>()))
-          .RegisterType<IMsmqServiceHost, MsmqServiceHost<Renrotec.DataService.Bridge.PaidoutSession.IPaidoutService, Renrotec.DataService.Bridge.PaidoutSession.PaidoutService>>("PaidoutService",         new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.PaidoutSession.IPaidoutService, Renrotec.DataService.Bridge.PaidoutSession.PaidoutService>>()))
-          .RegisterType<IMsmqServiceHost, MsmqServiceHost<Renrotec.DataService.Bridge.PaidoutSession.IPaidoutService, Renrotec.DataService.Bridge.PaidoutSession.PaidoutServiceDeadLetterReader>>("PaidoutServiceDLQ", new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.PaidoutSession.IPaidoutService, Renrotec.DataService.Bridge.PaidoutSession.PaidoutServiceDeadLetterReader>>()))
-          .RegisterType<IMsmqServiceHost, MsmqServiceHost<Renrotec.DataService.Bridge.CashoutSession.ICashoutService, Renrotec.DataService.Bridge.CashoutSession.CashoutService>>("CashoutService",         new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.CashoutSession.ICashoutService, Renrotec.DataService.Bridge.CashoutSession.CashoutService>>()))
+          .RegisterType<IMsmqServiceHost>("GuestSessionService",     new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.GuestSession.IGuestSessionService, Renrotec.DataService.Bridge.GuestSession.GuestSessionService>>()))
+          .RegisterType<IMsmqServiceHost>("GuestSessionServiceDLQ", new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.GuestSession.IGuestSessionService, Renrotec.DataService.Bridge.GuestSession.GuestSessionServiceDeadLetterReader>>()))
+          .RegisterType<IMsmqServiceHost>("TimecardService",       new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.TimecardSession.ITimecardService, Renrotec.DataService.Bridge.TimecardSession.TimecardService>>()))
+          .RegisterType<IMsmqServiceHost>("TimecardServiceDLQ", new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.TimecardSession.ITimecardService, Renrotec.DataService.Bridge.TimecardSession.TimecardServiceDeadLetterReader>>()))
+          .RegisterType<IMsmqServiceHost>("PaidoutService",         new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.PaidoutSession.IPaidoutService, Renrotec.DataService.Bridge.PaidoutSession.PaidoutService>>()))
+          .RegisterType<IMsmqServiceHost>("PaidoutServiceDLQ", new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.PaidoutSession.IPaidoutService, Renrotec.DataService.Bridge.PaidoutSession.PaidoutServiceDeadLetterReader>>()))
+          .RegisterType<IMsmqServiceHost>("CashoutService",         new InjectionFactory(c => c.Resolve<MsmqServiceHost<Renrotec.DataService.Bridge.CashoutSession.ICashoutService, Renrotec.DataService.Bridge.CashoutSession.CashoutService>>()))
 
 
                 ;

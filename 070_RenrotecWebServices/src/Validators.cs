@@ -15,20 +15,12 @@ using Renrotec.DAL.DTO.Payments;
 using Renrotec.WebServices;
 using Renrotec.WebServices.Data;
 using Renrotec.DAL.DTO.Configuration;
-using Renrotec.WebServices.Response;
 using Renrotec.Common.Exceptions.Resources;
 using Renrotec.DAL.Commons.Enumerators;
-using Renrotec.DAL.Commons.Constants;
-using Renrotec.DAL.DTO.Accounting;
-using Renrotec.Authentication;
 using Renrotec.CacheManagement;
 using Renrotec.Common;
-using Renrotec.Common.Entities;
-using Renrotec.Common.Utils.rConfig;
 using Renrotec.ConfigurationManagement;
 using Renrotec.CouponManagement;
-using Renrotec.DayCloseSchedulerManagement;
-using Renrotec.DMRMergeManagement;
 using Renrotec.DrawerManagement;
 using Renrotec.JukeboxManagement;
 using Renrotec.MemberManagement;
@@ -83,7 +75,7 @@ namespace Renrotec.WebServices
             _sessionManager = sessionManager;
         }
 
-        public static bool ValidateDeviceWithThrowExceptionOption(Guid deviceId, bool bThrowException)
+        public static bool ValidateDeviceWithThrowExceptionOption(Guid deviceId, bool throwException = true)
         {
             bool bResult = false;
 
@@ -96,7 +88,7 @@ namespace Renrotec.WebServices
 
                 bResult = SessionManager.IsValidDevice(deviceId);
 
-                if (!bResult && bThrowException)
+                if (!bResult && throwException)
                 {
                     throw new FaultException<RenrotecInvalidDeviceException>(
                         new RenrotecInvalidDeviceException(
@@ -113,7 +105,7 @@ namespace Renrotec.WebServices
             return bResult;
         }
 
-        public static bool ValidateSessionWithThrowExceptionOption(Guid sessionId, bool bThrowException)
+        public static bool ValidateSessionWithThrowExceptionOption(Guid sessionId, bool throwException = true)
         {
             bool bResult = false;
 
@@ -121,7 +113,7 @@ namespace Renrotec.WebServices
             {
                 bResult = (SessionManager.GetUserSession(sessionId) != null);
 
-                if (bThrowException && (!bResult))
+                if (throwException && (!bResult))
                 {
                     throw new FaultException<RenrotecInvalidSessionException>(
                         new RenrotecInvalidSessionException(
@@ -138,13 +130,13 @@ namespace Renrotec.WebServices
             return bResult;
         }
 
-        public static bool ValidateSessionWithThrowExceptionOption(UserSession us, bool bThrowException)
+        public static bool ValidateSessionWithThrowExceptionOption(UserSession us, bool throwException = true)
         {
             bool bResult = false;
 
             try
             {
-                if(us == null && bThrowException)
+                if(us == null && throwException)
                     throw new FaultException<RenrotecInvalidSessionException>(
                         new RenrotecInvalidSessionException(
                             String.Format(Renrotec.Common.Exceptions.Resources.CommonResource.session_invalid_session, "NULL")),
@@ -153,7 +145,7 @@ namespace Renrotec.WebServices
 
                 if (us != null)
                 {
-                    bResult = ValidateSessionWithThrowExceptionOption(us.SessionId, bThrowException);
+                    bResult = ValidateSessionWithThrowExceptionOption(us.SessionId, throwException);
                 }
             }
             catch (Exception e)
@@ -165,17 +157,17 @@ namespace Renrotec.WebServices
             return bResult;
         }
 
-        public static bool ValidateSessionAndDeviceWithThrowExceptionOption(Guid sessionId, Guid deviceId, bool bThrowException)
+        public static bool ValidateSessionAndDeviceWithThrowExceptionOption(Guid sessionId, Guid deviceId, bool throwException = true)
         {
-            return ValidateDeviceWithThrowExceptionOption(deviceId, bThrowException) && ValidateSessionWithThrowExceptionOption(sessionId, bThrowException);
+            return ValidateDeviceWithThrowExceptionOption(deviceId, throwException) && ValidateSessionWithThrowExceptionOption(sessionId, throwException);
         }
 
-        public static bool ValidateSessionAndDeviceWithThrowExceptionOption(UserSession us, Guid deviceId, bool bThrowException)
+        public static bool ValidateSessionAndDeviceWithThrowExceptionOption(UserSession us, Guid deviceId, bool throwException = true)
         {
-            return ValidateDeviceWithThrowExceptionOption(deviceId, bThrowException) && ValidateSessionWithThrowExceptionOption(us, bThrowException);
+            return ValidateDeviceWithThrowExceptionOption(deviceId, throwException) && ValidateSessionWithThrowExceptionOption(us, throwException);
         }
 
-        public static bool ValidateUserWithThrowExceptionOption(Guid userId, bool bThrowException)
+        public static bool ValidateUserWithThrowExceptionOption(Guid userId, bool throwException = true)
         {
             UserDal ud = new UserDal();
             bool bResult = false;
@@ -183,7 +175,7 @@ namespace Renrotec.WebServices
             try
             {
                 bResult = ud.SelectRecordById(userId) != null;
-                if (!bResult && bThrowException)
+                if (!bResult && throwException)
                     throw new FaultException<RenrotecInvalidUserException>(
                     new RenrotecInvalidUserException(
                         String.Format(CommonResource.faultreason_InvalidUser)),
@@ -198,7 +190,7 @@ namespace Renrotec.WebServices
             return bResult;
         }
 
-        public static bool ValidateJobWithThrowExceptionOption(Guid jobId, bool bThrowException)
+        public static bool ValidateJobWithThrowExceptionOption(Guid jobId, bool throwException = true)
         {
             JobDal jd = new JobDal();
             bool bResult = false;
@@ -206,7 +198,7 @@ namespace Renrotec.WebServices
             try
             {
                 bResult = jd.SelectRecordById(jobId) != null;
-                if (!bResult && bThrowException)
+                if (!bResult && throwException)
                     throw new FaultException<RenrotecInvalidJobException>(
                     new RenrotecInvalidJobException(
                         String.Format(CommonResource.faultreason_InvalidJob)),
@@ -221,7 +213,7 @@ namespace Renrotec.WebServices
             return bResult;
         }
 
-        public static bool ValidateAdjustmentReasonWithThrowExceptionOption(Guid adjustmentReasonId, bool bThrowException)
+        public static bool ValidateAdjustmentReasonWithThrowExceptionOption(Guid adjustmentReasonId, bool throwException = true)
         {
             AdjustmentReasonDal ja = new AdjustmentReasonDal();
             bool bResult = false;
@@ -229,7 +221,7 @@ namespace Renrotec.WebServices
             try
             {
                 bResult = ja.SelectRecordById(adjustmentReasonId) != null;
-                if (!bResult && bThrowException)
+                if (!bResult && throwException)
                     throw new FaultException<RenrotecInvalidAdjustmentException>(
                     new RenrotecInvalidAdjustmentException(
                         CommonResource.faultreason_InvalidAdjustment),

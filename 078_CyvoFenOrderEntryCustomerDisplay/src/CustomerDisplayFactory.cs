@@ -22,7 +22,7 @@ namespace CyvoFen.OrderEntry.CustomerDisplay
             // Device types 3 and 4 are checked first, so payment-terminal entries go to PX7Display
             // even when their address starts with "http".
             if (dto.DeviceType == 3 || dto.DeviceType == 4)
-                return new PX7Display(dto, UnityConfiguration.Resolve<Renrotec.PricingEngine.IPricingManager>());
+                return new PX7Display(dto, PX7.UnityConfiguration.Resolve<Renrotec.PricingEngine.IPricingManager>());
             if (!string.IsNullOrEmpty(dto.IpAddress) && dto.IpAddress.StartsWith("http"))
                 return new HttpPoleDisplay(dto);
             if (dto.DisplayType == CustomerDisplayType.LED)

@@ -4,12 +4,17 @@ using System.IO;
 using System.Linq;
 using MELVAVEL.DTOAdapter.CALSAVOModels;
 using Newtonsoft.Json;
+using System.ServiceModel;
+using Renrotec.AdminManagement;
 using Renrotec.CacheManagement;
+using Renrotec.Common.Exceptions;
+using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Utilities;
 using Renrotec.ConfigurationManagement;
 using Renrotec.DAL;
 using Renrotec.DAL.Connection;
 using Renrotec.DAL.DatabaseUpgrades;
+using Renrotec.TimeClockManagement;
 using Xunit;
 
 namespace Backend.Tests
@@ -26,6 +31,16 @@ namespace Backend.Tests
 
     public class CacheTests : IClassFixture<StartedCache>
     {
+        /// <summary>A site whose time clock is not the internal one, as 067's factory reports it then.</summary>
+        private class NoTimeClock : ITimeClockFactory
+        {
+            public bool TryGetTimeClockManager(out ITimeClockManager timeClockManager)
+            {
+                timeClockManager = null;
+                return false;
+            }
+        }
+
         internal static readonly Guid UserId = Guid.NewGuid();
         private static readonly Guid DeviceId = Guid.NewGuid();
         private static readonly Guid RegistrationId = Guid.NewGuid();
@@ -76,6 +91,22 @@ namespace Backend.Tests
             Assert.Equal(DeviceId, registration.DeviceId);
             Assert.Equal(RegistrationInfo.RegistrationStatus.Online, registration.Status);
             Assert.Equal(RegistrationInfo.RegistrationStatus.Unknown, configuration.RegisterDevice(Guid.NewGuid()).Status);
+        }
+    
+        [Fact]
+        public void AdminKeyCodeSignIn_AcceptsTheUsersCode_AndLocksTheDeviceOutAfterFiveWrongCodes()
+        {
+            var admin = new AdminManager(new NoTimeClock(), CacheManager.Instance);
+            var device = Guid.NewGuid();
+
+            Assert.Equal(UserId, admin.AuthenticateUserWithKeyCode("4321", device).UserId);
+
+            for (int attempt = 1; attempt < 5; attempt++)
+                Assert.Throws<FaultException<RenrotecInvalidUserException>>(() => admin.AuthenticateUserWithKeyCode("9999", device));
+            var lockedOut = Assert.Throws<FaultException<RenrotecInvalidUserException>>(() => admin.AuthenticateUserWithKeyCode("9999", device));
+            Assert.Equal(string.Format(CommonResource.faultreason_user_lockedout_format, 5.0), lockedOut.Reason.ToString());
+            Assert.Throws<FaultException<RenrotecInvalidUserException>>(() => admin.AuthenticateUserWithKeyCode("4321", device));
+            Assert.Equal(UserId, admin.AuthenticateUserWithKeyCode("4321", Guid.NewGuid()).UserId);
         }
     }
 }

@@ -67,7 +67,10 @@ namespace Backend.Tests
             var cloud = new CloudLaborService();
             var host = new ServiceHost(cloud, new Uri(baseUrl));
             host.AddServiceEndpoint(typeof(ILaborService), new WSHttpBinding(SecurityMode.None), "Labor");
-            host.Open();
+            // Mono's ServiceHost.Open leaves a TransactionScope current on the opening thread: open it on a thread of its own.
+            var opener = new System.Threading.Thread(host.Open);
+            opener.Start();
+            opener.Join();
             try
             {
                 var command = new LaborDataCommand { SiteId = Guid.NewGuid(), Data = "H4sIAAAA", DataSchemaVersion = 2 };

@@ -1,5 +1,23 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reactive.Concurrency;
 using System.Text;
+using System.Threading.Tasks;
+using System.Collections.Generic;
+using CyvoFen.Core.DTO.Data;
 using CyvoFen.OrderEntry.ScaleManagement;
+using Renrotec.Common.Events;
+using Renrotec.Common.Messages;
+using Renrotec.DAL;
+using Renrotec.DAL.Connection;
+using Renrotec.DAL.DatabaseUpgrades;
+using Renrotec.DAL.EntityFramework;
+using Renrotec.MessageManagement;
+using Renrotec.PrintEngine.PrintManagement.Helper;
+using Renrotec.PrintEngine.PrintManagement.PrinterAPIs;
+using Renrotec.SocketManagement;
 using Xunit;
 
 namespace Backend.Tests
@@ -29,6 +47,195 @@ namespace Backend.Tests
 
             Assert.True(response.Status.ScaleInMotion);
             Assert.True(response.Status.OverCapacity);
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static string ReadMessage(NetworkStream stream)
+        {
+            var text = new StringBuilder();
+            int b;
+            while ((b = stream.ReadByte()) > 0)
+                text.Append((char)b);
+            return text.ToString();
+        }
+
+        private static void WriteMessage(NetworkStream stream, string text)
+        {
+            var bytes = Encoding.UTF8.GetBytes(text);
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        [Fact]
+        public void SocketServer_PushesADispatchedMessageToTheRegisteredDevice()
+        {
+            File.Delete(ConfigurationDatabaseParameters.Instance.ConnectionString);
+            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+            var deviceId = Guid.NewGuid();
+            using (var db = new RenrotecModelContainer())
+            {
+                db.Devices.Add(new Device { DeviceId = deviceId, Name = "POS 1", DeviceConfigurationId = Guid.NewGuid(), ApplicationConfigurationId = Guid.NewGuid() });
+                db.SaveChanges();
+            }
+            var port = FreePort();
+
+            using (var socketManager = new SocketManager(port, TaskPoolScheduler.Default, MessageManager.Instance.DispatchedMessages))
+            {
+                socketManager.StartListener();
+                using (var device = new TcpClient("127.0.0.1", port))
+                {
+                    var stream = device.GetStream();
+                    stream.ReadTimeout = 10000;
+                    WriteMessage(stream, "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Registration\"}");
+                    System.Threading.Thread.Sleep(500);
+                    WriteMessage(stream, "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Ping\"}");
+                    Assert.Equal("ack", ReadMessage(stream));
+
+                    MessageManager.Instance.Dispatch(new SocketDispatchEventArgs(
+                        new RenrotecMessage { SourceId = Guid.NewGuid(), Payload = "<OpenCheck Number=\"12\"/>" }, new[] { deviceId }));
+
+                    Assert.Equal("<OpenCheck Number=\"12\"/>", ReadMessage(stream));
+                }
+            }
+        }
+
+        [Fact]
+        public void SocketServer_ClosesTheSocketOfAnUnknownDevice()
+        {
+            File.Delete(ConfigurationDatabaseParameters.Instance.ConnectionString);
+            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+            var port = FreePort();
+
+            using (var socketManager = new SocketManager(port, TaskPoolScheduler.Default, MessageManager.Instance.DispatchedMessages))
+            {
+                socketManager.StartListener();
+                using (var device = new TcpClient("127.0.0.1", port))
+                {
+                    var stream = device.GetStream();
+                    stream.ReadTimeout = 10000;
+                    WriteMessage(stream, "{\"SenderDeviceId\":\"" + Guid.NewGuid() + "\",\"Type\":\"Registration\"}");
+
+                    Assert.Equal(0, stream.Read(new byte[16], 0, 16));
+                }
+            }
+        }
+
+        [Fact]
+        public void CashDrawer_IsReportedOpenWhenThePrinterAnswersTheDrawerStatusCommand()
+        {
+            var printer = new TcpListener(IPAddress.Loopback, 0);
+            printer.Start();
+            var port = ((IPEndPoint)printer.LocalEndpoint).Port;
+            var command = new byte[3];
+            var answered = Task.Run(() =>
+            {
+                using (var connection = printer.AcceptTcpClient())
+                {
+                    var stream = connection.GetStream();
+                    stream.Read(command, 0, 3);
+                    stream.WriteByte(1);
+                    stream.ReadByte();
+                }
+            });
+            try
+            {
+                Assert.Equal(CashDrawerStatus.Open, EpsonStatusApiClient.GetCashDrawerStatus("127.0.0.1:" + port, false));
+                answered.Wait(5000);
+                Assert.Equal(new byte[] { 0x1d, 0x72, 0x32 }, command);
+            }
+            finally
+            {
+                printer.Stop();
+            }
+        }
+
+        [Fact]
+        public void CashDrawer_IsReportedClosedWhenThePrinterCannotBeReached()
+        {
+            Assert.Equal(CashDrawerStatus.Closed, EpsonStatusApiClient.GetCashDrawerStatus("127.0.0.1:" + FreePort(), false));
+        }
+
+        [Fact]
+        public void ItemOrganizer_MergesLikeItemsButKeepsOtherPricesApartWhenUniqueByPrice()
+        {
+            var items = new List<OrderedMenuItem>
+            {
+                new OrderedMenuItem { Name = "Burger", Quantity = 1, UnitPrice = 8m, ExtendedPrice = 8m },
+                new OrderedMenuItem { Name = "Burger", Quantity = 2, UnitPrice = 8m, ExtendedPrice = 16m },
+                new OrderedMenuItem { Name = "Burger", Quantity = 1, UnitPrice = 9m, ExtendedPrice = 9m }
+            };
+
+            var lines = new OrderedItemOrganizer(ItemOrganizerOptions.ConsolidateLikeItems | ItemOrganizerOptions.UniqueByPrice).GetItemListForOutput(items);
+
+            Assert.Equal(2, lines.Count);
+            Assert.Equal(3m, lines[0].Quantity);
+            Assert.Equal(24m, lines[0].ExtendedPrice);
+            Assert.Equal(1m, items[0].Quantity);
+        }
+    }
+
+    /// <summary>041's print engine as 070 holds it: PrintEngineManager.Instance after the engine's Unity configuration, over a started cache.</summary>
+    public class PrintEngineTests : IClassFixture<StartedCache>
+    {
+        public PrintEngineTests()
+        {
+            Renrotec.PrintEngine.PrintManagement.UnityConfiguration.Configure(new Unity.UnityContainer());
+        }
+
+        [Fact]
+        public void GuestCheckReceipt_HoldsTheCheckItemsAndItsBalanceDue()
+        {
+            var check = new Check
+            {
+                CheckNumber = 42,
+                TableNumber = "7",
+                PrintOptions = new GuestReceiptPrintOptions(GuestReceiptPrintFormat.Check),
+                OrderedItems = new List<OrderedMenuItem>
+                {
+                    new OrderedMenuItem { Name = "Burger", Quantity = 2, UnitPrice = 8m, ExtendedPrice = 16m },
+                    new OrderedMenuItem { Name = "Lemonade", Quantity = 1, UnitPrice = 3.5m, ExtendedPrice = 3.5m }
+                },
+                Subtotal = 19.5m,
+                TotalTaxes = 1.95m,
+                Total = 21.45m,
+                BalanceDue = 21.45m
+            };
+
+            var html = Renrotec.PrintEngine.PrintManagement.PrintEngineManager.Instance.GetReceiptHTMLString(CyvoFen.Core.DTO.Printing.ReceiptType.GuestCheck, check, "Kitchen");
+
+            Assert.Contains("Burger", html);
+            Assert.Contains("16.00", html);
+            Assert.Contains("Lemonade", html);
+            Assert.Contains("Balance Due", html);
+            Assert.Contains("21.45", html);
+        }
+
+        [Fact]
+        public void PrintedReceiptMessage_IsPublishedOnThePrintTopicWithTheCheckIds()
+        {
+            var engine = Renrotec.PrintEngine.PrintManagement.PrintEngineManager.Instance;
+            var checkId = Guid.NewGuid();
+            var deviceId = Guid.NewGuid();
+            var published = new List<Tuple<Renrotec.Common.Topic.RenrotecTopic, RenrotecMessage>>();
+
+            using (engine.PublishedMessages.Subscribe(published.Add))
+            {
+                engine.PublishPrintedReceiptMessage(Guid.NewGuid(), deviceId, "RequestReceipt", new List<Guid> { checkId });
+            }
+
+            var message = Assert.Single(published);
+            Assert.Equal(Renrotec.Common.Topic.RenrotecTopic.CommonPrintTopic, message.Item1);
+            Assert.Equal(RenrotecEvent.PrintedReceiptRequest, message.Item2.Event);
+            Assert.Equal(deviceId, message.Item2.SourceId);
+            Assert.Contains(checkId.ToString(), message.Item2.Payload);
+            Assert.Contains("RequestReceipt", message.Item2.Payload);
         }
     }
 }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Data.SqlServerCe;
+using System.IO;
 using System.Linq;
 using CyvoFen.Core.DTO.Reporting.Dsr;
 using CyvoFen.Reporting.BI;
@@ -13,6 +16,14 @@ using CyvoFen.Reporting.BI.DTO.Sales.Orders;
 using CyvoFen.Reporting.BI.DTO.Sales.Payments;
 using CyvoFen.Reporting.BI.DTO.Sales.UserSessions;
 using CyvoFen.Reporting.BI.DTO.TimeClock;
+using CyvoFen.Core.DTO.Reporting;
+using Paidout = CyvoFen.Core.DTO.Reporting.Payments.Paidout;
+using Renrotec.Common.Utilities;
+using Renrotec.DAL.Connection;
+using Renrotec.DAL.DatabaseUpgrades;
+using Renrotec.DAL.EntityFramework.LocalDatabase;
+using Renrotec.PrintEngine.HTMLReport;
+using Renrotec.Reporting.DistributedServices.ServiceHost;
 using Xunit;
 using DsrBuilder = CyvoFen.Reporting.Domain.ReportBuilder.Dsr;
 using LaborBuilder = CyvoFen.Reporting.Domain.ReportBuilder.Labor;
@@ -123,6 +134,50 @@ namespace Backend.Tests
             Assert.Equal(23m, dsr.Statistics.Single(p => p.DataPointType == DsrDataPointType.NetSalesPerCheck).Value);
         }
 
+        private static Renrotec.DAL.DTO.Payments.Check StoredCheck(decimal price, decimal quantity, decimal cash, bool closed)
+        {
+            var check = new Renrotec.DAL.DTO.Payments.Check { CheckId = Guid.NewGuid(), SourceLocationId = Location };
+            if (closed)
+                check.CloseDateTime = DateTime.Now;
+            check.Add(new Renrotec.DAL.DTO.OrderItems.OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = Burger, Price = price, Quantity = quantity });
+            check.AppliedPayments.Add(new Renrotec.DAL.DTO.Payments.Payment
+            {
+                PaymentId = Guid.NewGuid(), PaymentType = Renrotec.DAL.DTO.Payments.PaymentType.Cash, Amount = cash,
+                PaymentStatus = Renrotec.DAL.DTO.Payments.AuthorizationStatus.Approved, TransactionType = Renrotec.DAL.DTO.Payments.TransactionType.Purchase
+            });
+            return check;
+        }
+
+        [Fact]
+        public void ReportHandlerService_reports_the_dsr_of_the_day_the_server_stored()
+        {
+            // The day's sessions as the daily close stores them: one record holding a serialized
+            // Hashtable of user sessions.
+            File.Delete(ConfigurationDatabaseParameters.Instance.ConnectionString);
+            File.Delete(new SqlCeConnection(LocalDatabaseParameters.Instance.ConnectionString).DataSource);
+            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+            var day = new DateTime(2026, 3, 5);
+            var session = new Renrotec.Common.Session.UserSession { LocationId = Location };
+            session.Checks.Add(StoredCheck(10m, 2, 20m, true));
+            session.Checks.Add(StoredCheck(6m, 1, 6m, true));
+            session.Checks.Add(StoredCheck(9m, 1, 0m, false));
+            using (var dal = new DailySessionDal())
+            {
+                dal.InsertRecord(new Renrotec.DAL.EntityFramework.DailySession
+                {
+                    DailySessionId = Guid.NewGuid(), BusinessDate = day,
+                    SessionData = ObjUtils.Serialize(new Hashtable { { session.SessionId, session } })
+                }, Guid.Empty);
+            }
+
+            var dsr = new ReportHandlerService().GetDsr(day, day);
+
+            Assert.Equal(26m, Line(dsr, DsrDataPointType.GrossSales));
+            Assert.Equal(26m, Line(dsr, DsrDataPointType.NetSales));
+            Assert.Equal(2, dsr.CheckCount);
+            Assert.Equal(26m, dsr.Media.PaymentsTotal);
+        }
+
         [Fact]
         public void Dsr_keeps_voided_items_out_of_sales_and_names_the_locations_asked_for()
         {
@@ -149,6 +204,34 @@ namespace Backend.Tests
 
             var items = categories.Single().ItemSales.OrderBy(i => i.Name).Select(i => (i.Name, i.Count, i.Price)).ToArray();
             Assert.Equal(new[] { ("Burger", 2m, 40m), ("Fries", 2m, 10m) }, items);
+        }
+
+        [Fact]
+        public void PaidOut_report_renders_each_users_paidouts_and_total_in_the_report_template()
+        {
+            var at = new DateTimeOffset(2026, 3, 5, 14, 0, 0, TimeSpan.Zero);
+            var request = new PrintRequest
+            {
+                ReportType = ReportType.PaidOutReport, SiteName = "Main Street", ReportStartDate = at.Date, ReportEndDate = at.Date,
+                Data = new List<Paidout>
+                {
+                    new Paidout { UserName = "Ann", DateTimeStamp = at, Reason = "Supplies", PaymentAmount = 4m },
+                    new Paidout { UserName = "Ann", DateTimeStamp = at.AddHours(1), Reason = "Ice", PaymentAmount = 2.5m, Memo = "two bags" }
+                }
+            };
+
+            var report = HTMLReportFactory.Create(request.ReportType, request, new PrintableDocument());
+            report.ReportData = request;
+            report.RenderHTML();
+            var html = report.SourceHTML;
+
+            Assert.StartsWith("<html>", html);
+            Assert.Contains("<h1>Paid Out Report</h1>Main Street", html);
+            Assert.Contains("Supplies", html);
+            Assert.Contains("MEMO: two bags", html);
+            Assert.Contains(6.5m.ToString("C"), html);
+            Assert.Contains("-- END --", html);
+            Assert.DoesNotContain("%%", html);
         }
 
         private static TimeCard Shifts(Guid user, Guid job, DateTime periodStart, params (int day, int inHour, int outHour)[] shifts)

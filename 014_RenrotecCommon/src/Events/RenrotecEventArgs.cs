@@ -31,6 +31,14 @@ namespace Renrotec.Common.Events
         [DataMember]
         public virtual RenrotecMessage Message { get; set; }
 
+        /// <summary>
+        /// The topic of the message carried (None without a message).
+        /// </summary>
+        public virtual Renrotec.Common.Topic.RenrotecTopic Topic
+        {
+            get { return Message != null ? Message.Topic : Renrotec.Common.Topic.RenrotecTopic.None; }
+        }
+
         [DataMember]
         public virtual MessageDestination Destination
         {

@@ -24,6 +24,19 @@ namespace Renrotec.Common.Infrastructure
 
         #region Public Function
 
+        /// <summary>
+        /// Waits up to 5 seconds and holds the lock for 120 seconds, as the explicit callers do.
+        /// </summary>
+        public static IDisposable Lock(Guid id)
+        {
+            return Lock(id, TimeSpan.FromSeconds(5));
+        }
+
+        public static IDisposable Lock(Guid id, TimeSpan acquisitionTimeout)
+        {
+            return Lock(id, acquisitionTimeout, TimeSpan.FromSeconds(120));
+        }
+
         public static IDisposable Lock(Guid id, TimeSpan acquisitionTimeout, TimeSpan expirationTimeout,
             LockOriginator lockOriginator = LockOriginator.System, Guid? deviceId = null)
         {

@@ -1095,7 +1095,8 @@ namespace Renrotec.Common.Utils
         public enum CustomerSignatureType
         {
             Chit,
-            Screen
+            Screen,
+            RequiredForCash
         }
 
         #endregion

@@ -16,6 +16,16 @@ namespace Renrotec.Common.Utils
     /// </summary>
     public class SystemSettings
     {
+        /// <summary>
+        /// Values of the Receipt/AccountMarketingMessagePosition setting (1 prints the account message at the top).
+        /// </summary>
+        public static class AccountMarketingMessagePositions
+        {
+            public const int Bottom = 0;
+            public const int Top = 1;
+            public const int SuppressMessage = 2;
+        }
+
         public const string SUBSYSTEM_DATASERVICE = "DataService";
         public const string SETTING_DATASERVICE_MEMBERSHIPSERVICE3URL = "MembershipService3Url";
         public const string SETTING_DATASERVICE_ACCESSTOKEN = "DataServiceAccessToken";

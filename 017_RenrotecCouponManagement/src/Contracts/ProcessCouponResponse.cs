@@ -86,6 +86,7 @@ namespace Renrotec.CouponManagement.Contracts
         PromptForAdjustment,
         PromptForOrderItem,
         PromptOfferExpired,
-        PromptApplyToAllItems
+        PromptApplyToAllItems,
+        Default
     }
 }

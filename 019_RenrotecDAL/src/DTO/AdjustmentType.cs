@@ -52,6 +52,29 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Exclude = 18,
     [EnumMember]
-    Free = 19
+    Free = 19,
+    [EnumMember]
+    Combo = 20,
+    VoidItem = ItemVoid,
+    [EnumMember]
+    PointsOrGrats = 21,
+    [EnumMember]
+    ReTag = 22,
+    [EnumMember]
+    ITEM_GIVEAWAY = 23,
+    [EnumMember]
+    ORDER_LEVEL = 24,
+    [EnumMember]
+    Return = 25,
+    [EnumMember]
+    Quantity = 26,
+    [EnumMember]
+    MissingItems = 27,
+    [EnumMember]
+    Returns = 28,
+    // Name 067 TimeClockManager gives the time clock's punch adjustments.
+    PunchAdjustment = TimeClock,
+    // Name 070's reporting data gives the void adjustments.
+    AdjustmentsVoid = Void
   }
 }

@@ -44,6 +44,8 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     VoidCheck = 15,
     [EnumMember]
-    NewCheck = Sale
+    NewCheck = Sale,
+    [EnumMember]
+    CashOut = 16
   }
 }

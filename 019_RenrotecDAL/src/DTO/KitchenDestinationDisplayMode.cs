@@ -13,6 +13,8 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     AreaName = 0,
     [EnumMember]
-    OrderType =1
+    OrderType =1,
+    [EnumMember]
+    ServerName = 2
   }
 }

@@ -13,7 +13,10 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     TableNumber = 0,
     [EnumMember]
-    CheckNumber = 1
+    CheckNumber = 1,
+    TableNumberKitchenDisplayMode = TableNumber,
+    CheckNumberKitchenDisplayMode = CheckNumber,
+    Table = TableNumber
 
   }
 }

@@ -173,6 +173,25 @@ namespace Renrotec.DAL.DTO
     Simple = 38,
     [EnumMember(Value = "39")]
     [XmlEnum(Name = "39")]
-    ComboMenuItem = 39
+    ComboMenuItem = 39,
+    [EnumMember(Value = "40")]
+    [XmlEnum(Name = "40")]
+    Resource = 40,
+    MenuItem = Sales,
+    SetMenu = Combo,
+    TicketItem = 41,
+    GiftCardSale = 42,
+    GiftCardLoad = 43,
+    [EnumMember(Value = "44")]
+    [XmlEnum(Name = "44")]
+    DailyDealForAppOnly = 44,
+    [EnumMember(Value = "45")]
+    [XmlEnum(Name = "45")]
+    DailyDealMenuItemsOnly = 45,
+    Cashout = GiftCardCashout,
+    DepositItem = Deposit,
+    DepositMenuItem = Deposit,
+    DepositRefundMenuItem = DepositRefund,
+    Order = Sales
   }
 }

@@ -45,6 +45,18 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Sales = 8,
     [EnumMember]
-    CommentOrder = 9
+    CommentOrder = 9,
+    [EnumMember]
+    ToGo = 10,
+    [EnumMember]
+    TakeOut = 11,
+    [EnumMember]
+    DrawerAdjustment = 12,
+    [EnumMember]
+    VocaOrder = 13,
+    [EnumMember]
+    OnlineTakeout = 14,
+    [EnumMember]
+    NoSale = 15
  }
 }

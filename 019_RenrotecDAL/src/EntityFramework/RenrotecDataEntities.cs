@@ -34,6 +34,15 @@ namespace Renrotec.DAL.EntityFramework
             return connection;
         }
 
+        /// <summary>
+        /// The local store is SQL Server, whose binary and text columns take any length; Entity
+        /// Framework caps them at 4000 on the SQL Server Compact provider that stands in for it.
+        /// </summary>
+        protected override void OnModelCreating(DbModelBuilder modelBuilder)
+        {
+            modelBuilder.Conventions.Remove<System.Data.Entity.ModelConfiguration.Conventions.SqlCePropertyMaxLengthConvention>();
+        }
+
         #region Tables
 
         public virtual DbSet<Cashout> Cashouts { get; set; }

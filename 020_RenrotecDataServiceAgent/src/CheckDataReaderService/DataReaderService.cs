@@ -1,3 +1,6 @@
+using Renrotec.OrderManagement.Data;
+using Renrotec.OrderManagement.Data.SearchResults;
+
 namespace Renrotec.DataService.Agent.CheckDataReaderService {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

@@ -9,6 +9,9 @@ namespace Renrotec.DataService.ServiceBus.Data.Labor
     public enum LaborDataCommandType
     {
         [EnumMember]
-        SendPunchCommand
+        SendPunchCommand,
+
+        [EnumMember]
+        UpdateClock
     }
 }

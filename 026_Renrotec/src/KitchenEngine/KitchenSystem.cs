@@ -7,7 +7,7 @@ using log4net;
 using CyvoFen.Core.DTO.Data;
 using System;
 
-namespace Renrotec.KitchenEngine
+namespace Renrotec.KitchenEngine.Internal
 {
     public class KitchenSystem : IKitchenPrintingSystem, IKitchenSystem
     {

@@ -2,7 +2,6 @@ using Renrotec.DAL.DTO.Payments;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Renrotec.OrderManagement.Data.Responses.AddItemsToCheckAndSubmitItems;
 
 namespace Renrotec.OrderManagement.Data
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Renrotec.OrderManagement.Data.Responses;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Configuration;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.OrderManagement.Data.Responses;
 
 namespace Renrotec.OrderManagement.Data
 {

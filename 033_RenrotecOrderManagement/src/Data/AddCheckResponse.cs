@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.OrderManagement.Data.Responses;
 using Renrotec.DAL.DTO.UnavailableItems;
 
 namespace Renrotec.OrderManagement.Data

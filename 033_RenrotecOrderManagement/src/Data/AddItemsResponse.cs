@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.OrderManagement.Data.Responses;
 using Renrotec.DAL.DTO.UnavailableItems;
 
 namespace Renrotec.OrderManagement.Data

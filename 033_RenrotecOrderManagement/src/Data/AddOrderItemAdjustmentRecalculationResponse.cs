@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Renrotec.OrderManagement.Data.Responses;
 
 namespace Renrotec.OrderManagement.Data
 {

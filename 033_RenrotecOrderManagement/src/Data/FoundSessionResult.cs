@@ -1,5 +1,4 @@
 using Renrotec.Common.Session;
-using Renrotec.Data;
 
 namespace Renrotec.OrderManagement.Data
 {

@@ -1,6 +1,5 @@
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.OrderManagement.Data.Responses;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -7,7 +7,11 @@ namespace Renrotec.OrderManagement.Data {
         Active,
         Closed,
         Parked,
-        PreOrder
+        PreOrder,
+        UserSession = Active,
+        Completed = Closed,
+        ParkedSession = Parked,
+        PmsSession = 5
     }
     public enum SearchWindowType {
         TimeInclusive,

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Renrotec.OrderManagement.Data.Responses;
 using Renrotec.DAL.DTO.OrderItems;
 
 namespace Renrotec.OrderManagement.Data

@@ -9,7 +9,6 @@ using Renrotec.Common.Utilities;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.DTO.TransactionLog;
 using Renrotec.OrderManagement.Data;
 using Renrotec.OrderManagement.Data.WebOrdering;
 using Renrotec.SessionManagement;
@@ -17,7 +16,6 @@ using CyvoFen.Framework.Core.Extensions;
 using CyvoFen.Framework.Core.Logging;
 using Renrotec.VaultManagement;
 using Renrotec.CacheManagement;
-using IDtoAdapter = MELVAVEL.DTOAdapter.IDTOAdapter;
 
 namespace Renrotec.OrderManagement.Extensions
 {
@@ -29,14 +27,14 @@ namespace Renrotec.OrderManagement.Extensions
         /// <param name="sessionManager"></param>
         /// <param name="check"></param>
         /// <param name="unparkOrder"></param>
-        /// <param name="includeArchive"></param>
+        /// <param name="includeFinalizedSessions"></param>
         /// <returns></returns>
         public static UserSession GetAndValidateCheckSession(this ISessionManager sessionManager,
-            WebOrderingCheck check, bool unparkOrder, bool includeArchive = false)
+            WebOrderingCheck check, bool unparkOrder = false, bool includeFinalizedSessions = false)
         {
             check.ThrowIfNull(CommonResource.webordering_invalid_check);
             check.CheckId.ThrowIfNull(CommonResource.webordering_invalid_check);
-            return GetAndValidateCheckSession(sessionManager, check.CheckId.Value, unparkOrder, includeArchive);
+            return GetAndValidateCheckSession(sessionManager, check.CheckId.Value, unparkOrder, includeFinalizedSessions);
         }
 
         /// <summary>
@@ -45,14 +43,14 @@ namespace Renrotec.OrderManagement.Extensions
         /// <param name="sessionManager"></param>
         /// <param name="checkId"></param>
         /// <param name="unparkOrder"></param>
-        /// <param name="includeArchive"></param>
+        /// <param name="includeFinalizedSessions"></param>
         /// <returns></returns>
         public static UserSession GetAndValidateCheckSession(this ISessionManager sessionManager, Guid checkId,
-            bool unparkOrder, bool includeArchive = false)
+            bool unparkOrder = false, bool includeFinalizedSessions = false)
         {
             // Only one live session may hold the check; SingleOrDefault throws if two sessions
-            // both contain it. Archived sessions are searched only when includeArchive is set.
-            var active = sessionManager.GetUserSessions(includeArchive, true, false, true)
+            // both contain it. Archived sessions are searched only when includeFinalizedSessions is set.
+            var active = sessionManager.GetUserSessions(includeFinalizedSessions, true, false, true)
                 .SingleOrDefault(x => x.Checks.Any(c => c.CheckId.Equals(checkId)));
             if (active == null)
             {
@@ -80,14 +78,14 @@ namespace Renrotec.OrderManagement.Extensions
         /// <param name="sessionManager"></param>
         /// <param name="checkNumber"></param>
         /// <param name="unparkOrder"></param>
-        /// <param name="includeArchive"></param>
+        /// <param name="includeFinalizedSessions"></param>
         /// <returns></returns>
         public static UserSession GetAndValidateCheckSession(this ISessionManager sessionManager, int checkNumber,
-            bool unparkOrder, bool includeArchive = false)
+            bool unparkOrder = false, bool includeFinalizedSessions = false)
         {
             // A check number of zero is treated as invalid and rejected before any lookup.
             checkNumber.ThrowIfDefault(CommonResource.webordering_invalid_check);
-            var active = sessionManager.GetUserSessions(includeArchive, true, false, true)
+            var active = sessionManager.GetUserSessions(includeFinalizedSessions, true, false, true)
                 .SingleOrDefault(x => x.Checks.Any(c => c.CheckNumber.Equals(checkNumber)));
             if (active == null)
             {
@@ -102,6 +100,28 @@ namespace Renrotec.OrderManagement.Extensions
                 sessionManager.UnparkUserSessionWithoutLocation(active.SessionId, Guid.Empty);
             }
             return active;
+        }
+
+        /// <summary>
+        /// The session store's shorter forms: training sessions included; with no flags, the active
+        /// sessions only.
+        /// </summary>
+        public static List<UserSession> GetUserSessions(this ISessionManager sessionManager, bool includeArchive, bool includeParkedSessions)
+        {
+            return sessionManager.GetUserSessions(includeArchive, includeParkedSessions, true);
+        }
+
+        /// <summary>
+        /// Closes the session without finalizing it with a balance due.
+        /// </summary>
+        public static bool Close(this ISessionManager sessionManager, Guid sessionId, Guid deviceId, bool removeExternalSessions)
+        {
+            return sessionManager.Close(sessionId, deviceId, removeExternalSessions, false);
+        }
+
+        public static List<UserSession> GetUserSessions(this ISessionManager sessionManager)
+        {
+            return sessionManager.GetUserSessions(false, false, true);
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace Renrotec.OrderManagement.Handlers
     /// </summary>
     public static class TerribleWayOfRecalculatingItems
     {
-        public static void UpdateSubtotal(List<OrderItem> orderItems)
+        public static void UpdateSubtotal(this List<OrderItem> orderItems)
         {
             foreach (var item in orderItems)
             {
@@ -19,7 +19,7 @@ namespace Renrotec.OrderManagement.Handlers
             }
         }
 
-        public static void UpdateSubtotal(OrderItem orderItem)
+        public static void UpdateSubtotal(this OrderItem orderItem)
         {
             // A fresh Check per item keeps items from affecting each other's subtotal.
             var chk = new Check();

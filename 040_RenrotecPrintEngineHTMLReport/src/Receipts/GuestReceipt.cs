@@ -1,7 +1,6 @@
 using Renrotec.CacheManagement;
 using Renrotec.Common.Utils;
 using Renrotec.DAL;
-using Renrotec.DAL.Configuration.LoyaltyPrograms;
 using Renrotec.DAL.DTO.Configuration.Programs;
 using Renrotec.DAL.DTO.Customer;
 using Renrotec.DAL.Localization;
@@ -333,6 +332,33 @@ namespace Renrotec.PrintEngine.HTMLReport.Receipts
             if (Check.PrintOptions.IncludeOrderItemDetail)
             {
                 strReturn.AppendLine(RenderMenuItems(PrintItems));
+            }
+
+            return strReturn.ToString();
+        }
+
+        /// <summary>
+        /// Payments and balance, the bottom marketing messages, then the footer message.
+        /// </summary>
+        private string RenderDataFooter()
+        {
+            var strReturn = new StringBuilder();
+
+            strReturn.AppendLine(RenderBalance());
+
+            if (MarketingFooterMessages != null && MarketingFooterMessages.Count > 0)
+            {
+                strReturn.AppendLine(ReportHTMLSource.Item_Detail_Container_Start);
+                foreach (var receiptNote in MarketingFooterMessages.Where(m => !string.IsNullOrWhiteSpace(m)))
+                {
+                    strReturn.AppendFormat("<tr><td>" + MARKETING_MESSAGE_FORMAT + "</td></tr>", receiptNote);
+                }
+                strReturn.AppendLine(ReportHTMLSource.Item_Detail_Container_End);
+            }
+
+            if (!string.IsNullOrEmpty(FooterMessage))
+            {
+                strReturn.AppendFormat(FOOTER_MESSAGE_FORMAT, FooterMessage);
             }
 
             return strReturn.ToString();

@@ -157,6 +157,26 @@ namespace Renrotec.PrintEngine.HTMLReport.Receipts
             return sbHeader.ToString();
         }
    
+        /// <summary>
+        /// The chit of each card payment on the check, or of the one payment asked for, with the
+        /// suggested gratuities.
+        /// </summary>
+        private string RenderDataBody()
+        {
+            var sbBody = new StringBuilder();
+
+            foreach (var payment in Check.AppliedPayments.Where(p =>
+                (Check.PrintOptions.PrintPaymentId == Guid.Empty || p.PaymentId == Check.PrintOptions.PrintPaymentId) &&
+                (p.PaymentType == PaymentType.CreditCard || p.PaymentType == PaymentType.GiftCard || p.PaymentType == PaymentType.AlternateCharge)))
+            {
+                var chit = new PaymentCardChit(payment);
+                chit.SetSuggestedGratuity(SuggestedGratuities, SuggestedGratuityText);
+                sbBody.AppendLine(chit.GetChit(Check, payment));
+            }
+
+            return sbBody.ToString();
+        }
+
         private string RenderDataFooter()
         {
             StringBuilder sbFooter = new StringBuilder();

@@ -10,16 +10,12 @@ using CyvoFen.Core.DTO.Reporting;
 
 using Renrotec.Common;
 using Renrotec.Common.Utils;
-using Renrotec.Common.Caching;
-using Renrotec.Common.CommonUtils;
 
-using CyvoFen.Core.DTO.Payment;
 using CyvoFen.Core.DTO.Reporting.Sales;
 using CyvoFen.Core.DTO.Reporting.Dsr;
 using CyvoFen.Core.DTO.Reporting.Labor;
 using CyvoFen.Core.DTO.Reporting.Shared;
 using CyvoFen.Core.DTO.Reporting.Payments;
-using CyvoFen.Core.DTO.Reporting.GroupType;
 using CyvoFen.Core.DTO.Reporting.CheckListing;
 using Renrotec.PrintEngine.HTMLReport;
 using Renrotec.PrintEngine.HTMLReport.Interfaces;

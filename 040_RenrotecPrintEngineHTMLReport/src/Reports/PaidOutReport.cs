@@ -3,7 +3,6 @@ using System;
 using System.Drawing.Printing;
 using System.Linq;
 using CyvoFen.Core.Localization;
-using CyvoFen.Core.DTO.Receipts;
 using CyvoFen.Core.DTO.Reporting;
 using CyvoFen.Core.DTO.Reporting.User;
 using CyvoFen.Core.DTO.Reporting.Payments;

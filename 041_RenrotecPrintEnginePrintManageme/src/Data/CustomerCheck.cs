@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Renrotec.Common.Utilities;
 using CyvoFen.OrderEntry.CalculationEngine;
-using DAL.Enums;
 using Renrotec.DAL.DTO;
 
 namespace Renrotec.PrintEngine.PrintManagement.Data

@@ -1,7 +1,6 @@
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
 using Renrotec.DAL;
-using Renrotec.DAL.DTO.Customers;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.Sites;
@@ -14,12 +13,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
-using Renrotec.PrintEngine.PrintManagement.ReceiptPrinter.ReceiptDocument;
+using static Renrotec.PrintEngine.PrintManagement.ReceiptPrinter.ReceiptDocument;
 using CyvoFen.OrderEntry.PrinterManagement;
 using Renrotec.DAL.DTO.Customer;
-using Renrotec.Common.Helper;
 using CyvoFen.Reporting.BI;
-using CyvoFen.Reporting.BI.DTO.Prompts;
 
 namespace Renrotec.PrintEngine.PrintManagement.Data
 {

@@ -126,7 +126,7 @@ namespace Renrotec.PrintEngine.PrintManagement.Data
         /// Gets a default font for use.
         /// </summary>
         /// <param name="style">The style.</param>
-        public Font GetDefaultFont(FontStyle style)
+        public Font GetDefaultFont(FontStyle style = FontStyle.Regular)
         {
             return new Font(DefaultFontName, DefaultFontSize, style);
 
@@ -135,7 +135,7 @@ namespace Renrotec.PrintEngine.PrintManagement.Data
         /// Gets a Small font for use.
         /// </summary>
         /// <param name="style">The style.</param>
-        public Font GetSmallFont(FontStyle style)
+        public Font GetSmallFont(FontStyle style = FontStyle.Regular)
         {
             return new Font(SmallFontName, SmallFontSize, style);
         }

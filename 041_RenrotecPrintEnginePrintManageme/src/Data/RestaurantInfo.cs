@@ -5,6 +5,7 @@ using Renrotec.Common.Utils;
 using Renrotec.DAL;
 using Renrotec.DAL.DTO.Sites;
 using System;
+using Site = Renrotec.DAL.DTO.Sites.Site;
 using System.Linq;
 using System.ServiceModel;
 

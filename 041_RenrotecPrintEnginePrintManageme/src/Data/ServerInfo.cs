@@ -1,4 +1,3 @@
-using Renrotec.DAL.DTO.Users;
 using System;
 
 namespace Renrotec.PrintEngine.PrintManagement.Data

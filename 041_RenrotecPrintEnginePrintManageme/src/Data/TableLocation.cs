@@ -2,6 +2,7 @@ using Renrotec.DAL;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.Sites;
 using System;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
 
 namespace Renrotec.PrintEngine.PrintManagement.Data
 {

@@ -28,6 +28,11 @@ namespace Renrotec.PrintEngine.PrintManagement.Helper
         /// <summary>
         /// Checks for matching name, and unit price to unique-ify items by serving options, modifiers, etc.
         /// </summary>
-        UniqueByPrice = 1 << 3
+        UniqueByPrice = 1 << 3,
+        ConsolidateSimilarItems = ConsolidateLikeItems,
+        consolidateItems = ConsolidateLikeItems,
+        GroupBySeat = GroupBySeatNumber,
+        SortBySeat = GroupBySeatNumber,
+        useKitchenSeatNumbers = GroupBySeatNumber
     }
 }

@@ -10,6 +10,7 @@ namespace Renrotec.PrintEngine.PrintManagement.PrinterAPIs
         /// <summary>
         /// Used when the drawer state could not be read.
         /// </summary>
-        Unknown = 2
+        Unknown = 2,
+        NotApplicable = 3
     }
 }

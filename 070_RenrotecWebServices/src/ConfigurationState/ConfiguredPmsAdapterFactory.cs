@@ -88,7 +88,7 @@ namespace Renrotec.WebServices.ConfigurationState
                     // while keeping the old one for delayed disposal.
                     switch (PaymentSettings.PmsAdapter)
                     {
-                        case PmsInterface.Fidel:
+                        case PmsInterface.Fidelio:
 
                             Log.Info("Creating a Fidelio PMS adapter");
 

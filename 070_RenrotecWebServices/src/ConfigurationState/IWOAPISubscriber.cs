@@ -3,10 +3,7 @@ using System.Threading.Tasks;
 using Microsoft.AspNet.SignalR.Client;
 using Newtonsoft.Json;
 using Renrotec.Common;
-using Renrotec.Common.Extensions;
-using Renrotec.Common.Collections;
 using CyvoFen.Framework.Core.Logging;
-using Renrotec.WebServices.Commands;
 using Renrotec.Common.Exceptions;
 
 namespace Renrotec.WebServices.ConfigurationState

@@ -1,5 +1,4 @@
 using Renrotec.DAL.DTO;
-using Renrotec.DAL.DTO.Currency;
 using Renrotec.DAL.DTO.OrderItems;
 using System;
 using System.Runtime.Serialization;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Renrotec.OrderManagement.Data;
-using Renrotec.OrderManagement.Data.AuditLog;
-using Renrotec.OrderManagement.BusinessService.Processors.Impl.Responses;
 
 namespace Renrotec.WebServices.Data
 {

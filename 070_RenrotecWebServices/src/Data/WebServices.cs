@@ -2,14 +2,8 @@ using System;
 using System.Collections.Generic;
 using Renrotec.DAL.DTO.Payments;
 using System.Runtime.Serialization;
-using Renrotec.TimeClockManagement.Payroll;
-using Renrotec.DAL.Reporting;
 using Renrotec.DAL.Configuration;
-using Renrotec.DAL.DTO.SalesMix;
-using Renrotec.DAL.TableManagement;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.WebServices.Data.DataCard;
-using Renrotec.DAL.LaborManagement;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Interface;
 

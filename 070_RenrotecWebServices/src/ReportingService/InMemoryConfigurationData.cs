@@ -326,7 +326,7 @@ namespace Renrotec.WebServices.ReportingService
                 .ToLookup(r => r.ReportingCategoryItemId, r => r.SalesCategoryId));
 
         public IReadOnlyDictionary<Guid, string> ReportingGroupNamesById =>
-            new PropertyDictionaryWrapper<Guid, ReportingCategoryItem, string>(_config.Definitions.ReportingCategoryItems,
+            new PropertyDictionaryWrapper<Guid, Renrotec.DAL.ReportingCategoryItem, string>(_config.Definitions.ReportingCategoryItems,
                 sc => sc.Name);
 
         /// <summary>
@@ -394,7 +394,7 @@ namespace Renrotec.WebServices.ReportingService
         /// </summary>
         [Lazy] public IReadOnlyDictionary<AdjustmentType, List<Guid>> AdjustmentReasonIdsByAdjustmentType =>
             LookupWrapper<AdjustmentType, Guid>
-                .Create(_config.Definitions.AdjustmentReasonsByType, a => a, a => a.AdjustmentReasonId);
+                .Create(_config.Definitions.AdjustmentReasonsByType, a => (AdjustmentType)a, a => a.AdjustmentReasonId);
 
         /// <summary>
         /// Cached on first access. Indexing by type throws if no reasons of the void type are

@@ -5,7 +5,6 @@ using Renrotec.Common.Exceptions;
 using Renrotec.Common.Utils;
 using log4net;
 using Microsoft.AspNet.SignalR.Client;
-using CyvoFen.Device.Identification;
 using CyvoFen.Device.Messages;
 
 namespace Renrotec.WebServices.SignalR

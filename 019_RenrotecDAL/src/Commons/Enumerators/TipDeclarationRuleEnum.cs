@@ -11,6 +11,9 @@ namespace Renrotec.DAL.Commons.Enumerators
     /// </summary>
     GreaterCreditCardTips = 1,
     GreaterCreditCardTipsLessTipShareOwed = 2,
-    FinalizeCashOutWithoutApplyingTipShareRule = 3
+    FinalizeCashOutWithoutApplyingTipShareRule = 3,
+    NoTips = None,
+    ChargedTipsOnly = GreaterCreditCardTips,
+    Custom = GreaterCreditCardTipsLessTipShareOwed
   }
 }

@@ -28,7 +28,7 @@ namespace Renrotec.DAL.DTO.Customer
         // this is used when packaging loyalty programs to send over to the kiosk
         // Does allow us to send over more up to date lifetime and period triggers.
         [DataMember]
-        public Program Program { get; set; }
+        public Renrotec.DAL.DTO.Configuration.Program Program { get; set; }
 
         [DataMember]
         public String PointName { get; set; }

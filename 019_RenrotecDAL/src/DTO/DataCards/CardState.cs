@@ -20,6 +20,10 @@ namespace Renrotec.DAL.DTO.DataCards
 		[EnumMember]
     Locked = 3,
 		[EnumMember]
-    Expired = 4
+    Expired = 4,
+		[EnumMember]
+    Authorized = 5,
+		[EnumMember]
+    AuthorizedAndActive = 6
   }
 }

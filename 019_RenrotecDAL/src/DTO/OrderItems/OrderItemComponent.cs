@@ -46,5 +46,22 @@ namespace Renrotec.DAL.DTO.OrderItems
 
         [DataMember]
         public int? ExternalCode { get; set; }
+
+        /// <summary>
+        /// The menu component this one was chosen from, set by the kitchen sorters from the menu
+        /// configuration.
+        /// </summary>
+        public MenuItems.Component ComponentReference { get; set; }
+
+        /// <summary>
+        /// The clone gets its own serving option list (holding the same options), so options can
+        /// be removed from the clone alone.
+        /// </summary>
+        public OrderItemComponent Clone()
+        {
+            var clone = (OrderItemComponent)MemberwiseClone();
+            clone.MenuItemComponentServingOptions = new List<OrderItemServingOption>(MenuItemComponentServingOptions);
+            return clone;
+        }
     }
 }

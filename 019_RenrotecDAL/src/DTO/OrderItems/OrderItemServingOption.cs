@@ -27,5 +27,14 @@ namespace Renrotec.DAL.DTO.OrderItems
 
         [DataMember]
         public decimal Tax { get; set; }
+
+        /// <summary>
+        /// Copied from the menu serving option by the kitchen sorters.
+        /// </summary>
+        public int ExternalCode { get; set; }
+
+        public int DisplayOrder { get; set; }
+
+        public string CategoryTagName { get; set; }
     }
 }

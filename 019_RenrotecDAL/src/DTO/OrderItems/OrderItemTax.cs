@@ -13,5 +13,12 @@ namespace Renrotec.DAL.DTO.OrderItems
     {
         [DataMember]
         public Guid OrderItemTaxId { get; set; }
+
+        public static OrderItemTax Create(Guid taxId, decimal tax, decimal taxRate, bool taxExempt)
+        {
+            var orderItemTax = new OrderItemTax { OrderItemTaxId = Guid.NewGuid(), TaxId = taxId, TaxRate = taxRate };
+            orderItemTax.UpdateTaxAmount(tax, taxExempt);
+            return orderItemTax;
+        }
     }
 }

@@ -51,6 +51,14 @@ namespace Renrotec.DAL.DTO.OrderItems
         [EnumMember]
         Whole = 20,
         [EnumMember]
-        WholeItem = 21
+        WholeItem = 21,
+        [EnumMember]
+        FrontCenter = 22,
+        [EnumMember]
+        FrontLeft = 23,
+        [EnumMember]
+        FrontRight = 24,
+        [EnumMember]
+        Back = 25
     }
 }

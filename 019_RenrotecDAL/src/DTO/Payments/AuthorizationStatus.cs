@@ -48,6 +48,8 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         PreAuth = 16,
         [EnumMember]
-        Rejected = 17
+        Rejected = 17,
+        [EnumMember]
+        Closed = 18
     }
 }

@@ -26,6 +26,8 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         LoyaltyCard = 5,
         [EnumMember]
-        AlternateCard = 6
+        AlternateCard = 6,
+        [EnumMember]
+        Unknown = 7
     }
 }

@@ -75,7 +75,15 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Uid = 31,
         [EnumMember]
-        Unknown = 32
+        Unknown = 32,
+        [EnumMember]
+        Keyed = 33,
+        [EnumMember]
+        Swiped = 34,
+        [EnumMember]
+        Manually = 35,
+        [EnumMember]
+        ManuallyEntered = 36
         
     }
 

@@ -285,6 +285,11 @@ namespace Renrotec.DAL.DTO.Payments
             }
         }
 
+        /// <summary>
+        /// The name on the card, when the payment has card details.
+        /// </summary>
+        public string CardholderName { get { return CardDetails?.FullName; } }
+
         #region Gift-Card properties relevant to aggregate Payment properties
 
         /// <summary>

@@ -61,6 +61,8 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Pre_Authorization = 16,
         [EnumMember]
-        SaleCreditCardPayment = 17
+        SaleCreditCardPayment = 17,
+        [EnumMember]
+        CashEquivelent = 18
     }
 }

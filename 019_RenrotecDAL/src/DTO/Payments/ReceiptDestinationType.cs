@@ -17,6 +17,8 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         None = 2,
         [EnumMember]
-        Offsite = 3
+        Offsite = 3,
+        [EnumMember]
+        FinanceReciept = 4
     }
 }

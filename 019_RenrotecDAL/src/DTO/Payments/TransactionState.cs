@@ -86,6 +86,18 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Suspect = 34,
         [EnumMember]
-        Void = 35
+        Void = 35,
+        [EnumMember]
+        Verified = 36,
+        [EnumMember]
+        TransactionRequiresRetry = 37,
+        [EnumMember]
+        Success = 38,
+        [EnumMember]
+        PartialSuccess = 39,
+        [EnumMember]
+        None = 40,
+        [EnumMember]
+        Applied = 41
     }
 }

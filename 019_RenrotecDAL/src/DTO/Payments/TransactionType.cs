@@ -53,7 +53,33 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Tender = 20,
         [EnumMember]
-        VoidCapture = 21
+        VoidCapture = 21,
+        [EnumMember]
+        FromPOSWebService = 22,
+        [EnumMember]
+        Swipe = 23,
+        [EnumMember]
+        Auth = 24,
+        [EnumMember]
+        InitialAuth = 25,
+        [EnumMember]
+        VoidRefund = 26,
+        [EnumMember]
+        RefundPayment = 27,
+        [EnumMember]
+        GeneralRefund = 28,
+        [EnumMember]
+        GeneralSale = 29,
+        [EnumMember]
+        AuthorizationOnly = 30,
+        [EnumMember]
+        TransactionRefund = 31,
+        [EnumMember]
+        PreAuth = 32,
+        [EnumMember]
+        ReversalTransaction = 33,
+        [EnumMember]
+        Reverse = 34
     }
 
 }

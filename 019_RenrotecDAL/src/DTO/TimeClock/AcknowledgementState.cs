@@ -25,5 +25,9 @@ namespace Renrotec.DAL.DTO.TimeClock
         [EnumMember(Value = "2")]
         [XmlEnum("2")]
         Deferred,
+
+        // Names 067 TimeClockManager uses.
+        Acknowledge = Acknowledged,
+        Decline = Declined,
     }
 }

@@ -41,5 +41,8 @@ namespace Renrotec.DAL.DTO.TimeClock
         Paid = PaidBreak,
 
         Unpaid = UnPaidBreak,
+        Break,
+        Meal,
+        RenrotecReserved
     }
 }

@@ -327,6 +327,18 @@ namespace Renrotec.DAL.DTO.TimeClock
             ClockInNotScheduled_CannotOverride,
             ClockOutNotScheduled_CanOverride,
             ClockOutNotScheduled_CannotOverride,
+
+            // Names the time clock's schedule checks use (067 TimeCardManager).
+            ClockInEarlyAllowOverride = ClockInTooEarly_CanOverride,
+            ClockInEarlyNoOverride = ClockInTooEarly_CannotOverride,
+            ClockInLateAllowOverride = ClockInTooLate_CanOverride,
+            ClockInLateNoOverride = ClockInTooLate_CannotOverride,
+            ClockOutEarlyAllowOverride = ClockOutTooEarly_CanOverride,
+            ClockOutEarlyNoOverride = ClockOutTooEarly_CannotOverride,
+            ClockOutLateAllowOverride = ClockOutTooLate_CanOverride,
+            ClockOutLateNoOverride = ClockOutTooLate_CannotOverride,
+            NotScheduledToday = ClockInNotScheduled_CannotOverride,
+            NotScheduledTodayClockOut = ClockOutNotScheduled_CannotOverride,
         }
     }
 

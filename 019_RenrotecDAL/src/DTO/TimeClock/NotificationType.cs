@@ -17,6 +17,9 @@ namespace Renrotec.DAL.DTO.TimeClock
         ClockOut = 7,
         ClockOutWarning = 8,
         Logging = 9,
-        Reminder = 10        
+        Reminder = 10,
+        ScheduleStartNotification = 11,
+        ScheduleEndNotification = 12,
+        UnScheduledNotification = 13
     }
 }

@@ -22,5 +22,6 @@ namespace Renrotec.DAL.DTO.TimeClock
         In = ClockIn,
 
         Out = ClockOut,
+        UnpaidBreakEnd
     }
 }

@@ -26,6 +26,7 @@ namespace Renrotec.DAL.Mapper.ApplicationMessage
         RequestAge = 18,
         RequestAssist = 19,
         RequestGiftCard = 20,
-        SDS_CreditCardTransaction = 21
+        SDS_CreditCardTransaction = 21,
+        PizzaTrackerNoItemFound = 22
     }
 }

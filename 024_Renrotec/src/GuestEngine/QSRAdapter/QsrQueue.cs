@@ -73,10 +73,10 @@ namespace Renrotec.GuestEngine.QSRAdapter
                     }
                 }
 
-                // Recoverable messages are written to disk and survive a queue service restart.
+                // Recoverable messages are written to disk and survive a queue service restart
+                // (set on each message: Mono has no DefaultPropertiesToSend).
                 queue = new MessageQueue(queueName, QueueAccessMode.Send)
                     {
-                        DefaultPropertiesToSend = {Recoverable = true},
                         MessageReadPropertyFilter = {Recoverable = true}
                     };
             }
@@ -117,6 +117,7 @@ namespace Renrotec.GuestEngine.QSRAdapter
             {
                 var message = new Message
                     {
+                        Recoverable = true,
                         Formatter = new XmlMessageFormatter(new[] {typeof (T)}),
                         Label = command.ToString(),
                         BodyType = (int)command,

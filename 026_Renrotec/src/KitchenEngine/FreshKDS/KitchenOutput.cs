@@ -18,6 +18,8 @@ using Renrotec.PrintEngine.PrintManagement.Helper;
 using Renrotec.KitchenEngine.KitchenManagement.FreshKDS.Objects;
 using RestSharp;
 using Newtonsoft.Json;
+using Component = CyvoFen.Core.DTO.Data.Component;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
 
 namespace Renrotec.KitchenEngine.FreshKDS
 {

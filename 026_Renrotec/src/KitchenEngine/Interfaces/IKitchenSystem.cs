@@ -1,5 +1,4 @@
 using Renrotec.DAL.Configuration;
-using Renrotec.Common.Configuration;
 using Renrotec.DAL.DTO.OrderItems;
 
 namespace Renrotec.KitchenEngine.Interfaces

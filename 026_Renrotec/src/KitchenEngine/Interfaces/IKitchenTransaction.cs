@@ -78,6 +78,8 @@ namespace Renrotec.KitchenEngine.Interfaces
         /// </summary>
         New = 0x01,
 
+        NewTransaction = New,
+
         /// <summary>
         /// Indicates modify items transaction.
         /// </summary>

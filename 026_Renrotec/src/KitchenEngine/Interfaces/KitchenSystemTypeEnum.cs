@@ -29,6 +29,8 @@ namespace Renrotec.KitchenEngine.Interfaces
         /// <summary>
         /// Fresh KDS Partner system
         /// </summary>
-        FreshKDS
+        FreshKDS,
+
+        CourseControl
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Renrotec.DAL.DTO;
-using Renrotec.DAL.DTO.Checks;
 
 
 namespace Renrotec.KitchenEngine.Interfaces

@@ -17,6 +17,10 @@ namespace Renrotec.KitchenEngine.KitchenManagement
     using Renrotec.KitchenEngine.Interfaces;
     using Renrotec.TransactionManagement;
 
+    using KitchenDisplayMode = Renrotec.DAL.DTO.KitchenDisplayMode;
+    using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+    using MenuItemType = Renrotec.DAL.DTO.MenuItemType;
+
     #endregion
 
     /// <summary>

@@ -13,6 +13,9 @@ namespace Renrotec.KitchenEngine.QSRAdapter
     using log4net;
     using CyvoFen.Toolbox;
     using Renrotec.CacheManagement.CALSAVOJsonDAL;
+    using OrderType = Renrotec.DAL.DTO.OrderType;
+    using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+    using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
 
     public class CustomKitchenTransaction : KitchenTransaction
 	{

@@ -7,6 +7,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
 	using Renrotec.DAL.Configuration;
 	using Renrotec.DAL.DTO.MenuItems;
 	using Renrotec.DAL.DTO.OrderItems;
+	using Component = Renrotec.DAL.DTO.MenuItems.Component;
 
 	/// <summary>
 	/// A helper class which properly sorts the configuration and custom kitchen components for presentation.

@@ -9,6 +9,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
     using log4net;
     using Renrotec.DAL.DTO.Configuration;
     using QSRLibrary.Data;
+    using KitchenCheck = Renrotec.QSRLibrary.Data.KitchenCheck;
 
     /// <summary>
     /// Process-wide kitchen front end. It chooses the Standard or Custom transaction type and

@@ -7,7 +7,6 @@ using Renrotec.DAL;
 using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO.MenuItems;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.DAL.Enums;
 using Renrotec.KitchenEngine.Interfaces;
 using Renrotec.QSRLibrary.Data;
 using log4net;
@@ -16,6 +15,8 @@ using OrderType = Renrotec.DAL.DTO.OrderType;
 using PrepCategory = Renrotec.DAL.DTO.MenuItems.MenuItemPrepCategory;
 using Component = Renrotec.DAL.DTO.MenuItems.Component;
 using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+using ServingOption = Renrotec.DAL.DTO.MenuItems.ServingOption;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
 using System.Text.RegularExpressions;
 using MELVAVEL.DTOAdapter.CALSAVOModels;
 

@@ -64,8 +64,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
             Log.InfoFormat("QsrQueue:  {0}", QueueName);
             this.queue = new System.Messaging.MessageQueue(QueueName, QueueAccessMode.Send);
             // Recoverable messages are written to disk, so queued commands survive a restart of
-            // the queueing service.
-            this.queue.DefaultPropertiesToSend.Recoverable = true;
+            // the queueing service (set on each message: Mono has no DefaultPropertiesToSend).
             this.queue.MessageReadPropertyFilter.Recoverable = true;
         }
 
@@ -78,6 +77,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
                 // on both.
                 var message = new Message
                 {
+                    Recoverable = true,
                     Formatter = new XmlMessageFormatter(new[] { typeof(KitchenCheck) }),
                     Label = CommandType.CreateCheck.ToString(),
                     BodyType = 1,
@@ -98,6 +98,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
             {
                 var message = new Message
                 {
+                    Recoverable = true,
                     Formatter = new XmlMessageFormatter(new[] { typeof(KitchenCourse) }),
                     Label = CommandType.NewCourse.ToString(),
                     BodyType = 3,
@@ -118,6 +119,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
             {
                 var message = new Message
                 {
+                    Recoverable = true,
                     Formatter = new XmlMessageFormatter(new[] { typeof(KitchenItem) }),
                     Label = CommandType.NewItem.ToString(),
                     Body = item,
@@ -138,6 +140,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
             {
                 var message = new Message
                 {
+                    Recoverable = true,
                     Formatter = new XmlMessageFormatter(new[] { typeof(KitchenCheck) }),
                     Label = CommandType.CloseCheck.ToString(),
                     Body = check,
@@ -157,6 +160,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
             {
                 var message = new Message
                 {
+                    Recoverable = true,
                     Formatter = new XmlMessageFormatter(new[] { typeof(KitchenCourse) }),
                     Label = CommandType.CloseCourse.ToString(),
                     Body = course,

@@ -4,17 +4,16 @@ using Renrotec.DAL;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.MenuItems;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.DAL.MenuItemComponent;
-using Renrotec.DAL.MenuItemComponent.RecipeIngredient;
-using Renrotec.DAL.MenuItemComponent.RecipeIngredient.RecipeItem;
 using Renrotec.DAL.Configuration;
-using Renrotec.QSRLibrary.Configuration;
 using Renrotec.QSRLibrary.Data;
 using CyvoFen.Toolbox;
 using System.Linq;
 using Renrotec.CacheManagement;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
 using log4net;
+using OrderType = Renrotec.DAL.DTO.OrderType;
+using MenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
 
 namespace Renrotec.KitchenEngine.QSRAdapter
 {

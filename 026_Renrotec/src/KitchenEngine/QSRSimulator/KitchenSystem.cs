@@ -1,6 +1,5 @@
 using Renrotec.DAL.Configuration;
 using Renrotec.KitchenEngine.Interfaces;
-using Renrotec.Common.Logging;
 
 namespace Renrotec.KitchenEngine.QSRSimulator
 {

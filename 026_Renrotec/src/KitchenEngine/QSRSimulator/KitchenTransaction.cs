@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.Localization;
 using Renrotec.KitchenEngine.Interfaces;
-using Renrotec.Common.Logging;
 
 namespace Renrotec.KitchenEngine.QSRSimulator
 {

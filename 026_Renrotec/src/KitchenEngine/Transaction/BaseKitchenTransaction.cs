@@ -13,7 +13,6 @@ using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.MenuItems;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.KitchenEngine.Interfaces;
-using Renrotec.Shared;
 using log4net;
 using CyvoFen.Core.DTO.Data;
 using CyvoFen.Core.Localization;
@@ -25,6 +24,11 @@ using OrderedItem = CyvoFen.Core.DTO.Data.OrderedItem;
 using OrderedMenuItem = CyvoFen.Core.DTO.Data.OrderedMenuItem;
 using OrderItemComponent = Renrotec.DAL.DTO.OrderItems.OrderItemComponent;
 using OrderItemServingOption = Renrotec.DAL.DTO.OrderItems.OrderItemServingOption;
+using OrderType = Renrotec.DAL.DTO.OrderType;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
+using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
+using ComponentCategory = Renrotec.DAL.DTO.MenuItems.ComponentCategory;
+using ServingOption = Renrotec.DAL.DTO.MenuItems.ServingOption;
 
 namespace Renrotec.KitchenEngine.Transaction
 {
@@ -441,7 +445,7 @@ namespace Renrotec.KitchenEngine.Transaction
                 }
                 // An item prints as take-away if either the item itself or the whole check is of
                 // the take-away type.
-                oit.IsTakeAway = (oi.OrderType == OrderType.TakeAway || CheckOrderType == OrderType.TakeAway);
+                oit.IsTakeAway = (oi.OrderType == OrderType.Takeout || CheckOrderType == OrderType.Takeout);
                 oit.OrderType = oi.OrderType;
 
                 Log.InfoFormat("Add OrderItem[{0}], OrderItemId = {1}, Quantity = {2}", oit.Name, oi.OrderItemId, oit.Quantity);

@@ -2,7 +2,6 @@ using Renrotec.DAL.DTO.MenuItems;
 using Renrotec.DAL.DTO.OrderItems;
 using AutoMapper;
 using CyvoFen.Core.DTO.Data;
-using CyvoFen.Toolbox.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -290,7 +289,7 @@ namespace Renrotec.KitchenEngine.Transaction
             Component component = new Component();
             component.Id = c.ComponentId;
             component.Name = c.Name;
-            component.Placement = c.PlacementLocation;
+            component.Placement = (Component.PlacementLocationTag)c.PlacementLocation;
             component.UnitPrice = c.Price;
             component.ExtendedPrice = c.Price;
             component.Tax = c.Tax;

@@ -7,6 +7,8 @@ namespace Renrotec.KitchenEngine.Transaction
     {
         Standard = 0,
         Custom = 1,
+        StandardReporting = Standard,
+        CustomPresentation = Custom,
     }
 
 }

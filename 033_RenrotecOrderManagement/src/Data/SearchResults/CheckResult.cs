@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Renrotec.CacheManagement;
-using Renrotec.DAL.DTO.TaxRates;
 
 namespace Renrotec.OrderManagement.Data.SearchResults
 {

@@ -1,5 +1,4 @@
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.DAL.DTO.TaxRates;
 using System;
 using System.Runtime.Serialization;
 

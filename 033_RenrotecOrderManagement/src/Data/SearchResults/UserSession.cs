@@ -1,5 +1,4 @@
 using Renrotec.CacheManagement;
-using Renrotec.DAL.DTO.TaxRates;
 using System;
 using System.Collections.Generic;
 using System.Linq;

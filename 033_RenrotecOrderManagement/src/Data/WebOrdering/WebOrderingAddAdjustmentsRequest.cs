@@ -1,6 +1,5 @@
 using System;
 
-using CyvoFen.Core.DataTransferObjects;
 using Renrotec.DAL.DTO;
 
 namespace Renrotec.OrderManagement.Data.WebOrdering

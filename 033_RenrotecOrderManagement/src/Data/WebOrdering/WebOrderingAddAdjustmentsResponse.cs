@@ -1,5 +1,4 @@
 using System;
-using CyvoFen.Core.DataTransferObjects;
 
 namespace Renrotec.OrderManagement.Data.WebOrdering
 {

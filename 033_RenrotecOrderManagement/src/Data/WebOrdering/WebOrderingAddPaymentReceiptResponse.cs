@@ -1,4 +1,3 @@
-using CyvoFen.Core.DataTransferObjects;
 
 namespace Renrotec.OrderManagement.Data.WebOrdering
 {

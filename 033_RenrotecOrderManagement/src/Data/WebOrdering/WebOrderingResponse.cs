@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using CyvoFen.Core.DataTransferObjects;
 
 namespace Renrotec.OrderManagement.Data.WebOrdering
 {

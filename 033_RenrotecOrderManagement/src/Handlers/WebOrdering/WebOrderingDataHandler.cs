@@ -39,6 +39,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering
             get { return HandlerType; }
         }
 
+        public WOAPIResponse Handle()
+        {
+            throw new NotImplementedException();
+        }
+
         public bool CanHandle(WebOrderingRequest request)
         {
             // Matching is case-sensitive and ordinal-like, so the request type must equal

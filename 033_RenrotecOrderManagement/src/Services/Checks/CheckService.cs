@@ -6,13 +6,9 @@ using Renrotec.DAL.Configuration;
 using Renrotec.TaxEngine.Management;
 using Renrotec.Common.Session;
 using Renrotec.Common.Utils;
-using Renrotec.DAL.DataCards;
-using Renrotec.Common.Cloud;
 using Renrotec.DAL.DTO.DataCards.GiftCards;
-using Renrotec.DAL.DTO.Notification;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.DAL.DataCards.Factory;
 using Renrotec.CacheManagement;
 using Renrotec.OrderManagement.Handlers;
 using System.Linq;
@@ -27,6 +23,8 @@ using MELVAVEL.DTOAdapter.CALSAVOModels;
 using AutoMapper;
 using Combo = Renrotec.DAL.DTO.Combo;
 using ConfigurationLocation = Renrotec.DAL.DTO.Configuration.Location;
+using SystemSettings = Renrotec.Common.Utils.SystemSettings;
+using OrderType = Renrotec.DAL.DTO.OrderType;
 using CyvoFen.Framework.Core.Extensions;
 using CyvoFen.Toolbox;
 using Renrotec.AdminManagement;
@@ -645,7 +643,7 @@ namespace Renrotec.OrderManagement.Services.Checks
                 payment.ApprovalCode = transaction.AuthorizationCode;
                 payment.PaymentStatus = AuthorizationStatus.PreAuth;
                 payment.ReferenceCode = transaction.ReferenceCode;
-                payment.TransactionStatus = transaction.TransactionStatus;
+                payment.TransactionStatus = Mapper.Map<TransactionState>(transaction.TransactionStatus);
             }
         }
 

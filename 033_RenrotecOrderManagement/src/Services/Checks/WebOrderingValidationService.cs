@@ -19,6 +19,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using SystemSettings = Renrotec.Common.Utils.SystemSettings;
+using UnavailableItems = Renrotec.DAL.DTO.UnavailableItems.UnavailableItems;
+using StockLevels = Renrotec.DAL.DTO.UnavailableItems.StockLevels;
+using OrderType = Renrotec.DAL.DTO.OrderType;
+using AdjustmentReasons = MELVAVEL.DTOAdapter.CALSAVOModels.AdjustmentReasons;
+using Location = Renrotec.DAL.DTO.Configuration.Location;
+using Combos = MELVAVEL.DTOAdapter.CALSAVOModels.Combos;
 
 namespace Renrotec.OrderManagement.Services.Checks
 {
@@ -356,9 +362,9 @@ namespace Renrotec.OrderManagement.Services.Checks
 
             // Only dine-in, take-out and drive-in are accepted for online orders. Every other
             // OrderType value is rejected.
-            if (check.OrderType != OrderType.Dine_In &&
-                check.OrderType != OrderType.Take_Out &&
-                check.OrderType != OrderType.Drive_In)
+            if (check.OrderType != OrderType.DineIn &&
+                check.OrderType != OrderType.Takeout &&
+                check.OrderType != OrderType.DriveThru)
             {
                 throw new InvalidOperationException(CommonResource.webordering_invalid_order_type);
             }

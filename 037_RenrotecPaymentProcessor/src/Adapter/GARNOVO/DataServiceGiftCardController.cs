@@ -7,6 +7,7 @@ using AutoMapper;
 using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.Customer;
+using Renrotec.DAL.DTO.DataCards;
 using Renrotec.DAL.DTO.DataCards.GiftCards;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.Roles;
@@ -494,7 +495,7 @@ namespace Renrotec.PaymentProcessor.Adapter.GARNOVO
 
         private Guid GetGiftCardPaymentOptionId()
         {
-            var giftCard = (int)PaymentOptionPrimitiveValue.GiftCard;
+            var giftCard = (int)PaymentType.GiftCard;
             var cashPaymentOption = _configuration.Definitions.PaymentOptions.Values.FirstOrDefault(
                 po => (po.PaymentOptionType?.EnumValue ?? -1) == giftCard);
             if (cashPaymentOption == null)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Renrotec.DAL.DTO.Payments;
 using Renrotec.PaymentManagement.Enum;
 using Renrotec.PaymentManagement.Objects;
 using Renrotec.PaymentProcessor.Adapter.Heartland.Credit;

@@ -29,6 +29,10 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa
         /// CARDNUMBER is set to 9, so it does not follow the implicit 0 to 4 of the members above.
         /// </summary>
         [Description("DFDF4D")]
-        CARDNUMBER = 9
+        CARDNUMBER = 9,
+
+        AuthorizationMode,
+
+        ARC
     }
 }

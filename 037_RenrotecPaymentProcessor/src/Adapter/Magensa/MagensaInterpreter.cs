@@ -10,7 +10,6 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa
     using System.Linq;
     using System.Text;
     using System.Linq.Expressions;
-    using Common.Enums;
 
     /// <summary>
     /// Interpret Magensa Output to internal objects

@@ -1,5 +1,4 @@
 using Renrotec.Common.Utils;
-using Renrotec.DAL.Transaction;
 
 namespace Renrotec.PaymentProcessor.Adapter.Magensa
 {

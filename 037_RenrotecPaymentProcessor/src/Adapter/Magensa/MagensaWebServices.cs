@@ -246,7 +246,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa
                     if (pmt.ParentPayment.RecordNo == null)
                         throw new NullReferenceException("Void sale reversal failed, pmt.ParentPayment recNo (TOKEN) cannot be null.");
 
-                    TokenRequest[] voidSaleReversalTransaction;
+                    ProcessTokenRequest[] voidSaleReversalTransaction;
                     // An adjusted payment whose own parent was a pre-authorisation is refunded
                     // rather than reversed. A still pre-authorised parent gets an auth reversal,
                     // and anything else gets a sale reversal.
@@ -272,7 +272,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa
 
                     // Unlike the token branch, this branch does not require RecordNo on the
                     // parent.
-                    ReferenceIdRequest[] voidReverseRequest;
+                    ProcessReferenceIDRequest[] voidReverseRequest;
                     if (pmt.ParentPayment.TransactionStatus == Renrotec.DAL.DTO.Payments.TransactionState.PreAuthorized)
                         voidReverseRequest = new ReferenceIdRequest(_authentication, GetOperatorId(pmt.UserId)).VoidAuthReversal(_processorName, pmt);
                     else

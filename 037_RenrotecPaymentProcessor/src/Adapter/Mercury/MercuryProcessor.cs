@@ -123,7 +123,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Mercury
                 ConnectTimeout = CreditCardConfiguration.SendTimeout,
                 ResponseTimeout = TimeSpan.FromSeconds(60),
                 HostList = hostList,
-                DatacapControlType = DatacapControlTypeEnum.Pdcx
+                DatacapControlType = DatacapControlTypeEnum.dsiPDCX
             };
 
             Log.DebugFormat(
@@ -158,7 +158,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Mercury
             var request = new DsiRequest
             {
                 XmlMessage = xmlRequest,
-                DatacapControlType = DatacapControlTypeEnum.Emvx
+                DatacapControlType = DatacapControlTypeEnum.dsiEMVX
             };
 
             Log.DebugFormat("Processing Credit Transaction via EMVX. ComPort = {0}", comPort);

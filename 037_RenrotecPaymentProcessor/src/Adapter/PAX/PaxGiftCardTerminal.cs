@@ -4,7 +4,6 @@ using Renrotec.DAL.DTO.Interface;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.PaymentProcessor.Adapter.PAX.CustomerDisplay;
 using log4net;
-using CyvoFen.Toolbox.Logging;
 using System;
 using System.Globalization;
 using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using PaygatewayNET;
 using System;
 using System.Security.Cryptography.X509Certificates;
 using RestSharp;

@@ -78,7 +78,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
         private CreditCardTransactionQueryResult GetPreAuthStatus(string orderId)
         {
             CreditCardTransactionQueryResult status = new CreditCardTransactionQueryResult();
-            CreditCardResponse response = Send(orderId, CreditCardRequest.QUERY_PAYMENT);
+            CreditCardResponse response = Send(orderId, Paygateway.CreditCardRequest.QUERY_PAYMENT);
             if (response != null)
             {
 
@@ -134,7 +134,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
         private CreditCardTransactionQueryResult GetSaleStatus(string orderId)
         {
             CreditCardTransactionQueryResult status = new CreditCardTransactionQueryResult();
-            CreditCardResponse response = Send(orderId, CreditCardRequest.QUERY_PAYMENT);
+            CreditCardResponse response = Send(orderId, Paygateway.CreditCardRequest.QUERY_PAYMENT);
             if (response != null)
             {
                 status.Status = CreditCardTransactionQueryResult.PaymentStatus.Unknown;
@@ -199,7 +199,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
         private CreditCardTransactionQueryResult GetVoidStatus(string orderId)
         {
             CreditCardTransactionQueryResult status = new CreditCardTransactionQueryResult();
-            CreditCardResponse response = Send(orderId, CreditCardRequest.QUERY_PAYMENT);
+            CreditCardResponse response = Send(orderId, Paygateway.CreditCardRequest.QUERY_PAYMENT);
             if (response != null)
             {
                 status.Status = CreditCardTransactionQueryResult.PaymentStatus.Unknown;
@@ -251,7 +251,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
             {
                 try
                 {
-                    CreditCardRequest request = new CreditCardRequest();
+                    Paygateway.CreditCardRequest request = new Paygateway.CreditCardRequest();
                     request.setOrderId(orderId);
                     request.setChargeType(type);
 

@@ -15,6 +15,9 @@ using Renrotec.DAL.Mapper.Payment;
 using Renrotec.PaymentProcessor.MercuryDSI;
 using log4net;
 using Paygateway;
+using Program = Renrotec.DAL.DTO.Configuration.Program;
+using ProgramQualifier = Renrotec.DAL.DTO.Configuration.ProgramQualifier;
+using Qualifier = Renrotec.DAL.DTO.Configuration.Qualifier;
 
 #endregion
 

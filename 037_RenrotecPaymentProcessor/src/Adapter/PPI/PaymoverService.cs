@@ -14,7 +14,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
         /// <param name="request">The CreditCardRequest</param>
         /// <param name="token">The account token</param>
         /// <returns>CreditCardResponse</returns>
-        public CreditCardResponse SendCreditCardTransaction(CreditCardRequest request, string token)
+        public CreditCardResponse SendCreditCardTransaction(Paygateway.CreditCardRequest request, string token)
         {       
             // The cast assumes doTransaction returns the Paygateway credit card type for a credit
             // card request; a different type throws InvalidCastException to the caller.

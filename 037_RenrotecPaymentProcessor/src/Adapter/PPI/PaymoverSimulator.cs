@@ -19,7 +19,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
         /// <param name="request">The CreditCardRequest</param>
         /// <param name="token">the account token</param>
         /// <returns>CreditCardResponse</returns>
-        public CreditCardResponse SendCreditCardTransaction(CreditCardRequest request, string token)
+        public CreditCardResponse SendCreditCardTransaction(Paygateway.CreditCardRequest request, string token)
         {
             // Logged at Warn level so that simulator mode stands out in production logs.
             Log.WarnFormat("SIMULATOR MODE:  Credit Card Transaction = {0}", request.getChargeTotal());
@@ -50,7 +50,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
                            ReferenceId = "-1",
                            RemainingBalance = string.Empty,
                            RequestedAmount = request.getChargeTotal().ToString(CultureInfo.InvariantCulture),
-                           State = request.getChargeType() == CreditCardRequest.QUERY_PAYMENT ? "payment_approved" : "unknown",
+                           State = request.getChargeType() == Paygateway.CreditCardRequest.QUERY_PAYMENT ? "payment_approved" : "unknown",
                            TimeStampCreated = string.Empty
                        };
         }

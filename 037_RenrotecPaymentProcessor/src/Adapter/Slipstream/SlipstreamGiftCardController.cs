@@ -478,7 +478,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
         /// </summary>
         private Guid GetGiftCardPaymentOptionId()
         {
-            const int giftCard = (int)PaymentDeviceType.GiftCard;
+            const int giftCard = (int)PaymentType.GiftCard;
             var paymentOption = _configuration.Definitions.PaymentOptions.Values.FirstOrDefault(po => (po.PaymentOptionType?.EnumValue ?? -1) == giftCard);
             if (paymentOption == null)
             {

@@ -21,7 +21,7 @@ namespace CyvoFen.Framework.Azure.ServiceBus.Topics
 
         private double _messageEnqueueMinuteDelay;
 
-        public TopicClientService(string connectionString, string topicPath, double messageEnqueueMinuteDelay)
+        public TopicClientService(string connectionString, string topicPath, double messageEnqueueMinuteDelay = 0d)
         {
             connectionString.ThrowIfNullOrWhiteSpace(nameof(connectionString));
             topicPath.ThrowIfNullOrWhiteSpace(nameof(topicPath));

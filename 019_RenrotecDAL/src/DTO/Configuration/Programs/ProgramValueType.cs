@@ -11,6 +11,7 @@ namespace Renrotec.DAL.DTO.Configuration.Programs
     Dollar,
     Quantity,
     Currency = 2,
-    Money = 3
+    Money = 3,
+    Points = 4
   }
 }

@@ -103,7 +103,11 @@ namespace Renrotec.DAL.DTO.DataCards.GiftCards
     [EnumMember]
     Sale = 17,
     [EnumMember]
-    UseCredit = 18
+    UseCredit = 18,
+    [EnumMember]
+    VoidRedeemWithPin = 19,
+    [EnumMember]
+    VoidBalanceInquiry = 20
   }
   #endregion
 }

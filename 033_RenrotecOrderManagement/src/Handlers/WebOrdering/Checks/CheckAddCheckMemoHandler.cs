@@ -8,7 +8,6 @@ using Renrotec.DAL.DTO.Payments;
 using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Session;
 using Renrotec.OrderManagement.Data.WebOrdering;
-using Renrotec.OrderManagement.Data.WebOrdering.Order;
 using Renrotec.OrderManagement.Handlers.Contracts;
 using Renrotec.SessionManagement;
 using log4net;
@@ -52,6 +51,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
         public bool IsLoggable => true;
         public bool AuditLogEnabled => true;
         public string Type => HandlerType;
+
+        public WOAPIResponse Handle()
+        {
+            throw new NotImplementedException();
+        }
 
         public bool CanHandle(WebOrderingRequest request)
         {

@@ -4,7 +4,6 @@ using AutoMapper;
 using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Session;
 using Renrotec.DAL;
-using Renrotec.DAL.Constants.Config;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.OrderManagement.Data.WebOrdering;
 using Renrotec.OrderManagement.Extensions;
@@ -51,6 +50,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
         public bool IsLoggable => true;
         public bool AuditLogEnabled => true;
         public string Type => HandlerType;
+
+        public WOAPIResponse Handle()
+        {
+            throw new NotImplementedException();
+        }
 
         public bool CanHandle(WebOrderingRequest request)
         {

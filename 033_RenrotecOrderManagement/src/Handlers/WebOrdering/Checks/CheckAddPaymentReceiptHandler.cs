@@ -98,7 +98,7 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
                     if (_printEngineManager.PrintPaymentReceipt(userSession, userSession.DeviceId,
                         addReceiptRequest.Receipt, true))
                     {
-                        RequestPrintedReceiptSDS(ApplicationMessageCode.ReceiptPrint, userSession.Id,
+                        RequestPrintedReceiptSDS(ApplicationMessageCode.ReceiptPrint, userSession.SessionId,
                             userSession.DeviceId, userSession.LocationId, check.CheckId, check.SubTotal);
                     }
                     break;

@@ -42,6 +42,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
     public bool AuditLogEnabled => true;
     public string Type => HandlerType;
 
+    public WOAPIResponse Handle()
+    {
+        throw new NotImplementedException();
+    }
+
     public bool CanHandle(WebOrderingRequest request)
     {
       return string.Equals(HandlerType, request.Type, StringComparison.InvariantCulture);

@@ -36,6 +36,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
 
         public string Type => HandlerType;
 
+        public WOAPIResponse Handle()
+        {
+            throw new NotImplementedException();
+        }
+
         public bool CanHandle(WebOrderingRequest request)
         {
             // The type match is ordinal and case-sensitive, so "Checks/Dispatched" is not routed

@@ -7,9 +7,7 @@ using Renrotec.DAL.DTO.Payments;
 using Renrotec.OrderManagement.Data.WebOrdering;
 using Renrotec.OrderManagement.Extensions;
 using Renrotec.OrderManagement.Handlers.Contracts;
-using Renrotec.OrderManagement.Menu.Services.Contracts;
 using Renrotec.OrderManagement.Services.Checks.Contracts;
-using Renrotec.OrderManagement.Services.Contracts;
 using Renrotec.SessionManagement;
 using Newtonsoft.Json.Linq;
 using System;
@@ -54,6 +52,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
         public bool AuditLogEnabled => true;
 
         public string Type => HandlerType;
+
+        public WOAPIResponse Handle()
+        {
+            throw new NotImplementedException();
+        }
 
         public bool CanHandle(WebOrderingRequest request)
         {

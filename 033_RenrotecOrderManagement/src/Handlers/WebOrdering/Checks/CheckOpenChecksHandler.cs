@@ -6,7 +6,6 @@ using Renrotec.CacheManagement;
 using Renrotec.OrderManagement.Data.WebOrdering;
 using Renrotec.OrderManagement.Extensions;
 using Renrotec.OrderManagement.Handlers.Contracts;
-using Renrotec.OrderManagement.Resources;
 using Renrotec.OrderManagement.Services.Checks.Contracts;
 using Renrotec.SessionManagement;
 using CyvoFen.Framework.Core.Extensions;
@@ -15,7 +14,6 @@ using Newtonsoft.Json.Linq;
 using System.Data;
 using System.IO;
 using Renrotec.OrderManagement.Services;
-using CyvoFen.Toolbox.Platform;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks

@@ -7,7 +7,6 @@ using Renrotec.DAL.DTO.Payments;
 using Renrotec.OrderManagement.Data.WebOrdering;
 using Renrotec.OrderManagement.Extensions;
 using Renrotec.OrderManagement.Handlers.Contracts;
-using Renrotec.OrderManagement.Resources;
 using Renrotec.OrderManagement.Services.Checks.Contracts;
 using Renrotec.ScheduleManagement;
 using Renrotec.SessionManagement;
@@ -53,6 +52,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
         /// Indicates the type of a command.
         /// </summary>
         public string Type => HandlerType;
+
+        public WOAPIResponse Handle()
+        {
+            throw new NotImplementedException();
+        }
 
         public bool CanHandle(WebOrderingRequest request)
         {

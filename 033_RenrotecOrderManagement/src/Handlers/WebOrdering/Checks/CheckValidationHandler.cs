@@ -1,32 +1,19 @@
 using AutoMapper;
-using Renrotec.AuditLogManagement.Contracts;
 using Renrotec.CacheManagement.CALSAVOJsonDAL;
 using Renrotec.Common;
-using Renrotec.DAL.DTO.Integration;
 using Renrotec.OrderManagement.Data.WebOrdering;
 using CyvoFen.Framework.Core.Extensions;
-using CyvoFen.Framework.Core.Security.Contracts;
-using CyvoFen.Framework.Core.Validation.Contracts;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Reactive.Disposables;
 using Renrotec.CacheManagement;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Session;
-using Renrotec.DAL.DTO.OrderEntry;
-using Renrotec.DAL.DTO.OrderManagement;
 using Renrotec.DAL.DTO.Payments;
-using Renrotec.OrderManagement.Core;
-using Renrotec.OrderManagement.Core.Events;
-using Renrotec.OrderManagement.Core.Services;
 using Renrotec.OrderManagement.Data;
 using Renrotec.OrderManagement.Handlers.Contracts;
 using Renrotec.OrderManagement.Services.Checks.Contracts;
-using Renrotec.OrderManagement.WAAS.Data;
 using Renrotec.SessionManagement;
-using CyvoFen.PaymentProcessor.Components.Core.Configuration.Data;
-using CyvoFen.PaymentProcessor.Components.Core.Devices.Data;
-using Renrotec.PricingEngine.PriceManagement;
 
 namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
 {
@@ -62,6 +49,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
         public bool AuditLogEnabled => false;
 
         public string Type => HandlerType;
+
+        public WOAPIResponse Handle()
+        {
+            throw new NotImplementedException();
+        }
 
         public bool CanHandle(WebOrderingRequest request)
         {

@@ -29,6 +29,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Membership
 
         public string Type => HandlerType;
 
+        public WOAPIResponse Handle()
+        {
+            throw new NotImplementedException();
+        }
+
         public bool CanHandle(WebOrderingRequest request)
         {
             return string

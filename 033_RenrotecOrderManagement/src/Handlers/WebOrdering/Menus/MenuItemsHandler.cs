@@ -27,6 +27,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Menus
 
         public string Type => "menus/items";
 
+        public WOAPIResponse Handle()
+        {
+            throw new NotImplementedException();
+        }
+
         public bool CanHandle(WebOrderingRequest request)
         {
             return string

@@ -1,5 +1,6 @@
 using Renrotec.CacheManagement;
 using Renrotec.DAL.DTO.UnavailableItems;
+using StockLevels = Renrotec.DAL.DTO.UnavailableItems.StockLevels;
 using Renrotec.OrderManagement.Data.WebOrdering;
 using Renrotec.OrderManagement.Handlers.Contracts;
 using Newtonsoft.Json.Linq;

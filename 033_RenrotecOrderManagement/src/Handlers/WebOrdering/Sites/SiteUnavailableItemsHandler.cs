@@ -1,5 +1,6 @@
 using Renrotec.CacheManagement;
 using Renrotec.DAL.DTO.UnavailableItems;
+using UnavailableItems = Renrotec.DAL.DTO.UnavailableItems.UnavailableItems;
 using Renrotec.OrderManagement.Data.WebOrdering;
 using Renrotec.OrderManagement.Handlers.Contracts;
 using Newtonsoft.Json.Linq;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.PaymentProcessor.HeartlandWebServices;
-using Renrotec.PaymentProcessor.MercuryDSI.Datawire;
 using Renrotec.PaymentProcessor;
 
 namespace Renrotec.PaymentProcessor.Adapter.Heartland.Credit

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.PaymentProcessor.MPPGv3WebServices;
+using TransactionType = Renrotec.PaymentProcessor.MPPGv3WebServices.TransactionType;
 
 namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
 {

@@ -4,7 +4,7 @@ namespace CyvoFen.OrderEntry.PmsManagement.Fidelio.FidelioCruise.vo
         /// Members carry implicit values from 0 in declaration order, so insert new ones only at
         /// the end.
         /// </summary>
-        public enum SearchType { SamePartialName, SameSurname, NameList, SameCabin, SameCabinList, SameBookingNumber, SameGroupNumber, SameRouting, AccountId};
+        public enum SearchType { SamePartialName, SameSurname, NameList, SameCabin, SameCabinList, SameBookingNumber, SameGroupNumber, SameRouting, AccountId, RoomNumber, GuestName};
         /// <summary>
         /// Same order as FCUIAccountType, so numeric casts between the two line up, with All as 0.
         /// </summary>

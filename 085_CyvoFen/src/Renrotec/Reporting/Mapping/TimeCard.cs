@@ -28,7 +28,7 @@ namespace Renrotec.Reporting.Mapping
         /// The result uses the same keys as the input. A key whose value is null is left out of the
         /// result.
         /// </summary>
-        public static Dictionary<Guid, TimeCardBI> MapTimeCards(Dictionary<Guid, TimeCardDTO> timeCards)
+        public static Dictionary<Guid, TimeCardBI> MapTimeCards(this Dictionary<Guid, TimeCardDTO> timeCards)
         {
             Dictionary<Guid, TimeCardBI> mappedTimeCards = new Dictionary<Guid, TimeCardBI>();
             foreach (var timeCard in timeCards)

@@ -8,7 +8,7 @@ namespace CyvoFen.Core.DTO.Data
 			Quantity = 1;
 		}
 
-		public enum ComponentModifier { None, Add, Remove, Extra, Change };
+		public enum ComponentModifier { None, Add, Remove, Extra, Change, No, NoPrep, Regular, ServOpt };
 
 		public enum PlacementLocationTag
 		{
@@ -18,7 +18,8 @@ namespace CyvoFen.Core.DTO.Data
 			TopLeft,
 			BottomLeft,
 			BottomRight,
-			TopRight
+			TopRight,
+			None
 		}
 
 		public int Quantity { get; set; }
