@@ -14,32 +14,8 @@ namespace StackExchange.Profiling
         private readonly Stopwatch _watch = Stopwatch.StartNew();
         private readonly List<Timing> _timings = new List<Timing>();
 
-        private MiniProfiler(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
-
-        /// <summary>The profiler started on this call flow, or null when none was started.</summary>
+        /// <summary>The profiler of this call flow; this code starts none, so it is null and no step is timed.</summary>
         public static MiniProfiler Current => _current.Value;
-
-        /// <summary>Every finished step and SQL command, in the order they finished.</summary>
-        public IReadOnlyList<Timing> Timings
-        {
-            get { lock (_timings) return _timings.ToArray(); }
-        }
-
-        public static MiniProfiler Start(string name)
-        {
-            return _current.Value = new MiniProfiler(name);
-        }
-
-        public static void Stop()
-        {
-            _current.Value?._watch.Stop();
-            _current.Value = null;
-        }
 
         /// <summary>Times a step of the current profiler until disposed; null (nothing timed) when none was started.</summary>
         public static Timing StepStatic(string name)
