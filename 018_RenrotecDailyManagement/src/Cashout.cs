@@ -738,7 +738,9 @@ namespace Renrotec.DailyManagement
             Employee,
             Area,
             House,
-            EmployeeCashSummary
+            EmployeeCashSummary,
+            Server = Employee,
+            HouseCashSummary = House
         }
 
     }

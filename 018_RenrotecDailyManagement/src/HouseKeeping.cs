@@ -279,7 +279,7 @@ namespace Renrotec.DailyManagement
 
         private static Punch GetPunch(EntityPunch dailyPunch)
         {
-            var punchData = ObjUtils.Deserialize(dailyPunch.PunchData) as PunchData;
+            var punchData = ObjUtils.Deserialize(dailyPunch.PunchData, FormatterType.Xml) as PunchData;
 
             if (punchData != null)
             {

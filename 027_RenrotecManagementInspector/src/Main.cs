@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
+using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.ManagementInspector.Panels;
+using Renrotec.WinApi.Clients;
 using Renrotec.WinApi.Objects;
 
 namespace Renrotec.ManagementInspector
@@ -19,6 +22,9 @@ namespace Renrotec.ManagementInspector
         private TabControl tabs;
         private TimeCardExplorer timeCardExplorer;
         private OrderItemDetailv2 orderItemDetail;
+        private NumericUpDown numCheckNumber;
+        private DateTimePicker dtBusinessDate;
+        private Button btnLoadCheck;
 
         public Main()
         {
@@ -43,6 +49,28 @@ namespace Renrotec.ManagementInspector
             }
         }
 
+        /// <summary>
+        /// Shows the items of the check with the given number on the given business date.
+        /// </summary>
+        private void btnLoadCheck_Click(object sender, EventArgs e)
+        {
+            if (Server == null)
+            {
+                MessageBox.Show("You must first connect to a server!", "RENROTEC Session Inspector", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
+            try
+            {
+                var check = new OrderClient { Server = Server }.GetCheck((int)numCheckNumber.Value, dtBusinessDate.Value.Date);
+                orderItemDetail.BindOrderItemData(check != null ? check.OrderItems : new List<OrderItem>());
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "RENROTEC Session Inspector", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
         private void InitializeComponent()
         {
             this.txtServerUrl = new TextBox();
@@ -53,6 +81,15 @@ namespace Renrotec.ManagementInspector
             this.orderItemDetail = new OrderItemDetailv2();
             var tabTimeCards = new TabPage("Time Cards");
             var tabOrderItems = new TabPage("Order Items");
+            var checkPanel = new Panel { Dock = DockStyle.Top, Height = 32 };
+            this.numCheckNumber = new NumericUpDown { Location = new System.Drawing.Point(60, 6), Width = 80, Maximum = int.MaxValue };
+            this.dtBusinessDate = new DateTimePicker { Location = new System.Drawing.Point(148, 6), Width = 120, Format = DateTimePickerFormat.Short };
+            this.btnLoadCheck = new Button { Location = new System.Drawing.Point(276, 4), Size = new System.Drawing.Size(90, 24), Text = "Load Check" };
+            this.btnLoadCheck.Click += new EventHandler(this.btnLoadCheck_Click);
+            checkPanel.Controls.Add(new Label { Text = "Check #", Location = new System.Drawing.Point(4, 9), AutoSize = true });
+            checkPanel.Controls.Add(this.numCheckNumber);
+            checkPanel.Controls.Add(this.dtBusinessDate);
+            checkPanel.Controls.Add(this.btnLoadCheck);
 
             this.txtServerUrl.Location = new System.Drawing.Point(12, 12);
             this.txtServerUrl.Size = new System.Drawing.Size(300, 20);
@@ -72,6 +109,7 @@ namespace Renrotec.ManagementInspector
             this.orderItemDetail.Dock = DockStyle.Fill;
             tabTimeCards.Controls.Add(this.timeCardExplorer);
             tabOrderItems.Controls.Add(this.orderItemDetail);
+            tabOrderItems.Controls.Add(checkPanel);
 
             this.tabs.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.tabs.Location = new System.Drawing.Point(12, 40);

@@ -10,6 +10,7 @@ using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Utilities;
 using Renrotec.DAL;
 using Renrotec.DAL.DTO.Customer;
+using Renrotec.DAL.DTO.DataCards.Loyalty;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.Roles;
@@ -21,6 +22,7 @@ using CyvoFen.Core.DTO.Data;
 using log4net;
 
 using Check = Renrotec.DAL.DTO.Payments.Check;
+using User = Renrotec.DAL.DTO.Roles.User;
 
 namespace Renrotec.MemberManagement
 {

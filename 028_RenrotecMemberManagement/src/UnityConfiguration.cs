@@ -1,11 +1,12 @@
+using Renrotec.CacheManagement;
 using Unity;
+using Unity.Injection;
 
 namespace Renrotec.MemberManagement
 {
     /// <summary>
-    /// Registers the member management services. The favorites manager takes the membership
-    /// service from the container; the membership service, the customer manager and the loyalty
-    /// service are registered here once their classes are in the build.
+    /// Registers the member management services: the cloud membership service behind the caching
+    /// one, and the customer, favorites and loyalty managers over it.
     /// </summary>
     public static class UnityConfiguration
     {
@@ -17,7 +18,10 @@ namespace Renrotec.MemberManagement
 
             _configured = true;
 
+            container.RegisterType<IMembershipService>(new InjectionFactory(c => new CachingMembershipService(c.Resolve<ICacheManager>(), new MembershipService())));
+            container.RegisterType<ICustomerManager, CustomerManager>();
             container.RegisterType<IFavoritesManager, FavoritesManager>();
+            container.RegisterType<ILoyalty, LoyaltyManager>();
         }
     }
 }

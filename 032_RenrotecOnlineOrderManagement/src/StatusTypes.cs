@@ -16,6 +16,8 @@ namespace Renrotec.OnlineOrderManagement
         Unknown,
         WebSessionCountLimitReached,
         SubmitSuccess,
-        InvalidSubmit
+        InvalidSubmit,
+        Error,
+        ManagerException
     }
 }

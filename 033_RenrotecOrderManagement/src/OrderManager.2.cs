@@ -16,6 +16,7 @@ namespace Renrotec.OrderManagement
     using Renrotec.DAL.Configuration;
     using Renrotec.DAL.DTO;
     using Renrotec.DAL.DTO.Configuration;
+    using Renrotec.DAL.DTO.Customer;
     using Renrotec.DAL.DTO.OrderItems;
     using Renrotec.DAL.DTO.Payments;
     using Renrotec.DAL.DTO.Roles;

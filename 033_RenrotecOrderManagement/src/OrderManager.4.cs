@@ -17,6 +17,7 @@ using Renrotec.Common.Exceptions.Resources;
 using Renrotec.OnlineOrderManagement;
 using Renrotec.OrderManagement.Data;
 using Renrotec.PaymentManagement;
+using Renrotec.SessionManagement;
 using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
 using OrderType = Renrotec.DAL.DTO.OrderType;
 

@@ -30,6 +30,7 @@ using System.Linq;
 using System.ServiceModel;
 using MenuItemType = Renrotec.DAL.DTO.MenuItemType;
 using OrderType = Renrotec.DAL.DTO.OrderType;
+using CreditTransactionResultStatus = Renrotec.DAL.DTO.Vault.TransactionStatus;
 
 namespace Renrotec.OrderManagement
 {
@@ -311,7 +312,7 @@ namespace Renrotec.OrderManagement
 
                 TransactionResult vaultCreditResult = VaultManager.Instance.Credit(userSession.SessionId, credit, userSession);
 
-                if (vaultCreditResult.Status != CreditTransactionResultStatus.Success)
+                if (vaultCreditResult.Status != CreditTransactionResultStatus.Approved)
                 {
                     throw new FaultException<RenrotecInvalidOrderOperationException>(new RenrotecInvalidOrderOperationException(vaultCreditResult.ResultCode.ToString()), CommonResource.faultreason_VaultPaymentDeclined);
                 }
@@ -341,7 +342,7 @@ namespace Renrotec.OrderManagement
 
             TransactionResult vaultDebitResult = VaultManager.Instance.DebitVault(userSession.SessionId, debit, userSession);
 
-            if (vaultDebitResult.Status != CreditTransactionResultStatus.Success)
+            if (vaultDebitResult.Status != CreditTransactionResultStatus.Approved)
             {
                 throw new FaultException<RenrotecInvalidOrderOperationException>(new RenrotecInvalidOrderOperationException(vaultDebitResult.ResultCode.ToString()), CommonResource.faultreason_VaultPaymentDeclined);
             }
@@ -507,7 +508,7 @@ namespace Renrotec.OrderManagement
                 foreach (Check check in proxy.Checks)
                 {
                     //If onsite payments exist, we handle printing by printing each payment individually
-                    if (check.PrintablePayments().Count > 0) {
+                    if (check.PrintablePayments().Count() > 0) {
                         foreach (Payment payment in check.PrintablePayments()) {
                             printEngine.PrintPaymentReceipt(proxy, deviceId,
                                         new Receipt {

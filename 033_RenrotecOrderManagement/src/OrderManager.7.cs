@@ -42,6 +42,7 @@ using CyvoFen.Core.Localization;
 using CyvoFen.OrderEntry.CalculationEngine;
 using CyvoFen.Reporting.Domain.ReportBuilder;
 using CyvoFen.Toolbox;
+using CyvoFen.Framework.Core;
 using RestSharp;
 using static System.String;
 using AdjustmentReason = Renrotec.DAL.DTO.AdjustmentReason;
@@ -115,7 +116,7 @@ namespace Renrotec.OrderManagement
             UserSession session = GetUserSession(sessionId);
             // The clone keeps the session's state from before the removal, so the socket messages
             // can be built from both the before and the after state.
-            var clonedSession = session.DeepClone();
+            var clonedSession = (UserSession)session.Clone();
             var orderItemAdjustments = _adjustmentManager.RemoveOrderItemAdjustment(session, deviceId, orderItemId, adjustmentId);
             SocketMessageHandler.SendOrderItemAdjustmentsRemovedMessages(sessionManager, clonedSession, session, deviceId, orderItemId, adjustmentId, orderItemAdjustments, checkId);
             return orderItemAdjustments;
@@ -163,7 +164,7 @@ namespace Renrotec.OrderManagement
                 // for it.
                 if (orderItem != null)
                 {
-                    var updatedOrderItem = orderItem.DeepClone();
+                    var updatedOrderItem = orderItem.Copy();
                     updatedOrderItem.OrderItemId = item.OrderItemId;
                     updatedOrderItem.OwnerId = item.OwnerId;
                     updatedOrderItem.TransactionType = OrderTransactionType.Refund;
@@ -267,7 +268,7 @@ namespace Renrotec.OrderManagement
                     OrderItemEventDetail
                     <CheckChangedEventType>
                     (
-                    userSession: session,
+                    session: session,
                     deviceId: deviceId,
                     eventType: CheckChangedEventType.ItemDataChanged,
                     orderItems: orderItems,

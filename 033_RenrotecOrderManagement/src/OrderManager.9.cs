@@ -434,5 +434,58 @@ namespace Renrotec.OrderManagement
             });
 
         }
+
+        /// <summary>
+        /// Every PriceMultiple-th unit of the scanned item is sold at the deal price, the others at
+        /// the regular price.
+        /// </summary>
+        private void CalculteBasePlusOneDealPrice(ProviderMenuItem providerMenuItem, UserSession userSession, Guid deviceId)
+        {
+            ApplyProviderDealPrice(providerMenuItem, userSession, deviceId,
+                (unit, units) => unit % providerMenuItem.PriceMultiple == 0 ? providerMenuItem.DealPrice : providerMenuItem.Price);
+        }
+
+        /// <summary>
+        /// Each full group of PriceMultiple units costs the deal price together; the units past the
+        /// last full group cost the regular price.
+        /// </summary>
+        private void CalculateGroupThresholdPricing(ProviderMenuItem providerMenuItem, UserSession userSession, Guid deviceId)
+        {
+            ApplyProviderDealPrice(providerMenuItem, userSession, deviceId,
+                (unit, units) => unit <= units / providerMenuItem.PriceMultiple * providerMenuItem.PriceMultiple
+                    ? providerMenuItem.DealPrice / providerMenuItem.PriceMultiple
+                    : providerMenuItem.Price);
+        }
+
+        /// <summary>
+        /// Every unit costs the unit price.
+        /// </summary>
+        private void CalculateUnitAdjustedPricing(ProviderMenuItem providerMenuItem, UserSession userSession, Guid deviceId)
+        {
+            ApplyProviderDealPrice(providerMenuItem, userSession, deviceId, (unit, units) => providerMenuItem.UnitPrice);
+        }
+
+        /// <summary>
+        /// Prices the order's items of the provider item's scan code unit by unit, in the order they
+        /// were added (unit numbers start at 1), and stores the repriced items in the session.
+        /// </summary>
+        private void ApplyProviderDealPrice(ProviderMenuItem providerMenuItem, UserSession userSession, Guid deviceId, Func<int, int, decimal> unitPrice)
+        {
+            var items = userSession.Order.OrderItems.Where(oi => oi.ScanCode == providerMenuItem.ScanCode)
+                                                    .OrderBy(oi => oi.OrderItemSequenceNumber).ToList();
+            var units = items.Sum(oi => (int)Math.Max(1, oi.Quantity));
+            var unit = 0;
+            foreach (var item in items)
+            {
+                var quantity = (int)Math.Max(1, item.Quantity);
+                var total = decimal.Zero;
+                for (var i = 0; i < quantity; i++)
+                {
+                    total += unitPrice(++unit, units);
+                }
+                item.Price = total / quantity;
+            }
+            sessionManager.UpdateOrderItems(userSession.SessionId, deviceId, items, false, true);
+        }
     }
 }

@@ -15,6 +15,7 @@ using Renrotec.DAL.DTO.Configuration;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.OrderManagement.Data;
 using Renrotec.SessionManagement;
+using CyvoFen.Toolbox;
 
 namespace Renrotec.OrderManagement
 {
@@ -68,6 +69,7 @@ namespace Renrotec.OrderManagement
                 CheckId = checkId,
                 ApplyAmount = newAmount,
                 IsTaxable = !gratuity.Taxes.IsNullOrEmpty(),
+                IsAutoGratuity = gratuity.IsAutoGratuity,
                 CheckGratuitySequenceNumber = seq + 1
             };
 

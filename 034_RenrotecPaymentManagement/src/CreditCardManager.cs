@@ -33,6 +33,7 @@ using Renrotec.SDSEngine.SDSManagement;
 using Renrotec.SessionManagement;
 using Renrotec.TransactionManagement;
 using log4net;
+using TransactionType = Renrotec.DAL.DTO.Payments.TransactionType;
 
 namespace Renrotec.PaymentManagement
 {

@@ -15,6 +15,7 @@ namespace Renrotec.PaymentProcessor
             Unknown,
             Declined,
             PreAuthorized,
+            Authorized = PreAuthorized,
             Captured,
             Settled,
             Cancelled

@@ -45,7 +45,8 @@ namespace Renrotec.PaymentProcessor
             TSYSService,
             Chase,
             Shift4,
-            Shift4Service
+            Shift4Service,
+            Unknown
         }
         /// <summary>
         /// Applies to every PAX request, since all PAX devices share one client.

@@ -18,10 +18,13 @@ namespace Renrotec.PrintEngine.HTMLReport
             IReceipt pass = null;
             switch (type)
             {
+                case ReceiptType.Kitchen:
                 case ReceiptType.KitchenStation:
                 case ReceiptType.KitchenRecall:
+                case ReceiptType.Bump:
                     pass = new KitchenReceipt(printDocument);
                     break;
+                case ReceiptType.KitchenComponent:
                 case ReceiptType.KitchenComponentProgress:
                     pass = new KitchenComponentReceipt(printDocument);
                     break;
@@ -31,7 +34,9 @@ namespace Renrotec.PrintEngine.HTMLReport
                 case ReceiptType.ServiceDisplayMessage:
                     pass = new ServiceDisplayMessageReceipt(printDocument);
                     break;
+                case ReceiptType.GuestReceipt:
                 case ReceiptType.GuestCheck:
+                case ReceiptType.Check:
                     pass = new GuestReceipt(printDocument);
                     break;
                 case ReceiptType.GuestSignableCCChit:

@@ -30,7 +30,7 @@ namespace Renrotec.PrintEngine.PrintManagement
         /// <param name="paymentAmount">The payment amount.</param>
         /// <param name="showSentForPrepOn">Show sent for prep on.</param>
         /// <returns></returns>
-        bool PrintOrderReceipt(UserSession session, Guid deviceId, Guid checkId, bool includeSuspenseItems , bool includeBalanceDue, bool includePaymentAmount, decimal paymentAmount, Guid languageId, bool showSentForPrepOn);
+        bool PrintOrderReceipt(UserSession session, Guid deviceId, Guid checkId, bool includeSuspenseItems = false, bool includeBalanceDue = false, bool includePaymentAmount = false, decimal paymentAmount = 0, Guid languageId = default(Guid), bool showSentForPrepOn = false);
 
         /// <summary>
         /// Prints the order receipt.
@@ -45,7 +45,7 @@ namespace Renrotec.PrintEngine.PrintManagement
         /// <param name="paymentAmount">The payment amount.</param>
         /// <param name="showSentForPrepOn">Show sent for prep on.</param>
         /// <returns></returns>
-        bool PrintOrderReceipt(UserSession session, Guid deviceId, Guid checkId, bool includeSuspenseItems, bool includeBalanceDue, bool includePaymentAmount, decimal paymentAmount, Guid printerId, Guid languageId, bool showSentForPrepOn);
+        bool PrintOrderReceipt(UserSession session, Guid deviceId, Guid checkId, bool includeSuspenseItems, bool includeBalanceDue, bool includePaymentAmount, decimal paymentAmount, Guid printerId, Guid languageId, bool showSentForPrepOn = false);
 
         /// <summary>
         /// Prints the order receipt.

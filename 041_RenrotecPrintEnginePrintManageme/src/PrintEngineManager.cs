@@ -136,7 +136,7 @@ namespace Renrotec.PrintEngine.PrintManagement {
         /// <exception cref="Renrotec.Common.Exceptions.RenrotecInvalidCheckException">Thrown when a deviceId does not exist for the session's location.</exception>
         /// <exception cref="Renrotec.Common.Exceptions.RenrotecMissingPrinterConfigurationException">Thrown when the deviceId does not have a printer associated with it.</exception>
         /// <exception cref="Renrotec.Common.Exceptions.RenrotecPrintersOfflineException">Thrown when no devices are verified to be online when trying to print.</exception>
-        public bool PrintOrderReceipt(UserSession session, System.Guid deviceId, System.Guid checkId, bool includeSuspenseItems, bool includeBalanceDue, bool includePaymentAmount, decimal paymentAmount, Guid languageId, bool showSentForPrepOn)
+        public bool PrintOrderReceipt(UserSession session, System.Guid deviceId, System.Guid checkId, bool includeSuspenseItems = false, bool includeBalanceDue = false, bool includePaymentAmount = false, decimal paymentAmount = 0, Guid languageId = default(Guid), bool showSentForPrepOn = false)
         {
             Log.DebugFormat("PrintOrderReceipt sessionId={0}, deviceId={1}, checkId={2}, includeSuspenseItems={3}, " +
                 "includeBalanceDue={4}, includePaymentAmount={5}, paymentAmount={6}",
@@ -182,7 +182,7 @@ namespace Renrotec.PrintEngine.PrintManagement {
         /// <param name="languageId">language Id</param>
 		/// <param name="showSentForPrepOn">Optional parameter to determine whether or not to show the Sent For Prep On message on the check</param>
         /// <returns>True if print jobs are successfully generating otherwise false</returns>
-        public bool PrintOrderReceipt(UserSession session, Guid deviceId, Guid checkId, bool includeSuspenseItems, bool includeBalanceDue, bool includePaymentAmount, decimal paymentAmount, Guid printerId, Guid languageId, bool showSentForPrepOn)
+        public bool PrintOrderReceipt(UserSession session, Guid deviceId, Guid checkId, bool includeSuspenseItems, bool includeBalanceDue, bool includePaymentAmount, decimal paymentAmount, Guid printerId, Guid languageId, bool showSentForPrepOn = false)
         {
             // Check for device printing override before checking for database printer
             //Note: Device printer is not a table, it is sent from the UI with the check is closed

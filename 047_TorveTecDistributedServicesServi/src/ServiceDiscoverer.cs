@@ -117,7 +117,8 @@ namespace TorveTec.DistributedServices.ServiceHost
 
                 findCriteria.Scopes.Add(searchScope);
 
-                var response = await discoveryClient.FindTaskAsync(findCriteria).ConfigureAwait(false);
+                // Mono's DiscoveryClient has no FindTaskAsync: the blocking Find runs on the thread pool instead.
+                var response = await Task.Run(() => discoveryClient.Find(findCriteria)).ConfigureAwait(false);
                 if (response == null)
                     return null;
 

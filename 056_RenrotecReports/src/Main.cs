@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using log4net;
 using Renrotec.Reports.Reports;
@@ -66,13 +67,15 @@ namespace Renrotec.Reports
         /// <summary>
         /// Runs the selected report for the picked dates; after an export the newest CSV is shown.
         /// </summary>
-        private void RunReport(ReportAction action)
+        private async void RunReport(ReportAction action)
         {
             var name = (string)_reportList.SelectedItem;
+            DateTime start = _startDate.Value.Date, end = _endDate.Value.Date;
             try
             {
                 Cursor = Cursors.WaitCursor;
-                _reports[name](_startDate.Value.Date, _endDate.Value.Date, action);
+                // Off the UI thread: under Mono a WCF call made on it can wait forever for its reply.
+                await Task.Run(() => _reports[name](start, end, action));
                 if (action == ReportAction.ExportToCSVFile)
                 {
                     var csvFolder = Application.StartupPath + @"\csv";

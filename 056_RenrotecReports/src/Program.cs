@@ -45,6 +45,8 @@ namespace Renrotec.Reports
             // encoded as %20, would still fail.
             string _temp = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
             _temp = _temp.Replace(@"file:\", string.Empty);
+            // Under Mono the directory reads "file:/path".
+            _temp = _temp.Replace("file:", string.Empty);
 
             // Logging is configured before anything else so that startup failures can be logged.
             XmlConfigurator.Configure(new FileInfo(Path.Combine(_temp, "log4net.config")));

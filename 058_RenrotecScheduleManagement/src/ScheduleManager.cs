@@ -408,7 +408,8 @@ namespace Renrotec.ScheduleManagement
         Receipt,
         PreOrder,
         SubmitToKitchenJobAuto,
-        SubmitToKitchenJobManual
+        SubmitToKitchenJobManual,
+        KitchenSubmission
     }
 
     [Serializable]

@@ -122,7 +122,7 @@ namespace Renrotec.WebServices
             Log.DebugFormat("GetUsers called, deviceId={0}", deviceId);
 
             Validators.ValidateDeviceWithThrowExceptionOption(deviceId);
-            var users = _adminManager.GetUsers(deviceId, includeAllSitesUsers: true);
+            var users = _adminManager.GetUsers(deviceId);
 
             var timeClockUsers = new List<TimeClockUser>();
             foreach (var user in users)
@@ -164,7 +164,7 @@ namespace Renrotec.WebServices
             var validSite = Validators.ValidateDeviceWithThrowExceptionOption(deviceId);
             var users = new List<Data.UserConfigurationData>();
 
-            var activeUsers = _adminManager.GetUsers(deviceId, includeAllSitesUsers: true)
+            var activeUsers = _adminManager.GetUsers(deviceId)
                 .Select(u => new Data.UserConfigurationData
                 {
                     UserId = u.UserId,

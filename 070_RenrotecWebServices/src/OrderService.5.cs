@@ -532,12 +532,9 @@ namespace Renrotec.WebServices
 
             if (location != null)
             {
-                var unparkResponse = await _sessionManager.UnparkUserSession(ownerId, sessionId, location, deviceId);
-
-                response.SessionId = unparkResponse.SessionId;
-                response.CheckId = unparkResponse.CheckId;
-                response.Reason = unparkResponse.Reason;
-                response.UnparkStatus = unparkResponse.UnparkStatus;
+                // 061 answers whether the session was unparked; the response then names it.
+                if (_sessionManager.UnparkUserSession(sessionId, deviceId, location.LocationId, ownerId))
+                    response.SessionId = sessionId;
             }
 
             return response;

@@ -33,6 +33,7 @@ using System.Data;
 using OrderType = Renrotec.DAL.DTO.OrderType;
 using Location = Renrotec.DAL.DTO.Configuration.Location;
 using Area = Renrotec.DAL.DTO.Configuration.Area;
+using OrderServices = Renrotec.OnlineOrderManagement.OrderServices;
 
 namespace Renrotec.WebServices
 {

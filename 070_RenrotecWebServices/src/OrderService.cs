@@ -74,7 +74,7 @@ namespace Renrotec.WebServices
         /// The JSON serializer is resolved from the container when the instance is created, and is
         /// passed to the transaction log handler.
         /// </summary>
-        private readonly ISerializer _serializer = UnityDependencyResolver.Resolve<JsonSerializer>(UnityDependencyResolver.Container);
+        private readonly ISerializer _serializer = UnityDependencyResolver.Resolve<CyvoFen.Framework.Core.Serialization.JsonSerializer>(UnityDependencyResolver.Container);
 
         public OrderService(
             OrderEntryConfiguration configuration,

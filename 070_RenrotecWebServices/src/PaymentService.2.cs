@@ -30,6 +30,7 @@ using CheckTransactionType = Renrotec.DAL.DTO.CheckTransactionType;
 using PaymentOption = Renrotec.DAL.PaymentOption;
 using TransactionType = Renrotec.DAL.DTO.Payments.TransactionType;
 using Renrotec.OrderManagement.Extensions;
+using Utils = Renrotec.Common.Utils;
 
 namespace Renrotec.WebServices
 {

@@ -38,6 +38,7 @@ using Renrotec.ConfigurationManagement;
 using Renrotec.PrintEngine.PrintManagement;
 using Renrotec.ServiceAgent.TorveTec;
 using Renrotec.PrintEngine;
+using AlternatePaymentModuleInterface = Renrotec.DAL.DTO.Payments.PaymentOptionInterface;
 
 namespace Renrotec.WebServices
 {

@@ -27,6 +27,7 @@ using log4net;
 using CyvoFen.OrderEntry.CoinDispenserManagement;
 using CyvoFen.OrderEntry.CoinDispenserManagement.Commands;
 using Renrotec.WebServices.Performance;
+using InterfaceType = Renrotec.DAL.DTO.Payments.PaymentOptionInterface;
 namespace Renrotec.WebServices
 {
 	public partial class PaymentService : IPaymentService

@@ -38,6 +38,7 @@ using CyvoFen.OrderEntry.PmsManagement;
 using Payment = Renrotec.DAL.DTO.Payments.Payment;
 using PaymentReason = Renrotec.DAL.DTO.Payments.PaymentReason;
 using TransactionType = Renrotec.DAL.DTO.Payments.TransactionType;
+using InterfaceTypes = Renrotec.DAL.DTO.Payments.PaymentOptionInterface;
 
 namespace Renrotec.WebServices
 {

@@ -340,7 +340,7 @@ namespace Renrotec.WebServices {
             ValidateWithThrow_UserCanActOnPayment(request);
             var sessionManager = RenrotecServices.SessionMgr;
             // get the payment and add the signature image to it
-            var payment = this.GetPaymentFromUserSessionIncludingReferenceChecks(sessionManager.GetUserSession(request.SessionId), request.PaymentId);
+            var payment = GetPaymentFromUserSessionIncludingReferenceChecks(sessionManager.GetUserSession(request.SessionId), request.PaymentId);
             if (payment == null)
             {
                 Log.ErrorFormat("Payment could not be found for paymentId:{0} sessionId:{1} checkId:{2}", request.PaymentId, request.SessionId, request.CheckId);

@@ -28,6 +28,7 @@ namespace Renrotec.WebServices
     using Renrotec.WebServices.WCF;
     using log4net;
     using System.ServiceModel;
+    using PaymentOptionApiInterface = Renrotec.DAL.DTO.Payments.PaymentOptionInterface;
     using Renrotec.TableManagement;
     using Renrotec.TransactionManagement;
     using Renrotec.Common.Utils;

@@ -362,7 +362,7 @@ namespace Renrotec.WebServices
                     {
                         base.RequestAdditionalTime(60000);
                     }
-                    catch (InvalidOperationException)
+                    catch (Exception ex) when (ex is InvalidOperationException || ex is NotImplementedException) // Mono's ServiceBase has no service control manager to ask
                     {
                         // ignore
                     }

@@ -28,6 +28,7 @@ using CyvoFen.Core.DTO.Reporting.Sales;
 using CyvoFen.Core.DTO.Reporting.Teams;
 using Renrotec.WebServices.Performance;
 using PrintRequest = Renrotec.WebServices.Data.PrintRequest;
+using BreakType = Renrotec.DAL.DTO.TimeClock.BreakType;
 
 namespace Renrotec.WebServices
 {
@@ -323,7 +324,7 @@ namespace Renrotec.WebServices
                             brk.ClockOutViolation = false;
                             brk.ClockInRemarks = "";
                             brk.ClockOutRemarks = "";
-                            brk.BreakType = BreakType.Rest;
+                            brk.BreakType = (int)BreakType.Rest;
                             brk.ClockOutDate = date.ToString("d/M/yyyy");
                             brk.ClockOutTime = date.ToString("hh:mm tt");
                             brk.ClockInDate = date.AddMinutes(5).ToString("d/M/yyyy");
@@ -338,7 +339,7 @@ namespace Renrotec.WebServices
                             brk.ClockInViolation = true;
                             brk.ClockOutRemarks = "No rest break.";
                             brk.ClockInRemarks = "";
-                            brk.BreakType = BreakType.Rest;
+                            brk.BreakType = (int)BreakType.Rest;
                             brk.ClockOutDate = null;
                             brk.ClockOutTime = null;
                             brk.ClockInDate = null;
@@ -353,7 +354,7 @@ namespace Renrotec.WebServices
                             brk.ClockInViolation = false;
                             brk.ClockOutRemarks = "Late break.";
                             brk.ClockInRemarks = "";
-                            brk.BreakType = BreakType.Lunch;
+                            brk.BreakType = (int)BreakType.Lunch;
                             brk.ClockOutDate = date.AddMinutes(2).ToString("d/M/yyyy");
                             brk.ClockOutTime = date.AddMinutes(2).ToString("hh:mm tt");
                             brk.ClockInDate = date.AddMinutes(7).ToString("d/M/yyyy");

@@ -223,7 +223,7 @@ namespace Paygateway
                     if (approved) balance = amount;
                     break;
                 case GiftCardRequest.RELOAD:
-                    approved = known;
+                    // Cards are issued blank, so a reload (the SDK's activation) loads any card.
                     balance += amount;
                     break;
                 case GiftCardRequest.REDEEM:
@@ -268,7 +268,7 @@ namespace Paygateway
                 Pan = pan,
                 PersonalIdentificationNumber = request.PersonalIdentificationNumber,
                 RemainingBalance = (known || approved ? balance : 0m).ToString("0.00", CultureInfo.InvariantCulture),
-                TransactionState = approved ? "Completed" : "Declined"
+                TransactionState = approved ? "Settled" : "Declined"
             };
         }
 

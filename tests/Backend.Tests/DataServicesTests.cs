@@ -24,7 +24,7 @@ namespace Backend.Tests
 {
     public class DataServicesTests
     {
-        private static int FreePort()
+        internal static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -33,7 +33,7 @@ namespace Backend.Tests
             return port;
         }
 
-        private static void LoadSettings(string subsystem, Dictionary<string, string> settings)
+        internal static void LoadSettings(string subsystem, Dictionary<string, string> settings)
         {
             var systemSetting = new SystemSetting();
             systemSetting.Subsystems.Add(subsystem, new SubsystemSetting

@@ -17,6 +17,22 @@ using Renrotec.PaymentProcessor.Adapter.PAX;
 using Renrotec.PaymentProcessor.Adapter.PPI;
 using Renrotec.PaymentProcessor.Adapter.TSYS;
 using System.Xml.Linq;
+using System.Collections.Generic;
+using System.Reactive.Linq;
+using System.Text.RegularExpressions;
+using CyvoFen.OrderEntry.PmsManagement;
+using CyvoFen.OrderEntry.PmsManagement.Fidelio;
+using CyvoFen.OrderEntry.PmsManagement.Fidelio.Dto;
+using Renrotec.Common.Session;
+using Renrotec.DAL.Configuration;
+using Renrotec.DAL.Connection;
+using Renrotec.DAL.DatabaseUpgrades;
+using Renrotec.DAL.DTO.DataCards.GiftCards;
+using Renrotec.DAL.DTO.Interface;
+using Renrotec.PaymentManagement;
+using Renrotec.SessionManagement;
+using Renrotec.TransactionManagement;
+using NodaTime;
 using TransactionType = Renrotec.PaymentProcessor.Adapter.PAX.TransactionType;
 using Xunit;
 
@@ -73,11 +89,13 @@ namespace Backend.Tests
             }
         }
 
+        private static readonly Random Numbers = new Random();
+
         private static Payment SwipedCard(decimal amount, decimal tip, string cardNumber)
         {
             return new Payment
             {
-                PaymentId = Guid.NewGuid(), PaymentNumber = new Random().Next(1, 1000000), Amount = amount, TipAmount = tip,
+                PaymentId = Guid.NewGuid(), PaymentNumber = Numbers.Next(1, 1000000), Amount = amount, TipAmount = tip,
                 CardDetails = new PaymentCard { EnteredHow = EntryType.Swiped, CardSwipeInfo = new PaymentCardSwipe { EncryptedTrack2 = ";" + cardNumber + "=25121010000000000000?" } }
             };
         }
@@ -171,6 +189,290 @@ namespace Backend.Tests
 
             Assert.False(declined.Succeeded);
             Assert.Equal(AuthorizationStatus.Declined, badCard.PaymentStatus);
+        }
+
+        /// <summary>
+        /// No payment terminals are configured, so every card goes to the gateway.
+        /// </summary>
+        private sealed class NoPaymentDevices : Renrotec.DAL.IDeviceDal
+        {
+            public Renrotec.DAL.Device SelectRecordById(Guid id) => null;
+            public IPaymentDevice GetPaymentDevice(Guid deviceId) => null;
+            public List<IPaymentDevice> GetPaymentDevices() => new List<IPaymentDevice>();
+            public IPaymentDevice GetPaymentDeviceById(Guid? paymentDeviceId) => null;
+        }
+
+        private sealed class CountingTransactions : ITransactionManager
+        {
+            private int _last = 1000;
+            public int GenerateTransactionNumber() => ++_last;
+            public int DeleteTransactions(int daysBack) => 0;
+        }
+
+        /// <summary>
+        /// The business date the server keeps (in Redis, when 070 runs).
+        /// </summary>
+        private sealed class BusinessDate : IBusinessDateStorage
+        {
+            private LocalDate? _date;
+            private OffsetDateTime? _start;
+            public LocalDate? GetCurrentBusinessDate() => _date;
+            public OffsetDateTime? GetCurrentBusinessDateStartTime(Offset currentOffset) => _start;
+            public void SetCurrentBusinessDate(LocalDate businessDate, OffsetDateTime businessDateStartDateTime) { _date = businessDate; _start = businessDateStartDateTime; }
+        }
+
+        private static SessionManager SessionWithCheck(out UserSession session, out Check check)
+        {
+            ApplicationSettings.BusinessDateStorage = ApplicationSettings.BusinessDateStorage ?? new BusinessDate();
+            var sessions = SessionManager.CreateEmptySessionManagerForTesting(null);
+            session = UserSession.Create(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), new NodaTime.LocalDate(2026, 12, 13), 7);
+            check = new Check(session.SessionId) { CheckNumber = 7 };
+            session.AddCheck(check);
+            var store = typeof(SessionManager).GetField("_sessionStore", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(sessions);
+            store.GetType().GetMethod("Add").Invoke(store, new object[] { session });
+            return sessions;
+        }
+
+        private static Payment OnCheck(Payment payment, UserSession session, Check check, Payment parent = null)
+        {
+            payment.PaymentId = Guid.NewGuid();
+            payment.PaymentNumber = Numbers.Next(1, 1000000);
+            payment.PaymentType = PaymentType.CreditCard;
+            payment.SessionId = session.SessionId;
+            payment.DeviceId = session.DeviceId;
+            payment.CheckId = check.CheckId;
+            payment.CardDetails = payment.CardDetails ?? new PaymentCard { EnteredHow = EntryType.SwipedCard };
+            payment.ReceiptInfo = new Receipt();
+            payment.ParentPaymentId = parent?.PaymentId;
+            return payment;
+        }
+
+        [Fact]
+        public async Task CardManagerAuthorizesCapturesWithTipRefundsPartAndVoidsThroughPaymoverWhileADeclinedCardIsRefused()
+        {
+            var token = "ppi-" + Guid.NewGuid().ToString("N");
+            PaymentSettings("CreditCardProcessorEngine", "PPI", "PPI.AccountToken", token);
+            using (var paymover = new PaymoverPing())
+            {
+                var sessions = SessionWithCheck(out var session, out var check);
+                var ppi = new PPICreditCardWebServices(token, paymover.Url);
+                var manager = new CreditCardManager(new CreditCardWebServiceProxy(ppi, PaymentControllerFactory.GetOfflineCreditCardWebServices()),
+                    null, null, sessions, EMVWorkflow.SingleMsgSale, () => new NoPaymentDevices(), PaymentControllerFactory.CreditGateway.PPI);
+
+                var auth = OnCheck(SwipedCard(20m, 0m, "4111111111111111"), session, check);
+                Assert.True((await manager.AuthorizePaymentAsync(auth)).Succeeded);
+
+                var capture = OnCheck(new Payment { Amount = 20m, TipAmount = 3m, ReferenceCode = auth.ReferenceCode }, session, check, auth);
+                Assert.True((await manager.CapturePaymentAsync(capture)).Succeeded);
+                Assert.Equal(23m, ppi.QuerySaleStatus(VoidOf(capture)).Amount);
+
+                var partRefund = OnCheck(new Payment { Amount = -5m }, session, check, capture);
+                Assert.True((await manager.RefundPaymentAsync(session.SessionId, session.DeviceId, partRefund)).Succeeded);
+                Assert.Equal(18m, ppi.QuerySaleStatus(VoidOf(capture)).Amount);
+
+                var voidOfCapture = OnCheck(new Payment(), session, check, capture);
+                Assert.True((await manager.VoidPaymentAsync(session.SessionId, session.DeviceId, voidOfCapture)).Succeeded);
+                Assert.Equal(-20m, voidOfCapture.Amount);
+                Assert.True(session.RetrievePayment(capture.PaymentId).Voided);
+                Assert.True(ppi.QueryPaymentStatus(capture, CreditCardTransactionType.VoidSale).Succeeded);
+
+                var badCard = OnCheck(SwipedCard(20m, 0m, "4111111111111112"), session, check);
+                Assert.False((await manager.AuthorizePaymentAsync(badCard)).Succeeded);
+                Assert.Equal(AuthorizationStatus.Declined, badCard.PaymentStatus);
+            }
+        }
+
+        [Fact]
+        public async Task GiftCardManagerActivatesReadsTheBalanceAndRedeemsWithinItWhileAnOverdraftIsRejected()
+        {
+            var token = "ppi-gift-" + Guid.NewGuid().ToString("N");
+            PaymentSettings("CreditCardProcessorEngine", "PPI", "PPI.AccountToken", token);
+            using (var paymover = new PaymoverPing())
+            {
+                CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+                using (var db = new Renrotec.DAL.RenrotecModelContainer())
+                {
+                    if (!db.PaymentOptions.Any(o => o.PaymentOptionType.EnumValue == (int)PaymentType.GiftCard))
+                    {
+                        var type = new Renrotec.DAL.PaymentOptionType { PaymentOptionTypeId = Guid.NewGuid(), Name = "Gift Card", EnumName = "GiftCard", EnumValue = (int)PaymentType.GiftCard };
+                        db.PaymentOptionTypes.Add(type);
+                        db.PaymentOptions.Add(new Renrotec.DAL.PaymentOption { PaymentOptionId = Guid.NewGuid(), Name = "Gift Card", PaymentOptionTypeId = type.PaymentOptionTypeId, IsActive = true });
+                        db.SaveChanges();
+                    }
+                }
+                var sessions = SessionWithCheck(out var session, out var check);
+                var configuration = OrderEntryConfiguration.Instance;
+                configuration.SystemSettings.Payment.CardProcessors = new[] { new Renrotec.DAL.Configuration.CardProcessor { Processor = CardProcessors.PPI, SupportedCardTypes = SupportedCardType.GiftCard, BINRangeRegex = new Regex("^6006") } };
+                configuration.SystemSettings.Payment.OpenEdgeToken = token;
+                configuration.SystemSettings.Payment.OpenEdgeWebServiceUrl = paymover.Url;
+                var manager = new GiftCardManager(new GiftCardControllerFactory(configuration), new CountingTransactions(), sessions);
+                const string number = "6006491234567890";
+
+                var activated = await manager.ActivateAsync(configuration, session.DeviceId, new Payment { PaymentId = Guid.NewGuid(), DeviceId = session.DeviceId },
+                    new GiftCard { CardNumber = number, EnteredHow = EntryType.Manual, Balance = 25m });
+                Assert.True(activated.Succeeded, activated.ResponseText + "|" + activated.TransactionStatus);
+                var balance = await manager.BalanceInquiryAsync(configuration, session.SessionId, Guid.Empty, session.DeviceId, new GiftCard { CardNumber = number, EnteredHow = EntryType.Manual });
+                Assert.Equal(25m, balance.GiftCardInfo.Balance);
+
+                Func<decimal, Payment> giftPayment = amount => OnCheck(new Payment { Amount = amount, TipAmount = 2m, CardDetails = new PaymentCard { PayCardType = Renrotec.DAL.DTO.Payments.CardType.GiftCard, EnteredHow = EntryType.Manual, CardNumber = number } }, session, check);
+                var redeem = giftPayment(10m);
+                redeem.PaymentType = PaymentType.GiftCard;
+                Assert.True((await manager.RedeemAsync(configuration, redeem, Guid.Empty)).Succeeded);
+                Assert.Equal(AuthorizationStatus.Accepted, redeem.PaymentStatus);
+                Assert.Equal(13m, redeem.CardDetails.Balance);
+
+                var overdraft = giftPayment(20m);
+                Assert.False((await manager.RedeemAsync(configuration, overdraft, Guid.Empty)).Succeeded);
+                Assert.Equal(AuthorizationStatus.Rejected, overdraft.PaymentStatus);
+            }
+        }
+
+        [Fact]
+        public async Task OfflineSaleQueuedWhilePaymoverIsDownIsSentByTheOfflineThreadWhenItComesBack()
+        {
+            var token = "ppi-offline-" + Guid.NewGuid().ToString("N");
+            PaymentSettings("CreditCardProcessorEngine", "PPI", "PPI.AccountToken", token, "IsOfflineCCEnabled", "True", "OfflineCCMaxTransactionCount", "100", "OfflineCCMaxDollarAmount", "100000", "OfflineCCMaxPaymentAmount", "50");
+            var port = FreePort();
+            var ppi = new PPICreditCardWebServices(token, "http://127.0.0.1:" + port + "/");
+            var proxy = new CreditCardWebServiceProxy(ppi, PaymentControllerFactory.GetOfflineCreditCardWebServices());
+            var sale = SwipedCard(30m, 0m, "4111111111111111");
+
+            Assert.Equal("OFFLINE", (await proxy.SaleAsync(sale)).ApprovalCode);
+            var queued = OfflineCreditCardTransaction.Instance.RequestQueue.Single(r => r.OriginalPaymentId == sale.PaymentId);
+
+            var sessions = SessionManager.CreateEmptySessionManagerForTesting(null);
+            var manager = new CreditCardManager(proxy, null, null, sessions, EMVWorkflow.SingleMsgSale, () => new NoPaymentDevices(), PaymentControllerFactory.CreditGateway.PPI);
+            using (var thread = new OfflinePaymentThread(Observable.Return<ICreditCardManager>(manager), sessions, Guid.NewGuid()))
+            {
+                thread.Start();
+                await Task.Delay(2500);
+                Assert.Contains(queued, OfflineCreditCardTransaction.Instance.RequestQueue);
+
+                using (new PaymoverPing(port))
+                {
+                    for (var i = 0; i < 100 && OfflineCreditCardTransaction.Instance.RequestQueue.Any(r => r.OriginalPaymentId == sale.PaymentId); i++)
+                        await Task.Delay(200);
+                }
+            }
+
+            Assert.DoesNotContain(OfflineCreditCardTransaction.Instance.RequestQueue, r => r.OriginalPaymentId == sale.PaymentId);
+            Assert.Equal(30m, ppi.QuerySaleStatus(VoidOf(queued.Payment)).Amount);
+        }
+
+        [Fact]
+        public async Task FidelioAdapterFindsTheGuestsOfARoomAndReportsAnEmptyRoomAsAnUnknownAccount()
+        {
+            using (var fidelio = new FidelioInterface())
+            using (var adapter = new FidelioPmsAdapter(new TcpRemoteCommunicator(), null, null, null))
+            {
+                fidelio.Guests.Add(new[] { "501", "Ann", "Lee", "12", "C501" });
+                fidelio.Guests.Add(new[] { "502", "Bo", "Lee", "12", "C502" });
+                fidelio.Guests.Add(new[] { "503", "Cy", "Ray", "14", "C503" });
+                adapter.RefreshSettings(new FidelioSettings { FidelioHostName = "127.0.0.1", FidelioPort = fidelio.Port });
+
+                var residents = (await adapter.InquireByRoomAsync("POS 1", "12")).ToList();
+
+                Assert.Equal(new[] { "Ann", "Bo" }, residents.Select(r => r.FirstName));
+                Assert.All(residents, r => Assert.Equal("12", r.RoomNumber));
+                Assert.Equal("C502", residents[1].CardNumber);
+                await Assert.ThrowsAsync<PmsAccountNotFoundException>(() => adapter.InquireByRoomAsync("POS 1", "99"));
+            }
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// The Paymover web address that the PPI adapters ping before each call: while it listens
+        /// the gateway (the Paygateway stand-in) is on line, once closed it is off line.
+        /// </summary>
+        private sealed class PaymoverPing : IDisposable
+        {
+            private readonly HttpListener _listener = new HttpListener();
+
+            public string Url { get; }
+
+            public PaymoverPing(int port = 0)
+            {
+                Url = "http://127.0.0.1:" + (port == 0 ? FreePort() : port) + "/";
+                _listener.Prefixes.Add(Url);
+                _listener.Start();
+                Task.Run(async () =>
+                {
+                    while (_listener.IsListening)
+                    {
+                        HttpListenerContext context;
+                        try { context = await _listener.GetContextAsync(); } catch { return; }
+                        var body = Encoding.ASCII.GetBytes("Paymover");
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                });
+            }
+
+            public void Dispose()
+            {
+                _listener.Close();
+            }
+        }
+
+        /// <summary>
+        /// A Fidelio FIAS interface on this machine: answers an inquiry by cabin (A), card (C) or
+        /// last name (N) with the matching guests of its list, or with failure 101 when none match.
+        /// A guest is { account, first name, last name, cabin, cabin card }.
+        /// </summary>
+        private sealed class FidelioInterface : IDisposable
+        {
+            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+
+            public readonly List<string[]> Guests = new List<string[]>();
+
+            public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
+
+            public FidelioInterface()
+            {
+                _listener.Start();
+                Task.Run(() => Serve());
+            }
+
+            private async Task Serve()
+            {
+                TcpClient client;
+                try { client = await _listener.AcceptTcpClientAsync(); } catch { return; }
+                using (client)
+                {
+                    var stream = client.GetStream();
+                    var frame = new List<byte>();
+                    int b;
+                    while ((b = stream.ReadByte()) >= 0)
+                    {
+                        if (b == 2) { frame.Clear(); continue; }
+                        if (b != 3) { frame.Add((byte)b); continue; }
+                        stream.ReadByte();
+                        var fields = Encoding.ASCII.GetString(frame.ToArray()).Split('\u001f').Skip(1).Select(f => f.Split('=')).ToDictionary(f => f[0], f => f[1]);
+                        var column = fields["ACE"] == "A" ? 3 : fields["ACE"] == "C" ? 4 : 2;
+                        var found = Guests.Where(g => g[column] == fields["ACI"]).ToList();
+                        var reply = found.Count == 0
+                            ? "Failure\u001fRQN=" + fields["RQN"] + "\u001fFID=101\u001fINF=Account not found"
+                            : "InquireResponse\u001fRQN=" + fields["RQN"] + string.Concat(found.Select((g, i) =>
+                                string.Format("\u001fACI{0}={1}\u001fFST{0}={2}\u001fLST{0}={3}\u001fCAB{0}={4}\u001fBCC{0}={5}\u001fENB{0}=True", i + 1, g[0], g[1], g[2], g[3], g[4])));
+                        var bytes = new byte[] { 2 }.Concat(Encoding.ASCII.GetBytes(reply)).Concat(new byte[] { 3 }).ToArray();
+                        var lrc = bytes.Aggregate((byte)0, (x, y) => (byte)(x ^ y));
+                        stream.Write(bytes.Concat(new[] { lrc }).ToArray(), 0, bytes.Length + 1);
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                _listener.Stop();
+            }
         }
 
         /// <summary>

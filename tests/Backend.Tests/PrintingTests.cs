@@ -6,6 +6,7 @@ using System.Reactive.Concurrency;
 using System.Text;
 using System.Threading.Tasks;
 using System.Collections.Generic;
+using System.Linq;
 using CyvoFen.Core.DTO.Data;
 using CyvoFen.OrderEntry.ScaleManagement;
 using Renrotec.Common.Events;
@@ -181,32 +182,131 @@ namespace Backend.Tests
         }
     }
 
+    /// <summary>
+    /// Stand-in for the Windows spooler and its receipt printers (Mono's printing needs a CUPS server): a job goes to
+    /// Printers/&lt;printer name&gt;.prn in the program's folder: raw strings as sent, drawn pages as a PostScript job (libgdiplus).
+    /// </summary>
+    public sealed class FilePrinter : Renrotec.PrintEngine.HTMLReport.Interfaces.IPrintableDocument
+    {
+        [System.Runtime.InteropServices.DllImport("gdiplus")]
+        private static extern int GdipGetPostScriptGraphicsContext(string file, int width, int height, double dpiX, double dpiY, out IntPtr graphics);
+
+        [System.Runtime.InteropServices.DllImport("gdiplus")]
+        private static extern int GdipGetPostScriptSavePage(IntPtr graphics);
+
+        public static string PathOf(string printerName)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Printers", printerName + ".prn");
+        }
+
+        public string PrinterName { get; set; }
+        public int ColumnWidth { get; set; }
+        public bool SupportsColor { get; set; }
+        public bool SupportsInvertedText { get; set; }
+        public event System.Drawing.Printing.PrintEventHandler BeginPrint;
+        public event System.Drawing.Printing.PrintPageEventHandler PrintPage;
+
+        public void SendRawString(string input)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(PathOf(PrinterName)));
+            File.AppendAllText(PathOf(PrinterName), input, Encoding.GetEncoding(1252));
+        }
+
+        public void Print()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(PathOf(PrinterName)));
+            BeginPrint?.Invoke(this, new System.Drawing.Printing.PrintEventArgs());
+            new System.Drawing.Bitmap(1, 1).Dispose();
+            GdipGetPostScriptGraphicsContext(PathOf(PrinterName), 850, 1100, 100, 100, out var context);
+            using (var graphics = System.Drawing.Graphics.FromHdc(context))
+            {
+                var page = new System.Drawing.Rectangle(0, 0, 850, 1100);
+                System.Drawing.Printing.PrintPageEventArgs e;
+                do
+                {
+                    e = new System.Drawing.Printing.PrintPageEventArgs(graphics, page, page, null);
+                    PrintPage?.Invoke(this, e);
+                    GdipGetPostScriptSavePage(context);
+                } while (e.HasMorePages);
+            }
+        }
+
+        /// <summary>The text a PostScript job shows, a line per text operator: cairo writes [(B)11(u)34(r)...]TJ.</summary>
+        public static string ShownText(string job)
+        {
+            return string.Join("\n", System.Text.RegularExpressions.Regex.Matches(job, @"(?m)^\[([^\]]*)\]\s*TJ").Cast<System.Text.RegularExpressions.Match>()
+                .Select(shown => string.Concat(System.Text.RegularExpressions.Regex.Matches(shown.Groups[1].Value, @"\(((?:[^)\\]|\\.)*)\)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value))));
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
     /// <summary>041's print engine as 070 holds it: PrintEngineManager.Instance after the engine's Unity configuration, over a started cache.</summary>
     public class PrintEngineTests : IClassFixture<StartedCache>
     {
         public PrintEngineTests()
         {
             Renrotec.PrintEngine.PrintManagement.UnityConfiguration.Configure(new Unity.UnityContainer());
+            var container = (Unity.IUnityContainer)typeof(Renrotec.PrintEngine.PrintManagement.UnityConfiguration)
+                .GetProperty("Container", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+            Unity.UnityContainerExtensions.RegisterType<Renrotec.PrintEngine.HTMLReport.Interfaces.IPrintableDocument, FilePrinter>(container);
+            var kitchen = Renrotec.CacheManagement.CacheManager.Instance.Printers.Single(p => p.Name == "Kitchen");
+            kitchen.PrinterModel = kitchen.PrinterModel ?? new Renrotec.DAL.DTO.Configuration.PrinterModel { Description = "EPSON TM-T88V" };
         }
 
-        [Fact]
-        public void GuestCheckReceipt_HoldsTheCheckItemsAndItsBalanceDue()
+        private static Check BurgerCheck()
         {
-            var check = new Check
+            return new Check
             {
                 CheckNumber = 42,
                 TableNumber = "7",
                 PrintOptions = new GuestReceiptPrintOptions(GuestReceiptPrintFormat.Check),
                 OrderedItems = new List<OrderedMenuItem>
                 {
-                    new OrderedMenuItem { Name = "Burger", Quantity = 2, UnitPrice = 8m, ExtendedPrice = 16m },
-                    new OrderedMenuItem { Name = "Lemonade", Quantity = 1, UnitPrice = 3.5m, ExtendedPrice = 3.5m }
+                    new OrderedMenuItem { Name = "Burger", Quantity = 2, UnitPrice = 8m, ExtendedPrice = 16m, SeatNumber = "1" },
+                    new OrderedMenuItem { Name = "Lemonade", Quantity = 1, UnitPrice = 3.5m, ExtendedPrice = 3.5m, SeatNumber = "2" }
                 },
                 Subtotal = 19.5m,
                 TotalTaxes = 1.95m,
                 Total = 21.45m,
                 BalanceDue = 21.45m
             };
+        }
+
+        [Fact]
+        public void CheckReceipt_IsPrintedWithItsItemsAndTotalsToTheCheckPrinter()
+        {
+            File.Delete(FilePrinter.PathOf("Kitchen"));
+
+            Assert.True(Renrotec.PrintEngine.PrintManagement.PrintEngineManager.Instance.PrintHTMLReceipt(CyvoFen.Core.DTO.Printing.ReceiptType.Check, BurgerCheck(), "Kitchen"));
+
+            var text = FilePrinter.ShownText(File.ReadAllText(FilePrinter.PathOf("Kitchen")));
+            Assert.Contains("Burger", text);
+            Assert.Contains("Lemonade", text);
+            Assert.Contains("BalanceDue", text);
+            Assert.Contains("21.45", text);
+        }
+
+        [Fact]
+        public void KitchenChit_IsSentRawWithTheItemsAndPrinterName()
+        {
+            File.Delete(FilePrinter.PathOf("Kitchen"));
+
+            Assert.True(Renrotec.PrintEngine.PrintManagement.PrintEngineManager.Instance.PrintHTMLReceipt(CyvoFen.Core.DTO.Printing.ReceiptType.Kitchen, BurgerCheck(), "Kitchen"));
+
+            var chit = File.ReadAllText(FilePrinter.PathOf("Kitchen"), Encoding.GetEncoding(1252));
+            Assert.Contains("Burger", chit);
+            Assert.Contains("Lemonade", chit);
+            Assert.Contains("-- Kitchen --", chit);
+            Assert.Contains("\x1dV", chit);
+        }
+
+        [Fact]
+        public void GuestCheckReceipt_HoldsTheCheckItemsAndItsBalanceDue()
+        {
+            var check = BurgerCheck();
 
             var html = Renrotec.PrintEngine.PrintManagement.PrintEngineManager.Instance.GetReceiptHTMLString(CyvoFen.Core.DTO.Printing.ReceiptType.GuestCheck, check, "Kitchen");
 
@@ -236,6 +336,54 @@ namespace Backend.Tests
             Assert.Equal(deviceId, message.Item2.SourceId);
             Assert.Contains(checkId.ToString(), message.Item2.Payload);
             Assert.Contains("RequestReceipt", message.Item2.Payload);
+        }
+    }
+
+    /// <summary>078's customer displays as 070 starts them: a SocketCustomerDisplayManager over the configuration pushes and device events.</summary>
+    public class CustomerDisplayTests : IClassFixture<StartedCache>
+    {
+        [Fact]
+        public void LedDisplay_GetsTheNewOrderPacketWhenItsDeviceStartsAnOrder()
+        {
+            var deviceId = Guid.NewGuid();
+            var display = new MELVAVEL.DTOAdapter.CALSAVOModels.CustomerDisplays { CustomerDisplayId = Guid.NewGuid(), Name = "LED 1", IpAddress = "127.0.0.1", DisplayType = (int)CustomerDisplayType.LED };
+            var till = new MELVAVEL.DTOAdapter.CALSAVOModels.Devices { DeviceId = deviceId, Name = "Till 9", CustomerDisplayId = display.CustomerDisplayId };
+            var cache = Renrotec.CacheManagement.CacheManager.Instance.CALSAVOJson.CacheData;
+            var peer = new TcpListener(IPAddress.Loopback, 0);
+            peer.Start();
+            display.ComPort = ((IPEndPoint)peer.LocalEndpoint).Port;
+            cache.CustomerDisplays.Add(display);
+            cache.Devices.Add(till);
+            var container = new Unity.UnityContainer();
+            Unity.UnityContainerExtensions.RegisterInstance<Renrotec.SessionManagement.ISessionManager>(container, Renrotec.SessionManagement.SessionManager.CreateInstance());
+            var configuration = new System.Reactive.Subjects.Subject<Renrotec.DAL.Configuration.OrderEntryConfiguration>();
+            var events = new System.Reactive.Subjects.Subject<RenrotecEventArgs>();
+            try
+            {
+                using (new CyvoFen.OrderEntry.CustomerDisplay.SocketCustomerDisplayManager(configuration, container, events))
+                {
+                    configuration.OnNext(Renrotec.DAL.Configuration.OrderEntryConfiguration.Instance);
+                    events.OnNext(new RenrotecEventArgs(deviceId, new RenrotecMessage
+                    {
+                        Event = RenrotecEvent.DeviceTransfer,
+                        Payload = "<RenrotecMessage><Payload><Source><StartOrder/></Source></Payload></RenrotecMessage>"
+                    }));
+
+                    using (var connection = peer.AcceptTcpClient())
+                    {
+                        var packet = new byte[3];
+                        connection.GetStream().ReadTimeout = 10000;
+                        connection.GetStream().Read(packet, 0, 3);
+                        Assert.Equal(new CyvoFen.OrderEntry.CustomerDisplay.Delphi.DelphiOcsPacketCommands().StartNewOrder(), packet);
+                    }
+                }
+            }
+            finally
+            {
+                peer.Stop();
+                cache.CustomerDisplays.Remove(display);
+                cache.Devices.Remove(till);
+            }
         }
     }
 }

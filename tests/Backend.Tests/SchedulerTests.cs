@@ -2,9 +2,13 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Collections.Generic;
 using System.ServiceModel;
+using System.ServiceModel.Web;
 using System.Threading.Tasks;
 using CyvoFen.Scheduler;
+using Renrotec.CacheManagement;
+using Renrotec.ScheduleManagement;
 using Xunit;
 
 namespace Backend.Tests
@@ -95,6 +99,43 @@ namespace Backend.Tests
             Assert.Equal(EndPointCallBackType.Restful, info.EndPointCallBackType);
             Assert.Equal(ScheduleInterval.Minutely, info.Interval);
             Assert.True(_scheduler.CancelJob(jobId));
+        }
+
+        [Fact]
+        public void ScheduledOrder_IsRegisteredWithTheSchedulerOverItsRestApi_AndCanceled()
+        {
+            var schedulerUrl = "http://localhost:" + DataServicesTests.FreePort() + "/CyvoFenScheduler";
+            DataServicesTests.LoadSettings("Scheduling", new Dictionary<string, string>
+            {
+                { "CyvoFenSchedulerUrl", schedulerUrl }, { "ScheduledCallbackUri", "http://localhost:8090/RenrotecServices" }
+            });
+            var host = new WebServiceHost(typeof(CyvoFen.Scheduler.Scheduler), new Uri(schedulerUrl));
+            // Opened on a thread of its own: Mono leaves a TransactionScope current on the opening thread.
+            var opener = new System.Threading.Thread(host.Open);
+            opener.Start();
+            opener.Join();
+            try
+            {
+                var manager = new ScheduleManager(CacheManager.Instance);
+                var sessionId = Guid.NewGuid();
+                var at = DateTime.Today.AddDays(1).AddHours(12);
+
+                Assert.True(manager.ScheduleOrderBySessionId(sessionId, at));
+
+                var job = _scheduler.GetJobInfo(sessionId);
+                Assert.Equal(at, job.Start);
+                Assert.Equal(EndPointCallBackType.Restful, job.EndPointCallBackType);
+                // Mono's UriTemplate cuts a query value at its next '=' (.NET keeps "={0}"); 072's POST body carries the session id.
+                Assert.StartsWith("http://localhost:8090/RenrotecServices/json/SubmitScheduledOrderToKitchen?sessionId", job.WSEndpointAddress);
+                Assert.Equal(JobScheduleState.Normal, manager.GetScheduleState(sessionId));
+
+                Assert.True(manager.CancelScheduledOrder(sessionId, Guid.Empty, Guid.Empty, sessionId, JobType.Session));
+                Assert.Equal(JobScheduleState.NotFound, manager.GetScheduleState(sessionId));
+            }
+            finally
+            {
+                host.Close();
+            }
         }
     }
 }

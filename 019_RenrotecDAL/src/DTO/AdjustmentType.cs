@@ -72,6 +72,8 @@ namespace Renrotec.DAL.DTO
     MissingItems = 27,
     [EnumMember]
     Returns = 28,
+    [EnumMember]
+    NoSale = 29,
     // Name 067 TimeClockManager gives the time clock's punch adjustments.
     PunchAdjustment = TimeClock,
     // Name 070's reporting data gives the void adjustments.

@@ -14,6 +14,8 @@ namespace Renrotec.DAL.DTO
     TableNumber = 0,
     [EnumMember]
     CheckNumber = 1,
+    [EnumMember]
+    SelectionScreen = 2,
     TableNumberKitchenDisplayMode = TableNumber,
     CheckNumberKitchenDisplayMode = CheckNumber,
     Table = TableNumber

@@ -57,6 +57,12 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     OnlineTakeout = 14,
     [EnumMember]
-    NoSale = 15
+    NoSale = 15,
+    [EnumMember]
+    ServiceOrder = 16,
+    [EnumMember]
+    CarryoutOrder = 17,
+    [EnumMember]
+    QuickService = 18
  }
 }

@@ -13,7 +13,7 @@ namespace Renrotec.OfferManagement
         {
             if (_configured) return;
             _configured = true;
-            container.RegisterType<IOfferManager, OfferManager>(new InjectionFactory(c => new OfferManager(OrderEntryConfiguration.Instance)));
+            container.RegisterType<IOfferManager>(new InjectionFactory(c => new OfferManager(OrderEntryConfiguration.Instance)));
         }
     }
 }

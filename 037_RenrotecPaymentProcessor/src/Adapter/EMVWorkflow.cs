@@ -9,6 +9,7 @@ namespace Renrotec.PaymentProcessor.Adapter
         /// Sale && Adjust
         /// </summary>
         SaleWithAdjust = 0,
+        SingleMsgSale = SaleWithAdjust,
 
         /// <summary>
         ///  AUTH && Capture

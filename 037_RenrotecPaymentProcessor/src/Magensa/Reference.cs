@@ -781,6 +781,8 @@ namespace Renrotec.PaymentProcessor.Magensa {
         }
     }
     
+    // A repeat of ProcessCS10Inputs in MagensaGateway.cs, which is built: that copy is the fuller (it adds ExtData, Pin, TransactionID).
+#if MAGENSA_REFERENCE_PROCESSCS10INPUTS
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="ProcessCS10Inputs", Namespace="http://www.magensa.net/")]
@@ -1097,4 +1099,5 @@ namespace Renrotec.PaymentProcessor.Magensa {
             }
         }
     }
+#endif
 }

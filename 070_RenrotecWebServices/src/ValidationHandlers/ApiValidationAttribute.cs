@@ -1,6 +1,9 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Linq;
+using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.ServiceModel.Configuration;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 
@@ -8,10 +11,11 @@ namespace Renrotec.WebServices.ValidationHandlers
 {
     /// <summary>
     /// Validates the named argument of the operation with the given IApiValidator before the
-    /// operation runs; the validator's fault goes back to the caller.
+    /// operation runs; the validator's fault goes back to the caller. A method may carry several
+    /// (WCF keeps one operation behavior per type), so ApiValidationBehavior applies them all.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public class ApiValidationAttribute : Attribute, IOperationBehavior
+    public class ApiValidationAttribute : Attribute
     {
         public string ParameterName { get; private set; }
         public Type ValidatorType { get; private set; }
@@ -22,19 +26,7 @@ namespace Renrotec.WebServices.ValidationHandlers
             ValidatorType = validatorType;
         }
 
-        public void Validate(OperationDescription operationDescription)
-        {
-        }
-
-        public void AddBindingParameters(OperationDescription operationDescription, BindingParameterCollection bindingParameters)
-        {
-        }
-
-        public void ApplyClientBehavior(OperationDescription operationDescription, ClientOperation clientOperation)
-        {
-        }
-
-        public void ApplyDispatchBehavior(OperationDescription operationDescription, DispatchOperation dispatchOperation)
+        internal void ApplyDispatchBehavior(OperationDescription operationDescription, DispatchOperation dispatchOperation)
         {
             var parts = operationDescription.Messages[0].Body.Parts;
             var index = parts.IndexOf(parts.FirstOrDefault(p => p.Name == ParameterName));
@@ -65,5 +57,48 @@ namespace Renrotec.WebServices.ValidationHandlers
             {
             }
         }
+    }
+
+    /// <summary>
+    /// Service behavior ("apiValidation" in App.config) that applies the [ApiValidation] attributes
+    /// of the service class's methods to their operations.
+    /// </summary>
+    public class ApiValidationBehavior : IServiceBehavior
+    {
+        public void Validate(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
+        {
+        }
+
+        public void AddBindingParameters(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase, Collection<ServiceEndpoint> endpoints, BindingParameterCollection bindingParameters)
+        {
+        }
+
+        public void ApplyDispatchBehavior(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
+        {
+            foreach (var dispatcher in serviceHostBase.ChannelDispatchers.OfType<ChannelDispatcher>())
+            {
+                foreach (var endpoint in dispatcher.Endpoints.Where(e => !e.IsSystemEndpoint))
+                {
+                    var contract = serviceDescription.Endpoints.First(e => e.Contract.Name == endpoint.ContractName && e.Contract.Namespace == endpoint.ContractNamespace).Contract;
+                    var map = serviceDescription.ServiceType.GetInterfaceMap(contract.ContractType);
+                    foreach (var operation in contract.Operations)
+                    {
+                        var contractMethod = operation.SyncMethod ?? operation.TaskMethod ?? operation.BeginMethod;
+                        var serviceMethod = map.TargetMethods[Array.IndexOf(map.InterfaceMethods, contractMethod)];
+                        foreach (ApiValidationAttribute validation in serviceMethod.GetCustomAttributes(typeof(ApiValidationAttribute), true))
+                        {
+                            validation.ApplyDispatchBehavior(operation, endpoint.DispatchRuntime.Operations[operation.Name]);
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    public class ApiValidationBehaviorElement : BehaviorExtensionElement
+    {
+        public override Type BehaviorType => typeof(ApiValidationBehavior);
+
+        protected override object CreateBehavior() => new ApiValidationBehavior();
     }
 }

@@ -46,7 +46,7 @@ namespace Renrotec.WebServices.WCF
             return host;
         }
 
-        private class UnityInstanceProviderBehavior : IServiceBehavior
+        internal class UnityInstanceProviderBehavior : IServiceBehavior
         {
             private readonly IUnityContainer _container;
             private readonly Type _serviceType;
@@ -76,7 +76,7 @@ namespace Renrotec.WebServices.WCF
                     foreach (EndpointDispatcher endpoint in dispatcher.Endpoints)
                     {
                         if (!endpoint.IsSystemEndpoint)
-                            endpoint.DispatchRuntime.InstanceProvider = new UnityInstanceProvider(_container, _serviceType);
+                            endpoint.DispatchRuntime.InstanceProvider = new UnityInstanceProvider(_container, _serviceType ?? serviceDescription.ServiceType);
                     }
                 }
             }
@@ -111,4 +111,5 @@ namespace Renrotec.WebServices.WCF
             }
         }
     }
+
 }

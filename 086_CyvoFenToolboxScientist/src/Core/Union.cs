@@ -25,5 +25,10 @@ namespace CyvoFen.Toolbox
         {
             return new Union<T1, T2>(default(T1), value, false);
         }
+
+        public TResult Match<TResult>(System.Func<T1, TResult> first, System.Func<T2, TResult> second)
+        {
+            return _isFirst ? first(_first) : second(_second);
+        }
     }
 }

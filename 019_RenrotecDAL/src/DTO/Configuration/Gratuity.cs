@@ -64,5 +64,20 @@ namespace Renrotec.DAL.DTO.Configuration
         public List<Tax> Taxes { get; set; }
 
         public List<Guid> ValidAutoApplyAreas { get; set; }
+
+        /// <summary>
+        /// Names 033 OrderManager's auto gratuity reads the same settings by.
+        /// </summary>
+        public bool IsAutoGratuity { get { return ApplyAutomatically; } }
+
+        public List<Guid> ApplicableArea { get { return ValidAutoApplyAreas; } }
+
+        public int GuestCountTrigger { get { return NumberInPartyThreshold; } }
+
+        /// <summary>
+        /// Lower levels come first among the auto gratuities of an area.
+        /// </summary>
+        [DataMember]
+        public int PrecedenceLevel { get; set; }
     }
 }

@@ -42,7 +42,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         None = 13,
         [EnumMember]
-        PaymentApproved = 14,
+        PaymentApproved = Approved,
         [EnumMember]
         PaymentPending = 15,
         [EnumMember]

@@ -190,6 +190,9 @@ namespace Renrotec.DAL.DTO.Payments
         public DateTime? CloseDateTime { get; set; }
 
         [DataMember]
+        public DateTime? PaidDateTime { get; set; }
+
+        [DataMember]
         public DateTime? PrintDateTime { get; set; }
 
         [DataMember]

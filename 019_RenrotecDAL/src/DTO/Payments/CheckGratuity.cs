@@ -81,5 +81,11 @@ namespace Renrotec.DAL.DTO.Payments
 
         [DataMember()]
         public int CheckGratuitySequenceNumber { get; set; }
+
+        /// <summary>
+        /// True when the line comes from a gratuity applied automatically.
+        /// </summary>
+        [DataMember()]
+        public bool IsAutoGratuity { get; set; }
     }
 }

@@ -69,7 +69,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         SwipeOrDip = 28,
         [EnumMember]
-        SwipedCard = 29,
+        SwipedCard = Swiped,
         [EnumMember]
         Tap = 30,
         [EnumMember]
@@ -77,7 +77,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Unknown = 32,
         [EnumMember]
-        Keyed = 33,
+        Keyed = Manual,
         [EnumMember]
         Swiped = 34,
         [EnumMember]

@@ -10,6 +10,7 @@ namespace Renrotec.DAL.DTO.Payments
         AddNew = 2,
         DueBill = 3,
         InternalCompoundInterface = 4,
-        UCPayments = 5
+        UCPayments = 5,
+        Native = None
     }
 }

@@ -79,7 +79,9 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         ReversalTransaction = 33,
         [EnumMember]
-        Reverse = 34
+        Reverse = 34,
+        [EnumMember]
+        SaleVoid = Void
     }
 
 }

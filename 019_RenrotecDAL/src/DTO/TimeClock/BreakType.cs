@@ -43,6 +43,8 @@ namespace Renrotec.DAL.DTO.TimeClock
         Unpaid = UnPaidBreak,
         Break,
         Meal,
-        RenrotecReserved
+        RenrotecReserved,
+        Rest = PaidBreak,
+        Lunch = Meal
     }
 }

@@ -439,10 +439,10 @@ namespace Renrotec.DAL.DTO.TimeClock
         [DataMember]
         public string KeyCode { get; set; }
 
-        private List<Job> jobs;
+        private List<Roles.Job> jobs;
 
         [DataMember]
-        public List<Job> Jobs
+        public List<Roles.Job> Jobs
         {
             // Jobs is created on first read, so it never returns null, even after a null value was
             // assigned or a deserializer skipped the constructor.
@@ -450,7 +450,7 @@ namespace Renrotec.DAL.DTO.TimeClock
             {
                 if (jobs == null)
                 {
-                    jobs = new List<Job>();
+                    jobs = new List<Roles.Job>();
                 }
                 return jobs;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+using System.Threading.Tasks;
 using Renrotec.WinApi.Objects;
 
 namespace Renrotec.WinApi.Clients
@@ -36,6 +37,15 @@ namespace Renrotec.WinApi.Clients
         protected EndpointAddress ServiceAddress(string serviceName)
         {
             return new EndpointAddress(string.Format("{0}/{1}", Server.Url.TrimEnd('/'), serviceName));
+        }
+
+        /// <summary>
+        /// Under Mono a WCF call made on the window's thread can wait forever for its reply, so
+        /// each call runs on a pool thread while the caller waits.
+        /// </summary>
+        protected static T Call<T>(Func<T> call)
+        {
+            return Task.Run(call).GetAwaiter().GetResult();
         }
     }
 }

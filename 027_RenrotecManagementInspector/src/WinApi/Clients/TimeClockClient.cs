@@ -42,7 +42,7 @@ namespace Renrotec.WinApi.Clients
                 }
             }
 
-            var cards = service.GetTimeCardsByPeriodEndDateTime(service.GetCurrentPayPeriodEndDateTime(), false);
+            var cards = Call(() => service.GetTimeCardsByPeriodEndDateTime(service.GetCurrentPayPeriodEndDateTime(), false));
             return cards == null ? null : cards.Values.ToList();
         }
 
@@ -51,12 +51,12 @@ namespace Renrotec.WinApi.Clients
         /// </summary>
         public Dictionary<Guid, TimeCard> GetTimeCardsByPeriodEndDate(DateTime periodEndDate)
         {
-            return service.GetTimeCardsByPeriodEndDateTime(service.GetPayPeriodEndDateTime(periodEndDate), false);
+            return Call(() => service.GetTimeCardsByPeriodEndDateTime(service.GetPayPeriodEndDateTime(periodEndDate), false));
         }
 
         public bool PrintTimeCard(Guid userId)
         {
-            return service.PrintTimeCard(userId, Server.UserId, Server.DeviceId);
+            return Call(() => service.PrintTimeCard(userId, Server.UserId, Server.DeviceId));
         }
     }
 }

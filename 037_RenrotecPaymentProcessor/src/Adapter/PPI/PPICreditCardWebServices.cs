@@ -10,7 +10,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
 {
     /// <summary>
     /// Card operations through the Paymover SDK. Each payment is one gateway order, named by the
-    /// payment number; follow-up operations (capture, adjust, void, refund) address the parent's
+    /// payment number and kept in RecordNo; follow-up operations (capture, adjust, void, refund) address the parent's
     /// order. Status queries go through CreditCardTransactionQuery.
     /// </summary>
     public class PPICreditCardWebServices : ICreditCardWebServices
@@ -53,7 +53,10 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
 
         public Task<CreditCardPaymentResponse> AdjustChargeAsync(Payment request)
         {
-            return Task.FromResult(Send(request, CreditCardTransactionType.AdjustCharge, ParentRequest(request, Paygateway.CreditCardRequest.ADJUSTMENT, request.Amount + request.TipAmount)));
+            // The order is adjusted to its new total: what remains of the parent plus this change.
+            var parent = request.ParentPayment;
+            var total = parent == null ? 0m : parent.AmountRemainingAfterRefunds + parent.TipAmountRemainingAfterRefunds + request.Amount + request.TipAmount;
+            return Task.FromResult(Send(request, CreditCardTransactionType.AdjustCharge, ParentRequest(request, Paygateway.CreditCardRequest.ADJUSTMENT, total)));
         }
 
         public Task<CreditCardPaymentResponse> VoidSaleAsync(Payment request)
@@ -99,6 +102,9 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
         public CreditCardPaymentResponse QueryPaymentStatus(Payment pmt, CreditCardTransactionType type)
         {
             var status = new CreditCardTransactionQuery(_accountToken).GetStatus(OrderId(pmt), type);
+            // Like the other gateways, no answer means the gateway holds nothing for this payment
+            // yet, so the caller sends it.
+            if (!status.Succeeded) return null;
             var response = Shared.PreparePaymentResponse(type, pmt);
             response.Succeeded = status.Succeeded && status.Status == CreditCardTransactionQueryResult.PaymentStatus.Approved;
             response.ApprovedAmount = status.Amount;
@@ -131,7 +137,9 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
 
         private static string OrderId(Payment pmt)
         {
-            return pmt.PaymentNumber.ToString(CultureInfo.InvariantCulture);
+            // A payment the gateway has answered carries its order in RecordNo (a capture carries
+            // its authorization's order), so follow-up operations find that order.
+            return pmt.RecordNo ?? pmt.PaymentNumber.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -135,7 +135,7 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
                 .PrintAfterPay)
             {
 
-                PrintEngineManager.Instance.PrintOrderReceipt(userSession, deviceId, check.CheckId, false, true);
+                PrintEngineManager.Instance.PrintOrderReceipt(userSession, deviceId, check.CheckId, false, true, false, 0, Guid.Empty, false);
             }
 
             var webOrderingPayment = Mapper.Map<Data.WebOrdering.WebOrderingPayment>(appliedPayment, opt =>

@@ -89,14 +89,14 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
                     }
 
                     // email receipt
-                    _printEngineManager.EmailReceipt(userSession, userSession.DeviceId, addReceiptRequest.Receipt, true);
+                    _printEngineManager.EmailReceipt(userSession, userSession.DeviceId, addReceiptRequest.Receipt, true, Guid.Empty);
                     break;
 
                 case ReceiptDestinationType.Printer:
                     // The service display is notified only when printing reports success; a failed
                     // print still records the receipt below.
                     if (_printEngineManager.PrintPaymentReceipt(userSession, userSession.DeviceId,
-                        addReceiptRequest.Receipt, true))
+                        addReceiptRequest.Receipt, true, Guid.Empty))
                     {
                         RequestPrintedReceiptSDS(ApplicationMessageCode.ReceiptPrint, userSession.SessionId,
                             userSession.DeviceId, userSession.LocationId, check.CheckId, check.SubTotal);
