@@ -86,6 +86,16 @@ namespace System.Data.SqlServerCe
 
         public override int ExecuteNonQuery()
         {
+            if (SqlCeProcedures.IsCall(CommandText))
+            {
+                using (var reader = ExecuteReader())
+                {
+                    while (reader.NextResult())
+                    {
+                    }
+                    return reader.RecordsAffected;
+                }
+            }
             using (var command = CreateInnerCommand())
             {
                 try
@@ -119,6 +129,8 @@ namespace System.Data.SqlServerCe
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
+            if (SqlCeProcedures.IsCall(CommandText))
+                return SqlCeProcedures.Execute(this, behavior);
             var command = CreateInnerCommand();
             try
             {
@@ -177,6 +189,7 @@ namespace System.Data.SqlServerCe
                 var name = SqlCeParameterCollection.TrimPrefix(parameter.ParameterName);
                 command.Parameters.Add(new SqliteParameter("@" + name, SqlCeTypes.ToSqlite(parameter.Value)));
             }
+            SqlCeProcedures.Define(command);
             return command;
         }
     }

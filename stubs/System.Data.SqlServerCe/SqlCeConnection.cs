@@ -238,7 +238,7 @@ namespace System.Data.SqlServerCe
         }
 
         /// <summary>
-        /// Functions of SQL Server Compact that SQLite lacks: CHARINDEX, the catalog views of
+        /// Functions of SQL Server Compact that SQLite lacks: CHARINDEX, GETDATE, the catalog views of
         /// INFORMATION_SCHEMA, and last_rows_affected, which the SQL generated for inserts reads.
         /// </summary>
         private void RegisterServerFunctions()
@@ -248,6 +248,7 @@ namespace System.Data.SqlServerCe
             // Canonical functions that the SQLite SQL generation leaves by name; dates are text as Microsoft.Data.Sqlite writes them.
             inner.CreateFunction("AddDays", (string date, double days) => date == null ? null : FormatDate(ParseDate(date).AddDays(days)), true);
             inner.CreateFunction("TruncateTime", (string date) => date == null ? null : FormatDate(ParseDate(date).Date), true);
+            inner.CreateFunction("GETDATE", () => FormatDate(DateTime.Now), false);
             inner.CreateFunction("last_rows_affected", () => (long)SQLitePCL.raw.sqlite3_changes(inner.Handle), false);
 
             using (var command = inner.CreateCommand())

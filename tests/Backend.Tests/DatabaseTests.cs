@@ -5,6 +5,7 @@ using System.Linq;
 using Renrotec.DAL;
 using Renrotec.DAL.Connection;
 using Renrotec.DAL.DatabaseUpgrades;
+using Renrotec.DAL.EntityFramework.LocalDatabase;
 using Xunit;
 
 namespace Backend.Tests
@@ -53,6 +54,21 @@ namespace Backend.Tests
             {
                 dal.InsertRecord(new PaidOutReason { PaidOutReasonId = Guid.NewGuid(), Name = "Tips", ExternalCode2 = "T2" }, Guid.Empty);
                 Assert.Equal("T2", dal.SelectRecordAll().Single().ExternalCode2);
+            }
+        }
+
+        [Fact]
+        public void GenerateNewTransactionNumber_CountsUpPerSite_BackToOneAfterMaximum()
+        {
+            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+            var siteId = Guid.NewGuid();
+
+            using (var dal = new SiteTransactionDal())
+            {
+                var first = dal.GenerateNewTransactionNumber(siteId, 1000);
+                Assert.Equal(first + 1, dal.GenerateNewTransactionNumber(siteId, 1000));
+                Assert.Equal(1, dal.GenerateNewTransactionNumber(siteId, first + 1));
+                Assert.Equal(2, dal.GenerateNewTransactionNumber(siteId, 1000));
             }
         }
     }

@@ -2,17 +2,29 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Messaging;
+using System.Reflection;
 using System.Threading;
 using CyvoFen.Framework.Core.Serialization.Contracts;
 using CyvoFen.OrderEntry.CalculationEngine;
 using Newtonsoft.Json.Linq;
+using Renrotec.CacheManagement;
+using Renrotec.Common.Session;
+using Renrotec.Common.Utils;
 using Renrotec.DAL.Configuration;
 using Renrotec.DAL.DTO;
 using Renrotec.DAL.DTO.Offers;
 using Renrotec.DAL.DTO.OrderItems;
+using Setting = Renrotec.DAL.DTO.Configuration.Setting;
+using SubsystemSetting = Renrotec.DAL.DTO.Configuration.SubsystemSetting;
+using SystemSetting = Renrotec.DAL.DTO.Configuration.SystemSetting;
 using Renrotec.DAL.DTO.Payments;
+using Renrotec.KitchenEngine.KitchenManagement;
+using KitchenCheck = Renrotec.QSRLibrary.Data.KitchenCheck;
+using KitchenItem = Renrotec.QSRLibrary.Data.KitchenItem;
 using Renrotec.OfferManagement;
 using Renrotec.OrderManagement;
+using Renrotec.OrderManagement.Data;
 using Renrotec.OrderManagement.Data.WebOrdering;
 using Renrotec.OrderManagement.Handlers;
 using Renrotec.OrderManagement.Handlers.Contracts;
@@ -20,26 +32,38 @@ using Renrotec.OrderManagement.Handlers.WebOrdering.Models.Menu;
 using Renrotec.OrderManagement.Handlers.WebOrdering.Models.Menu.Structures;
 using Renrotec.OrderManagement.Handlers.WebOrdering.Sites;
 using Renrotec.OrderManagement.Services.Menus.Contract;
+using Renrotec.SessionManagement;
+using StackExchange.Redis;
 using Unity;
+using Unity.Injection;
 using Xunit;
 using ConfigurationProgram = Renrotec.DAL.DTO.Configuration.Program;
 using MenuItem = Renrotec.OrderManagement.Handlers.WebOrdering.Models.Menu.Structures.MenuItem;
+using ConfiguredMenuItem = Renrotec.DAL.DTO.MenuItems.MenuItem;
+using Tax = Renrotec.DAL.DTO.MenuItems.Tax;
 using ProgramQualifier = Renrotec.DAL.DTO.Configuration.ProgramQualifier;
 using Qualifier = Renrotec.DAL.DTO.Configuration.Qualifier;
 using QualifierMenuItem = Renrotec.DAL.DTO.Configuration.QualifierMenuItem;
 
 namespace Backend.Tests
 {
-    public class OrdersTests
+    public class OrdersTests : IClassFixture<StartedCache>
     {
         private static readonly Guid DiscountId = Guid.NewGuid();
+        private static readonly Guid ItemDiscountId = Guid.NewGuid();
+        private static readonly Guid CouponId = Guid.NewGuid();
+        private static readonly Guid BurgerId = Guid.NewGuid();
+        private static readonly Guid FriesId = Guid.NewGuid();
+        private static readonly Guid FryerId = Guid.NewGuid();
 
         private static OrderEntryConfiguration Configuration()
         {
             var config = OrderEntryConfiguration.Instance;
             config.Definitions.AdjustmentReasons = new Dictionary<Guid, AdjustmentReason>
             {
-                { DiscountId, new AdjustmentReason { AdjustmentReasonId = DiscountId, AdjustmentType = AdjustmentType.Discount, ExternalCode = 4711, DefaultAmount = 2.50m } }
+                { DiscountId, new AdjustmentReason { AdjustmentReasonId = DiscountId, AdjustmentType = AdjustmentType.Discount, ExternalCode = 4711, DefaultAmount = 2.50m } },
+                { ItemDiscountId, new AdjustmentReason { AdjustmentReasonId = ItemDiscountId, AdjustmentType = AdjustmentType.Item, IncludedMenuItemCategoryIds = new List<Guid>(), ExcludedMenuItemIds = new List<Guid>() } },
+                { CouponId, new AdjustmentReason { AdjustmentReasonId = CouponId, AdjustmentType = AdjustmentType.Order, ExternalCode = 815, DefaultAmount = 1.00m, IncludedMenuItemCategoryIds = new List<Guid>(), ExcludedMenuItemIds = new List<Guid>() } }
             };
             // As the host configures the calculation engine (the first configuration stays).
             var container = new UnityContainer();
@@ -66,6 +90,280 @@ namespace Backend.Tests
             public Stream Serialize<T>(T value) => throw new NotSupportedException();
             public T Deserialize<T>(Stream stream) => throw new NotSupportedException();
             public T Deserialize<T>(string serializedValue) => throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// The order side as 070 wires it: the modules' Unity configurations on one container, the
+        /// host's own registrations, then AppState's OrderManager with the QSR kitchen behind MSMQ.
+        /// Built once: each module keeps the first container it is configured with.
+        /// </summary>
+        private sealed class Pos
+        {
+            public readonly OrderManager Orders;
+            public readonly IComboManager Combos;
+            public readonly ISessionManager Sessions;
+            public readonly IUnityContainer Container = new UnityContainer();
+            public readonly string KitchenQueue = @".\private$\OrdersTests.QSRKitchen." + Guid.NewGuid().ToString("N");
+
+            public Pos()
+            {
+                var config = Configuration();
+                config.Restaurant.SystemTimeZone = config.Restaurant.SystemTimeZone ?? NodaTime.DateTimeZone.Utc;
+                config.Menu.MenuItems = new Dictionary<Guid, ConfiguredMenuItem>
+                {
+                    { BurgerId, new ConfiguredMenuItem { MenuItemId = BurgerId, Taxes = new List<Tax> { new Tax { TaxId = Guid.NewGuid(), TaxRate = 0.10m } } } },
+                    { FriesId, new ConfiguredMenuItem { MenuItemId = FriesId, Name = "Fries", PrepCategory = new Renrotec.DAL.DTO.MenuItems.MenuItemPrepCategory { PrepCategoryId = FryerId, PrepTimeInSeconds = 180, ExternalCode = 12 } } }
+                };
+                // As RenrotecServices starts: the DAL's object maps, Redis and the business date on it.
+                Renrotec.DAL.ObjectRelationalMapper.AutoMapperFactory.CreateMaps();
+                var redis = ConnectionMultiplexer.Connect("localhost");
+                ApplicationSettings.BusinessDateStorage = ApplicationSettings.BusinessDateStorage ?? new RedisBusinessDateStorage(redis.GetDatabase());
+                LoadKitchenSettings(KitchenQueue);
+
+                var container = Container;
+                // What 070's UnityDependencyResolver and RenrotecServices register themselves (the
+                // loyalty cloud client is not in the repository).
+                container.RegisterInstance(new CyvoFen.OrderEntry.CalculationEngine.CheckCalculationHandler(config))
+                    .RegisterInstance<ICacheManager>(CacheManager.Instance)
+                    .RegisterInstance<IDatabase>(redis.GetDatabase())
+                    .RegisterType<Renrotec.MemberManagement.ILoyalty>(new InjectionFactory(_ => null))
+                    .RegisterType<OrderEntryConfiguration>(new InjectionFactory(_ => OrderEntryConfiguration.Instance));
+                Renrotec.OrderManagement.UnityConfiguration.Configure(container);
+                Renrotec.OfferManagement.UnityConfiguration.Configure(container);
+                Renrotec.SessionManagement.UnityConfiguration.Configure(container);
+                Renrotec.TaxEngine.Management.UnityConfiguration.Configure(container);
+                Renrotec.TeamManagement.UnityConfiguration.Configure(container);
+                Renrotec.ConfigurationManagement.UnityConfiguration.Configure(container);
+                Renrotec.TimeClockManagement.UnityConfiguration.Configure(container);
+                CyvoFen.OrderEntry.ScannerManagement.UnityConfiguration.Configure(container);
+                // The DAL registers its types on the first container only (maybe an earlier test's).
+                var dal = (IUnityContainer)typeof(Renrotec.DAL.UnityConfiguration).GetField("_container", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                foreach (var registration in dal.Registrations.Where(r => r.RegisteredType.Namespace.StartsWith("Renrotec.DAL") && r.MappedToType != r.RegisteredType).ToList())
+                    container.RegisterType(registration.RegisteredType, registration.MappedToType, registration.Name);
+
+                Sessions = container.Resolve<ISessionManager>();
+                var taxes = container.Resolve<Renrotec.TaxEngine.Management.ITaxEngineManager>();
+                var offers = container.Resolve<Renrotec.OfferManagement.Contracts.IOfferManager>();
+                var adjustments = new AdjustmentManager(config, null, taxes, container.Resolve<CyvoFen.OrderEntry.CalculationEngine.CheckCalculationHandler>(), offers);
+                container.RegisterInstance<IAdjustmentManager>(adjustments);
+                var kitchen = Renrotec.KitchenEngine.QSRAdapter.KitchenSystem.Instance;
+                Combos = container.Resolve<IComboManager>();
+                Orders = new OrderManager(config, null, adjustments, null,
+                    container.Resolve<IQualifierEngine>(), container.Resolve<Renrotec.AdminManagement.IAdminManager>(),
+                    container.Resolve<Renrotec.TransactionManagement.ITransactionManager>(), taxes,
+                    container.Resolve<Renrotec.ConfigurationManagement.IConfigurationManager>(),
+                    new KitchenManager(kitchen, new Renrotec.KitchenEngine.Internal.KitchenSystem(Renrotec.KitchenEngine.Transaction.PresentationMode.Custom, false, false, false), CacheManager.Instance),
+                    container.Resolve<Renrotec.TeamManagement.ITeamManager>(), CacheManager.Instance, Combos, offers,
+                    container.Resolve<CyvoFen.OrderEntry.ScannerManagement.IScannerManager>(), kitchen, Sessions);
+            }
+
+            /// <summary>
+            /// A dine-in check opened on a new session at the cached table. The session's number
+            /// would come from T-SQL (spRenrotec_GenerateNewTransactionNumber), so it is given here.
+            /// </summary>
+            public UserSession OpenCheck(out Check check, OrderType orderType = OrderType.DineIn)
+            {
+                var deviceId = Guid.NewGuid();
+                var locationId = CacheManager.Instance.CALSAVOJson.CacheData.Locations.First().LocationId;
+                var session = UserSession.Create(deviceId, locationId, Guid.Empty, ApplicationSettings.GetCurrentBusinessDate(), 500);
+                var store = typeof(SessionManager).GetField("_sessionStore", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Sessions);
+                store.GetType().GetMethod("Add").Invoke(store, new object[] { session });
+                check = new Check { CheckId = Guid.NewGuid(), CheckNumber = 4200 + new Random().Next(99), OrderType = orderType };
+                Assert.True(Orders.AddCheck(session.SessionId, CacheTests.UserId, check, deviceId));
+                return session;
+            }
+
+            /// <summary>A burger with cheese (a component), then a meal combo around a soda.</summary>
+            public List<OrderItem> AddItems(UserSession session, Check check)
+            {
+                var burger = new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = BurgerId, DisplayName = "Burger", MenuItemType = MenuItemType.Standard, Price = 8m, Quantity = 2 };
+                burger.Components.Add(new OrderItemComponent { ComponentId = Guid.NewGuid(), Name = "Cheese", Price = 0m });
+                var soda = new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = Guid.NewGuid(), DisplayName = "Soda", MenuItemType = MenuItemType.Standard, Price = 2m, Quantity = 1 };
+                Orders.AddOrderItemToCheckAndSubmit(session.SessionId, session.DeviceId, check.CheckId, CacheTests.UserId, burger, false);
+                Orders.AddOrderItemToCheckAndSubmit(session.SessionId, session.DeviceId, check.CheckId, CacheTests.UserId, soda, false);
+                var meal = new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = Guid.NewGuid(), DisplayName = "Meal", MenuItemType = MenuItemType.Combo, Price = 1m, Quantity = 1 };
+                soda.ParentOrderItemId = meal.OrderItemId;
+                Combos.AddComboOrderItemToCheck(session.SessionId, session.DeviceId, check.CheckId, Guid.Empty, new List<OrderItem> { meal, soda }, CacheTests.UserId);
+                return new List<OrderItem> { burger, soda, meal };
+            }
+        }
+
+        private static readonly Lazy<Pos> Program = new Lazy<Pos>(() => new Pos());
+
+        /// <summary>The QSR kitchen queue (MSMQ; RabbitMQ-backed under Mono) and the kitchen's presentation.</summary>
+        private static void LoadKitchenSettings(string queue)
+        {
+            var systemSetting = new SystemSetting();
+            Action<string, Dictionary<string, string>> add = (name, values) => systemSetting.Subsystems.Add(name, new SubsystemSetting
+            {
+                Name = name,
+                Settings = values.ToDictionary(p => p.Key, p => new Setting { Name = p.Key, Value = p.Value })
+            });
+            add("Kitchen", new Dictionary<string, string> { { "QSRKitchenAdapterQueue", queue }, { "PresentationMode", "Standard" } });
+            typeof(SystemSettings).GetMethod("SetSystemSettingForTest", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(SystemSettings.Instance, new object[] { systemSetting });
+        }
+
+        [Fact]
+        public void OpenCheck_AddsAnItemWithAComponentAndACombo()
+        {
+            Check check;
+            var session = Program.Value.OpenCheck(out check);
+            var items = Program.Value.AddItems(session, check);
+
+            var onCheck = Program.Value.Orders.GetUserSession(session.SessionId).GetCheckById(check.CheckId);
+            Assert.Equal(session.SessionId, onCheck.ParentUserSessionId);
+            Assert.Equal(new[] { "Burger", "Soda", "Meal" }, onCheck.OrderItems.Select(i => i.DisplayName));
+            Assert.Equal("Cheese", onCheck.OrderItems[0].Components.Single().Name);
+            Assert.Equal(items[2].OrderItemId, onCheck.OrderItems[1].ParentOrderItemId);
+            Assert.Equal(new[] { 1, 2 }, onCheck.OrderItems.Take(2).Select(i => i.OrderItemSequenceNumber));
+        }
+
+        [Fact]
+        public void TaxEngineTaxesTheItem_And076TotalsTheCheck()
+        {
+            Check check;
+            var session = Program.Value.OpenCheck(out check);
+            Program.Value.AddItems(session, check);
+
+            var burger = check.OrderItems[0];
+            Assert.Equal(0.10m, burger.Taxes.Single().TaxRate);
+            check.UpdateSubtotal();
+            Assert.Equal(16.00m, burger.ExtendedPrice);
+            Assert.Equal(1.60m, burger.Tax);
+            Assert.Equal(0m, check.OrderItems[1].Tax);
+            Assert.Equal(19.00m, check.SubTotal);
+        }
+
+        [Fact]
+        public void CheckAdjustment_AndOfferCoupon_AreAppliedToTheCheck()
+        {
+            Check check;
+            var session = Program.Value.OpenCheck(out check);
+            var items = Program.Value.AddItems(session, check);
+            var orders = Program.Value.Orders;
+
+            var discount = new OrderAdjustment { AdjustmentId = Guid.NewGuid(), CheckId = check.CheckId, AdjustmentReasonId = ItemDiscountId, AdjustmentAmount = 10m, IsPercentage = true, UserId = CacheTests.UserId };
+            orders.AddCheckAdjustment(session.SessionId, session.DeviceId, check.CheckId, new List<Guid> { items[0].OrderItemId }, discount);
+            var redeemed = new OfferManager(OrderEntryConfiguration.Instance).RedeemOffer(CancellationToken.None, Guid.Empty, Guid.Empty,
+                new RedeemOfferRequest { OfferCode = "ONEOFF", AdjustmentReasonExternalCode = "815", CheckNumber = check.CheckNumber.Value, OrderItemIds = new[] { items[0].OrderItemId } }).Result.Adjustments.Single();
+            var coupon = new OrderAdjustment { AdjustmentId = Guid.NewGuid(), CheckId = check.CheckId, AdjustmentReasonId = redeemed.AdjustmentReasonId, AdjustmentAmount = redeemed.RedeemAmount, UserId = CacheTests.UserId };
+            orders.AddCheckAdjustment(session.SessionId, session.DeviceId, check.CheckId, redeemed.EligibleOrderItemIds.ToList(), coupon);
+
+            var reasons = check.OrderItems[0].OrderItemAdjustments.Select(a => a.AdjustmentReasonId).ToList();
+            Assert.Equal(new[] { ItemDiscountId, CouponId }.OrderBy(g => g), reasons.OrderBy(g => g));
+            // The coupon's 1.00 is listed first, so the 10% comes off what is left: 16.00 - 1.00 - 1.50.
+            check.UpdateSubtotal();
+            Assert.Equal(13.50m, check.OrderItems[0].ExtendedPrice);
+        }
+
+        [Fact]
+        public void SplitCheckItems_SplitsTheBurgerInTwoOnTheCheck()
+        {
+            Check check;
+            var session = Program.Value.OpenCheck(out check);
+            var items = Program.Value.AddItems(session, check);
+
+            var split = Program.Value.Orders.SplitCheckItems(session, session.DeviceId, check.CheckId,
+                new List<SplitOrderItemRequest> { new SplitOrderItemRequest { OrderItemId = items[0].OrderItemId, SplitCounts = new List<decimal> { 1m, 1m } } }, CacheTests.UserId);
+
+            Assert.Equal(2, split.Count);
+            Assert.All(split, i => Assert.Equal(1m, i.Quantity));
+            Assert.Equal(4, check.OrderItems.Count);
+        }
+
+        [Fact]
+        public void SubmitCheck_SendsTheCheckToTheQsrKitchen()
+        {
+            Check check;
+            var session = Program.Value.OpenCheck(out check);
+            Program.Value.AddItems(session, check);
+
+            var fries = new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = FriesId, DisplayName = "Fries", MenuItemType = MenuItemType.MenuItem, Price = 3m, Quantity = 1 };
+            Program.Value.Orders.AddOrderItemToCheckAndSubmit(session.SessionId, session.DeviceId, check.CheckId, CacheTests.UserId, fries, false);
+
+            // The kitchen sends an item to the prep category (KDS department 12) of its menu item, within that category's course.
+            var course = new Renrotec.DAL.Course { CourseId = Guid.NewGuid(), Name = "Mains", SortOrder = 1 };
+            using (var db = new Renrotec.DAL.RenrotecModelContainer())
+            {
+                db.Courses.Add(course);
+                db.PrepCategories.Add(new Renrotec.DAL.PrepCategory { PrepCategoryId = FryerId, Name = "Fryer", ExternalCode = 12, CourseId = course.CourseId });
+                db.SaveChanges();
+            }
+            var cached = CacheManager.Instance.CALSAVOJson.CacheData;
+            cached.Courses.Add(new MELVAVEL.DTOAdapter.CALSAVOModels.Courses { CourseId = course.CourseId, Name = "Mains", SortOrder = 1 });
+            cached.PrepCategories.Add(new MELVAVEL.DTOAdapter.CALSAVOModels.PrepCategories { PrepCategoryId = FryerId, Name = "Fryer", ExternalCode = 12, CourseId = course.CourseId });
+            cached.MenuItemPrepCategories.Add(new MELVAVEL.DTOAdapter.CALSAVOModels.MenuItemPrepCategories { MenuItemPrepCategoryId = Guid.NewGuid(), MenuItemId = FriesId, PrepCategoryId = FryerId, PrepTimeInSeconds = 180 });
+
+            Assert.True(Program.Value.Orders.SubmitCheck(session, session.DeviceId, check.CheckId));
+
+            Assert.All(check.OrderItems, i => Assert.NotNull(i.SentForPrepOn));
+            Func<Type, System.Messaging.Message> receive = type => new MessageQueue(Program.Value.KitchenQueue) { Formatter = new XmlMessageFormatter(new[] { type }) }.Receive(TimeSpan.FromSeconds(10));
+            var opened = receive(typeof(KitchenCheck));
+            Assert.Equal("CreateCheck", opened.Label);
+            Assert.Equal(check.CheckNumber, ((KitchenCheck)opened.Body).CheckInfo.CheckNumber);
+            var item = receive(typeof(KitchenItem));
+            Assert.Equal("NewItem", item.Label);
+            Assert.Equal("Fries", ((KitchenItem)item.Body).ItemInfo.Description);
+            Assert.Equal(12, ((KitchenItem)item.Body).ItemInfo.Department);
+            Assert.Equal("CloseCheck", receive(typeof(KitchenCheck)).Label);
+        }
+
+        [Fact]
+        public void SubmitCheck_OfADeliveryCheck_StaysOffTheKitchen()
+        {
+            Check check;
+            var session = Program.Value.OpenCheck(out check, OrderType.Delivery);
+            Program.Value.AddItems(session, check);
+
+            Assert.False(Program.Value.Orders.SubmitCheck(session, session.DeviceId, check.CheckId));
+            Assert.All(check.OrderItems, i => Assert.Null(i.SentForPrepOn));
+        }
+
+        [Fact]
+        public void AddCheck_RefusesACheckWithoutANumber_AndItemsNeedACheck()
+        {
+            Check check;
+            var session = Program.Value.OpenCheck(out check);
+            var orders = Program.Value.Orders;
+
+            var unnumbered = new Check { CheckId = Guid.NewGuid() };
+            Assert.Throws<System.ServiceModel.FaultException<Renrotec.Common.Exceptions.RenrotecInvalidCheckException>>(
+                () => orders.AddCheck(session.SessionId, CacheTests.UserId, unnumbered, session.DeviceId));
+            Assert.Throws<System.ServiceModel.FaultException<Renrotec.Common.Exceptions.RenrotecInvalidCheckException>>(
+                () => orders.AddOrderItemToCheckAndSubmit(session.SessionId, session.DeviceId, Guid.Empty, CacheTests.UserId, new OrderItem { OrderItemId = Guid.NewGuid() }, false));
+            Assert.Null(session.GetCheckById(unnumbered.CheckId));
+        }
+
+        [Fact]
+        public void WebOrder_ChecksGet_AnswersTheOpenedCheckWithItsTotals()
+        {
+            Check check;
+            var session = Program.Value.OpenCheck(out check);
+            Program.Value.AddItems(session, check);
+            // As 070 registers the web-order side (AppState adds the mapper profile once at start).
+            var container = Program.Value.Container;
+            container.RegisterInstance<IOrderManager>(Program.Value.Orders)
+                .RegisterType<Renrotec.OrderManagement.Services.Checks.Contracts.ICheckService, Renrotec.OrderManagement.Services.Checks.CheckService>(new InjectionConstructor(
+                    new ResolvedParameter<IAdjustmentManager>(), new ResolvedParameter<Renrotec.PaymentProcessor.IGiftCardControllerFactory>(), new ResolvedParameter<IOrderManager>(),
+                    new ResolvedParameter<Renrotec.TaxEngine.Management.ITaxEngineManager>(), new InjectionParameter<OrderEntryConfiguration>(OrderEntryConfiguration.Instance),
+                    new InjectionParameter<Renrotec.ScheduleManagement.ScheduleManager>(new Renrotec.ScheduleManagement.ScheduleManager(CacheManager.Instance)),
+                    new InjectionParameter<SystemSettings>(SystemSettings.Instance), new ResolvedParameter<Renrotec.MemberManagement.ICustomerManager>(),
+                    new ResolvedParameter<ISessionManager>(), new ResolvedParameter<ICacheManager>(), new ResolvedParameter<IComboManager>()))
+                .RegisterType<Renrotec.OrderManagement.Services.Checks.Contracts.IWebOrderingCompatibilityManager, Renrotec.OrderManagement.Services.Checks.WebOrderingCompatibilityManager>(
+                    new InjectionConstructor(new ResolvedParameter<ICacheManager>(), new ResolvedParameter<ISessionManager>()))
+                .RegisterType<IWebOrderHandler, Renrotec.OrderManagement.Handlers.WebOrdering.Checks.CheckGetHandler>("CheckGetHandler");
+            Renrotec.MemberManagement.UnityConfiguration.Configure(container);
+            Renrotec.PaymentProcessor.UnityConfiguration.Configure(container);
+            AutoMapper.Mapper.Configuration.AddProfile(new Renrotec.OrderManagement.Handlers.WebOrdering.MapperProfiles.WebOrderApiMapperProfile());
+            var manager = new WebOrderManager(container.Resolve<IWebOrderHandler[]>(), new CyvoFen.Framework.Core.Serialization.JsonSerializer(), Program.Value.Sessions);
+
+            var response = manager.GetResponse(new WebOrderingRequest { Type = "checks/get", Data = JObject.FromObject(new { CheckId = check.CheckId }) });
+
+            Assert.True(response.Success, response.ErrorMessage);
+            var answered = (WebOrderingCheck)response.Data;
+            Assert.Equal(check.OrderItems.Select(i => (Guid?)i.OrderItemId), answered.OrderItems.Select(i => i.OrderItemId));
+            Assert.Equal(19.00m, answered.SubTotal);
         }
 
         [Fact]

@@ -302,28 +302,37 @@ namespace Backend.Tests
                 }
                 var sessions = SessionWithCheck(out var session, out var check);
                 var configuration = OrderEntryConfiguration.Instance;
+                var settings = new PaymentSystemSettingsConfiguration(configuration.SystemSettings.Payment);
                 configuration.SystemSettings.Payment.CardProcessors = new[] { new Renrotec.DAL.Configuration.CardProcessor { Processor = CardProcessors.PPI, SupportedCardTypes = SupportedCardType.GiftCard, BINRangeRegex = new Regex("^6006") } };
                 configuration.SystemSettings.Payment.OpenEdgeToken = token;
                 configuration.SystemSettings.Payment.OpenEdgeWebServiceUrl = paymover.Url;
-                var manager = new GiftCardManager(new GiftCardControllerFactory(configuration), new CountingTransactions(), sessions);
-                const string number = "6006491234567890";
+                try
+                {
+                    var manager = new GiftCardManager(new GiftCardControllerFactory(configuration), new CountingTransactions(), sessions);
+                    const string number = "6006491234567890";
 
-                var activated = await manager.ActivateAsync(configuration, session.DeviceId, new Payment { PaymentId = Guid.NewGuid(), DeviceId = session.DeviceId },
-                    new GiftCard { CardNumber = number, EnteredHow = EntryType.Manual, Balance = 25m });
-                Assert.True(activated.Succeeded, activated.ResponseText + "|" + activated.TransactionStatus);
-                var balance = await manager.BalanceInquiryAsync(configuration, session.SessionId, Guid.Empty, session.DeviceId, new GiftCard { CardNumber = number, EnteredHow = EntryType.Manual });
-                Assert.Equal(25m, balance.GiftCardInfo.Balance);
+                    var activated = await manager.ActivateAsync(configuration, session.DeviceId, new Payment { PaymentId = Guid.NewGuid(), DeviceId = session.DeviceId },
+                        new GiftCard { CardNumber = number, EnteredHow = EntryType.Manual, Balance = 25m });
+                    Assert.True(activated.Succeeded);
+                    var balance = await manager.BalanceInquiryAsync(configuration, session.SessionId, Guid.Empty, session.DeviceId, new GiftCard { CardNumber = number, EnteredHow = EntryType.Manual });
+                    Assert.Equal(25m, balance.GiftCardInfo.Balance);
 
-                Func<decimal, Payment> giftPayment = amount => OnCheck(new Payment { Amount = amount, TipAmount = 2m, CardDetails = new PaymentCard { PayCardType = Renrotec.DAL.DTO.Payments.CardType.GiftCard, EnteredHow = EntryType.Manual, CardNumber = number } }, session, check);
-                var redeem = giftPayment(10m);
-                redeem.PaymentType = PaymentType.GiftCard;
-                Assert.True((await manager.RedeemAsync(configuration, redeem, Guid.Empty)).Succeeded);
-                Assert.Equal(AuthorizationStatus.Accepted, redeem.PaymentStatus);
-                Assert.Equal(13m, redeem.CardDetails.Balance);
+                    Func<decimal, Payment> giftPayment = amount => OnCheck(new Payment { Amount = amount, TipAmount = 2m, CardDetails = new PaymentCard { PayCardType = Renrotec.DAL.DTO.Payments.CardType.GiftCard, EnteredHow = EntryType.Manual, CardNumber = number } }, session, check);
+                    var redeem = giftPayment(10m);
+                    Assert.True((await manager.RedeemAsync(configuration, redeem, Guid.Empty)).Succeeded);
+                    Assert.Equal(AuthorizationStatus.Accepted, redeem.PaymentStatus);
+                    Assert.Equal(13m, redeem.CardDetails.Balance);
 
-                var overdraft = giftPayment(20m);
-                Assert.False((await manager.RedeemAsync(configuration, overdraft, Guid.Empty)).Succeeded);
-                Assert.Equal(AuthorizationStatus.Rejected, overdraft.PaymentStatus);
+                    var overdraft = giftPayment(20m);
+                    Assert.False((await manager.RedeemAsync(configuration, overdraft, Guid.Empty)).Succeeded);
+                    Assert.Equal(AuthorizationStatus.Rejected, overdraft.PaymentStatus);
+                }
+                finally
+                {
+                    configuration.SystemSettings.Payment.CardProcessors = settings.CardProcessors;
+                    configuration.SystemSettings.Payment.OpenEdgeToken = settings.OpenEdgeToken;
+                    configuration.SystemSettings.Payment.OpenEdgeWebServiceUrl = settings.OpenEdgeWebServiceUrl;
+                }
             }
         }
 

@@ -183,28 +183,25 @@ namespace Backend.Tests
     }
 
     /// <summary>
-    /// Stand-in for the Windows spooler and its receipt printers (Mono's printing needs a CUPS server): a job goes to
-    /// Printers/&lt;printer name&gt;.prn in the program's folder: raw strings as sent, drawn pages as a PostScript job (libgdiplus).
+    /// Stand-in for the Windows spooler's raw path (winspool, which Mono lacks) behind 040's PrintableDocument: a raw string
+    /// (kitchen chits, ESC/POS) goes to Printers/&lt;printer name&gt;.prn in the program's folder as sent; drawn pages go
+    /// through the PrintableDocument itself, to the CUPS queue of that name.
     /// </summary>
     public sealed class FilePrinter : Renrotec.PrintEngine.HTMLReport.Interfaces.IPrintableDocument
     {
-        [System.Runtime.InteropServices.DllImport("gdiplus")]
-        private static extern int GdipGetPostScriptGraphicsContext(string file, int width, int height, double dpiX, double dpiY, out IntPtr graphics);
-
-        [System.Runtime.InteropServices.DllImport("gdiplus")]
-        private static extern int GdipGetPostScriptSavePage(IntPtr graphics);
+        private readonly Renrotec.PrintEngine.HTMLReport.PrintableDocument _document = new Renrotec.PrintEngine.HTMLReport.PrintableDocument();
 
         public static string PathOf(string printerName)
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Printers", printerName + ".prn");
         }
 
-        public string PrinterName { get; set; }
-        public int ColumnWidth { get; set; }
-        public bool SupportsColor { get; set; }
-        public bool SupportsInvertedText { get; set; }
-        public event System.Drawing.Printing.PrintEventHandler BeginPrint;
-        public event System.Drawing.Printing.PrintPageEventHandler PrintPage;
+        public string PrinterName { get { return _document.PrinterName; } set { _document.PrinterName = value; } }
+        public int ColumnWidth { get { return _document.ColumnWidth; } set { _document.ColumnWidth = value; } }
+        public bool SupportsColor { get { return _document.SupportsColor; } set { _document.SupportsColor = value; } }
+        public bool SupportsInvertedText { get { return _document.SupportsInvertedText; } set { _document.SupportsInvertedText = value; } }
+        public event System.Drawing.Printing.PrintEventHandler BeginPrint { add { _document.BeginPrint += value; } remove { _document.BeginPrint -= value; } }
+        public event System.Drawing.Printing.PrintPageEventHandler PrintPage { add { _document.PrintPage += value; } remove { _document.PrintPage -= value; } }
 
         public void SendRawString(string input)
         {
@@ -214,32 +211,12 @@ namespace Backend.Tests
 
         public void Print()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(PathOf(PrinterName)));
-            BeginPrint?.Invoke(this, new System.Drawing.Printing.PrintEventArgs());
-            new System.Drawing.Bitmap(1, 1).Dispose();
-            GdipGetPostScriptGraphicsContext(PathOf(PrinterName), 850, 1100, 100, 100, out var context);
-            using (var graphics = System.Drawing.Graphics.FromHdc(context))
-            {
-                var page = new System.Drawing.Rectangle(0, 0, 850, 1100);
-                System.Drawing.Printing.PrintPageEventArgs e;
-                do
-                {
-                    e = new System.Drawing.Printing.PrintPageEventArgs(graphics, page, page, null);
-                    PrintPage?.Invoke(this, e);
-                    GdipGetPostScriptSavePage(context);
-                } while (e.HasMorePages);
-            }
-        }
-
-        /// <summary>The text a PostScript job shows, a line per text operator: cairo writes [(B)11(u)34(r)...]TJ.</summary>
-        public static string ShownText(string job)
-        {
-            return string.Join("\n", System.Text.RegularExpressions.Regex.Matches(job, @"(?m)^\[([^\]]*)\]\s*TJ").Cast<System.Text.RegularExpressions.Match>()
-                .Select(shown => string.Concat(System.Text.RegularExpressions.Regex.Matches(shown.Groups[1].Value, @"\(((?:[^)\\]|\\.)*)\)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value))));
+            _document.Print();
         }
 
         public void Dispose()
         {
+            _document.Dispose();
         }
     }
 
@@ -275,14 +252,35 @@ namespace Backend.Tests
             };
         }
 
+        /// <summary>The file a CUPS queue prints to (its device is file:///...), once the job there has ended.</summary>
+        private static string QueueFile(string printerName)
+        {
+            return "/" + new System.Printing.PrintServer().GetPrintQueue(printerName).QueuePort.Name.Replace("file:", "").TrimStart('/');
+        }
+
+        private static string PrintedJob(string file)
+        {
+            for (var waited = 0; waited < 300 && !(File.Exists(file) && File.ReadAllText(file).Contains("%%EOF")); waited++)
+                System.Threading.Thread.Sleep(100);
+            return File.ReadAllText(file);
+        }
+
+        /// <summary>The text a PostScript job shows, a line per text operator: cairo writes [(B)11(u)34(r)...]TJ.</summary>
+        private static string ShownText(string job)
+        {
+            return string.Join("\n", System.Text.RegularExpressions.Regex.Matches(job, @"(?m)^\[([^\]]*)\]\s*TJ").Cast<System.Text.RegularExpressions.Match>()
+                .Select(shown => string.Concat(System.Text.RegularExpressions.Regex.Matches(shown.Groups[1].Value, @"\(((?:[^)\\]|\\.)*)\)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value))));
+        }
+
         [Fact]
         public void CheckReceipt_IsPrintedWithItsItemsAndTotalsToTheCheckPrinter()
         {
-            File.Delete(FilePrinter.PathOf("Kitchen"));
+            var queueFile = QueueFile("Kitchen");
+            File.Delete(queueFile);
 
             Assert.True(Renrotec.PrintEngine.PrintManagement.PrintEngineManager.Instance.PrintHTMLReceipt(CyvoFen.Core.DTO.Printing.ReceiptType.Check, BurgerCheck(), "Kitchen"));
 
-            var text = FilePrinter.ShownText(File.ReadAllText(FilePrinter.PathOf("Kitchen")));
+            var text = ShownText(PrintedJob(queueFile));
             Assert.Contains("Burger", text);
             Assert.Contains("Lemonade", text);
             Assert.Contains("BalanceDue", text);

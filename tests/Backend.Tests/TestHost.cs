@@ -20,5 +20,16 @@ namespace Backend.Tests
         {
             System.Web.Util.HttpEncoder.Current = new System.Web.Util.HttpEncoder();
         }
+
+        /// <summary>
+        /// The TorveTec agent's Mapper.Initialize replaces AutoMapper's static configuration, as it
+        /// does first thing in 047; the other parts add their maps once per process. Running it
+        /// once before any test keeps their maps whatever order the test classes run in.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void ConfigureTorveTecMaps()
+        {
+            TorveTec.Application.ConfigurationChangeManager.Profiles.AutoMapperConfiguration.Configure();
+        }
     }
 }

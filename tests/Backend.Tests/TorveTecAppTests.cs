@@ -36,11 +36,6 @@ namespace Backend.Tests
     {
         private static readonly Guid SiteId = Guid.NewGuid();
 
-        public TorveTecAppTests()
-        {
-            AutoMapperConfiguration.Configure();
-        }
-
         private static void NewTorveTecDatabase()
         {
             const string file = "TorveTecStorageTests.sdf";

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Threading;
 using System.Threading.Tasks;
 using CyvoFen.OrderEntry.PmsManagement;
 using Renrotec.DAL;
@@ -75,6 +78,148 @@ namespace Backend.Tests
 
             Assert.True(service.IsKnownDevice(deviceId));
             Assert.False(service.IsKnownDevice(Guid.NewGuid()));
+        }
+    }
+
+    /// <summary>
+    /// 070 itself, started as the README starts it (mono-service) from the test's bin folder, with its
+    /// App.config moved to free ports and a fresh data folder; stopped at the end.
+    /// </summary>
+    public class RunningWebServices : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "webservices-" + Guid.NewGuid().ToString("N"));
+        private readonly int _port = FreePort();
+
+        public RunningWebServices()
+        {
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory(_dir);
+            File.Copy(Path.Combine(bin, "RenrotecWebServices.exe"), Path.Combine(_dir, "RenrotecWebServices.exe"));
+            File.WriteAllText(Path.Combine(_dir, "RenrotecWebServices.exe.config"), File.ReadAllText(Path.Combine(bin, "RenrotecWebServices.exe.config"))
+                .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\"")
+                // Its Backend.dll loads from the test bin, where the data folders would default to.
+                .Replace("<appSettings>", "<appSettings><add key=\"DataCacheDirectory\" value=\"" + Path.Combine(_dir, "Sessions") + "\" /><add key=\"SessionsFolder\" value=\"" + Path.Combine(_dir, "Sessions") + "\" />"));
+            // The service keeps no handle on the test host's output (vstest would wait for it).
+            var start = new ProcessStartInfo("sh", "-c \"mono-service -l:" + Path.Combine(_dir, "lock") + " -d:" + _dir + " RenrotecWebServices.exe >/dev/null 2>&1 </dev/null\"") { UseShellExecute = false, WorkingDirectory = _dir };
+            start.EnvironmentVariables["MONO_PATH"] = bin;
+            Process.Start(start).WaitForExit();
+            for (var i = 0; i < 120 && Post("DeviceService", "IsKnownDevice", "{\"deviceId\":\"" + Guid.NewGuid() + "\"}").Status != 200; i++)
+                Thread.Sleep(1000);
+        }
+
+        public (int Status, string Body) Post(string service, string operation, string json)
+        {
+            var request = WebRequest.Create("http://localhost:" + _port + "/" + service + "/json/" + operation);
+            request.Method = "POST";
+            request.ContentType = "application/json";
+            request.Timeout = 30000;
+            try
+            {
+                using (var writer = new StreamWriter(request.GetRequestStream()))
+                    writer.Write(json);
+                using (var response = (HttpWebResponse)request.GetResponse())
+                    return ((int)response.StatusCode, new StreamReader(response.GetResponseStream()).ReadToEnd());
+            }
+            catch (WebException e) when (e.Response is HttpWebResponse response)
+            {
+                return ((int)response.StatusCode, new StreamReader(response.GetResponseStream()).ReadToEnd());
+            }
+            catch (WebException)
+            {
+                return (0, null);
+            }
+        }
+
+        private static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public void Dispose()
+        {
+            var pid = int.Parse(File.ReadAllText(Path.Combine(_dir, "lock")).Trim());
+            Process.Start("kill", pid.ToString()).WaitForExit();
+            try
+            {
+                var process = Process.GetProcessById(pid);
+                if (!process.WaitForExit(30000))
+                    process.Kill();
+            }
+            catch (ArgumentException) { }
+            Directory.Delete(_dir, true);
+        }
+    }
+
+    /// <summary>
+    /// Each hosted service called through its JSON endpoint on the running program, so the service is
+    /// the one its host builds (from 070's Unity container) on a fresh, empty configuration.
+    /// </summary>
+    public class WebServicesHostTests : IClassFixture<RunningWebServices>
+    {
+        private const string SiteServerId = "6f1c2a9e-4d3b-4f7a-9c1e-2b8d5a7e0c11";
+        private readonly RunningWebServices _program;
+
+        public WebServicesHostTests(RunningWebServices program)
+        {
+            _program = program;
+        }
+
+        [Fact]
+        public void TheProgramOpensEveryConfiguredHost()
+        {
+            foreach (var service in new[] { "AdminService", "ConfigurationService", "OrderService", "OfferService", "LocationService", "PaymentService", "TableService", "DeviceService", "CustomerService", "PmsService", "SessionService", "TimeClockService", "GiftCardService", "JukeboxService", "CreditCardService", "MoneyManagementService", "TeamService", "DrawerService", "HealthService" })
+            {
+                var status = _program.Post(service, "NoSuchOperation", "{}").Status;
+                Assert.True(status != 0 && status != 400, service); // Mono's listener answers 400 where no endpoint is open
+            }
+            Assert.Equal(400, _program.Post("NoSuchService", "NoSuchOperation", "{}").Status);
+        }
+
+        [Fact]
+        public void DeviceService_DoesNotKnowAnUnregisteredDevice()
+        {
+            Assert.Equal((200, "{\"IsKnownDeviceResult\":false}"), _program.Post("DeviceService", "IsKnownDevice", "{\"deviceId\":\"" + SiteServerId + "\"}"));
+        }
+
+        [Fact]
+        public void ConfigurationService_AnswersTheConfiguredSiteServerId()
+        {
+            Assert.Equal((200, "\"" + SiteServerId + "\""), _program.Post("ConfigurationService", "GetServerSiteId", "{}"));
+        }
+
+        [Fact]
+        public void OrderService_HasNoOpenChecksAfterAFreshStart()
+        {
+            Assert.Equal((200, "[]"), _program.Post("OrderService", "GetOpenChecks", "{}"));
+        }
+
+        [Fact]
+        public void DrawerService_RefusesAnUnknownDevice()
+        {
+            var (status, body) = _program.Post("DrawerService", "GetUsersForDrawerAssignment", "{\"deviceId\":\"" + Guid.NewGuid() + "\"}");
+
+            Assert.Equal(200, status);
+            Assert.Contains("\"ErrorMessage\":\"Invalid device.\",\"Succeeded\":false", body);
+        }
+
+        [Fact]
+        public void HealthService_ReportsRedisUpAndTheListenerHubDown()
+        {
+            var (status, body) = _program.Post("HealthService", "GetServiceHealth", "{}");
+
+            Assert.Equal(200, status);
+            Assert.Contains("<IsHealthy>false</IsHealthy><Message>Connection state is Disconnected</Message><Name>SignalR</Name>", body);
+            Assert.Contains("<IsHealthy>true</IsHealthy>", body);
+        }
+
+        [Fact]
+        public void AdminService_RefusesAnUnknownDevice()
+        {
+            Assert.Equal(500, _program.Post("AdminService", "GetJobs", "{\"deviceId\":\"" + Guid.NewGuid() + "\"}").Status);
         }
     }
 }

@@ -32,9 +32,9 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Item = 8,
     [EnumMember]
-    ItemComplementary = 9,
+    ItemComplementary = Comp,
     [EnumMember]
-    ItemVoid = 10,
+    ItemVoid = Void,
     [EnumMember]
     Membership = 11,
     [EnumMember]

@@ -22,11 +22,11 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Timer = 4,
     [EnumMember]
-    Sales = 5,
+    Sales = Sale,
     [EnumMember]
-    Return = 6,
+    Return = Refund,
     [EnumMember]
-    Normal = 7,
+    Normal = Sale,
     [EnumMember]
     Adjustment = 8,
     [EnumMember]

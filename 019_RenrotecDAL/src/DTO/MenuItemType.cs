@@ -122,7 +122,7 @@ namespace Renrotec.DAL.DTO
     Bar = 21,
     [EnumMember(Value = "22")]
     [XmlEnum(Name = "22")]
-    CashoutGiftCard = 22,
+    CashoutGiftCard = GiftCardCashout,
     [EnumMember(Value = "23")]
     [XmlEnum(Name = "23")]
     CheckDefault = 23,
@@ -155,7 +155,7 @@ namespace Renrotec.DAL.DTO
     RegularMenuItem = 32,
     [EnumMember(Value = "33")]
     [XmlEnum(Name = "33")]
-    ReloadGiftCard = 33,
+    ReloadGiftCard = GiftCardReload,
     [EnumMember(Value = "34")]
     [XmlEnum(Name = "34")]
     Standard = 34,

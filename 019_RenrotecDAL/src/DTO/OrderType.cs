@@ -47,9 +47,9 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     CommentOrder = 9,
     [EnumMember]
-    ToGo = 10,
+    ToGo = Takeout,
     [EnumMember]
-    TakeOut = 11,
+    TakeOut = Takeout,
     [EnumMember]
     DrawerAdjustment = 12,
     [EnumMember]

@@ -23,9 +23,9 @@ namespace Renrotec.DAL.DTO
     [EnumMember]
     Deactive = 4,
     [EnumMember]
-    Closed = 5,
+    Closed = Archived,
     [EnumMember]
-    Open = 6,
+    Open = Active,
     [EnumMember]
     Finalized = 7,
     [EnumMember]

@@ -36,7 +36,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Canceled = 10,
         [EnumMember]
-        Failure = 11,
+        Failure = Failed,
         [EnumMember]
         FullyAuthorized = 12,
         [EnumMember]
@@ -44,7 +44,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         PaymentApproved = Approved,
         [EnumMember]
-        PaymentPending = 15,
+        PaymentPending = Pending,
         [EnumMember]
         PreAuth = 16,
         [EnumMember]

@@ -27,7 +27,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         CardInserted = 7,
         [EnumMember]
-        CardSwipe = 8,
+        CardSwipe = Swipe,
         [EnumMember]
         Chip = 9,
         [EnumMember]
@@ -39,15 +39,15 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Insert = 13,
         [EnumMember]
-        KEYED = 14,
+        KEYED = Manual,
         [EnumMember]
-        KeyEntry = 15,
+        KeyEntry = Manual,
         [EnumMember]
         KeyedSecureStorage = 16,
         [EnumMember]
-        MSR = 17,
+        MSR = Swipe,
         [EnumMember]
-        MagStripeKeyed = 18,
+        MagStripeKeyed = Manual,
         [EnumMember]
         ManualEntry = 19,
         [EnumMember]
@@ -55,7 +55,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         ManualSwiped = 21,
         [EnumMember]
-        Printed = 22,
+        Printed = PrintedNumber,
         [EnumMember]
         PrintedNumber = 23,
         [EnumMember]
@@ -79,11 +79,11 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Keyed = Manual,
         [EnumMember]
-        Swiped = 34,
+        Swiped = Swipe,
         [EnumMember]
-        Manually = 35,
+        Manually = Manual,
         [EnumMember]
-        ManuallyEntered = 36
+        ManuallyEntered = Manual
         
     }
 

@@ -23,13 +23,13 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         PaymentAuthorization = 5,
         [EnumMember]
-        Authorize = 6,
+        Authorize = PreAuthorization,
         [EnumMember]
         CashPayment = 7,
         [EnumMember]
         CreditCard = 8,
         [EnumMember]
-        Sale = 9,
+        Sale = Purchase,
         [EnumMember]
         Return = 10,
         [EnumMember]
@@ -75,7 +75,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         TransactionRefund = 31,
         [EnumMember]
-        PreAuth = 32,
+        PreAuth = PreAuthorization,
         [EnumMember]
         ReversalTransaction = 33,
         [EnumMember]

@@ -17,10 +17,10 @@ namespace Renrotec.DAL.DTO.Table
         [EnumMember]
         TableCleared = 3,
         [EnumMember]
-        TableDirty = 4,
+        TableDirty = TableDirtied,
         [EnumMember]
-        TableOpened = 5,
+        TableOpened = TableSeated,
         [EnumMember]
-        TablePaid = 6
+        TablePaid = TableCheckPaid
     }
 }

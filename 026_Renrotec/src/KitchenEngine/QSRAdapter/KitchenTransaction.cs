@@ -385,8 +385,8 @@ namespace Renrotec.KitchenEngine.QSRAdapter
 				{
 					Status = StatusType.Open;
 					// The check is opened only when every grouped order has course number 0. Those
-					// orders send their items and are removed from kitchenItems before the loop
-					// below sends every order again.
+					// orders send their items without a course and are removed from kitchenItems;
+					// the course loop below would send them a second time.
 					if (_kitchenOrdersGroupedByCourse.All(c => c.CourseNumber == 0))
 					{
 						OpenCheck();
@@ -396,6 +396,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
 							ko.SendCheckItems();
 							kitchenItems.Remove(ko.Items);
 						}
+						return;
 					}
 				}
 				// Each course order is sent in course sort order, and its items leave

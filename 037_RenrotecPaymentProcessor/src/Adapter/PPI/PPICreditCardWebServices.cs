@@ -10,8 +10,8 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
 {
     /// <summary>
     /// Card operations through the Paymover SDK. Each payment is one gateway order, named by the
-    /// payment number and kept in RecordNo; follow-up operations (capture, adjust, void, refund) address the parent's
-    /// order. Status queries go through CreditCardTransactionQuery.
+    /// payment number and kept in RecordNo; follow-up operations (capture, adjust, void, refund)
+    /// address the parent's order. Status queries go through CreditCardTransactionQuery.
     /// </summary>
     public class PPICreditCardWebServices : ICreditCardWebServices
     {

@@ -23,7 +23,7 @@ namespace CyvoFen.Core.DTO.Printing
         DepositKey,
         EndOfDayReceipt,
         Kitchen,
-        KitchenHTML,
+        KitchenHTML = Kitchen,
         KitchenComponent,
         KitchenComponentProgress,
         KitchenStation,
