@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Linq;
 using System.Messaging;
 using System.Reflection;
@@ -15,6 +19,7 @@ using Renrotec.GuestEngine.GuestManagement;
 using Renrotec.KitchenEngine.KitchenManagement;
 using Renrotec.QSRLibrary.Data;
 using Renrotec.SDSEngine.QSRAdapter;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using AdjustmentReason = Renrotec.DAL.DTO.AdjustmentReason;
 using AdjustmentType = Renrotec.DAL.DTO.AdjustmentType;
@@ -130,6 +135,102 @@ namespace Backend.Tests
             Assert.Null(childOfVoided.SentForPrepOn);
             Assert.Equal(comboDrink.SentForPrepOn, combo.SentForPrepOn);
             Assert.NotNull(combo.SentForPrepOn);
+        }
+    }
+
+    public class FreshKdsKitchenTests : IClassFixture<StartedCache>
+    {
+        /// <summary>
+        /// FreshKDS stand-in: the integrator API's kds-orders endpoint on loopback. It keeps each
+        /// posted order with its headers and answers with the order's id and a status per device.
+        /// </summary>
+        private sealed class FreshKds : IDisposable
+        {
+            private readonly HttpListener _listener = new HttpListener();
+            public readonly BlockingCollection<Tuple<WebHeaderCollection, JObject>> Orders = new BlockingCollection<Tuple<WebHeaderCollection, JObject>>();
+            public readonly string Url;
+
+            public FreshKds()
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                Url = "http://localhost:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                _listener.Prefixes.Add(Url + "/");
+                _listener.Start();
+                _listener.BeginGetContext(Answer, null);
+            }
+
+            private void Answer(IAsyncResult result)
+            {
+                HttpListenerContext context;
+                try { context = _listener.EndGetContext(result); }
+                catch (Exception) { return; }
+                _listener.BeginGetContext(Answer, null);
+                if (context.Request.HttpMethod != "POST" || context.Request.Url.AbsolutePath.TrimEnd('/') != "/integrators/kds-orders")
+                {
+                    context.Response.StatusCode = 404;
+                    context.Response.Close();
+                    return;
+                }
+                var order = JObject.Parse(new StreamReader(context.Request.InputStream).ReadToEnd());
+                Orders.Add(Tuple.Create((WebHeaderCollection)context.Request.Headers, order));
+                var statuses = (context.Request.Headers["x-device-ids"] ?? "").Split(',').Select(d => new JObject { { "device", d }, { "status", "delivered" } });
+                var answer = System.Text.Encoding.UTF8.GetBytes(new JObject { { "orderId", order["id"] }, { "deliveryStatuses", new JArray(statuses) } }.ToString());
+                context.Response.ContentType = "application/json";
+                context.Response.OutputStream.Write(answer, 0, answer.Length);
+                context.Response.Close();
+            }
+
+            public void Dispose() => _listener.Close();
+        }
+
+        [Fact]
+        public void KitchenSend_WithTheFreshKdsKitchen_PostsTheItemsToTheLocationsDevice()
+        {
+            using (var kds = new FreshKds())
+            {
+                var systemSetting = new SystemSetting();
+                systemSetting.Subsystems.Add("Kitchen", new SubsystemSetting
+                {
+                    Name = "Kitchen",
+                    Settings = new Dictionary<string, string> { { "PresentationMode", "Standard" }, { "FreshKDS.WebServiceUrl", kds.Url }, { "FreshKDSAuthenticationToken", "T0KEN" }, { "FreshKDSLocationId", "STORE-9" } }
+                        .ToDictionary(p => p.Key, p => new Setting { Name = p.Key, Value = p.Value })
+                });
+                typeof(SystemSettings).GetMethod("SetSystemSettingForTest", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(SystemSettings.Instance, new object[] { systemSetting });
+
+                // The fries go to the cached table's location, which has a FreshKDS device.
+                Renrotec.DAL.ObjectRelationalMapper.AutoMapperFactory.CreateMaps();
+                var friesId = Guid.NewGuid();
+                var deviceId = Guid.NewGuid();
+                var config = Renrotec.DAL.Configuration.OrderEntryConfiguration.Instance;
+                var menu = (config.Menu.MenuItems ?? new Dictionary<Guid, Renrotec.DAL.DTO.MenuItems.MenuItem>()).ToDictionary(p => p.Key, p => p.Value);
+                menu[friesId] = new Renrotec.DAL.DTO.MenuItems.MenuItem { MenuItemId = friesId, Name = "Fries" };
+                config.Menu.MenuItems = menu;
+                var cached = CacheManager.Instance.CALSAVOJson.CacheData;
+                var locationId = cached.Locations.First().LocationId;
+                cached.SiteMenuItemLocationRoutes.Add(new MELVAVEL.DTOAdapter.CALSAVOModels.SiteMenuItemLocationRoutes { SiteMenuItemLocationRouteId = Guid.NewGuid(), MenuItemId = friesId, LocationId = locationId, IsActive = true });
+                cached.LocationToFreshKDSDevices.Add(new MELVAVEL.DTOAdapter.CALSAVOModels.LocationToFreshKDSDevice { LocationId = locationId, FreshKDSDeviceId = deviceId });
+                CacheManager.Instance.Refresh(CacheMemberType.PrintRouteCache, config);
+
+                var manager = new KitchenManager(Renrotec.KitchenEngine.FreshKDS.KitchenSystem.Instance,
+                    new Renrotec.KitchenEngine.Internal.KitchenSystem(Renrotec.KitchenEngine.Transaction.PresentationMode.Custom, false, false, false), CacheManager.Instance);
+                var check = new Check { CheckNumber = 123456, OrderType = Renrotec.DAL.DTO.OrderType.Takeout };
+                check.OrderItems.Add(new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = friesId, MenuItemType = MenuItemType.MenuItem, Quantity = 2 });
+                manager.Send(config, new KitchenSystemData { Check = check, Mode = Renrotec.DAL.DTO.KitchenDisplayMode.CheckNumber });
+
+                Tuple<WebHeaderCollection, JObject> posted;
+                Assert.True(kds.Orders.TryTake(out posted, TimeSpan.FromSeconds(10)));
+                Assert.Equal("T0KEN", posted.Item1["x-integration-token"]);
+                Assert.Equal("store-9", posted.Item1["x-location-id"]);
+                Assert.Equal(deviceId.ToString(), posted.Item1["x-device-ids"]);
+                Assert.Equal("3456", (string)posted.Item2["name"]);
+                Assert.Equal("ToGo", (string)posted.Item2["mode"]);
+                var item = posted.Item2["items"].Single();
+                Assert.Equal("Fries", (string)item["name"]);
+                Assert.Equal(2, (int)item["qty"]);
+            }
         }
     }
 }

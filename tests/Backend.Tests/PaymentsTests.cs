@@ -202,13 +202,6 @@ namespace Backend.Tests
             public IPaymentDevice GetPaymentDeviceById(Guid? paymentDeviceId) => null;
         }
 
-        private sealed class CountingTransactions : ITransactionManager
-        {
-            private int _last = 1000;
-            public int GenerateTransactionNumber() => ++_last;
-            public int DeleteTransactions(int daysBack) => 0;
-        }
-
         /// <summary>
         /// The business date the server keeps (in Redis, when 070 runs).
         /// </summary>
@@ -248,12 +241,13 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task CardManagerAuthorizesCapturesWithTipRefundsPartAndVoidsThroughPaymoverWhileADeclinedCardIsRefused()
+        public async Task CardManagerAuthorizesCapturesAdjustsForTipRefundsPartAndVoidsThroughPaymoverWhileADeclinedCardIsRefused()
         {
             var token = "ppi-" + Guid.NewGuid().ToString("N");
             PaymentSettings("CreditCardProcessorEngine", "PPI", "PPI.AccountToken", token);
             using (var paymover = new PaymoverPing())
             {
+                CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
                 var sessions = SessionWithCheck(out var session, out var check);
                 var ppi = new PPICreditCardWebServices(token, paymover.Url);
                 var manager = new CreditCardManager(new CreditCardWebServiceProxy(ppi, PaymentControllerFactory.GetOfflineCreditCardWebServices()),
@@ -262,8 +256,13 @@ namespace Backend.Tests
                 var auth = OnCheck(SwipedCard(20m, 0m, "4111111111111111"), session, check);
                 Assert.True((await manager.AuthorizePaymentAsync(auth)).Succeeded);
 
-                var capture = OnCheck(new Payment { Amount = 20m, TipAmount = 3m, ReferenceCode = auth.ReferenceCode }, session, check, auth);
+                var capture = OnCheck(new Payment { Amount = 20m, ReferenceCode = auth.ReferenceCode }, session, check, auth);
                 Assert.True((await manager.CapturePaymentAsync(capture)).Succeeded);
+
+                var tip = OnCheck(new Payment { TipAmount = 3m }, session, check, capture);
+                var adjusted = await manager.AdjustPaymentAsync(session.SessionId, session.DeviceId, tip);
+                Assert.True(adjusted.Succeeded);
+                Assert.Equal(23m, adjusted.ApprovedAmount);
                 Assert.Equal(23m, ppi.QuerySaleStatus(VoidOf(capture)).Amount);
 
                 var partRefund = OnCheck(new Payment { Amount = -5m }, session, check, capture);
@@ -308,7 +307,7 @@ namespace Backend.Tests
                 configuration.SystemSettings.Payment.OpenEdgeWebServiceUrl = paymover.Url;
                 try
                 {
-                    var manager = new GiftCardManager(new GiftCardControllerFactory(configuration), new CountingTransactions(), sessions);
+                    var manager = new GiftCardManager(new GiftCardControllerFactory(configuration), new TransactionManager(), sessions);
                     const string number = "6006491234567890";
 
                     var activated = await manager.ActivateAsync(configuration, session.DeviceId, new Payment { PaymentId = Guid.NewGuid(), DeviceId = session.DeviceId },

@@ -97,7 +97,8 @@ namespace Backend.Tests
         {
             File.Delete("TorveTecStorageTests.sdf");
 
-            App.Initialize();
+            // App.Initialize's other half, the agent's Mapper.Initialize, runs once for all tests (TestHost).
+            TorveTec.Infrastructure.Storage.Schema.Manager.ValidateAndUpdateDatabase();
 
             var stored = StoreNotification(DateTime.UtcNow, (PublishNotificationTypes.Menu, DataTypes.JSON));
             Assert.Equal((int)PayloadStatus.Ready, StoredPayload(stored.NotificationPayloads.Single().PayloadId).Status);

@@ -82,7 +82,7 @@ namespace Backend.Tests
     }
 
     /// <summary>
-    /// 070 itself, started as the README starts it (mono-service) from the test's bin folder, with its
+    /// 070 itself, started as the README starts it (mono-service) from a copy of the test's bin folder, with its
     /// App.config moved to free ports and a fresh data folder; stopped at the end.
     /// </summary>
     public class RunningWebServices : IDisposable
@@ -94,14 +94,15 @@ namespace Backend.Tests
         {
             var bin = AppDomain.CurrentDomain.BaseDirectory;
             Directory.CreateDirectory(_dir);
-            File.Copy(Path.Combine(bin, "RenrotecWebServices.exe"), Path.Combine(_dir, "RenrotecWebServices.exe"));
+            // All of the bin, so that nothing the program keeps next to its assemblies is shared with the tests.
+            foreach (var file in Directory.GetFiles(bin))
+                File.Copy(file, Path.Combine(_dir, Path.GetFileName(file)));
             File.WriteAllText(Path.Combine(_dir, "RenrotecWebServices.exe.config"), File.ReadAllText(Path.Combine(bin, "RenrotecWebServices.exe.config"))
                 .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\"")
-                // Its Backend.dll loads from the test bin, where the data folders would default to.
+                // One folder for both, as on Windows, where .\sessions and Sessions are the same folder.
                 .Replace("<appSettings>", "<appSettings><add key=\"DataCacheDirectory\" value=\"" + Path.Combine(_dir, "Sessions") + "\" /><add key=\"SessionsFolder\" value=\"" + Path.Combine(_dir, "Sessions") + "\" />"));
             // The service keeps no handle on the test host's output (vstest would wait for it).
             var start = new ProcessStartInfo("sh", "-c \"mono-service -l:" + Path.Combine(_dir, "lock") + " -d:" + _dir + " RenrotecWebServices.exe >/dev/null 2>&1 </dev/null\"") { UseShellExecute = false, WorkingDirectory = _dir };
-            start.EnvironmentVariables["MONO_PATH"] = bin;
             Process.Start(start).WaitForExit();
             for (var i = 0; i < 120 && Post("DeviceService", "IsKnownDevice", "{\"deviceId\":\"" + Guid.NewGuid() + "\"}").Status != 200; i++)
                 Thread.Sleep(1000);
