@@ -8,6 +8,6 @@ namespace Renrotec.MemberManagement
         /// <summary>
         /// Takes the remote service's header type directly instead of separate context values.
         /// </summary>
-        CardBalances GetGiftCardBalances(TransactionService3.HeaderInfo headerInfo, string cardNumber);
+        CardBalances GetGiftCardBalances(PaymentProcessor.DataServiceTransaction.HeaderInfo headerInfo, string cardNumber);
     }
 }

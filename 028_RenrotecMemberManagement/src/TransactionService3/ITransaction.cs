@@ -1,5 +1,6 @@
 namespace Renrotec.MemberManagement.TransactionService3 {
     using System;
+    using Renrotec.PaymentProcessor.DataServiceTransaction;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
