@@ -58,7 +58,7 @@ namespace Renrotec.CacheManagement
         }
 
         public string receiptLogoPath = string.Empty;
-        private const string BLANK_PNG = @"Templates\blank.png";
+        private static readonly string BLANK_PNG = Path.Combine("Templates", "blank.png");
 
         /// <summary>
         /// Returns the receipt logo path, or a blank image when no logo is found

@@ -181,6 +181,8 @@ namespace Renrotec.ConfigurationManagement
                 PrinterId = row.PrinterId,
                 EnableDrawerAssignment = row.EnableDrawerAssignment,
                 Scale = scale,
+                DeviceConfiguration = AutoMapper.Mapper.Map<Renrotec.DAL.DeviceConfiguration, Renrotec.DAL.DTO.Configuration.DeviceConfiguration>(CacheData.DeviceConfigurations.GetAllItems().FirstOrDefault(c => c.DeviceConfigurationId == row.DeviceConfigurationId)),
+                ApplicationConfiguration = AutoMapper.Mapper.Map<Renrotec.DAL.ApplicationConfiguration, Renrotec.DAL.DTO.Configuration.ApplicationConfiguration>(CacheData.ApplicationConfigurations.GetAllItems().FirstOrDefault(c => c.ApplicationConfigurationId == row.ApplicationConfigurationId)),
                 JukeboxConfiguration = GetJukeboxConfiguration(),
                 CustomerDisplayDeviceIds = GetCustomerDisplayDeviceIds(deviceId)
             };

@@ -30,7 +30,8 @@ namespace Renrotec.DAL
                                           select ((DisplayNameAttribute)attr).Name
                         select new { value, name, displayName = displayName.Any() ? displayName.Last() : name };
 
-            foreach (var pair in pairs)
+            // An alias (a second name for a value) keeps the first name's display name.
+            foreach (var pair in pairs.Where(p => !items.ContainsKey(p.value)))
             {
                 items.Add(pair.value, pair.displayName);
             }

@@ -37,6 +37,7 @@ namespace Renrotec.PrintEngine.HTMLReport
                 case ReceiptType.GuestReceipt:
                 case ReceiptType.GuestCheck:
                 case ReceiptType.Check:
+                case ReceiptType.CheckOut:
                     pass = new GuestReceipt(printDocument);
                     break;
                 case ReceiptType.GuestSignableCCChit:

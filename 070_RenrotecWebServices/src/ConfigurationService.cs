@@ -568,6 +568,7 @@ namespace Renrotec.WebServices
             Log.DebugFormat("RegisterDevice with MAC Address{0}", macAddress);
 
             var info = _configurationManager.RegisterDevice(macAddress);
+            RegisterWithSessionManager(info);
 
             return info;
         }
@@ -585,6 +586,7 @@ namespace Renrotec.WebServices
                                                                                CommonResource.faultreason_InvalidDevice);
             }
 
+            RegisterWithSessionManager(info);
             this.LogDiagnostics(info.DeviceId, diagnostics);
 
             return info;
@@ -596,6 +598,7 @@ namespace Renrotec.WebServices
 
             var info = _configurationManager.RegisterDevice(registrationId);
 
+            RegisterWithSessionManager(info);
             this.LogDiagnostics(info.DeviceId, diagnostics);
 
             return info;
@@ -607,6 +610,7 @@ namespace Renrotec.WebServices
 
             var info = _configurationManager.RegisterNewDevice(registrationId, deviceCode);
 
+            RegisterWithSessionManager(info);
             this.LogDiagnostics(info.DeviceId, diagnostics);
 
             return info;
@@ -616,6 +620,18 @@ namespace Renrotec.WebServices
         {
             Log.DebugFormat("UpdatePaymentDeviceSN deviceId={0}, paymentDeviceSN={1}", deviceId, paymentDeviceSN);
             this.LogDiagnostics(deviceId, new DeviceDiagnostics() { DeviceId = deviceId, PaymentDeviceSN = paymentDeviceSN });
+        }
+
+        /// <summary>
+        /// A device that registered online is a valid device of the session manager from then on, at the address it called from.
+        /// </summary>
+        private void RegisterWithSessionManager(RegistrationInfo info)
+        {
+            if (info.Status == RegistrationInfo.RegistrationStatus.Online)
+            {
+                IPAddress address;
+                _sessionManager.RegisterDevice(info.DeviceId, IPAddress.TryParse(Network.GetRemoteIpAddress(OperationContext.Current), out address) ? address : IPAddress.Loopback);
+            }
         }
 
         private void LogDiagnostics(Guid deviceId, DeviceDiagnostics diagnostics)

@@ -297,7 +297,7 @@ namespace Renrotec.WebServices
 
             if (result.PaymentInfo.CardDetails != null)
             {
-                response.CardExpirationDisplay = (result.PaymentInfo.CardDetails.Expiration.Trim() ?? "") != ""
+                response.CardExpirationDisplay = (result.PaymentInfo.CardDetails.Expiration?.Trim() ?? "") != ""
                      ? result.PaymentInfo.CardDetails.Expiration.Trim()
                      : result.PaymentInfo.CardDetails.ExpirationYear.Trim() + result.PaymentInfo.CardDetails.ExpirationMonth.Trim();
                 response.CardNameDisplay = result.PaymentInfo.CardDetails.FirstName + " " + result.PaymentInfo.CardDetails.LastName;

@@ -505,7 +505,7 @@ namespace Renrotec.WebServices
                     // A card or gift card payment on a return check is a refund. It returns
                     // straight from inside the lock and skips the overpay and balance checks, the
                     // drawer assignment and reward accrual.
-                    if ((paid.PaymentType == PaymentType.SaleCreditCardPayment || paid.PaymentType == PaymentType.GiftCard)
+                    if ((paid.PaymentType == PaymentType.CreditCard || paid.PaymentType == PaymentType.GiftCard)
                         && check.TransactionType == CheckTransactionType.Return)
                     {
                         await RefundCreditOrGiftPaymentWrapper(paid, response);
@@ -565,7 +565,7 @@ namespace Renrotec.WebServices
                             case PaymentType.Cash:
                                 ProcessCashPayment(paid, check, response);
                                 break;
-                            case PaymentType.SaleCreditCardPayment:
+                            case PaymentType.CreditCard:
                                 await ProcessCreditCardSalesAsync(paid, response);
                                 break;
                             case PaymentType.GiftCard:

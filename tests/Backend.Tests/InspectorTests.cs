@@ -1,111 +1,129 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.ServiceModel;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DataExporter.TimeClockService;
+using Newtonsoft.Json.Linq;
 using Renrotec.DAL.DTO.OrderItems;
-using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.TimeClock;
+using Renrotec.ManagementInspector;
+using Renrotec.ManagementInspector.Panels;
 using Renrotec.WinApi.Clients;
-using Renrotec.WinApi.Objects;
 using Xunit;
 
 namespace Backend.Tests
 {
+    /// <summary>
+    /// 027's window on the running program: a time card and a check made through 070's own services, shown in the
+    /// window's panels as its user loads them (under an X display: DISPLAY, else an Xvfb of the test's own).
+    /// </summary>
+    [Collection("RunningProgram")]
     public class InspectorTests
     {
-        /// <summary>The two operations of 070's TimeClockService that the inspector reads time cards with.</summary>
-        [ServiceContract(Name = "ITimeClockService", Namespace = "http://tempuri.org/")]
-        public interface ITimeClockServer
+        private static readonly Lazy<string> Display = new Lazy<string>(() =>
         {
-            [OperationContract]
-            DateTime GetCurrentPayPeriodEndDateTime();
+            if (Environment.GetEnvironmentVariable("DISPLAY") == null)
+            {
+                // Stopped by its shell once this test process has gone (X stays open in the process till its end).
+                var xvfb = Process.Start(new ProcessStartInfo("sh", "-c 'exec 2>/dev/null; Xvfb -displayfd 1 -nolisten tcp & while kill -0 " + Process.GetCurrentProcess().Id + "; do sleep 1; done; kill $!'") { UseShellExecute = false, RedirectStandardOutput = true });
+                Environment.SetEnvironmentVariable("DISPLAY", ":" + xvfb.StandardOutput.ReadLine());
+            }
+            return Environment.GetEnvironmentVariable("DISPLAY");
+        });
 
-            [OperationContract]
-            Dictionary<Guid, TimeCard> GetTimeCardsByPeriodEndDateTime(DateTime periodEndDateTime, bool includeDeleted);
+        private readonly RunningWebServices _program;
+        private readonly Guid _host = ConfiguredSite.InspectorUserId;
+        private readonly Guid _stand = ConfiguredSite.InspectorDeviceId;
+
+        public InspectorTests(RunningWebServices program)
+        {
+            _program = program;
+            _program.Post("ConfigurationService", "RegisterDeviceById2", "{\"registrationId\":\"" + ConfiguredSite.InspectorRegistrationId + "\"}");
         }
 
-        /// <summary>The operation of 070's OrderService that the inspector reads a check with.</summary>
-        [ServiceContract(Name = "IOrderService", Namespace = "http://tempuri.org/")]
-        public interface IOrderServer
+        private EndpointAddress Address(string service) => new EndpointAddress(_program.BaseAddress + service);
+
+        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        /// <summary>027's window, connected to the running program as its user connects it, used on a UI thread of its own.</summary>
+        private T InWindow<T>(Func<Main, T> use)
         {
-            [OperationContract]
-            Check GetCheck(int transactionId, DateTime businessDate);
-        }
-
-        [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-        private class Server : ITimeClockServer, IOrderServer
-        {
-            public static readonly DateTime PeriodEnd = new DateTime(2026, 3, 8);
-            public readonly TimeCard Card = new TimeCard { UserId = Guid.NewGuid(), UserName = "Bea" };
-            public readonly Check Check = new Check { CheckId = Guid.NewGuid() };
-
-            public DateTime GetCurrentPayPeriodEndDateTime()
+            Assert.NotNull(Display.Value);
+            var result = default(T);
+            Exception error = null;
+            var ui = new Thread(() =>
             {
-                return PeriodEnd;
-            }
-
-            public Dictionary<Guid, TimeCard> GetTimeCardsByPeriodEndDateTime(DateTime periodEndDateTime, bool includeDeleted)
-            {
-                return periodEndDateTime == PeriodEnd && !includeDeleted ? new Dictionary<Guid, TimeCard> { { Card.UserId, Card } } : null;
-            }
-
-            public Check GetCheck(int transactionId, DateTime businessDate)
-            {
-                return transactionId == 12 && businessDate == PeriodEnd ? Check : null;
-            }
-
-            /// <summary>Serves both contracts at 070's paths under http://localhost:8087.</summary>
-            public ServiceHost Open()
-            {
-                var host = new ServiceHost(this);
-                host.AddServiceEndpoint(typeof(ITimeClockServer), new BasicHttpBinding(), "http://localhost:8087/TimeClockService");
-                host.AddServiceEndpoint(typeof(IOrderServer), new BasicHttpBinding(), "http://localhost:8087/OrderService");
-                // Mono's ServiceHost.Open leaves a TransactionScope current on the opening thread.
-                var opener = new System.Threading.Thread(host.Open);
-                opener.Start();
-                opener.Join();
-                return host;
-            }
-        }
-
-        [Fact]
-        public void TimeClockClient_ReadsTheCurrentPayPeriodsTimeCardsFromTheServer()
-        {
-            var server = new Server();
-            var host = server.Open();
-            try
-            {
-                var client = new TimeClockClient { Server = new RenrotecServer { Url = "http://localhost:8087/" } };
-                client.Connect();
-
-                var card = Assert.Single(client.GetAllTimeCards());
-
-                Assert.Equal((server.Card.UserId, "Bea"), (card.UserId, card.UserName));
-            }
-            finally
-            {
-                host.Close();
-            }
+                try
+                {
+                    using (var main = new Main())
+                    {
+                        main.Show();
+                        Field<TextBox>(main, "txtServerUrl").Text = _program.BaseAddress;
+                        Field<Button>(main, "btnConnect").PerformClick();
+                        result = use(main);
+                    }
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(60000), "the window is stuck (a message box?)");
+            if (error != null)
+                throw error;
+            return result;
         }
 
         [Fact]
-        public void OrderClient_ReadsTheItemsOfACheckByNumberAndBusinessDate()
+        public void TimeCardPanel_ListsTheCurrentPayPeriodsTimeCardOfAUserWhoClockedIn()
         {
-            var server = new Server();
-            server.Check.Add(new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = Guid.NewGuid(), Price = 9.5m, Quantity = 1 });
-            var host = server.Open();
-            try
-            {
-                var check = new OrderClient { Server = new RenrotecServer { Url = "http://localhost:8087" } }.GetCheck(12, Server.PeriodEnd);
+            // As a till clocks its user in: 001's client of TimeClockService, off the test's thread (Mono's client leaves a transaction on it).
+            var punch = Task.Run(() => new TimeClockServiceClient(new BasicHttpBinding(), Address("TimeClockService")).ClockIn(_host, ConfiguredSite.InspectorJobId, _host, _stand, 0)).Result;
 
-                Assert.Equal(server.Check.OrderItems.Single().OrderItemId, check.OrderItems.Single().OrderItemId);
-            }
-            finally
+            var rows = InWindow(main =>
             {
-                host.Close();
-            }
+                var panel = Field<TimeCardExplorer>(main, "timeCardExplorer");
+                Field<Button>(panel, "btnAllTimeCards").PerformClick();
+                return panel.GridData.ToList();
+            });
+
+            var row = Assert.Single(rows, r => r.Name == "ina");
+            Assert.True(row.ClockedIn);
+            Assert.Equal(punch.PunchId, Assert.Single(((TimeCard)row.Tag).ActivePunches).PunchId);
+        }
+
+        [Fact]
+        public void OrderItemPanel_ShowsTheItemsOfACheckFoundByNumberAndBusinessDate()
+        {
+            var seated = _program.Post("LocationService", "SeatTable", "{\"sessionId\":\"" + Guid.Empty + "\",\"deviceId\":\"" + _stand + "\",\"locationId\":\"" + ConfiguredSite.PatioTableId + "\",\"numberInParty\":2,\"userId\":\"" + _host + "\"}").Body;
+            var ids = "\"sessionId\":\"" + Regex.Match(seated, "[0-9a-f-]{36}").Value + "\",\"deviceId\":\"" + _stand + "\"";
+            var checkId = Guid.NewGuid();
+            var burgerId = Guid.NewGuid();
+            Assert.Equal((200, "true"), _program.Post("OrderService", "CreateCheck", "{" + ids + ",\"checkId\":\"" + checkId + "\"}"));
+            _program.Post("OrderService", "AddItems", "{" + ids + ",\"addItems\":[{\"OrderItemId\":\"" + burgerId + "\",\"MenuItemId\":\"" + ConfiguredSite.BurgerId + "\",\"DisplayName\":\"Burger\",\"Price\":8.00}]}");
+            _program.Post("OrderService", "AddItemsToCheckAndSubmit", "{" + ids + ",\"checkId\":\"" + checkId + "\",\"purchasedItemIds\":[\"" + burgerId + "\"],\"userId\":\"" + _host + "\",\"submitToKitchen\":false}");
+            var check = JArray.Parse(_program.Post("OrderService", "GetOpenChecks", "{}").Body).Single(c => (Guid)c["CheckId"] == checkId);
+
+            var shown = InWindow(main =>
+            {
+                Field<TabControl>(main, "tabs").SelectedIndex = 1;
+                Field<NumericUpDown>(main, "numCheckNumber").Value = (int)check["CheckNumber"];
+                Field<DateTimePicker>(main, "dtBusinessDate").Value = (DateTime)check["BusinessDate"];
+                Field<Button>(main, "btnLoadCheck").PerformClick();
+                return Field<TreeView>(Field<OrderItemDetailv2>(main, "orderItemDetail"), "tvOrderItems").Nodes.Cast<TreeNode>().Select(n => n.Tag).ToList();
+            });
+
+            Assert.Equal(burgerId, ((OrderItem)Assert.Single(shown)).OrderItemId);
         }
 
         [Fact]

@@ -73,7 +73,7 @@ namespace Backend.Tests
         /// they go and given back by a void of the redemption's reference.
         /// </summary>
         [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-        private class CloudMembership : IMembership
+        internal class CloudMembership : IMembership
         {
             public readonly List<Tuple<Member, string, int>> Members = new List<Tuple<Member, string, int>>();
 

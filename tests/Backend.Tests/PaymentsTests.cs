@@ -435,7 +435,7 @@ namespace Backend.Tests
         /// last name (N) with the matching guests of its list, or with failure 101 when none match.
         /// A guest is { account, first name, last name, cabin, cabin card }.
         /// </summary>
-        private sealed class FidelioInterface : IDisposable
+        internal sealed class FidelioInterface : IDisposable
         {
             private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
 

@@ -85,6 +85,9 @@ namespace Backend.Tests
     /// 070 itself, started as the README starts it (mono-service) from a copy of the test's bin folder, with its
     /// App.config moved to free ports and a fresh data folder; stopped at the end.
     /// </summary>
+    [CollectionDefinition("RunningProgram")]
+    public class RunningProgram : ICollectionFixture<RunningWebServices> { }
+
     public class RunningWebServices : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "webservices-" + Guid.NewGuid().ToString("N"));
@@ -97,10 +100,14 @@ namespace Backend.Tests
             // All of the bin, so that nothing the program keeps next to its assemblies is shared with the tests.
             foreach (var file in Directory.GetFiles(bin))
                 File.Copy(file, Path.Combine(_dir, Path.GetFileName(file)));
+            // and the printing templates (the receipt's blank logo), which sit in Templates next to the assemblies.
+            foreach (var file in Directory.GetFiles(Path.Combine(bin, "Templates")))
+                File.Copy(file, Path.Combine(Directory.CreateDirectory(Path.Combine(_dir, "Templates")).FullName, Path.GetFileName(file)));
             File.WriteAllText(Path.Combine(_dir, "RenrotecWebServices.exe.config"), File.ReadAllText(Path.Combine(bin, "RenrotecWebServices.exe.config"))
                 .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\"")
                 // One folder for both, as on Windows, where .\sessions and Sessions are the same folder.
                 .Replace("<appSettings>", "<appSettings><add key=\"DataCacheDirectory\" value=\"" + Path.Combine(_dir, "Sessions") + "\" /><add key=\"SessionsFolder\" value=\"" + Path.Combine(_dir, "Sessions") + "\" />"));
+            ConfiguredSite.Prepare(_dir);
             // The service keeps no handle on the test host's output (vstest would wait for it).
             var start = new ProcessStartInfo("sh", "-c \"mono-service -l:" + Path.Combine(_dir, "lock") + " -d:" + _dir + " RenrotecWebServices.exe >/dev/null 2>&1 </dev/null\"") { UseShellExecute = false, WorkingDirectory = _dir };
             Process.Start(start).WaitForExit();
@@ -108,12 +115,15 @@ namespace Backend.Tests
                 Thread.Sleep(1000);
         }
 
+        /// <summary>The program's base address, e.g. http://localhost:port/, where each service sits at /Name (SOAP) and /Name/json.</summary>
+        public string BaseAddress => "http://localhost:" + _port + "/";
+
         public (int Status, string Body) Post(string service, string operation, string json)
         {
-            var request = WebRequest.Create("http://localhost:" + _port + "/" + service + "/json/" + operation);
+            var request = WebRequest.Create(BaseAddress + service + "/json/" + operation);
             request.Method = "POST";
             request.ContentType = "application/json";
-            request.Timeout = 30000;
+            request.Timeout = 100000; // a busy machine's first calls after the start can be slow
             try
             {
                 using (var writer = new StreamWriter(request.GetRequestStream()))
@@ -157,9 +167,10 @@ namespace Backend.Tests
 
     /// <summary>
     /// Each hosted service called through its JSON endpoint on the running program, so the service is
-    /// the one its host builds (from 070's Unity container) on a fresh, empty configuration.
+    /// the one its host builds (from 070's Unity container) on the configured site.
     /// </summary>
-    public class WebServicesHostTests : IClassFixture<RunningWebServices>
+    [Collection("RunningProgram")]
+    public class WebServicesHostTests
     {
         private const string SiteServerId = "6f1c2a9e-4d3b-4f7a-9c1e-2b8d5a7e0c11";
         private readonly RunningWebServices _program;
@@ -221,6 +232,18 @@ namespace Backend.Tests
         public void AdminService_RefusesAnUnknownDevice()
         {
             Assert.Equal(500, _program.Post("AdminService", "GetJobs", "{\"deviceId\":\"" + Guid.NewGuid() + "\"}").Status);
+        }
+
+        [Fact]
+        public void AdminService_ListsTheTimeClockUsersWithTheirJobs_ToARegisteredTill()
+        {
+            _program.Post("ConfigurationService", "RegisterDeviceById2?registrationId=" + ConfiguredSite.TillRegistrationId, "{\"diagnostics\":null}");
+
+            var (status, body) = _program.Post("AdminService", "GetTimeClockUsers?deviceId=" + ConfiguredSite.TillId, "{}");
+
+            Assert.Equal(200, status);
+            Assert.Contains("\"FullName\":\"Sam Server\",\"Jobs\":[{", body);
+            Assert.Contains("\"JobId\":\"" + ConfiguredSite.ServerJobId + "\"", body);
         }
     }
 }

@@ -5,6 +5,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
+using System.Threading.Tasks;
 using Renrotec.Common.WCF;
 using Unity;
 using log4net;
@@ -63,10 +64,20 @@ namespace Renrotec.WebServices.WCF
 
             public void AddBindingParameters(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase, Collection<ServiceEndpoint> endpoints, BindingParameterCollection bindingParameters)
             {
+                // Mono's WCF takes a Task-returning operation for a synchronous one that returns the
+                // Task: the reply carries the task's result, so it is described as that.
+                foreach (var endpoint in endpoints)
+                    foreach (var operation in endpoint.Contract.Operations)
+                    {
+                        var returnValue = operation.Messages.Count > 1 ? operation.Messages[1].Body.ReturnValue : null;
+                        if (returnValue != null && typeof(Task).IsAssignableFrom(returnValue.Type))
+                            returnValue.Type = returnValue.Type.IsGenericType ? returnValue.Type.GetGenericArguments()[0] : typeof(void);
+                    }
             }
 
             public void ApplyDispatchBehavior(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
             {
+                WrappedJsonRequestFormatter.AddTo(serviceDescription);
                 foreach (ChannelDispatcherBase dispatcherBase in serviceHostBase.ChannelDispatchers)
                 {
                     var dispatcher = dispatcherBase as ChannelDispatcher;
@@ -76,10 +87,46 @@ namespace Renrotec.WebServices.WCF
                     foreach (EndpointDispatcher endpoint in dispatcher.Endpoints)
                     {
                         if (!endpoint.IsSystemEndpoint)
+                        {
                             endpoint.DispatchRuntime.InstanceProvider = new UnityInstanceProvider(_container, _serviceType ?? serviceDescription.ServiceType);
+                            foreach (var operation in endpoint.DispatchRuntime.Operations)
+                                operation.Invoker = new TaskResultInvoker(operation.Invoker);
+                        }
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Waits for the task a Task-returning operation gives back and answers its result (Mono
+        /// dispatches such operations synchronously).
+        /// </summary>
+        private class TaskResultInvoker : IOperationInvoker
+        {
+            private readonly IOperationInvoker _invoker;
+
+            public TaskResultInvoker(IOperationInvoker invoker)
+            {
+                _invoker = invoker;
+            }
+
+            public bool IsSynchronous => _invoker.IsSynchronous;
+
+            public object[] AllocateInputs() => _invoker.AllocateInputs();
+
+            public object Invoke(object instance, object[] inputs, out object[] outputs)
+            {
+                var result = _invoker.Invoke(instance, inputs, out outputs);
+                var task = result as Task;
+                if (task == null)
+                    return result;
+                task.GetAwaiter().GetResult();
+                return task.GetType().IsGenericType ? task.GetType().GetProperty("Result").GetValue(task) : null;
+            }
+
+            public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state) => _invoker.InvokeBegin(instance, inputs, callback, state);
+
+            public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result) => _invoker.InvokeEnd(instance, out outputs, result);
         }
 
         private class UnityInstanceProvider : IInstanceProvider

@@ -28,6 +28,7 @@ namespace Renrotec.DAL.DTO.Configuration
             {
                 return IsPaidBreak ? BreakType.PaidBreak : BreakType.UnPaidBreak;
             }
+            private set { }
         }
     }
 }

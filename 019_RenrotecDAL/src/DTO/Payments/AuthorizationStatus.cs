@@ -22,7 +22,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Pending = 3,
         [EnumMember]
-        Completed = 4,
+        Completed = Approved,
         [EnumMember]
         Authorized = 5,
         [EnumMember]

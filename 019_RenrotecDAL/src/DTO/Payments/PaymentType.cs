@@ -41,7 +41,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Unknown = 255,
         [EnumMember]
-        Credit = 7,
+        Credit = CreditCard,
         [EnumMember]
         Deposit = 8,
         [EnumMember]

@@ -25,15 +25,15 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Authorize = PreAuthorization,
         [EnumMember]
-        CashPayment = 7,
+        CashPayment = Purchase,
         [EnumMember]
-        CreditCard = 8,
+        CreditCard = Purchase,
         [EnumMember]
         Sale = Purchase,
         [EnumMember]
         Return = 10,
         [EnumMember]
-        Capture = 11,
+        Capture = Purchase,
         [EnumMember]
         AddedTip = 12,
         [EnumMember]
