@@ -54,7 +54,7 @@ namespace Backend.Tests
             var check = new OpenedCheck { Session = Guid.Parse(Regex.Match(attached, "[0-9a-f-]{36}").Value), Check = Guid.NewGuid() };
             Assert.Equal("true", Post("OrderService", "CreateCheck", Json("sessionId", check.Session, "deviceId", counter, "checkId", check.Check, "userId", ConfiguredSite.ServerUserId)));
             var item = Guid.NewGuid();
-            Post("OrderService", "AddItems", "{\"sessionId\":\"" + check.Session + "\",\"deviceId\":\"" + counter + "\",\"addItems\":[{\"OrderItemId\":\"" + item + "\",\"MenuItemId\":\"" + ConfiguredSite.BurgerId + "\",\"DisplayName\":\"Burger\",\"Price\":8.00,\"Quantity\":2}]}");
+            Post("OrderService", "AddItems", "{\"sessionId\":\"" + check.Session + "\",\"deviceId\":\"" + counter + "\",\"addItems\":[{\"OrderItemId\":\"" + item + "\",\"MenuItemId\":\"" + ConfiguredSite.BurgerId + "\",\"DisplayName\":\"Burger\",\"MenuItemType\":" + (int)Renrotec.DAL.DTO.MenuItemType.Standard + ",\"Price\":8.00,\"Quantity\":2}]}");
             Post("OrderService", "AddItemsToCheckAndSubmit2", "{\"sessionId\":\"" + check.Session + "\",\"deviceId\":\"" + counter + "\",\"checkId\":\"" + check.Check + "\",\"purchasedItemIds\":[\"" + item + "\"],\"type\":1,\"priority\":0,\"guestName\":\"Ann\",\"userId\":\"" + ConfiguredSite.ServerUserId + "\",\"submitToKitchen\":false}");
             return check;
         }
@@ -82,7 +82,7 @@ namespace Backend.Tests
         {
             var check = OpenCheckWithTwoBurgers();
 
-            Assert.Equal("16.00", Post("OrderService", "GetCheckBalanceDue", Json("sessionId", check.Session, "checkId", check.Check)));
+            Assert.Equal("17.60", Post("OrderService", "GetCheckBalanceDue", Json("sessionId", check.Session, "checkId", check.Check)));
             var checks = Post("PaymentService", "RequestChecks", Json("sessionId", check.Session, "deviceId", ConfiguredSite.CounterId));
             Assert.Contains("\"CheckId\":\"" + check.Check + "\"", checks);
             Assert.Contains("\"DisplayName\":\"Burger\"", checks);
@@ -93,16 +93,16 @@ namespace Backend.Tests
         {
             var check = OpenCheckWithTwoBurgers();
 
-            var paid = PayByCard(check, "4111111111111111", 16.00m);
+            var paid = PayByCard(check, "4111111111111111", 17.60m);
 
-            Assert.Contains("\"ApprovedAmount\":16.00", paid);
+            Assert.Contains("\"ApprovedAmount\":17.60", paid);
             Assert.Contains("\"CardNumberDisplay\":\"************1111\"", paid);
             Assert.Contains("\"Succeeded\":true", paid);
 
             var shown = PrintedOnTheCounter(() => Assert.Equal("{\"RequestPrintedOrderReceiptResult\":true}", Post("PaymentService", "RequestPrintedOrderReceipt", Json("sessionId", check.Session, "deviceId", ConfiguredSite.CounterId, "checkId", check.Check,
-                "includeSuspenseItems", false, "includeBalanceDue", true, "includePaymentAmount", true, "paymentAmount", 16.00m, "languageId", Guid.Empty))));
+                "includeSuspenseItems", false, "includeBalanceDue", true, "includePaymentAmount", true, "paymentAmount", 17.60m, "languageId", Guid.Empty))));
             Assert.Contains("Burger", shown);
-            Assert.Contains("16.00", shown);
+            Assert.Contains("17.60", shown);
 
             // Paid in full, the check closes with its session.
             Assert.Equal("0.00", Post("OrderService", "GetCheckBalanceDue", Json("sessionId", check.Session, "checkId", check.Check)));

@@ -126,13 +126,11 @@ namespace Renrotec.Common.Session
         }
 
         /// <summary>
-        /// Readies an item leaving the suspense list for the check it joins: the tax calcs made
-        /// while it was in suspense are dropped (the check recalculates them) and its adjustments
-        /// are moved to that check.
+        /// Readies an item leaving the suspense list for the check it joins: its adjustments are
+        /// moved to that check (its taxes stay: the check only recalculates the taxes its items carry).
         /// </summary>
         public static void PrepSuspenseOrderItemAdjustments(this OrderItem orderItem, Guid checkId)
         {
-            orderItem.Taxes?.Clear();
             if (orderItem.OrderItemAdjustments == null)
                 return;
             foreach (var adjustment in orderItem.OrderItemAdjustments)
