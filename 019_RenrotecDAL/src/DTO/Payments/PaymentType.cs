@@ -61,8 +61,6 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Pre_Authorization = 16,
         [EnumMember]
-        SaleCreditCardPayment = 17,
-        [EnumMember]
         CashEquivelent = 18
     }
 }
