@@ -1,6 +1,5 @@
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Configuration
 {
-    using UserRole = global::TorveTec.Domain.DTO.Integration.MELVAVEL.Configuration.UserRole;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;

@@ -114,7 +114,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache
             PromoItems = new PromoItems();
             MenuItemCategories = new MenuItemCategories();
             MenuItemCategoryTags = new MenuItemCategoryTags();
-            MenuItems = new MenuItems();
+            MenuItems = new Composite.MenuItems();
             Courses = new Courses();
             Components = new Components();
             ComponentCategories = new ComponentCategories();

@@ -1,0 +1,20 @@
+namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Configuration
+{
+    using System;
+
+    /// <summary>
+    /// Event that shows a promotion; EnumValue is the number the terminals switch on.
+    /// </summary>
+    public class PromoDisplayEventType
+    {
+        public Guid PromoDisplayEventTypeId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public string EnumName { get; set; }
+
+        public int EnumValue { get; set; }
+    }
+}
