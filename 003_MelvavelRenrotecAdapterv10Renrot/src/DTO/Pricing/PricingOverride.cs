@@ -19,6 +19,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Pricing
         public double? PercentAdjustment { get; set; }
         public double? DollarAmountAdjustment { get; set; }
         public double? FixedPrice { get; set; }
+        public bool IsActive { get; set; }
 
          public virtual ICollection<PricingOverrideJunction> PricingOverrideJunctions { get; set; }
 

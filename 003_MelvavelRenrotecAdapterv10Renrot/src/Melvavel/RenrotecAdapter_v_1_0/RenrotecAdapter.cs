@@ -4,18 +4,14 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using MELVAVEL.Common;
-using MELVAVEL.Common.Infrastructure.Core;
 using MELVAVEL.Common.Infrastructure.Deployment;
-using MELVAVEL.Common.Infrastructure.IntegrationRestAPI;
 using MELVAVEL.DAL.Infrastructure.DataAccessors;
 using MELVAVEL.DAL.Models;
 using MELVAVEL.DAL.Models.AppSettings;
-using MELVAVEL.DAL.Models.CustomWebUI;
 using MELVAVEL.DataIntegration.Common.Interfaces;
 using Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper;
 using Melvavel.RenrotecAdapter_v_1_0.Adapters;
 using MELVAVEL.Common.Infrastructure.Utils;
-using Renrotec.Integration.DTO;
 using log4net;
 
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.CustomWebUI;

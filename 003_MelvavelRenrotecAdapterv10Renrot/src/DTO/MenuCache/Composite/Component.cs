@@ -48,6 +48,8 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Comp
         public CollapsedPricingOverrides PricingOverrides { get; set; }
         [System.Runtime.Serialization.DataMemberAttribute()]
         public ComponentMediaItems ComponentMediaItems { get; set; }
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public List<Pricing.PricingOverrideJunction> PricingOverrideJunctions { get; set; }
         /// <summary>
         /// Has no initializer, so it is null unless it is assigned or deserialized.
         /// </summary>

@@ -70,6 +70,10 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Comp
         public int DefaultOperationMode { get; set; }
         [DataMember]
         public bool IsGuestIdentifierRequired { get; set; }
+        [DataMember]
+        public string LocationTypeEnumName { get; set; }
+        [DataMember]
+        public System.Guid LocationTypeId { get; set; }
 
 
         /// <summary>

@@ -127,6 +127,10 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Comp
         [DataMember]
         public List<Guid> AdjustmentExclusions { get; set; }
         [DataMember]
+        public List<Guid> MenuItemAdjustmentTypeIds { get; set; }
+        [DataMember]
+        public List<Pricing.PricingOverrideJunction> PricingOverrideJunctions { get; set; }
+        [DataMember]
         public List<Guid> TriggerPromoIds { get; set; }
         [DataMember]
         public bool EnableSeatNumber { get; set; }

@@ -2,7 +2,6 @@ using MELVAVEL.Common;
 using MELVAVEL.Common.Infrastructure.Utils;
 using MELVAVEL.DAL.Infrastructure.DataAccessors.Interfaces;
 using MELVAVEL.DAL.Infrastructure.DatabaseContext;
-using MELVAVEL.DataIntegration.Common.Adapters;
 using log4net;
 using System;
 using System.Collections.Generic;
@@ -73,6 +72,15 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
             }
 
             return jsonString;
+        }
+
+        /// <summary>
+        /// JSON adapters build no CALSAVO file, so the flag is not read: the adapter's own
+        /// GetDeployDataForIds(deployData) runs.
+        /// </summary>
+        public string GetDeployDataForIds(Dictionary<Guid, List<Guid>> deployData, bool generateCALSAVOJsonFile)
+        {
+            return ((IDeployAdapter<string>)this).GetDeployDataForIds(deployData);
         }
     }
 }

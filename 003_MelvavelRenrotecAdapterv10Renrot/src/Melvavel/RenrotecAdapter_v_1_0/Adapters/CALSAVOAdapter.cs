@@ -75,6 +75,11 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
         /// one is deployed; the dictionary keys are not used. The call returns only when a file was
         /// produced. Otherwise it throws, so callers never get a response with no CALSAVOFile.
         /// </summary>
+        public CreateCALSAVOResponse GetDeployDataForIds(Dictionary<Guid, List<Guid>> deployData)
+        {
+            return GetDeployDataForIds(deployData, false);
+        }
+
         public CreateCALSAVOResponse GetDeployDataForIds(Dictionary<Guid, List<Guid>> deployData, bool generateCALSAVOJsonFile = false)
         {
             var generateCALSAVOResponse = new CreateCALSAVOResponse();

@@ -837,5 +837,13 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                 }
             }
         }
+
+        /// <summary>
+        /// The site JSON builds no CALSAVO file, so the flag is not read.
+        /// </summary>
+        public string GetDeployDataForIds(Dictionary<Guid, List<Guid>> deployData, bool generateCALSAVOJsonFile)
+        {
+            return GetDeployDataForIds(deployData);
+        }
     }
 }

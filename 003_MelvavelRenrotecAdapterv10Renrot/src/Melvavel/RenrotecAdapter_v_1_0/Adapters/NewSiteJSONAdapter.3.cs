@@ -1,30 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melvavel.Common.Logging;
-using MELVAVEL.DataIntegration.Common.Adapters;
-using Melvavel.RenrotecAdapter_v_1_0.Extensions;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite;
 using MELVAVEL.DAL.Infrastructure.DatabaseContext;
 using MELVAVEL.DAL.Models;
-using MELVAVEL.DAL.Models.DayPartings;
-using MELVAVEL.DAL.Models.HLO;
-using MELVAVEL.DAL.Models.IntegrationService;
-using MELVAVEL.DAL.Models.Mappings;
 using MELVAVEL.DAL.Models.Media;
-using MELVAVEL.DAL.Models.Media.Base;
 using MELVAVEL.DAL.Models.MenuItems;
 using System.Data.Entity;
-using Address = MELVAVEL.DAL.Models.Address;
-using MenuItemMediaSource = MELVAVEL.DAL.Models.Media.MenuItemMediaSource;
 using Site = MELVAVEL.DAL.Models.Site;
-using Menu = Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Menu;
-using Company = MELVAVEL.DAL.Models.Company;
-using PaymentMethodGroup = MELVAVEL.DAL.Models.PaymentMethodGroup;
-using PaymentMethodGroupTenderType = Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.PaymentMethodGroupTenderType;
-using Facility = MELVAVEL.DAL.Models.Facility.Facility;
 namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 {
     /// <summary>

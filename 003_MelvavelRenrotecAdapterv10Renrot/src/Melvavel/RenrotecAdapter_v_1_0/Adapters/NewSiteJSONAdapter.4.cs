@@ -5,36 +5,16 @@ using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Data.Entity;
 using System.Linq;
-using Melvavel.RenrotecAdapter_v_1_0.DataDeploymentFramework.DataDefinitions.Arms;
-using Melvavel.RenrotecAdapter_v_1_0.DataDeploymentFramework.DataDefinitions.AvalonMenu;
-using Melvavel.RenrotecAdapter_v_1_0.DataDeploymentFramework.DataDefinitions.Caching;
-using Melvavel.RenrotecAdapter_v_1_0.DataDeploymentFramework.DataDefinitions.Menu;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite.Manifests;
 using Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Resolvers;
-using MELVAVEL.Common.AttributeHelpers.Localization.Extensions;
-using MELVAVEL.Common.ExtensionMethods;
-using MELVAVEL.Common.Utilities.Data;
 using MELVAVEL.DAL.Infrastructure.DatabaseContext;
-using MELVAVEL.DAL.Models.Accounts;
 using MELVAVEL.DAL.Models.Media;
 using MELVAVEL.DAL.Models.MenuItems;
-using MELVAVEL.DAL.Models.PromoItems;
 using log4net;
 using EnumerableExtensions = System.Linq.EnumerableExtensions;
-using MELVAVEL.DataIntegration.Common.Exceptions;
 using MELVAVEL.DAL.Models;
-using MELVAVEL.DAL.Prep;
 
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite.Manifests.Item;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite.Manifests.Mics;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite.Manifests.Qualifiers;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite.Manifests.Micsos;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite.Deployment;
-using Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Populators;
-using MELVAVEL.DAL.Models.MenuItemComponents;
-using MELVAVEL.DAL.Models.Qualifiers;
 
 using Item = Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite.MenuItem;
 using Composite = Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite;
@@ -51,7 +31,6 @@ using AutoMapper;
 
 using Newtonsoft.Json;
 using StackExchange.Profiling;
-using Melvavel.RenrotecAdapter_v_1_0.DataDeploymentFramework;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 {
@@ -79,7 +58,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                 menuItems = db.MenuItems
                     .Where(mi => mi.AccountId == accountId)
                     .Include(mi => mi.Combo)
-                    .Include(mi => mi.Combo.ComboQualifiers)
+                    .Include(mi => mi.Combo.Select(c => c.ComboQualifiers))
                     .Include(mi => mi.MenuItemComponentCategoryRules)
                     .Include(mi => mi.MenuItemComponentCategoryRules.Select(micor => micor.Rule))
                     .Include(mi => mi.PricingLevelJunctions.Select(plj => plj.PricingLevel))
@@ -479,7 +458,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                 var courses = menuItems.SelectMany(mi => mi.MenuItemPrepCategories, (mi, mip) => mip.PrepCategory.Course).Distinct();
 
                 // Courses
-                mCache.DataDefinitions.Courses = MenuCacheExpandResolver<Composite.Courses, Course, Composite.Course>.PopulateMenuCache(courses);
+                mCache.DataDefinitions.Courses = MenuCacheExpandResolver<Composite.Courses, Course, global::Renrotec.WinApi.DTO.MenuCache.Composite.Course>.PopulateMenuCache(courses);
             }
             return menuItems;
 		}

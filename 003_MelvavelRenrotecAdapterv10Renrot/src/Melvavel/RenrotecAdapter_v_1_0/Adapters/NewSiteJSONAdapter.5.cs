@@ -9,7 +9,6 @@ using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators;
 using MELVAVEL.DAL.Infrastructure.DataAccessors;
 using MELVAVEL.DAL.Models;
 using StackExchange.Profiling;
-using MELVAVEL.DataIntegration.Common.Helpers;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 {

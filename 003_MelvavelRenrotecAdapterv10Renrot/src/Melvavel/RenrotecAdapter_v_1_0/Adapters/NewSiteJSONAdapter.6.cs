@@ -4,17 +4,11 @@ using System.Data.Entity;
 using System.Linq;
 using MELVAVEL.DAL.Models;
 using MELVAVEL.DAL.Infrastructure;
-using MELVAVEL.DAL.Helpers;
 using MELVAVEL.DAL.Infrastructure.DatabaseContext;
-using Melvavel.DataIntegration.Helpers;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.BusinessRuntime.Site;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.Factory;
-using Melvavel.Infrastructure.Utilities;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache;
 using MELVAVELConfiguration = Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Configuration;
 using Composite = Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite;
 using AutoMapper;
-using MELVAVEL.DataIntegration.Business.Common.Helpers;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 {

@@ -8,11 +8,8 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using AutoMapper;
-using Melvavel.DataIntegration.Common.DTOs.JSON;
-using Melvavel.DataIntegration.Common.Interfaces;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite;
-using MELVAVEL.DAL.Factories.EntityFramework;
 using MELVAVEL.DAL.Models;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
@@ -64,7 +61,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                         PricingOverrides = new CollapsedPricingOverrides
                         {
                             PricingOverride =
-                                new List<CollapsedPricingOverride> {Mapper.Map<PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride)}
+                                new List<CollapsedPricingOverride> {Mapper.Map<MELVAVEL.DAL.Models.PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride)}
                         }
                     })
                     .Distinct()
@@ -101,7 +98,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                                 PricingOverrides =
                                     new List<CollapsedPricingOverride>
                                     {
-                                        Mapper.Map<PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride)
+                                        Mapper.Map<MELVAVEL.DAL.Models.PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride)
                                     }
                             }).Distinct()
                     .ToList();
@@ -120,7 +117,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                         PricingOverrides = new CollapsedPricingOverrides
                         {
                             PricingOverride =
-                                new List<CollapsedPricingOverride> {Mapper.Map<PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride)}
+                                new List<CollapsedPricingOverride> {Mapper.Map<MELVAVEL.DAL.Models.PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride)}
                         }
                     })
                     .Distinct()

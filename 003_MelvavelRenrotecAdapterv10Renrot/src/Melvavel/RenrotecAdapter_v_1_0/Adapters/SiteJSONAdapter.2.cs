@@ -385,7 +385,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                     // Courses are reached through each item's prep categories. Distinct emits each
                     // course once.
                     var prepCategoryCourses = menuItems.SelectMany(mi => mi.MenuItemPrepCategories, (mi, mip) => mip.PrepCategory.Course).Distinct();
-                    mCache.DataDefinitions.Courses = MenuCacheExpandResolver<Composite.Courses, Course, Composite.Course>.PopulateMenuCache(prepCategoryCourses);
+                    mCache.DataDefinitions.Courses = MenuCacheExpandResolver<Composite.Courses, Course, global::Renrotec.WinApi.DTO.MenuCache.Composite.Course>.PopulateMenuCache(prepCategoryCourses);
                     #endregion Prep Categories / Courses
 
                     #region MenuItems-ComponentCategories
@@ -665,6 +665,14 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                 else
                     return ObjUtils.JSONSerializeObject(collapsedMenuConfigurations[0]);
             }
+        }
+
+        /// <summary>
+        /// The site JSON builds no CALSAVO file, so the flag is not read.
+        /// </summary>
+        public string GetDeployDataForIds(Dictionary<Guid, List<Guid>> deployData, bool generateCALSAVOJsonFile)
+        {
+            return GetDeployDataForIds(deployData);
         }
         #endregion
 

@@ -1,13 +1,6 @@
 using AutoMapper;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Configuration;
-using MELVAVEL.DataIntegration.Common.Exceptions;
 using MELVAVEL.DataIntegration.Common.Interfaces;
-using MELVAVEL.DataIntegration.Common.Models;
-using Melvavel.RenrotecAdapter_v_1_0.Mappers;
-using Melvavel.RenrotecDataAdapter.Mappers;
-using MELVAVEL.DAL.ClientDataAccess;
-using MELVAVEL.Database.Core.Enum;
-using MELVAVEL.Database.Core.Repository;
 using MELVAVEL.DataIntegration.Common;
 using Newtonsoft.Json;
 using System.Collections.Generic;
@@ -15,15 +8,7 @@ using System.Linq;
 using MELVAVEL.Common;
 using System.Data;
 
-using IDEntity = MELVAVEL.Database.Core.Model;
-using DAL;
-using MELVAVEL.DTOAdapter.Configuration.Registry;
-using Melvavel.RenrotecAdapter_v_1_0.Configuration;
-using MELVAVEL.DataIntegration.Common.Extensions;
-using MELVAVEL.DTOAdapter.Configuration.Tax;
-using MELVAVEL.DTOAdapter.Mappers.Site;
 using MELVAVEL.DAL.Models;
-using MELVAVEL.DTOAdapter.IListExtentions;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 {
@@ -34,7 +19,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
         /// </summary>
         /// <param name="paymentOptions">Resources for creating DTO PaymentOption</param>
         /// <param name="site">Specify the site</param>
-        private void EnableDisablePaymentOptionsPerSite(List<PaymentOption> paymentOptions, Site site)
+        private void EnableDisablePaymentOptionsPerSite(List<PaymentOption> paymentOptions, MELVAVEL.DAL.Models.Site site)
         {
             // Each type is matched by its numeric EnumValue, so an option whose type is not
             // listed, such as 2, is left as it was.

@@ -1,22 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melvavel.Common.Logging;
 using MELVAVEL.DAL;
 using MELVAVEL.DAL.Models;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.DataValues.Composite;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.ItemsAvailable;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuAvailability;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuMetadata;
 using MELVAVEL.Common;
 using AutoMapper;
 using Newtonsoft.Json;
-using Melvavel.DTOAdapter;
 
-using Melvavel.DataIntegration.Common;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 {
@@ -62,7 +55,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                         // menus sharing the same menu list.
                         return false;
                     }
-                }).Select(a => new {mId = a.poj.MenuItemId, po = new CollapsedPricingOverrides {PricingOverride = new List<CollapsedPricingOverride> { Mapper.Map<PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride) } } }).Distinct();
+                }).Select(a => new {mId = a.poj.MenuItemId, po = new CollapsedPricingOverrides {PricingOverride = new List<CollapsedPricingOverride> { Mapper.Map<MELVAVEL.DAL.Models.PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride) } } }).Distinct();
 
                 // list of ServingOption Id's
                 var servingOptionIds = mCache.DataDefinitions.ServingOptions.ServingOption.Select(so => so.ServingOptionId).ToList();
@@ -91,7 +84,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                     a.poj.MenuItemComponentServingOption.ComponentId,
                     // join with serving option id
                     a.poj.MenuItemComponentServingOption.ServingOptionId,
-                    PricingOverrides = new List<CollapsedPricingOverride>() { Mapper.Map<PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride) } 
+                    PricingOverrides = new List<CollapsedPricingOverride>() { Mapper.Map<MELVAVEL.DAL.Models.PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride) } 
                 }).Distinct();
 
                 // flattened component pricing overrides
@@ -108,7 +101,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                     {
                         return false;
                     }
-                }).Select(a => new {mId = a.poj.ComponentId.Value, po = new CollapsedPricingOverrides { PricingOverride = new List<CollapsedPricingOverride> { Mapper.Map<PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride) } } }).Distinct();
+                }).Select(a => new {mId = a.poj.ComponentId.Value, po = new CollapsedPricingOverrides { PricingOverride = new List<CollapsedPricingOverride> { Mapper.Map<MELVAVEL.DAL.Models.PricingOverride, CollapsedPricingOverride>(a.poj.PricingOverride) } } }).Distinct();
 
                 // loop thru each flattened menu menu category
                 foreach (var mmc in mmcs)

@@ -2,14 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Melvavel.ApplicationSettingsMapper;
-using Melvavel.DataIntegration.Common;
-using Melvavel.DTOAdapter;
-using Melvavel.DTOAdapter.Exceptions;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache;
-using MELVAVEL.DAL.Common;
 using MELVAVEL.DAL.Infrastructure.DataAccessors;
-using MELVAVEL.DAL.Infrastructure.Mappings;
 using MELVAVEL.DAL.Models;
 using MELVAVEL.DAL.Models.MenuItems;
 using log4net;
@@ -17,7 +11,6 @@ using Newtonsoft.Json;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite;
 using Site = MELVAVEL.DAL.Models.Site;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO;
-using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Specs;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 {

@@ -2,22 +2,12 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 {
     using MELVAVEL.DAL.Infrastructure.DatabaseContext;
     using MELVAVEL.DAL.Infrastructure.DataAccessors;
-    using MELVAVEL.DTOAdapter.Adapters;
     using System;
 using System.Linq;
 using MELVAVEL.Common;
-    using MELVAVEL.DAL.Infrastructure.EnumValues;
     using MELVAVEL.DAL.Models;
-    using MELVAVEL.DTO;
-    using MELVAVEL.DTO.Helpers;
-    using MELVAVEL.DTO.Menu;
-    using MELVAVEL.DTO.Outlet;
-    using MELVAVEL.DTO.Outlet.MetaData;
-    using MELVAVEL.DTO.PromoMenu;
-    using MELVAVEL.DTO.Triggers;
     using log4net;
     using StackExchange.Profiling;
-    using Programs = MELVAVEL.DTO.PromoMenu.DTOPieMenu;
 
     /// <summary>
     /// Site JSON Service file:

@@ -1,20 +1,11 @@
 using System;
-using Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Converters;
 using Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Resolvers;
-using Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Resolvers.ComboPromotions;
-using Melvavel.RenrotecAdapter_v_1_0.MenuCache.Brand;
 using AutoMapper;
 using MELVAVEL.DAL.Models;
 using System.Linq;
 using MELVAVEL.DAL.Models.Games;
 using MELVAVEL.DAL.Models.Media;
-using MELVAVEL.DAL.Models.Paymetrics;
-using MELVAVEL.DAL.Models.POS;
-using MELVAVEL.DAL.Models.ProductLookUp;
-using MELVAVEL.DAL.Models.SEC;
-using MELVAVEL.DAL.Models.VenueQ;
 using MELVAVEL.DAL.ViewModels;
-using MELVAVEL.DAL.Models.Output;
 using RENROTEC = Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO;
 namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper
 {
@@ -253,7 +244,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper
             Mapper.CreateMap<ComponentCategoryTag, RENROTEC.MenuCache.Composite.ComponentCategoryTag>();
             Mapper.CreateMap<ComponentCategoryTag, RENROTEC.MenuCache.Composite.CollapsedComponentCategoryTag>();
 
-            Mapper.CreateMap<Course, RENROTEC.MenuCache.Composite.Course>();
+            Mapper.CreateMap<Course, global::Renrotec.WinApi.DTO.MenuCache.Composite.Course>();
 
             Mapper.CreateMap<ConvenienceCenterCategory, RENROTEC.MenuCache.Composite.ConvenienceCenterCategory>();
             Mapper.CreateMap<ConvenienceCenterCategoryMenuItem, RENROTEC.MenuCache.Composite.ConvenienceCenterCategoryMenuItem>();

@@ -8,15 +8,11 @@ using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite;
 using AutoMapper;
 using MELVAVEL.DAL.Infrastructure.DataAccessors;
-using MELVAVEL.Common.ExtensionMethods;
 using MELVAVEL.DAL.Models;
 using MELVAVEL.DAL.ViewModels;
 using log4net;
 using MELVAVEL.DAL.Models.Media;
 using MELVAVEL.DAL.Models.MenuItems;
-using MELVAVEL.DAL.Infrastructure.DataAccessors.MenuItems;
-using MELVAVEL.DAL.ViewModel;
-using MELVAVEL.DAL.Infrastructure.Logging;
 using MediaItem = Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuItems.MediaItem;
 using MediaDisplayType = Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuItems.MediaDisplayType;
 namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper
@@ -98,7 +94,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper
         protected override List<MELVAVEL.DAL.Models.MenuItemCategory> ResolveCore(MELVAVEL.DAL.Models.Menu source)
         {
             var retVal = new List<MELVAVEL.DAL.Models.MenuItemCategory>();
-            foreach (MenuMenuCategory mmc in source.MenuMenuCategories)
+            foreach (MELVAVEL.DAL.Models.MenuMenuCategory mmc in source.MenuMenuCategories)
             {
                 retVal.Add(mmc.MenuItemCategory);
             }
@@ -238,9 +234,9 @@ namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper
 
 namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Resolvers
 {
-    public class MenuItemTypeResolver : ValueResolver<MenuItemType, int>
+    public class MenuItemTypeResolver : ValueResolver<MELVAVEL.DAL.Models.MenuItemType, int>
     {
-        protected override int ResolveCore(MenuItemType source)
+        protected override int ResolveCore(MELVAVEL.DAL.Models.MenuItemType source)
         {
             // A missing ExternalCode maps to 0, which the caller cannot tell apart from a real
             // code of 0.
@@ -319,7 +315,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Resolvers
         {
             // Distinct works on PricingLevel references, so two junctions to the same tracked
             // entity give one level. Null pricing levels are dropped in PopulateMenuCache.
-            return MenuCacheExpandResolver<CollapsedPricingLevels, PricingLevel, CollapsedPricingLevel>.PopulateMenuCache(sourceList.Select(plj => plj.PricingLevel).Distinct());
+            return MenuCacheExpandResolver<CollapsedPricingLevels, MELVAVEL.DAL.Models.PricingLevel, CollapsedPricingLevel>.PopulateMenuCache(sourceList.Select(plj => plj.PricingLevel).Distinct());
         }
 
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -332,13 +328,13 @@ namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Resolvers
             List<CollapsedComponent> retVal = new List<CollapsedComponent>();
             foreach (var item in source.MenuItemComponents)
             {
-                CollapsedComponent cc = Mapper.Map<MenuItemComponent, CollapsedComponent>(item);
+                CollapsedComponent cc = Mapper.Map<MELVAVEL.DAL.Models.MenuItemComponent, CollapsedComponent>(item);
                 // The first map serves only as a null check. Its result is replaced by the mapping
                 // from Component, so fields mapped from the junction itself are lost except
                 // IsDefault.
                 if (cc != null)
                 {
-                    cc = Mapper.Map<Component, CollapsedComponent>(item.Component);
+                    cc = Mapper.Map<MELVAVEL.DAL.Models.Component, CollapsedComponent>(item.Component);
                     cc.IsDefault = item.IsDefault;
                     // Rules are matched by component category, so every component in the same
                     // category gets the same rule list. ComponentCategory must not be null.
@@ -517,6 +513,20 @@ namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Resolvers
                     retVal = orderType.EnumValue;
                 }
             }
+            return retVal;
+        }
+    }
+
+    /// <summary>
+    /// The names of the location's order types (their EnumName), which the site server parses into
+    /// its own OrderType values.
+    /// </summary>
+    public class OrderTypesResolver : ValueResolver<IEnumerable<MELVAVEL.DAL.Models.LocationOrderType>, AllowedOrderTypes>
+    {
+        protected override AllowedOrderTypes ResolveCore(IEnumerable<MELVAVEL.DAL.Models.LocationOrderType> source)
+        {
+            AllowedOrderTypes retVal = new AllowedOrderTypes();
+            retVal.SetList(source.Select(lot => lot.OrderType.EnumName).ToList());
             return retVal;
         }
     }

@@ -8,10 +8,7 @@ using System.Collections.ObjectModel;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache.Composite;
 using Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuCache;
 using MELVAVEL.DAL.Infrastructure.DataAccessors;
-using MELVAVEL.Common.ExtensionMethods;
 using MELVAVEL.DAL.ViewModels;
-using MELVAVEL.DAL.Infrastructure.Logging;
-using MELVAVEL.DAL.Infrastructure.DataAccessors.SiteSettings;
 
 
 namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Resolvers
