@@ -1,4 +1,3 @@
-using MELVAVEL.DataIntegration.Common;
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators {
 /// <summary>
 /// All three parents must be loaded first because each is enforced by a foreign key in CREATE_SQL.

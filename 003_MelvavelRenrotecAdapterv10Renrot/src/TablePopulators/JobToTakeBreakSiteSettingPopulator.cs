@@ -1,5 +1,3 @@
-using MELVAVEL.DataIntegration.Common;
-
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
 {
     /// <summary>

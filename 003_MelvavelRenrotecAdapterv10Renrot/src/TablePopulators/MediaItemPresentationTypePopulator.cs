@@ -1,4 +1,3 @@
-using Melvavel.DataIntegration.Common;
 using System;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators

@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using System.Data.SqlServerCe;
-using Melvavel.DataIntegration.Common.DataPopulators;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators {
     ///     <summary>

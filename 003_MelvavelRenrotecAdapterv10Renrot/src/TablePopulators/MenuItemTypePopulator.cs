@@ -1,4 +1,3 @@
-using MELVAVEL.Common.Extensions;
 using Melvavel.RenrotecAdapter_v_1_0.Adapters;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators

@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using MELVAVEL.DataIntegration.Common;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
 {

@@ -1,7 +1,6 @@
 using System.Data.SqlClient;
 using System.Data.SqlServerCe;
 using System.Linq;
-using Melvavel.DataIntegration.Common.DataPopulators;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
 {

@@ -1,6 +1,3 @@
-using Melvavel.DataIntegration.Common;
-using Melvavel.DataIntegration.Common.DataProcessing;
-
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
 {
     /// <summary>

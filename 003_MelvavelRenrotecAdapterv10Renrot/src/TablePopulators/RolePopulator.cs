@@ -1,7 +1,4 @@
 using Melvavel.RenrotecAdapter_v_1_0.Adapters;
-using MELVAVEL.Common.Extensions;
-using MELVAVEL.DataIntegration.Common.Base;
-using MELVAVEL.DataIntegration.Common.Security;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
 {

@@ -1,7 +1,3 @@
-using MELVAVEL.Common.Extensions;
-using MELVAVEL.DataIntegration.Common.Base;
-using MELVAVEL.DataIntegration.Common.Data;
-
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
 {
     /// <summary>

@@ -1,6 +1,4 @@
 using System.Data.SqlClient;
-using MELVAVEL.DataIntegration.Common;
-using MELVAVEL.DataIntegration.Common.TablePopulators;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
 {

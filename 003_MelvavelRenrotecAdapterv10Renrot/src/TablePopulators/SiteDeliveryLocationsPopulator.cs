@@ -1,4 +1,3 @@
-using MELVAVEL.DataIntegration.Common;
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators {
 /// <summary>
 /// Loads after Sites, but SiteId carries no foreign key here, so the order is kept only by this

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using MELVAVEL.DataIntegration.Common;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using Melvavel.RenrotecAdapter_v_1_0.Adapters;
 using MELVAVEL.Common;
-using MELVAVEL.Common.Extensions;
 using System.Data.SqlClient;
 using System.Data.SqlServerCe;
 

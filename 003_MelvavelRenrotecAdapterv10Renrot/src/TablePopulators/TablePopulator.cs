@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MELVAVEL.Common.Extensions;
 using log4net;
 using System.Data;
 using System.Data.SqlServerCe;

@@ -1,5 +1,4 @@
 using Melvavel.RenrotecAdapter_v_1_0.Adapters;
-using MELVAVEL.Common.Extensions;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
 {
