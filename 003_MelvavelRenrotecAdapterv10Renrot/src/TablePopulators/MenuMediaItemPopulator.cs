@@ -2,11 +2,12 @@ using System.Data.SqlServerCe;
 
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators {
     /// <summary>
-    /// Depends on MenuPopulator because the foreign key to Menus needs that table to exist first.
-    /// The keys to MediaItems and MediaItemPresentationTypes need those tables created too, though
-    /// no dependency on them is declared here.
+    /// Depends on MenuPopulator, MediaItemPopulator and MediaItemPresentationTypePopulator because
+    /// the foreign keys to their tables need those tables to exist first.
     /// </summary>
     [DependsOn(typeof(MenuPopulator))]
+    [DependsOn(typeof(MediaItemPopulator))]
+    [DependsOn(typeof(MediaItemPresentationTypePopulator))]
     internal class MenuMediaItemPopulator : TablePopulator {
 
         protected override string DestinationTableName {

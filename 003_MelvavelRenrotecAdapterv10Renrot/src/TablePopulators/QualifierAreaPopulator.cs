@@ -3,10 +3,11 @@ using System.Data.SqlClient;
 namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
 {
     /// <summary>
-    /// Only ComboPopulator is declared, but rows also reference Qualifiers and Areas, which need to
-    /// be present before insert.
+    /// Rows reference Qualifiers and Areas, which need to be present before insert.
     /// </summary>
     [DependsOn(typeof(ComboPopulator))]
+    [DependsOn(typeof(QualifierPopulator))]
+    [DependsOn(typeof(AreaPopulator))]
     class QualifierAreaPopulator : TablePopulator
     {
         protected override string DestinationTableName

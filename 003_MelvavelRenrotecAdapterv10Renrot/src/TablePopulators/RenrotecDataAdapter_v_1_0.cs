@@ -177,6 +177,8 @@ FROM PromoTypes";
     /// Copies which order types each location of this site offers. The foreign keys need Locations
     /// and OrderTypes to be filled first.
     /// </summary>
+    [DependsOn(typeof(LocationPopulator))]
+    [DependsOn(typeof(OrderTypePopulator))]
     class LocationOrderTypePopulator : TablePopulator
     {
         protected override string DestinationTableName
