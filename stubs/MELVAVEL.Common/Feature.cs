@@ -6,6 +6,7 @@ namespace MELVAVEL.Common
     {
         DataStreamGP58 = 1,
         SimpleDeliveryCALSAVO = 2,
-        RenrotecMelvavelRevamp = 3
+        RenrotecMelvavelRevamp = 3,
+        UTA_TSP_131 = 4
     }
 }

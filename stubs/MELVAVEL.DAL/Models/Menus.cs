@@ -436,11 +436,6 @@ namespace MELVAVEL.DAL.Models
         public Guid AdjustmentTypeId { get; set; }
     }
 
-    public enum PromoDisplayEventTypes
-    {
-        MenuItemTriggerSelected = 3
-    }
-
     public enum PromoDisplayEventTypeEnum
     {
         MenuItemTrigger = 3

@@ -3,6 +3,12 @@ using System;
 
 namespace MELVAVEL.DAL.ViewModels
 {
+    /// <summary>When a promotion is shown (the EnumValue of its PromoDisplayEventType).</summary>
+    public enum PromoDisplayEventTypes
+    {
+        MenuItemTriggerSelected = 3
+    }
+
     public class SystemSettingDeployViewModel
     {
         public Guid SystemSettingId { get; set; }

@@ -1,7 +1,9 @@
 // Stand-in for the MELVAVEL cloud back office: its Entity Framework context. The host's tables are
 // HostSets held in memory (filled by whoever plays the host); Database is Entity Framework's, over
 // the connection string named MelvavelContext (the cloud SQL Server; App.config points it at this
-// machine), for the raw SQL the plug-ins send.
+// machine) or, in a program without one, SQL Server on this machine, for the raw SQL the plug-ins
+// send.
+using System.Configuration;
 using System.Data.Entity;
 using MELVAVEL.DAL.Models;
 using MELVAVEL.DAL.Models.AppSettings;
@@ -19,7 +21,10 @@ namespace MELVAVEL.DAL.Infrastructure.DatabaseContext
             System.Data.Entity.Database.SetInitializer<MelvavelContext>(null);
         }
 
-        public MelvavelContext() : base("MelvavelContext")
+        private const string ThisMachine = "Data Source=localhost;Initial Catalog=MELVAVEL;Integrated Security=False;Connect Timeout=5";
+
+        public MelvavelContext()
+            : base(ConfigurationManager.ConnectionStrings["MelvavelContext"] != null ? "name=MelvavelContext" : ThisMachine)
         {
         }
 

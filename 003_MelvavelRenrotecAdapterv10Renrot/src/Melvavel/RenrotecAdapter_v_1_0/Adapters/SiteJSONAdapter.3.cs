@@ -19,7 +19,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
         /// </summary>
         /// <param name="paymentOptions">Resources for creating DTO PaymentOption</param>
         /// <param name="site">Specify the site</param>
-        private void EnableDisablePaymentOptionsPerSite(List<PaymentOption> paymentOptions, MELVAVEL.DAL.Models.Site site)
+        private void EnableDisablePaymentOptionsPerSite(List<Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Configuration.PaymentOption> paymentOptions, MELVAVEL.DAL.Models.Site site)
         {
             // Each type is matched by its numeric EnumValue, so an option whose type is not
             // listed, such as 2, is left as it was.
