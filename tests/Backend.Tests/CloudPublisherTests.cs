@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using MELVAVEL.Common;
+using MELVAVEL.Common.Infrastructure.Deployment;
+using MELVAVEL.DAL.Infrastructure.DatabaseContext;
+using MELVAVEL.DAL.Models;
+using MELVAVEL.DAL.Models.Sites;
+using Melvavel.RenrotecAdapter_v_1_0;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Backend.Tests
+{
+    /// <summary>
+    /// 003's cloud publisher as the MELVAVEL back office (its stand-in in stubs/MELVAVEL.*) calls it:
+    /// each test fills the host with an account and site of its own and publishes one kind of data.
+    /// The cloud SQL Server that App.config names (this machine) does not run here.
+    /// </summary>
+    public class CloudPublisherTests
+    {
+        private readonly MelvavelContext _db = new MelvavelContext();
+        private readonly RenrotecAdapter _adapter = new RenrotecAdapter();
+        private readonly Account _account;
+        private readonly Site _site;
+
+        public CloudPublisherTests()
+        {
+            _account = _db.Accounts.Add(new Account { AccountId = Guid.NewGuid(), Name = "Harbor Grill Group" });
+            _site = _db.Sites.Add(new Site { SiteId = Guid.NewGuid(), AccountId = _account.AccountId, Account = _account, Name = "Downtown", ConceptId = Guid.NewGuid() });
+        }
+
+        private string Publish(PublishNotificationTypes type, Guid key, params Guid[] ids)
+        {
+            return _adapter.CreateJsonContent(new Dictionary<Guid, List<Guid>> { { key, ids.ToList() } }, _account.AccountId, type);
+        }
+
+        private MenuItem Item(string name, double price)
+        {
+            var item = _db.MenuItems.Add(new MenuItem { MenuItemId = Guid.NewGuid(), AccountId = _account.AccountId, Name = name, IsActive = true, MenuItemType = new MenuItemType { ExternalCode = 1 } });
+            item.PricingLevelJunctions.Add(new PricingLevelJunction { MenuItemId = item.MenuItemId, PricingLevel = new PricingLevel { PricingLevelId = Guid.NewGuid(), Name = name, Price = price } });
+            return item;
+        }
+
+        [Fact]
+        public void MenuData_HoldsTheMenuItsCategoryAndEachItemWithItsPrice()
+        {
+            var category = _db.MenuItemCategories.Add(new MenuItemCategory { MenuItemCategoryId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Mains" });
+            var burger = Item("Burger", 8.50);
+            var fries = Item("Fries", 3.25);
+            category.MenuItemCategoryItems.Add(new MenuItemCategoryItem { MenuItemId = burger.MenuItemId, MenuItem = burger, DisplayOrder = 1 });
+            category.MenuItemCategoryItems.Add(new MenuItemCategoryItem { MenuItemId = fries.MenuItemId, MenuItem = fries, DisplayOrder = 2 });
+            var menu = _db.Menus.Add(new Menu { MenuId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Lunch" });
+            menu.MenuMenuCategories.Add(new MenuMenuCategory { MenuId = menu.MenuId, MenuItemCategory = category });
+
+            var menus = JArray.Parse(Publish(PublishNotificationTypes.MenuData, _site.SiteId, menu.MenuId));
+
+            Assert.Equal(menu.MenuId, (Guid)menus.Single()["MenuId"]);
+            Assert.Equal("Lunch", (string)menus[0]["Name"]);
+            var items = menus[0]["MenuItemCategories"].Single()["MenuItems"];
+            Assert.Equal(new[] { "Burger", "Fries" }, items.Select(i => (string)i["Name"]));
+            Assert.Equal(new[] { 8.50, 3.25 }, items.Select(i => (double)i["PricingLevelJunctions"].Single()["PricingLevel"]["Price"]));
+        }
+
+        [Fact]
+        public void UserData_HoldsEachUserWithTheSitesKeyCodeAndItsJobRate_AndRefusesAUserWithoutKeyCode()
+        {
+            var users = new[] { ("Ann", "1111", "Server", 9.75m), ("Bob", "2222", "Cook", 14m) }.Select(u =>
+            {
+                var user = _db.Users.Add(new User { UserId = Guid.NewGuid(), AccountId = _account.AccountId, UserName = u.Item1.ToLower(), Nickname = u.Item1, FullName = u.Item1 + " Smith" });
+                user.SiteUsers.Add(new SiteUser { SiteId = _site.SiteId, UserId = user.UserId, KeyCode = u.Item2, AssignedSite = true });
+                user.UserJobRates.Add(new UserJobRate { UserJobRateId = Guid.NewGuid(), UserId = user.UserId, Rate = u.Item4, IsActive = true, Job = new Job { JobId = Guid.NewGuid(), Name = u.Item3 } });
+                return user;
+            }).ToList();
+
+            var json = JArray.Parse(Publish(PublishNotificationTypes.UserData, _site.SiteId, users.Select(u => u.UserId).ToArray()));
+
+            Assert.Equal(users.Select(u => u.UserId), json.Select(u => (Guid)u["UserId"]));
+            Assert.Equal(new[] { "Ann", "Bob" }, json.Select(u => (string)u["UserName"]));
+            Assert.Equal(new[] { "1111", "2222" }, json.Select(u => (string)u["KeyCode"]));
+            Assert.Equal(new[] { "Server", "Cook" }, json.Select(u => (string)u["UserJobRates"].Single()["Jobs"]["Name"]));
+            Assert.Equal(new[] { 9.75m, 14m }, json.Select(u => (decimal)u["UserJobRates"].Single()["Rate"]));
+
+            users[1].SiteUsers.Single().KeyCode = null;
+            var error = Assert.Throws<InvalidOperationException>(() => Publish(PublishNotificationTypes.UserData, _site.SiteId, users.Select(u => u.UserId).ToArray()));
+            Assert.Contains("Bob Smith", error.Message);
+        }
+
+        /// <summary>
+        /// Both site adapters read the host's data up to the pricing levels, which they select with
+        /// raw SQL on the cloud SQL Server: the DataStreamGP58 toggle picks which one runs.
+        /// </summary>
+        [Fact]
+        public void SiteData_RunsTheAdapterTheToggleNames_UpToThePricingQueryOnTheCloudDatabase()
+        {
+            var toggle = _db.FeatureToggles.FirstOrDefault(t => t.FeatureCode == Feature.DataStreamGP58)
+                ?? _db.FeatureToggles.Add(new FeatureToggle { FeatureToggleId = Guid.NewGuid(), FeatureCode = Feature.DataStreamGP58 });
+
+            var off = Assert.ThrowsAny<Exception>(() => Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId));
+            _db.AccountFeatureToggles.Add(new AccountFeatureToggle { FeatureToggleId = toggle.FeatureToggleId, AccountId = _account.AccountId });
+            var on = Assert.ThrowsAny<Exception>(() => Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId));
+
+            Assert.Contains("SiteJSONAdapter.GetDeployDataForIds", off.StackTrace);
+            Assert.Contains("NewSiteJSONAdapter.PopulatePricingLevels", on.StackTrace);
+            foreach (var e in new[] { off, on })
+            {
+                Assert.Contains("TablePopulator.PopulateJson", e.StackTrace);
+                Assert.IsType<SqlException>(e.InnerException);
+            }
+        }
+
+        [Fact]
+        public void DeviceData_HoldsTheDeviceAndTheScaleOfItsSite()
+        {
+            var scale = _db.Scales.Add(new Scale { ScaleId = Guid.NewGuid(), SiteId = _site.SiteId, Name = "Deli scale" });
+            var device = _db.Devices.Add(new Device { DeviceId = Guid.NewGuid(), Name = "Front Till", ScaleId = scale.ScaleId });
+            device.SiteDevices.Add(new SiteDevice { SiteId = _site.SiteId, DeviceId = device.DeviceId });
+
+            var json = JArray.Parse(Publish(PublishNotificationTypes.DeviceData, _site.SiteId, device.DeviceId)).Single();
+
+            Assert.Equal(device.DeviceId, (Guid)json["DeviceId"]);
+            Assert.Equal("Front Till", (string)json["Name"]);
+            Assert.Equal(scale.ScaleId, (Guid)json["Scale"]["ScaleId"]);
+        }
+
+        [Fact]
+        public void CustomUIWebJson_HoldsTheConceptsFontsAndColors()
+        {
+            var conceptId = Guid.NewGuid();
+            _db.UIFontSettings.Add(new UIFontSetting { UIFontSettingId = Guid.NewGuid(), ConceptId = conceptId, DisplayName = "Heading", Font = "Georgia" });
+            _db.UIColorSettings.Add(new UIColorSetting { UIColorSettingId = Guid.NewGuid(), ConceptId = conceptId, DisplayName = "Background", Color = "#003366" });
+
+            var json = JObject.Parse(_adapter.CreateCustomUIWebJsonContent(new List<Guid>(), conceptId, PublishNotificationTypes.SiteData));
+
+            Assert.Equal("Georgia", (string)json["Fonts"].Single()["Font"]);
+            Assert.Equal("#003366", (string)json["Colors"].Single()["Color"]);
+        }
+
+        /// <summary>
+        /// The CALSAVO file is created in C:\temp\dataqueue (under Mono a folder of the working
+        /// directory so named) and the populators run in their [DependsOn] order: the first one's
+        /// read of the cloud SQL Server ends it.
+        /// </summary>
+        [Fact]
+        public void CalsavoContent_BuildsTheSiteFile_UpToTheFirstReadOfTheCloudDatabase()
+        {
+            Directory.CreateDirectory(@"C:\temp\dataqueue");
+            _db.SitesCodeGenerated.Add(new SiteCodeGenerated { SiteId = _site.SiteId, IsCodeGenerated = true });
+
+            var error = Assert.ThrowsAny<Exception>(() => _adapter.CreateCalsavoContent(new List<Guid> { _site.SiteId }, _site.SiteId, PublishNotificationTypes.SiteData));
+
+            Assert.IsType<SqlException>(error);
+            Assert.Contains("TablePopulator.Populate", error.StackTrace);
+        }
+    }
+}
