@@ -104,9 +104,7 @@ namespace Backend.Tests
             foreach (var file in Directory.GetFiles(Path.Combine(bin, "Templates")))
                 File.Copy(file, Path.Combine(Directory.CreateDirectory(Path.Combine(_dir, "Templates")).FullName, Path.GetFileName(file)));
             File.WriteAllText(Path.Combine(_dir, "RenrotecWebServices.exe.config"), File.ReadAllText(Path.Combine(bin, "RenrotecWebServices.exe.config"))
-                .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\"")
-                // One folder for both, as on Windows, where .\sessions and Sessions are the same folder.
-                .Replace("<appSettings>", "<appSettings><add key=\"DataCacheDirectory\" value=\"" + Path.Combine(_dir, "Sessions") + "\" /><add key=\"SessionsFolder\" value=\"" + Path.Combine(_dir, "Sessions") + "\" />"));
+                .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\""));
             ConfiguredSite.Prepare(_dir);
             // The service keeps no handle on the test host's output (vstest would wait for it).
             var start = new ProcessStartInfo("sh", "-c \"mono-service -l:" + Path.Combine(_dir, "lock") + " -d:" + _dir + " RenrotecWebServices.exe >/dev/null 2>&1 </dev/null\"") { UseShellExecute = false, WorkingDirectory = _dir };
@@ -201,6 +199,15 @@ namespace Backend.Tests
         public void ConfigurationService_AnswersTheConfiguredSiteServerId()
         {
             Assert.Equal((200, "\"" + SiteServerId + "\""), _program.Post("ConfigurationService", "GetServerSiteId", "{}"));
+        }
+
+        [Fact]
+        public void ConfigurationService_ListsTheCacheFilesTheProgramWrote()
+        {
+            var (status, body) = _program.Post("ConfigurationService", "GetServerSystemFiles", "{\"deviceId\":\"" + Guid.Empty + "\"}");
+
+            Assert.Equal(200, status);
+            Assert.Contains("\"FileName\":\"" + Renrotec.CacheManagement.FileCache.CacheType.JsonSiteOpenState + ".txt\"", body);
         }
 
         [Fact]
