@@ -264,9 +264,9 @@ namespace Renrotec.ConfigurationManagement
         #region Configuration database
 
         /// <summary>
-        /// Points the configuration database at the given file (a name is taken from the folder
-        /// of the current one), brings its schema up to date, reloads every cache and reports
-        /// the payload's outcome to TorveTec.
+        /// Points the configuration database at the given file (a name is taken from the database
+        /// directory, where TorveTec and uploads deliver it), brings its schema up to date, reloads
+        /// every cache and reports the payload's outcome to TorveTec.
         /// </summary>
         public bool ChangeConfigurationDatabase(string databaseFileName, Guid notificationPayloadId)
         {
@@ -274,10 +274,7 @@ namespace Renrotec.ConfigurationManagement
             {
                 var path = databaseFileName;
                 if (!Path.IsPathRooted(path))
-                {
-                    var folder = Path.GetDirectoryName(ConfigurationDatabaseParameters.Instance.ConnectionString);
-                    path = Path.Combine(folder ?? string.Empty, databaseFileName);
-                }
+                    path = Path.Combine(ApplicationSettings.DatabaseDirectory, databaseFileName);
 
                 if (!File.Exists(path))
                     throw new FileNotFoundException("Configuration database not found", path);

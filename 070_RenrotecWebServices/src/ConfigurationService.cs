@@ -1202,6 +1202,7 @@ namespace Renrotec.WebServices
                 {
                     Log.DebugFormat("SetMenuCache: valid key {0}", requestKeyValue);
                     _cacheManager.UpdateJSONMenuCache(requestKey, data);
+                    status = PayloadStatus.Complete;
                 }
                 else
                 {
@@ -1275,6 +1276,7 @@ namespace Renrotec.WebServices
                 {
                     Log.DebugFormat("SetLaborScheduleCache: valid key {0}", requestKeyValue);
                     _cacheManager.UpdateJSONLaborScheduleCache(requestKey, data);
+                    status = PayloadStatus.Complete;
                 }
                 else
                 {
@@ -1305,6 +1307,7 @@ namespace Renrotec.WebServices
                 {
                     Log.DebugFormat("SetCALSAVOJsonCache: valid key {0}", requestKeyValue);
                     _cacheManager.UpdateCALSAVOJsonCache(requestKey, data);
+                    status = PayloadStatus.Complete;
                 }
                 else
                 {
@@ -1633,6 +1636,7 @@ namespace Renrotec.WebServices
                     _cacheManager.CALSAVOJson.UpdateCacheValue(_cacheManager.CALSAVOJson.CacheData);
                     RefreshCacheMember(CacheMemberType.SiteOpenState);
                     RefreshCacheMember(CacheMemberType.UsersCache);
+                    status = PayloadStatus.Complete;
                     #endregion
                 }
                 catch (Exception ex)

@@ -453,6 +453,7 @@ namespace Backend.Tests
             {
                 TcpClient client;
                 try { client = await _listener.AcceptTcpClientAsync(); } catch { return; }
+                _ = Task.Run(() => Serve()); // the next link: an adapter rebuilt on a configuration change connects again
                 using (client)
                 {
                     var stream = client.GetStream();

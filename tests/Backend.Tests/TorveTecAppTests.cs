@@ -7,6 +7,7 @@ using System.Net;
 using System.ServiceModel;
 using System.Text;
 using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Quartz;
 using Quartz.Impl;
 using TorveTec.Application.ConfigurationChangeManager;
@@ -23,6 +24,7 @@ using TorveTec.Infrastructure.Storage.TorveTec.Entities;
 using TorveTec.Infrastructure.Storage.TorveTec.Repositories;
 using TorveTec.Infrastructure.Storage.TorveTec.UnitOfWork;
 using Xunit;
+using FileType = Renrotec.DAL.DTO.Configuration.FileType;
 using Data = TorveTec.Application.ConfigurationChangeManager.Data;
 using PayloadStatus = TorveTec.Infrastructure.Storage.TorveTec.Entities.NotificationPayload.NotificationPayloadStatus;
 
@@ -36,7 +38,7 @@ namespace Backend.Tests
     {
         private static readonly Guid SiteId = Guid.NewGuid();
 
-        private static void NewTorveTecDatabase()
+        internal static void NewTorveTecDatabase()
         {
             const string file = "TorveTecStorageTests.sdf";
             File.Delete(file);
@@ -52,7 +54,7 @@ namespace Backend.Tests
             }
         }
 
-        private static Notification StoreNotification(DateTime createDate, params (PublishNotificationTypes Content, DataTypes Data)[] payloads)
+        internal static Notification StoreNotification(DateTime createDate, params (PublishNotificationTypes Content, DataTypes Data)[] payloads)
         {
             var notification = new Notification { NotificationId = Guid.NewGuid(), CreateDate = createDate, ReceivedOn = createDate, OriginatorId = Guid.NewGuid() };
             foreach (var payload in payloads)
@@ -286,6 +288,73 @@ namespace Backend.Tests
 
             Assert.Equal(3, error.InnerExceptions.Count);
             Assert.All(error.InnerExceptions, e => Assert.IsType<KeyNotFoundException>(e));
+        }
+    }
+
+    /// <summary>
+    /// Packages 047 hands to the running program as its deployers do (049's JSON managers post the cache; CALSAVOManager
+    /// copies a configuration database into the program's DatabaseDirectory and names it): the program reports each
+    /// payload's outcome to 047's DataPackageService, hosted here on the TorveTec test database, which lists the package.
+    /// </summary>
+    [Collection("RunningProgram")]
+    public class RunningProgramPackageTests
+    {
+        private readonly RunningWebServices _program;
+
+        public RunningProgramPackageTests(RunningWebServices program)
+        {
+            _program = program;
+        }
+
+        /// <summary>Delivers a stored payload of the given kind; answers the package's status as 047 lists it then.</summary>
+        private int Deliver(DataTypes dataType, Action<NotificationPayload> delivery)
+        {
+            TorveTecAppTests.NewTorveTecDatabase();
+            var notification = TorveTecAppTests.StoreNotification(DateTime.UtcNow, (PublishNotificationTypes.Menu, dataType));
+            var host = new ServiceHost(typeof(TorveTec.DistributedServices.ServiceHost.DataPackageService));
+            host.AddServiceEndpoint(typeof(Data.IDataPackageService), new BasicHttpBinding(), _program.TorveTecAddress + "DataPackageService");
+            var opener = new System.Threading.Thread(host.Open); // Mono's Open leaves a TransactionScope on its thread
+            opener.Start();
+            opener.Join();
+            try
+            {
+                delivery(notification.NotificationPayloads.Single());
+            }
+            finally
+            {
+                host.Close();
+            }
+            return new DataPackageProcessor(Guid.Empty).GetAppliedUpdates(DateTime.UtcNow.AddDays(-1), null).Single(p => p.PackageId == notification.NotificationId).Status;
+        }
+
+        private JArray Configuration(string operation) => JArray.Parse(_program.Post("ConfigurationService", operation, "{\"deviceId\":\"" + Guid.Empty + "\"}").Body);
+
+        [Fact]
+        public void AMenuTheProgramTakesIntoItsCache_IsListedInstalled()
+        {
+            var menu = Convert.ToBase64String(Renrotec.Common.Utilities.ObjUtils.ConvertToJsonAndCompressNewtonsoft(new object[0]));
+
+            var status = Deliver(DataTypes.JSON, payload => Assert.Equal((200, "true"),
+                _program.Post("ConfigurationService", "SetMenuCache", "{\"requestKeyValue\":\"" + payload.NotificationPayloadId + "\",\"data\":\"" + menu + "\"}")));
+
+            Assert.Equal((int)PublishStatusType.Installed, status);
+        }
+
+        [Fact]
+        public void AConfigurationDatabaseInTheDatabaseDirectory_BecomesTheProgramsDatabase_AndIsListedInstalled()
+        {
+            var settings = Configuration("GetServerSystemSettings");
+            var directory = (string)settings.Single(s => (string)s["Name"] == "DatabaseDirectory")["Value"];
+            var current = Path.Combine(Path.GetDirectoryName(directory), (string)settings.Single(s => (string)s["Name"] == "DatabaseConnection")["Value"]);
+            var name = Guid.NewGuid() + "-RENROTEC.calsavo";
+            File.Copy(current, Path.Combine(directory, name)); // the site's database, published again
+
+            var status = Deliver(DataTypes.CALSAVO, payload => Assert.Equal((200, "true"), _program.Post("ConfigurationService", "ChangeDatabase",
+                "{\"device\":\"" + Guid.Empty + "\",\"info\":{\"FileName\":\"" + name + "\",\"Type\":" + (int)FileType.ConfigDatabase + "},\"notificationPayloadId\":\"" + payload.NotificationPayloadId + "\"}")));
+
+            Assert.Equal((int)PublishStatusType.Installed, status);
+            var database = Configuration("GetServerSystemFiles").Single(f => (int)f["Type"] == (int)FileType.ConfigDatabase);
+            Assert.Equal((name, directory), ((string)database["FileName"], (string)database["Location"]));
         }
     }
 }

@@ -92,6 +92,7 @@ namespace Backend.Tests
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "webservices-" + Guid.NewGuid().ToString("N"));
         private readonly int _port = FreePort();
+        private readonly int _torveTecPort = FreePort();
 
         public RunningWebServices()
         {
@@ -104,7 +105,8 @@ namespace Backend.Tests
             foreach (var file in Directory.GetFiles(Path.Combine(bin, "Templates")))
                 File.Copy(file, Path.Combine(Directory.CreateDirectory(Path.Combine(_dir, "Templates")).FullName, Path.GetFileName(file)));
             File.WriteAllText(Path.Combine(_dir, "RenrotecWebServices.exe.config"), File.ReadAllText(Path.Combine(bin, "RenrotecWebServices.exe.config"))
-                .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\""));
+                .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\"")
+                .Replace("localhost:8095/", "localhost:" + _torveTecPort + "/"));
             ConfiguredSite.Prepare(_dir);
             // The service keeps no handle on the test host's output (vstest would wait for it).
             var start = new ProcessStartInfo("sh", "-c \"mono-service -l:" + Path.Combine(_dir, "lock") + " -d:" + _dir + " RenrotecWebServices.exe >/dev/null 2>&1 </dev/null\"") { UseShellExecute = false, WorkingDirectory = _dir };
@@ -115,6 +117,9 @@ namespace Backend.Tests
 
         /// <summary>The program's base address, e.g. http://localhost:port/, where each service sits at /Name (SOAP) and /Name/json.</summary>
         public string BaseAddress => "http://localhost:" + _port + "/";
+
+        /// <summary>Where the program finds 047's TorveTec services (its client endpoints), e.g. TorveTecAddress + "DataPackageService".</summary>
+        public string TorveTecAddress => "http://localhost:" + _torveTecPort + "/TorveTec/";
 
         public (int Status, string Body) Post(string service, string operation, string json)
         {
