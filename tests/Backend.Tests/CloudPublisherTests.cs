@@ -1,14 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using MELVAVEL.Common;
 using MELVAVEL.Common.Infrastructure.Deployment;
 using MELVAVEL.DAL.Infrastructure.DatabaseContext;
 using MELVAVEL.DAL.Models;
 using MELVAVEL.DAL.Models.Sites;
 using Melvavel.RenrotecAdapter_v_1_0;
+using Melvavel.RenrotecAdapter_v_1_0.Adapters;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -153,6 +156,39 @@ namespace Backend.Tests
 
             Assert.IsType<SqlException>(error);
             Assert.Contains("TablePopulator.Populate", error.StackTrace);
+        }
+
+        /// <summary>
+        /// SQL Server Compact refuses a foreign key to a table that does not exist yet, so in the
+        /// order CALSAVOAdapter runs its populators each table must come after the tables its
+        /// foreign keys name.
+        /// </summary>
+        [Fact]
+        public void CalsavoTableOrder_CreatesEachTableAfterTheTablesItsForeignKeysName()
+        {
+            var order = (IEnumerable<object>)typeof(CALSAVOAdapter).GetMethod("CreateTablePopulationList", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new CALSAVOAdapter("Server=localhost"), null);
+            var connectionString = string.Format("DataSource=\"{0}\";", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".calsavo"));
+            new SqlCeEngine(connectionString).CreateDatabase();
+
+            var missing = new List<string>();
+            using (var calsavo = new SqlCeConnection(connectionString))
+            {
+                calsavo.Open();
+                foreach (var populator in order)
+                {
+                    var command = calsavo.CreateCommand();
+                    command.CommandText = (string)populator.GetType().GetProperty("CREATE_SQL", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(populator);
+                    command.ExecuteNonQuery();
+                    command.CommandText = "SELECT DISTINCT [table] FROM pragma_foreign_key_list(@name) WHERE [table] COLLATE NOCASE NOT IN (SELECT TABLE_NAME FROM INFORMATION_SCHEMA.TABLES)";
+                    command.Parameters.AddWithValue("@name", (string)populator.GetType().GetMethod("GetTableName").Invoke(populator, null));
+                    using (var reader = command.ExecuteReader())
+                        while (reader.Read())
+                            missing.Add(populator.GetType().Name + " -> " + reader.GetString(0));
+                }
+            }
+
+            Assert.Empty(missing);
         }
     }
 }
