@@ -10,7 +10,7 @@ namespace Renrotec.PrintEngine.HTMLReport
         /// <summary>
         /// Maps a receipt type to its class and initializes it. Types not listed return null
         /// without Initialize, so callers must check for null. PaidIn reuses PaidOutReceipt with
-        /// the flag set, and the three deposit types share DepositReceipt, which is told which one
+        /// the flag clear, and the three deposit types share DepositReceipt, which is told which one
         /// it is.
         /// </summary>
         public static IReceipt Create(ReceiptType type, IPrintableDocument printDocument)
@@ -45,7 +45,7 @@ namespace Renrotec.PrintEngine.HTMLReport
                     break;
                 case ReceiptType.PaidOut:
                 case ReceiptType.PaidIn:
-                    pass = new PaidOutReceipt(printDocument, (type == ReceiptType.PaidIn));
+                    pass = new PaidOutReceipt(printDocument, (type == ReceiptType.PaidOut));
                     break;
                 case ReceiptType.EndOfDayReceipt:
                     pass = new DepositReceipt(printDocument, ReceiptType.EndOfDayReceipt);

@@ -319,10 +319,13 @@ namespace Renrotec.SessionManagement
             return CancelSessionOrderItems(Guid.Empty, sessionId);
         }
 
+        /// <summary>
+        /// The session's items: those of its order (the suspense list) and those on its checks.
+        /// </summary>
         public IList<OrderItem> RetrieveSessionOrderItems(Guid sessionId)
         {
             var session = this[sessionId] as UserSession;
-            return session == null ? new List<OrderItem>() : session.Order.GetOrderItemList();
+            return session == null ? new List<OrderItem>() : session.Order.GetOrderItemList().Concat(session.Checks.SelectMany(c => c.GetOrderItemList())).ToList();
         }
 
         public IEnumerable<OrderItem> UpdateSessionOrder(Guid deviceId, Guid sessionId, Order order)

@@ -16,15 +16,16 @@ namespace Backend.Tests
         internal static readonly Guid CounterPrinterId = Guid.NewGuid();
         internal static readonly Guid BarId = Guid.NewGuid();
         /// <summary>Bar seats, one per check the tests open (a seated location is taken until cleared).</summary>
-        internal static readonly Guid[] BarSeats = { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
+        internal static readonly Guid[] BarSeats = { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
         internal static readonly Guid BurgerId = Guid.NewGuid();
         internal static readonly Guid SalesTaxId = Guid.NewGuid();
         internal static readonly Guid CreditCardOptionId = Guid.NewGuid();
+        internal static readonly Guid VoidReasonId = Guid.NewGuid();
         private static HttpListener _paymover;
 
         /// <summary>
         /// The back office's menu (a burger at 8.00 with a 10% sales tax), the counter till with its receipt printer and
-        /// bar table, a credit card payment option, and the card gateway: PPI's Paymover, whose SDK is the Paygateway
+        /// bar table, a credit card payment option, a void reason, and the card gateway: PPI's Paymover, whose SDK is the Paygateway
         /// stand-in inside the program; the program pings HttpPingUrl before each card call, answered here.
         /// </summary>
         static partial void AddOrdersAndPayments(RenrotecModelContainer db, CALSAVO snapshot)
@@ -63,6 +64,13 @@ namespace Backend.Tests
             snapshot.PaymentOptionTypes.Add(creditCard);
             snapshot.PaymentOptions.Add(new PaymentOptions { PaymentOptionId = CreditCardOptionId, Name = "Visa", PaymentOptionTypeId = creditCard.PaymentOptionTypeId, IsActive = true });
             snapshot.PaymentOptionInActiveSites.Add(new PaymentOptionInActiveSites { PaymentOptionId = CreditCardOptionId, SiteId = SiteId });
+
+            // The void reason a server picks to take an item off a check: the whole price.
+            var voidType = new AdjustmentType { AdjustmentTypeID = Guid.NewGuid(), Name = "Void", EnumName = "Void" };
+            db.AdjustmentTypes.Add(voidType);
+            db.AdjustmentReasons.Add(new AdjustmentReason { AdjustmentReasonID = VoidReasonId, Description = "Wrong item", AdjustmentTypeID = voidType.AdjustmentTypeID, ItemApplicable = true, IsPercentage = true, DefaultAmount = 100 });
+            snapshot.AdjustmentTypes.Add(new AdjustmentTypes { AdjustmentTypeId = voidType.AdjustmentTypeID, Name = "Void", EnumName = "Void" });
+            snapshot.AdjustmentReasons.Add(new AdjustmentReasons { AdjustmentReasonID = VoidReasonId, Description = "Wrong item", AdjustmentTypeID = voidType.AdjustmentTypeID, ItemApplicable = true, IsPercentage = true, DefaultAmount = 100 });
 
             // The restaurant's time zone (the checks' business dates; 013 builds no restaurant configuration without it).
             foreach (var site in snapshot.Sites.Where(s => s.SiteId == SiteId && s.TimeZoneId == null))

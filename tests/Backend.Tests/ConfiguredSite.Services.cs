@@ -38,6 +38,10 @@ namespace Backend.Tests
             var giftCards = new PaymentOptionType { PaymentOptionTypeId = Guid.NewGuid(), Name = "Gift Card", EnumName = "GiftCard", EnumValue = (int)Renrotec.DAL.DTO.Payments.PaymentType.GiftCard };
             db.PaymentOptionTypes.Add(giftCards);
             db.PaymentOptions.Add(new PaymentOption { PaymentOptionId = Guid.NewGuid(), Name = "Gift Card", PaymentOptionTypeId = giftCards.PaymentOptionTypeId, IsActive = true });
+            // and gift cards sold at the till (the order service's activations and reloads) under their own option.
+            var giftCardSales = new PaymentOptionType { PaymentOptionTypeId = Guid.NewGuid(), Name = "Gift Card Sales", EnumName = "CardManagerGiftCard", EnumValue = (int)Renrotec.DAL.DTO.Payments.PaymentType.CardManagerGiftCard };
+            db.PaymentOptionTypes.Add(giftCardSales);
+            db.PaymentOptions.Add(new PaymentOption { PaymentOptionId = Guid.NewGuid(), Name = "Gift Card Sales", PaymentOptionTypeId = giftCardSales.PaymentOptionTypeId, IsActive = true });
             snapshot.CardProcessors.Add(new CardProcessors { CardProcessorId = Guid.NewGuid(), SiteId = SiteId, Processor = (int)Renrotec.DAL.Configuration.CardProcessors.PPI, SupportedCardTypes = (int)Renrotec.DAL.Configuration.SupportedCardType.GiftCard, BINRangeRegEx = "^6006" });
         }
 

@@ -38,24 +38,23 @@ namespace Backend.Tests
 
         private sealed class OpenedCheck
         {
-            public Guid Session, Check;
+            public Guid Session, Check, Item;
         }
 
         /// <summary>
         /// The till registers, opens a session at a free bar seat and a check on it, orders two burgers (8.00 each) and
-        /// puts them on the check.
+        /// puts them on the check, sending them to the kitchen when asked.
         /// </summary>
-        private OpenedCheck OpenCheckWithTwoBurgers()
+        private OpenedCheck OpenCheckWithTwoBurgers(bool submitToKitchen = false)
         {
             var counter = ConfiguredSite.CounterId;
             Post("ConfigurationService", "RegisterDeviceById2", Json("registrationId", ConfiguredSite.CounterRegistrationId));
             var seat = ConfiguredSite.BarSeats[Interlocked.Increment(ref _seats) % ConfiguredSite.BarSeats.Length];
             var attached = Post("LocationService", "AttachToLocation", Json("sessionId", Guid.Empty, "deviceId", counter, "locationId", seat, "userId", ConfiguredSite.ServerUserId));
-            var check = new OpenedCheck { Session = Guid.Parse(Regex.Match(attached, "[0-9a-f-]{36}").Value), Check = Guid.NewGuid() };
+            var check = new OpenedCheck { Session = Guid.Parse(Regex.Match(attached, "[0-9a-f-]{36}").Value), Check = Guid.NewGuid(), Item = Guid.NewGuid() };
             Assert.Equal("true", Post("OrderService", "CreateCheck", Json("sessionId", check.Session, "deviceId", counter, "checkId", check.Check, "userId", ConfiguredSite.ServerUserId)));
-            var item = Guid.NewGuid();
-            Post("OrderService", "AddItems", "{\"sessionId\":\"" + check.Session + "\",\"deviceId\":\"" + counter + "\",\"addItems\":[{\"OrderItemId\":\"" + item + "\",\"MenuItemId\":\"" + ConfiguredSite.BurgerId + "\",\"DisplayName\":\"Burger\",\"MenuItemType\":" + (int)Renrotec.DAL.DTO.MenuItemType.Standard + ",\"Price\":8.00,\"Quantity\":2}]}");
-            Post("OrderService", "AddItemsToCheckAndSubmit2", "{\"sessionId\":\"" + check.Session + "\",\"deviceId\":\"" + counter + "\",\"checkId\":\"" + check.Check + "\",\"purchasedItemIds\":[\"" + item + "\"],\"type\":1,\"priority\":0,\"guestName\":\"Ann\",\"userId\":\"" + ConfiguredSite.ServerUserId + "\",\"submitToKitchen\":false}");
+            Post("OrderService", "AddItems", "{\"sessionId\":\"" + check.Session + "\",\"deviceId\":\"" + counter + "\",\"addItems\":[{\"OrderItemId\":\"" + check.Item + "\",\"MenuItemId\":\"" + ConfiguredSite.BurgerId + "\",\"DisplayName\":\"Burger\",\"MenuItemType\":" + (int)Renrotec.DAL.DTO.MenuItemType.Standard + ",\"Price\":8.00,\"Quantity\":2}]}");
+            Post("OrderService", "AddItemsToCheckAndSubmit2", "{\"sessionId\":\"" + check.Session + "\",\"deviceId\":\"" + counter + "\",\"checkId\":\"" + check.Check + "\",\"purchasedItemIds\":[\"" + check.Item + "\"],\"type\":1,\"priority\":0,\"guestName\":\"Ann\",\"userId\":\"" + ConfiguredSite.ServerUserId + "\",\"submitToKitchen\":" + submitToKitchen.ToString().ToLowerInvariant() + "}");
             return check;
         }
 
@@ -66,8 +65,16 @@ namespace Backend.Tests
                 ",\"CardDetails\":{\"CardNumber\":\"" + cardNumber + "\",\"EnteredHow\":1,\"ExpirationMonth\":\"12\",\"ExpirationYear\":\"30\"}}}");
         }
 
+        /// <summary>A gift card payment, the card swiped: the gateway stand-in reads its number from track 2.</summary>
+        private (int Status, string Body) PayByGiftCard(OpenedCheck check, string cardNumber, decimal amount)
+        {
+            return _program.Post("PaymentService", "ApplyPayment", "{\"paid\":{\"PaymentId\":\"" + Guid.NewGuid() + "\",\"PaymentNumber\":" + new Random().Next(1, 1000000) + ",\"SessionId\":\"" + check.Session + "\",\"CheckId\":\"" + check.Check +
+                "\",\"DeviceId\":\"" + ConfiguredSite.CounterId + "\",\"UserId\":\"" + ConfiguredSite.ServerUserId + "\",\"PaymentType\":3,\"Amount\":" + amount +
+                ",\"CardDetails\":{\"PayCardType\":3,\"CardNumber\":\"" + cardNumber + "\",\"EnteredHow\":1,\"Expiration\":\"3012\",\"CardSwipeInfo\":{\"EncryptedTrack2\":\";" + cardNumber + "=3012?\"}}}}");
+        }
+
         /// <summary>What <paramref name="print"/> prints on the till's printer, the CUPS queue "Kitchen" whose device is a file (see .ci/run).</summary>
-        private static string PrintedOnTheCounter(Action print)
+        internal static string PrintedOnTheCounter(Action print)
         {
             var queueFile = "/" + new System.Printing.PrintServer().GetPrintQueue("Kitchen").QueuePort.Name.Replace("file:", "").TrimStart('/');
             File.Delete(queueFile);
@@ -102,12 +109,42 @@ namespace Backend.Tests
             var shown = PrintedOnTheCounter(() => Assert.Equal("{\"RequestPrintedOrderReceiptResult\":true}", Post("PaymentService", "RequestPrintedOrderReceipt", Json("sessionId", check.Session, "deviceId", ConfiguredSite.CounterId, "checkId", check.Check,
                 "includeSuspenseItems", false, "includeBalanceDue", true, "includePaymentAmount", true, "paymentAmount", 17.60m, "languageId", Guid.Empty))));
             Assert.Contains("Burger", shown);
-            Assert.Contains("17.60", shown);
+            Assert.Contains("CreditCard", shown);
+            Assert.Matches(@"BalanceDue.{0,4}0\.00", shown);
 
             // Paid in full, the check closes with its session.
             Assert.Equal("0.00", Post("OrderService", "GetCheckBalanceDue", Json("sessionId", check.Session, "checkId", check.Check)));
             Assert.Contains("true", Post("SessionService", "FinalizeActiveSession", Json("sessionId", check.Session, "deviceId", ConfiguredSite.CounterId, "userId", ConfiguredSite.ServerUserId)));
             Assert.DoesNotContain(check.Check.ToString(), Post("OrderService", "GetOpenChecks", "{}"));
+        }
+
+        [Fact]
+        public void PaymentService_PaysACheckByGiftCard_AndRefusesASecondRedemptionOnIt()
+        {
+            // The card is sold at the till first: activated with 50.00 on a check of its own.
+            var card = "6006" + new Random().Next(10000000, 99999999) + "0000";
+            var sale = OpenCheckWithTwoBurgers();
+            Post("OrderService", "AddGiftCardItemsToCheckAndActivate", "{\"sessionId\":\"" + sale.Session + "\",\"deviceId\":\"" + ConfiguredSite.CounterId + "\",\"checkId\":\"" + sale.Check + "\",\"userId\":\"" + ConfiguredSite.ServerUserId +
+                "\",\"items\":[{\"OrderItemId\":\"" + Guid.NewGuid() + "\",\"MenuItemId\":\"" + ConfiguredSite.BurgerId + "\",\"DisplayName\":\"Gift card\",\"MenuItemType\":" + (int)Renrotec.DAL.DTO.MenuItemType.ActivateGiftCard +
+                ",\"Price\":50.00,\"Quantity\":1,\"GiftCardTransaction\":{\"RequestedAmount\":50.00,\"GiftCardInfo\":{\"CardNumber\":\"" + card + "\",\"EnteredHow\":1,\"CardSwipeInfo\":{\"EncryptedTrack2\":\";" + card + "=3012?\"}}}}]}");
+            var check = OpenCheckWithTwoBurgers();
+
+            Assert.Contains("\"Succeeded\":true", PayByGiftCard(check, card, 17.60m).Body);
+
+            Assert.Equal("0.00", Post("OrderService", "GetCheckBalanceDue", Json("sessionId", check.Session, "checkId", check.Check)));
+            Assert.DoesNotContain("\"Succeeded\":true", PayByGiftCard(check, card, 17.60m).Body);
+        }
+
+        [Fact]
+        public void OrderService_VoidsAnItemAlreadySentToTheKitchen()
+        {
+            var check = OpenCheckWithTwoBurgers(submitToKitchen: true);
+
+            var voided = Post("OrderService", "AddOrderItemAdjustments", "{\"sessionId\":\"" + check.Session + "\",\"deviceId\":\"" + ConfiguredSite.CounterId + "\",\"adjustment\":[{\"AdjustmentId\":\"" + Guid.NewGuid() +
+                "\",\"CheckId\":\"" + check.Check + "\",\"OrderItemId\":\"" + check.Item + "\",\"AdjustmentReasonId\":\"" + ConfiguredSite.VoidReasonId + "\",\"UserId\":\"" + ConfiguredSite.ServerUserId + "\"}]}");
+
+            Assert.Contains("\"AdjustmentReasonDescription\":\"Wrong item\"", voided);
+            Assert.Equal("0.00", Post("OrderService", "GetCheckBalanceDue", Json("sessionId", check.Session, "checkId", check.Check)));
         }
 
         [Fact]

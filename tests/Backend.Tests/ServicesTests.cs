@@ -170,11 +170,11 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void MoneyManagementService_ListsARecordedPaidOutForTheBusinessDate()
+        public void MoneyManagementService_PrintsAPaidOutSlip_AndListsThePaidOutForTheBusinessDate()
         {
             var paidOut = "{\"paidOut\":{\"UserId\":\"" + ConfiguredSite.ManagerUserId + "\",\"Amount\":12.5,\"Notes\":\"Ice\"},\"locationId\":\"" + Guid.Empty + "\",\"languageId\":\"" + Guid.Empty + "\"," + _deviceAndUser + "}";
-            var captured = _program.Post("MoneyManagementService", "CapturePaidOut", paidOut);
-            Assert.Equal((200, "{\"CapturePaidOutResult\":true}"), captured);
+            var slip = RunningProgramOrderTests.PrintedOnTheCounter(() => Assert.Equal((200, "{\"CapturePaidOutResult\":true}"), _program.Post("MoneyManagementService", "CapturePaidOut", paidOut)));
+            Assert.Contains("PaidOut#", slip);
             var businessDate = _program.Post("ConfigurationService", "GetServerBusinessDate", "{\"dateTime\":\"\\/Date(0)\\/\"}").Body;
 
             var (status, body) = _program.Post("MoneyManagementService", "GetPaidOutsForBusinessDate", "{\"businessDate\":" + businessDate + "}");

@@ -30,7 +30,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Success = 7,
         [EnumMember]
-        Accepted = 8,
+        Accepted = Approved,
         [EnumMember]
         Paid = 9,
         [EnumMember]
@@ -38,7 +38,7 @@ namespace Renrotec.DAL.DTO.Payments
         [EnumMember]
         Failure = Failed,
         [EnumMember]
-        FullyAuthorized = 12,
+        FullyAuthorized = Approved,
         [EnumMember]
         None = 13,
         [EnumMember]
