@@ -40,20 +40,26 @@ namespace Backend.Tests
         private MenuItem Item(string name, double price)
         {
             var item = _db.MenuItems.Add(new MenuItem { MenuItemId = Guid.NewGuid(), AccountId = _account.AccountId, Name = name, IsActive = true, MenuItemType = new MenuItemType { ExternalCode = 1 } });
-            item.PricingLevelJunctions.Add(new PricingLevelJunction { MenuItemId = item.MenuItemId, PricingLevel = new PricingLevel { PricingLevelId = Guid.NewGuid(), Name = name, Price = price } });
+            var level = new PricingLevel { PricingLevelId = Guid.NewGuid(), Name = name, Price = price };
+            item.PricingLevelJunctions.Add(new PricingLevelJunction { PricingLevelJunctionId = Guid.NewGuid(), MenuItemId = item.MenuItemId, PricingLevelId = level.PricingLevelId, PricingLevel = level });
             return item;
+        }
+
+        /// <summary>The menu Lunch with the category Mains holding the items.</summary>
+        private Menu Lunch(params MenuItem[] items)
+        {
+            var category = _db.MenuItemCategories.Add(new MenuItemCategory { MenuItemCategoryId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Mains" });
+            foreach (var item in items)
+                category.MenuItemCategoryItems.Add(_db.MenuItemCategoryItems.Add(new MenuItemCategoryItem { MenuItemCategoryId = category.MenuItemCategoryId, MenuItemId = item.MenuItemId, MenuItem = item, DisplayOrder = category.MenuItemCategoryItems.Count + 1 }));
+            var menu = _db.Menus.Add(new Menu { MenuId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Lunch" });
+            menu.MenuMenuCategories.Add(_db.MenuMenuCategories.Add(new MenuMenuCategory { MenuId = menu.MenuId, MenuItemCategoryId = category.MenuItemCategoryId, MenuItemCategory = category }));
+            return menu;
         }
 
         [Fact]
         public void MenuData_HoldsTheMenuItsCategoryAndEachItemWithItsPrice()
         {
-            var category = _db.MenuItemCategories.Add(new MenuItemCategory { MenuItemCategoryId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Mains" });
-            var burger = Item("Burger", 8.50);
-            var fries = Item("Fries", 3.25);
-            category.MenuItemCategoryItems.Add(new MenuItemCategoryItem { MenuItemId = burger.MenuItemId, MenuItem = burger, DisplayOrder = 1 });
-            category.MenuItemCategoryItems.Add(new MenuItemCategoryItem { MenuItemId = fries.MenuItemId, MenuItem = fries, DisplayOrder = 2 });
-            var menu = _db.Menus.Add(new Menu { MenuId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Lunch" });
-            menu.MenuMenuCategories.Add(new MenuMenuCategory { MenuId = menu.MenuId, MenuItemCategory = category });
+            var menu = Lunch(Item("Burger", 8.50), Item("Fries", 3.25));
 
             var menus = JArray.Parse(Publish(PublishNotificationTypes.MenuData, _site.SiteId, menu.MenuId));
 
@@ -89,26 +95,41 @@ namespace Backend.Tests
         }
 
         /// <summary>
-        /// Both site adapters read the host's data up to the pricing levels, which they select with
-        /// raw SQL on the cloud SQL Server: the DataStreamGP58 toggle picks which one runs.
+        /// Both site adapters read the site's areas, menus and items from the host and select the
+        /// prices with raw SQL through the cloud's site pricing functions: the DataStreamGP58 toggle
+        /// picks which one runs (off: the site's hours for tap; on: its own hours).
         /// </summary>
         [Fact]
-        public void SiteData_RunsTheAdapterTheToggleNames_UpToThePricingQueryOnTheCloudDatabase()
+        public void SiteData_HoldsTheSitesMenuItemsAndTheirPrices_FromTheAdapterTheToggleNames()
         {
+            foreach (var name in Enum.GetNames(typeof(LocationTypes)).Where(n => !_db.LocationTypes.Any(t => t.EnumName == n)))
+                _db.LocationTypes.Add(new LocationType { LocationTypeId = Guid.NewGuid(), EnumName = name });
             var toggle = _db.FeatureToggles.FirstOrDefault(t => t.FeatureCode == Feature.DataStreamGP58)
                 ?? _db.FeatureToggles.Add(new FeatureToggle { FeatureToggleId = Guid.NewGuid(), FeatureCode = Feature.DataStreamGP58 });
+            var menu = Lunch(Item("Burger", 8.50), Item("Fries", 3.25));
+            var area = _db.Areas.Add(new Area { AreaId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Dining room" });
+            area.AreaSites.Add(new AreaSite { AreaId = area.AreaId, SiteId = _site.SiteId, Area = area });
+            _site.AreaSites.Add(area.AreaSites.Single());
+            var allDay = _db.DayParts.Add(new DayPart { DayPartId = Guid.NewGuid(), Name = "All day", DOW = 127 });
+            area.AreaDayPartMenus.Add(_db.AreaDayPartMenus.Add(new AreaDayPartMenu { AreaDayPartMenuId = Guid.NewGuid(), AreaId = area.AreaId, DayPartId = allDay.DayPartId, MenuId = menu.MenuId, DayPart = allDay, Menu = menu }));
+            _site.SiteHours.Add(new SiteHour { SiteHourId = Guid.NewGuid(), SiteId = _site.SiteId, OperationId = OperationType.Site, StartTime = TimeSpan.FromHours(7), EndTime = TimeSpan.FromHours(23) });
 
-            var off = Assert.ThrowsAny<Exception>(() => Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId));
+            var off = JObject.Parse(Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId))["RenrotecMenuConfiguration"];
             _db.AccountFeatureToggles.Add(new AccountFeatureToggle { FeatureToggleId = toggle.FeatureToggleId, AccountId = _account.AccountId });
-            var on = Assert.ThrowsAny<Exception>(() => Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId));
+            var on = JObject.Parse(Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId))["RenrotecMenuConfiguration"];
 
-            Assert.Contains("SiteJSONAdapter.GetDeployDataForIds", off.StackTrace);
-            Assert.Contains("NewSiteJSONAdapter.PopulatePricingLevels", on.StackTrace);
-            foreach (var e in new[] { off, on })
+            foreach (var json in new[] { off, on })
             {
-                Assert.Contains("TablePopulator.PopulateJson", e.StackTrace);
-                Assert.IsType<SqlException>(e.InnerException);
+                Assert.Equal(_site.SiteId, (Guid)json["SiteDefinitions"]["SiteId"]);
+                var data = json["DataDefinitions"];
+                Assert.Equal("Lunch", (string)data["Menus"]["Menu"].Single()["Name"]);
+                var prices = data["PricingLevels"]["PricingLevel"].ToDictionary(p => (Guid)p["PricingLevelId"], p => (double)p["Price"]);
+                var items = data["MenuItems"]["MenuItem"].ToDictionary(i => (string)i["Name"], i => prices[(Guid)i["PricingLevels"]["PricingLevel"].Single()["PricingLevelId"]]);
+                Assert.Equal(new Dictionary<string, double> { { "Burger", 8.50 }, { "Fries", 3.25 } }, items);
+                Assert.Equal(2, prices.Count);
             }
+            Assert.Empty(off["SiteDefinitions"]["SiteHours"]);
+            Assert.Equal("07:00:00", (string)on["SiteDefinitions"]["SiteHours"].Single()["StartTime"]);
         }
 
         [Fact]

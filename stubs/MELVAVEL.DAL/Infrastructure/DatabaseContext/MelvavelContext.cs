@@ -1,8 +1,8 @@
 // Stand-in for the MELVAVEL cloud back office: its Entity Framework context. The host's tables are
-// HostSets held in memory (filled by whoever plays the host); Database is Entity Framework's, over
-// the connection string named MelvavelContext (the cloud SQL Server; App.config points it at this
-// machine) or, in a program without one, SQL Server on this machine, for the raw SQL the plug-ins
-// send.
+// HostSets held in memory (filled by whoever plays the host); Database runs the raw SQL the plug-ins
+// send over them (HostDatabase), and its Connection is Entity Framework's, over the connection string
+// named MelvavelContext (the cloud SQL Server; App.config points it at this machine) or, in a program
+// without one, SQL Server on this machine.
 using System.Configuration;
 using System.Data.Entity;
 using MELVAVEL.DAL.Models;
@@ -27,6 +27,8 @@ namespace MELVAVEL.DAL.Infrastructure.DatabaseContext
             : base(ConfigurationManager.ConnectionStrings["MelvavelContext"] != null ? "name=MelvavelContext" : ThisMachine)
         {
         }
+
+        public new HostDatabase Database => new HostDatabase(base.Database.Connection);
 
         public HostSet<Account> Accounts => new HostSet<Account>();
         public HostSet<AccountFeatureToggle> AccountFeatureToggles => new HostSet<AccountFeatureToggle>();
