@@ -222,10 +222,15 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void DrawerService_RefusesAnUnknownDevice()
+        public void DrawerService_ListsTheUsersForDrawerAssignmentToARegisteredTill_AndRefusesAnUnknownDevice()
         {
-            var (status, body) = _program.Post("DrawerService", "GetUsersForDrawerAssignment", "{\"deviceId\":\"" + Guid.NewGuid() + "\"}");
+            _program.Post("ConfigurationService", "RegisterDeviceById2?registrationId=" + ConfiguredSite.TillRegistrationId, "{\"diagnostics\":null}");
 
+            var (status, body) = _program.Post("DrawerService", "GetUsersForDrawerAssignment", "{\"deviceId\":\"" + ConfiguredSite.TillId + "\"}");
+
+            Assert.Equal(200, status);
+            Assert.Contains("\"UserFullName\":\"Sam Server\"", body);
+            (status, body) = _program.Post("DrawerService", "GetUsersForDrawerAssignment", "{\"deviceId\":\"" + Guid.NewGuid() + "\"}");
             Assert.Equal(200, status);
             Assert.Contains("\"ErrorMessage\":\"Invalid device.\",\"Succeeded\":false", body);
         }

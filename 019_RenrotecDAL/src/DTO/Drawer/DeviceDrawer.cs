@@ -113,6 +113,10 @@ namespace Renrotec.DAL.DTO.Drawer
     /// </summary>
     [Serializable]
     [DataContract]
+    [KnownType(typeof(List<DrawerUser>))]
+    [KnownType(typeof(List<DeviceDrawer>))]
+    [KnownType(typeof(CashDrawer))]
+    [KnownType(typeof(Renrotec.PrintEngine.PrintManagement.PrinterAPIs.CashDrawerCashLimitStatus))]
     public class DrawerAssignmentResponse
     {
         [DataMember]
