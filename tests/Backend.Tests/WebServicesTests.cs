@@ -93,6 +93,7 @@ namespace Backend.Tests
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "webservices-" + Guid.NewGuid().ToString("N"));
         private readonly int _port = FreePort();
         private readonly int _torveTecPort = FreePort();
+        private readonly StackExchange.Redis.IDatabase _redis = StackExchange.Redis.ConnectionMultiplexer.Connect("localhost").GetDatabase();
 
         public RunningWebServices()
         {
@@ -108,12 +109,21 @@ namespace Backend.Tests
                 .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\"")
                 .Replace("localhost:8095/", "localhost:" + _torveTecPort + "/"));
             ConfiguredSite.Prepare(_dir);
+            // The program finds yesterday's business date, which the daily jobs it schedules at start close.
+            _redis.KeyDelete(ConfiguredSite.SiteId + ":business_date_start_time");
+            _redis.StringSet(ConfiguredSite.SiteId + ":business_date", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
             // The service keeps no handle on the test host's output (vstest would wait for it).
             var start = new ProcessStartInfo("sh", "-c \"mono-service -l:" + Path.Combine(_dir, "lock") + " -d:" + _dir + " RenrotecWebServices.exe >/dev/null 2>&1 </dev/null\"") { UseShellExecute = false, WorkingDirectory = _dir };
             Process.Start(start).WaitForExit();
             for (var i = 0; i < 120 && Post("DeviceService", "IsKnownDevice", "{\"deviceId\":\"" + Guid.NewGuid() + "\"}").Status != 200; i++)
                 Thread.Sleep(1000);
+            // The tests begin once the start has ended with that end of day.
+            for (var i = 0; i < 180 && BusinessDate != DateTime.Today.ToString("yyyy-MM-dd"); i++)
+                Thread.Sleep(1000);
         }
+
+        /// <summary>The program's current business date, as it keeps it in Redis (yyyy-MM-dd).</summary>
+        public string BusinessDate => _redis.StringGet(ConfiguredSite.SiteId + ":business_date");
 
         /// <summary>The program's base address, e.g. http://localhost:port/, where each service sits at /Name (SOAP) and /Name/json.</summary>
         public string BaseAddress => "http://localhost:" + _port + "/";
@@ -233,6 +243,13 @@ namespace Backend.Tests
             (status, body) = _program.Post("DrawerService", "GetUsersForDrawerAssignment", "{\"deviceId\":\"" + Guid.NewGuid() + "\"}");
             Assert.Equal(200, status);
             Assert.Contains("\"ErrorMessage\":\"Invalid device.\",\"Succeeded\":false", body);
+        }
+
+        [Fact]
+        public void TheDailyJobsScheduledAtStart_CloseYesterdaysBusinessDay()
+        {
+            // SessionsEndOfDay, scheduled once the start has read the business date from Redis, moved it on.
+            Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), _program.BusinessDate);
         }
 
         [Fact]
