@@ -277,6 +277,48 @@ namespace Backend.Tests
             }
         }
 
+        /// <summary>The primary's FileTransferService, as a backup reaches it: its install folder holds a newer copy of one file.</summary>
+        [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
+        private class PrimaryFiles : TorveTec.Application.FileSyncServices.IFileTransfer
+        {
+            public static readonly string Folder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\Custom Business Solutions\CyvoFen Order Entry\Data";
+            public static readonly string MenuFile = Path.Combine(Folder, "menu.json");
+
+            public Dictionary<TorveTec.Application.FileSyncServices.SyncFileInfo, byte[]> GetSyncFiles() => new Dictionary<TorveTec.Application.FileSyncServices.SyncFileInfo, byte[]>
+            {
+                { new TorveTec.Application.FileSyncServices.SyncFileInfo { Path = MenuFile, DirectoryName = Folder, CreationTime = DateTime.Now, LastWriteTime = DateTime.Now }, new byte[16] }
+            };
+
+            public Stream GetFile(string file) => new MemoryStream(Encoding.UTF8.GetBytes("menu v2"));
+
+            public bool FileExists(string file) => File.Exists(file);
+        }
+
+        [Fact]
+        public void BackupFileSync_CopiesTheFilesThePrimaryServesFromTheInstallFolder()
+        {
+            const string address = "http://localhost:8095/TorveTec/FileTransferService";
+            var host = new ServiceHost(new PrimaryFiles());
+            host.AddServiceEndpoint(typeof(TorveTec.Application.FileSyncServices.IFileTransfer), new BasicHttpBinding { TransferMode = TransferMode.Streamed }, address);
+            var opener = new System.Threading.Thread(host.Open);
+            opener.Start();
+            opener.Join();
+            try
+            {
+                Directory.CreateDirectory(PrimaryFiles.Folder);
+                File.Delete(PrimaryFiles.MenuFile);
+
+                new TorveTec.Application.ServerSyncManager.Infrastructure.FileSync.FileSynchronizer().EnableSynchronization(new Uri(address));
+
+                Assert.Equal("menu v2", File.ReadAllText(PrimaryFiles.MenuFile));
+            }
+            finally
+            {
+                host.Close();
+                File.Delete(PrimaryFiles.MenuFile);
+            }
+        }
+
         [Fact]
         public void StartSyncProcess_RunsEveryComponent_AndThrowsTheirFailuresTogether()
         {

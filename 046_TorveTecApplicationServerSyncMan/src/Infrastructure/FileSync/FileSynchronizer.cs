@@ -19,7 +19,7 @@ namespace TorveTec.Application.ServerSyncManager.Infrastructure.FileSync {
         /// <summary>
         /// Files are written or deleted only under this directory.
         /// </summary>
-        private static readonly string applicationDirectoryLocation = programFilesLocation + @"\Sample Vendor\CyvoFen Order Entry";
+        private static readonly string applicationDirectoryLocation = programFilesLocation + @"\Custom Business Solutions\CyvoFen Order Entry";
         public DateTimeOffset? LastSyncTime { get; private set; }
 
         private object _lock = new object();
