@@ -62,6 +62,8 @@ namespace Renrotec.ManagementInspector
 
             try
             {
+                // The names the item panel shows for the check's menu items.
+                Server.MenuItems = new ConfigurationClient { Server = Server }.GetMenuItemNames();
                 var check = new OrderClient { Server = Server }.GetCheck((int)numCheckNumber.Value, dtBusinessDate.Value.Date);
                 orderItemDetail.BindOrderItemData(check != null ? check.OrderItems : new List<OrderItem>());
             }

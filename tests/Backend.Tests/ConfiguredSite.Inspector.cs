@@ -13,7 +13,7 @@ namespace Backend.Tests
         internal static readonly Guid PatioId = Guid.NewGuid();
         internal static readonly Guid PatioTableId = Guid.NewGuid();
 
-        /// <summary>The inspector's rows: a host with a job to clock in to, the stand she clocks in at and a patio table she seats.</summary>
+        /// <summary>The inspector's rows: a host with a job to clock in to, the stand she clocks in at, a patio table she seats and the menu's grill category, which holds the burger.</summary>
         static partial void AddInspector(RenrotecModelContainer db, CALSAVO snapshot)
         {
             db.Jobs.Add(new Job { JobId = InspectorJobId, Name = "Host", Description = "Host" });
@@ -32,6 +32,9 @@ namespace Backend.Tests
             snapshot.Locations.Add(new Locations { LocationId = PatioTableId, AreaId = PatioId, Name = "Patio 1", TableNumber = "31", IsActive = true, Available = true });
             snapshot.Users.Add(new Users { UserId = InspectorUserId, UserName = "ina", FullName = "Ina Host", KeyCode = "7531" });
             snapshot.Jobs.Add(new Jobs { JobId = InspectorJobId, Name = "Host", Description = "Host" });
+            var grill = Guid.NewGuid();
+            snapshot.MenuItemCategories.Add(new MenuItemCategories { MenuItemCategoryId = grill, Name = "Grill", Description = "Grill" });
+            snapshot.MenuItemCategoryItems.Add(new MenuItemCategoryItems { MenuItemCategoryItemId = Guid.NewGuid(), MenuItemCategoryId = grill, MenuItemId = BurgerId, IsActive = true });
             snapshot.UserJobRates.Add(new UserJobRates { UserJobRateId = Guid.NewGuid(), UserId = InspectorUserId, JobId = InspectorJobId });
             snapshot.Devices.Add(new Devices { DeviceId = InspectorDeviceId, Name = "Host stand", RegistrationId = InspectorRegistrationId, DeviceConfigurationId = deviceConfiguration.DeviceConfigurationId, ApplicationConfigurationId = applicationConfiguration.ApplicationConfigurationId });
         }

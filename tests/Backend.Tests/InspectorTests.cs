@@ -120,10 +120,12 @@ namespace Backend.Tests
                 Field<NumericUpDown>(main, "numCheckNumber").Value = (int)check["CheckNumber"];
                 Field<DateTimePicker>(main, "dtBusinessDate").Value = (DateTime)check["BusinessDate"];
                 Field<Button>(main, "btnLoadCheck").PerformClick();
-                return Field<TreeView>(Field<OrderItemDetailv2>(main, "orderItemDetail"), "tvOrderItems").Nodes.Cast<TreeNode>().Select(n => n.Tag).ToList();
+                return Field<TreeView>(Field<OrderItemDetailv2>(main, "orderItemDetail"), "tvOrderItems").Nodes.Cast<TreeNode>().Select(n => (n.Tag, n.Text)).ToList();
             });
 
-            Assert.Equal(burgerId, ((OrderItem)Assert.Single(shown)).OrderItemId);
+            var node = Assert.Single(shown);
+            Assert.Equal(burgerId, ((OrderItem)node.Tag).OrderItemId);
+            Assert.StartsWith("Burger: ", node.Text); // the menu item's name from the program's menu, not its id
         }
 
         [Fact]
