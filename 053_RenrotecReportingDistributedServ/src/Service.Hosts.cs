@@ -2,6 +2,7 @@ using System.Configuration;
 using System.Reflection;
 using log4net;
 using Renrotec.Common.Utils;
+using Renrotec.DAL.ObjectRelationalMapper;
 using StackExchange.Redis;
 
 namespace Renrotec.Reporting.DistributedServices.ServiceHost
@@ -15,6 +16,8 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost
 
         public void Start()
         {
+            // The DAL's maps, as 070's start makes them (the site record, read for the pay period, is mapped).
+            AutoMapperFactory.CreateMaps();
             // The business date is the order-entry server's, which it keeps in Redis.
             var redis = ConfigurationManager.ConnectionStrings["Redis"];
             var options = ConfigurationOptions.Parse(redis != null ? redis.ConnectionString : "localhost:6379");

@@ -65,12 +65,15 @@ namespace Renrotec.Reports
         }
 
         /// <summary>
-        /// Runs the selected report for the picked dates; after an export the newest CSV is shown.
+        /// Runs the selected report for the picked dates; after an export the CSV it wrote is shown
+        /// (none when the report had nothing to write).
         /// </summary>
         private async void RunReport(ReportAction action)
         {
             var name = (string)_reportList.SelectedItem;
             DateTime start = _startDate.Value.Date, end = _endDate.Value.Date;
+            var csvFolder = Application.StartupPath + @"\csv";
+            var before = CsvFiles(csvFolder).ToDictionary(f => f.FullName, f => f.LastWriteTimeUtc);
             try
             {
                 Cursor = Cursors.WaitCursor;
@@ -78,10 +81,8 @@ namespace Renrotec.Reports
                 await Task.Run(() => _reports[name](start, end, action));
                 if (action == ReportAction.ExportToCSVFile)
                 {
-                    var csvFolder = Application.StartupPath + @"\csv";
-                    var csvFile = Directory.Exists(csvFolder)
-                        ? new DirectoryInfo(csvFolder).GetFiles("*.csv").OrderByDescending(f => f.LastWriteTimeUtc).FirstOrDefault()
-                        : null;
+                    var csvFile = CsvFiles(csvFolder).Where(f => !before.TryGetValue(f.FullName, out var written) || written != f.LastWriteTimeUtc)
+                        .OrderByDescending(f => f.LastWriteTimeUtc).FirstOrDefault();
                     _output.Text = csvFile != null ? csvFile.FullName + Environment.NewLine + File.ReadAllText(csvFile.FullName) : string.Empty;
                 }
             }
@@ -94,6 +95,11 @@ namespace Renrotec.Reports
             {
                 Cursor = Cursors.Default;
             }
+        }
+
+        private static FileInfo[] CsvFiles(string folder)
+        {
+            return Directory.Exists(folder) ? new DirectoryInfo(folder).GetFiles("*.csv") : new FileInfo[0];
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Backend.Tests
     [Collection("RunningProgram")]
     public class InspectorTests
     {
-        private static readonly Lazy<string> Display = new Lazy<string>(() =>
+        internal static readonly Lazy<string> Display = new Lazy<string>(() =>
         {
             if (Environment.GetEnvironmentVariable("DISPLAY") == null)
             {

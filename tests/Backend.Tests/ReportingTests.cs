@@ -2,8 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlServerCe;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using CyvoFen.Core.DTO.Reporting.Dsr;
 using CyvoFen.Reporting.BI;
 using CyvoFen.Reporting.BI.Classes;
@@ -281,5 +285,80 @@ namespace Backend.Tests
 
             Assert.Equal((8d, 4d, 1d, 160m), (payroll.RegularHours, payroll.OvertimeHours, payroll.DoubletimeHours, payroll.TotalPay));
         }
+    }
+
+    /// <summary>
+    /// 053's host started as the README starts it, in the running program's folder (the configuration database the program
+    /// names is there) with its App.config pointed at the program; reached through 056's client (the tests' App.config:
+    /// localhost:8181, 053's port).
+    /// </summary>
+    [Collection("RunningProgram")]
+    public class ReportingHostTests : IDisposable
+    {
+        private readonly Process _host;
+
+        public ReportingHostTests(RunningWebServices program)
+        {
+            var exe = Path.Combine(program.DataFolder, "Renrotec.Reporting.DistributedServices.ServiceHost.exe");
+            File.WriteAllText(exe + ".config", File.ReadAllText(exe + ".config").Replace("http://localhost:8081/", program.BaseAddress).Replace("RenrotecLocal.sdf", "Renrotec.local.sdf"));
+            _host = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { WorkingDirectory = program.DataFolder, UseShellExecute = false, RedirectStandardOutput = true });
+            _host.StandardOutput.ReadLine(); // Renrotec.Reporting started.
+        }
+
+        public void Dispose()
+        {
+            _host.Kill();
+            _host.WaitForExit();
+        }
+
+        [Fact]
+        public void Labor_operations_read_the_pay_period_of_the_programs_site()
+        {
+            using (var client = new Renrotec.Reports.DataAccessor.ReportingServiceClient())
+            {
+                var service = client.ChannelFactory.CreateChannel();
+                service.RefreshRenrotecDatabasePointer();
+
+                var end = service.GetCurrentPayPeriodEndDateTime();
+
+                // The configured site's two-week periods start on 4 January 2026.
+                Assert.Equal(0, (end.Date - new DateTime(2026, 1, 4)).TotalDays % 14);
+                Assert.InRange(end, DateTime.Now, DateTime.Now.AddDays(14));
+            }
+        }
+
+        [Fact]
+        public void Reports_window_shows_the_csv_its_export_wrote_and_none_for_a_day_without_sales()
+        {
+            Assert.NotNull(InspectorTests.Display.Value);
+            var shown = new List<string>();
+            var ui = new Thread(() =>
+            {
+                using (var main = new Renrotec.Reports.Main())
+                {
+                    main.Show();
+                    foreach (var report in new[] { "Check Listing", "DSR" })
+                    {
+                        Field<ListBox>(main, "_reportList").SelectedItem = report;
+                        Field<DateTimePicker>(main, "_startDate").Value = Field<DateTimePicker>(main, "_endDate").Value = new DateTime(2001, 2, 3);
+                        Field<Button>(main, "_exportButton").PerformClick();
+                        while (main.Cursor == Cursors.WaitCursor)
+                            Application.DoEvents();
+                        shown.Add(Field<TextBox>(main, "_output").Text);
+                    }
+                }
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(120000), "the window is stuck (a message box?)");
+            // The window exports next to its program, here the test host.
+            var csvFolder = Path.Combine(Application.StartupPath, "csv");
+            Directory.Delete(csvFolder, true);
+
+            Assert.StartsWith(Path.Combine(csvFolder, "20010203checklisting.csv"), shown[0]);
+            Assert.Equal("", shown[1]);
+        }
+
+        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
     }
 }

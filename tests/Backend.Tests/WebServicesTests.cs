@@ -118,6 +118,9 @@ namespace Backend.Tests
         /// <summary>The program's base address, e.g. http://localhost:port/, where each service sits at /Name (SOAP) and /Name/json.</summary>
         public string BaseAddress => "http://localhost:" + _port + "/";
 
+        /// <summary>The program's folder: its bin copy and data (the databases it names by relative path).</summary>
+        public string DataFolder => _dir;
+
         public (int Status, string Body) Post(string service, string operation, string json)
         {
             var request = WebRequest.Create(BaseAddress + service + "/json/" + operation);
