@@ -131,6 +131,9 @@ namespace Backend.Tests
         /// <summary>Where the program finds 047's TorveTec services (its client endpoints), e.g. TorveTecAddress + "DataPackageService".</summary>
         public string TorveTecAddress => "http://localhost:" + _torveTecPort + "/TorveTec/";
 
+        /// <summary>The program's folder: its bin copy and data (the databases it names by relative path).</summary>
+        public string DataFolder => _dir;
+
         public (int Status, string Body) Post(string service, string operation, string json)
         {
             var request = WebRequest.Create(BaseAddress + service + "/json/" + operation);
