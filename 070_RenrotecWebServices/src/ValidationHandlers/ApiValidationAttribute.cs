@@ -79,7 +79,10 @@ namespace Renrotec.WebServices.ValidationHandlers
             {
                 foreach (var endpoint in dispatcher.Endpoints.Where(e => !e.IsSystemEndpoint))
                 {
-                    var contract = serviceDescription.Endpoints.First(e => e.Contract.Name == endpoint.ContractName && e.Contract.Namespace == endpoint.ContractNamespace).Contract;
+                    var contract = serviceDescription.Endpoints.FirstOrDefault(e => e.Contract.Name == endpoint.ContractName && e.Contract.Namespace == endpoint.ContractNamespace)?.Contract;
+                    // The metadata endpoints (the HTTP GET page, /mex), which Mono does not mark as system endpoints.
+                    if (contract == null || !contract.ContractType.IsAssignableFrom(serviceDescription.ServiceType))
+                        continue;
                     var map = serviceDescription.ServiceType.GetInterfaceMap(contract.ContractType);
                     foreach (var operation in contract.Operations)
                     {

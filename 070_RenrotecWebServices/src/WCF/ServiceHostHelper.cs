@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -26,10 +28,18 @@ namespace Renrotec.WebServices.WCF
             var baseAddress = new UriBuilder("http", hostName, portNumber, serviceType.Name).Uri;
             Log.InfoFormat("Creating service host {0} at {1}", serviceType.Name, baseAddress);
 
-            var host = new ServiceHost(serviceType, baseAddress);
-            host.Description.Behaviors.Add(new UnityInstanceProviderBehavior(container, serviceType));
+            var host = new DescribedServiceHost(serviceType, baseAddress);
+            // App.config's default service behavior (unityInstances) gives this host its instances already.
+            if (host.Description.Behaviors.Find<UnityInstanceProviderBehavior>() == null)
+                host.Description.Behaviors.Add(new UnityInstanceProviderBehavior(container, serviceType));
 
             ServiceHostFactory.ConfigureWebService(host, contract, securePortNumber);
+
+            // Under Mono the SOAP endpoint at /Name answers 404 when /Name/json opens after it (App.config lists /json first too).
+            var json = host.Description.Endpoints.First(e => e.Binding is WebHttpBinding);
+            host.Description.Endpoints.Remove(json);
+            host.Description.Endpoints.Insert(0, json);
+            json.Behaviors.Add(new RawJsonBodyFormatter.Bodies());
 
             if (largeMessages)
             {
@@ -45,6 +55,48 @@ namespace Renrotec.WebServices.WCF
             }
 
             return host;
+        }
+
+        /// <summary>
+        /// Describes each operation of the service's contracts with the DataContractSerializerOperationBehavior that
+        /// .NET gives it and Mono's WCF does not (ServiceHostFactory sets its MaxItemsInObjectGraph). It takes App.config's
+        /// service behaviors but not its endpoints, which are those of the start with config-file parameters.
+        /// </summary>
+        private class DescribedServiceHost : ServiceHost
+        {
+            public DescribedServiceHost(Type serviceType, Uri baseAddress) : base(serviceType, baseAddress)
+            {
+            }
+
+            protected override ServiceDescription CreateDescription(out IDictionary<string, ContractDescription> implementedContracts)
+            {
+                var description = base.CreateDescription(out implementedContracts);
+                foreach (var operation in implementedContracts.Values.SelectMany(contract => contract.Operations))
+                    operation.Behaviors.Add(new DataContractSerializerBehavior(operation));
+                return description;
+            }
+
+            protected override void ApplyConfiguration()
+            {
+                base.ApplyConfiguration();
+                Description.Endpoints.Clear();
+            }
+        }
+
+        /// <summary>
+        /// As on .NET, it leaves the formatter an operation already has: Mono gives each operation its formatter when it
+        /// builds the dispatcher and applies operation behaviors after the endpoint's, so webHttp's must stay.
+        /// </summary>
+        private class DataContractSerializerBehavior : DataContractSerializerOperationBehavior, IOperationBehavior
+        {
+            public DataContractSerializerBehavior(OperationDescription operation) : base(operation)
+            {
+            }
+
+            void IOperationBehavior.AddBindingParameters(OperationDescription operation, BindingParameterCollection parameters) { }
+            void IOperationBehavior.ApplyClientBehavior(OperationDescription operation, ClientOperation client) { }
+            void IOperationBehavior.ApplyDispatchBehavior(OperationDescription operation, DispatchOperation dispatch) { }
+            void IOperationBehavior.Validate(OperationDescription operation) { }
         }
 
         internal class UnityInstanceProviderBehavior : IServiceBehavior

@@ -26,10 +26,13 @@ namespace Renrotec.WebServices.WCF
             _parts = parts;
         }
 
-        /// <summary>Has each webHttp endpoint of the service read its wrapped requests so (applied after webHttp's own formatters).</summary>
+        /// <summary>
+        /// Has each webHttp endpoint of the service read its wrapped requests so (applied after webHttp's own formatters);
+        /// not the raw ones of ServiceHostFactory, whose Newtonsoft formatter reads every argument (RawJsonBodyFormatter).
+        /// </summary>
         public static void AddTo(ServiceDescription service)
         {
-            foreach (var endpoint in service.Endpoints.Where(e => e.Behaviors.Find<WebHttpBehavior>() != null && e.Behaviors.Find<Requests>() == null))
+            foreach (var endpoint in service.Endpoints.Where(e => e.Behaviors.Find<WebHttpBehavior>() != null && e.Behaviors.Find<Requests>() == null && e.Behaviors.Find<RawJsonBodyFormatter.Bodies>() == null))
                 endpoint.Behaviors.Add(new Requests());
         }
 
