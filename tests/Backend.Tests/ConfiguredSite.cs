@@ -21,6 +21,7 @@ namespace Backend.Tests
         static partial void AddOrdersAndPayments(RenrotecModelContainer db, CALSAVO snapshot);
         static partial void AddServices(RenrotecModelContainer db, CALSAVO snapshot);
         static partial void AddInspector(RenrotecModelContainer db, CALSAVO snapshot);
+        static partial void AddDatabaseMode(RenrotecModelContainer db, CALSAVO snapshot);
 
         internal static void Prepare(string dataFolder)
         {
@@ -33,6 +34,7 @@ namespace Backend.Tests
                 AddOrdersAndPayments(db, snapshot);
                 AddServices(db, snapshot);
                 AddInspector(db, snapshot);
+                AddDatabaseMode(db, snapshot);
                 db.SaveChanges();
             }
             File.Copy(ConfigurationDatabaseParameters.Instance.ConnectionString, Path.Combine(dataFolder, "CALSAVO.sdf"), true);

@@ -453,6 +453,7 @@ namespace Backend.Tests
             {
                 TcpClient client;
                 try { client = await _listener.AcceptTcpClientAsync(); } catch { return; }
+                Task.Run(() => Serve()); // the next client: each running program connects at its start
                 using (client)
                 {
                     var stream = client.GetStream();

@@ -93,7 +93,12 @@ namespace Backend.Tests
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "webservices-" + Guid.NewGuid().ToString("N"));
         private readonly int _port = FreePort();
 
-        public RunningWebServices()
+        public RunningWebServices() : this(config => config)
+        {
+        }
+
+        /// <param name="configure">the program's further App.config changes</param>
+        protected RunningWebServices(Func<string, string> configure)
         {
             var bin = AppDomain.CurrentDomain.BaseDirectory;
             Directory.CreateDirectory(_dir);
@@ -103,10 +108,10 @@ namespace Backend.Tests
             // and the printing templates (the receipt's blank logo), which sit in Templates next to the assemblies.
             foreach (var file in Directory.GetFiles(Path.Combine(bin, "Templates")))
                 File.Copy(file, Path.Combine(Directory.CreateDirectory(Path.Combine(_dir, "Templates")).FullName, Path.GetFileName(file)));
-            File.WriteAllText(Path.Combine(_dir, "RenrotecWebServices.exe.config"), File.ReadAllText(Path.Combine(bin, "RenrotecWebServices.exe.config"))
-                .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\"")
+            File.WriteAllText(Path.Combine(_dir, "RenrotecWebServices.exe.config"), configure(File.ReadAllText(Path.Combine(bin, "RenrotecWebServices.exe.config"))
+                .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"ServicePortNumber\" value=\"8081\"", "\"ServicePortNumber\" value=\"" + _port + "\"").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\"")
                 // One folder for both, as on Windows, where .\sessions and Sessions are the same folder.
-                .Replace("<appSettings>", "<appSettings><add key=\"DataCacheDirectory\" value=\"" + Path.Combine(_dir, "Sessions") + "\" /><add key=\"SessionsFolder\" value=\"" + Path.Combine(_dir, "Sessions") + "\" />"));
+                .Replace("<appSettings>", "<appSettings><add key=\"DataCacheDirectory\" value=\"" + Path.Combine(_dir, "Sessions") + "\" /><add key=\"SessionsFolder\" value=\"" + Path.Combine(_dir, "Sessions") + "\" />")));
             ConfiguredSite.Prepare(_dir);
             // The service keeps no handle on the test host's output (vstest would wait for it).
             var start = new ProcessStartInfo("sh", "-c \"mono-service -l:" + Path.Combine(_dir, "lock") + " -d:" + _dir + " RenrotecWebServices.exe >/dev/null 2>&1 </dev/null\"") { UseShellExecute = false, WorkingDirectory = _dir };
@@ -117,6 +122,9 @@ namespace Backend.Tests
 
         /// <summary>The program's base address, e.g. http://localhost:port/, where each service sits at /Name (SOAP) and /Name/json.</summary>
         public string BaseAddress => "http://localhost:" + _port + "/";
+
+        /// <summary>The program's folder (its data folder).</summary>
+        protected string Folder => _dir;
 
         public (int Status, string Body) Post(string service, string operation, string json)
         {
@@ -141,7 +149,7 @@ namespace Backend.Tests
             }
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -150,7 +158,7 @@ namespace Backend.Tests
             return port;
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             var pid = int.Parse(File.ReadAllText(Path.Combine(_dir, "lock")).Trim());
             Process.Start("kill", pid.ToString()).WaitForExit();
