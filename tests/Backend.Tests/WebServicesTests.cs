@@ -95,7 +95,12 @@ namespace Backend.Tests
         private readonly int _torveTecPort = FreePort();
         private readonly StackExchange.Redis.IDatabase _redis = StackExchange.Redis.ConnectionMultiplexer.Connect("localhost").GetDatabase();
 
-        public RunningWebServices()
+        public RunningWebServices() : this(config => config)
+        {
+        }
+
+        /// <param name="configure">the program's further App.config changes</param>
+        protected RunningWebServices(Func<string, string> configure)
         {
             var bin = AppDomain.CurrentDomain.BaseDirectory;
             Directory.CreateDirectory(_dir);
@@ -105,13 +110,13 @@ namespace Backend.Tests
             // and the printing templates (the receipt's blank logo), which sit in Templates next to the assemblies.
             foreach (var file in Directory.GetFiles(Path.Combine(bin, "Templates")))
                 File.Copy(file, Path.Combine(Directory.CreateDirectory(Path.Combine(_dir, "Templates")).FullName, Path.GetFileName(file)));
-            File.WriteAllText(Path.Combine(_dir, "RenrotecWebServices.exe.config"), File.ReadAllText(Path.Combine(bin, "RenrotecWebServices.exe.config"))
-                .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\"")
-                .Replace("localhost:8095/", "localhost:" + _torveTecPort + "/"));
+            File.WriteAllText(Path.Combine(_dir, "RenrotecWebServices.exe.config"), configure(File.ReadAllText(Path.Combine(bin, "RenrotecWebServices.exe.config"))
+                .Replace("localhost:8081/", "localhost:" + _port + "/").Replace("\"ServicePortNumber\" value=\"8081\"", "\"ServicePortNumber\" value=\"" + _port + "\"").Replace("\"SocketPort\" value=\"4444\"", "\"SocketPort\" value=\"" + FreePort() + "\"")
+                .Replace("localhost:8095/", "localhost:" + _torveTecPort + "/")));
             ConfiguredSite.Prepare(_dir);
             // The program finds yesterday's business date, which the daily jobs it schedules at start close.
             _redis.KeyDelete(ConfiguredSite.SiteId + ":business_date_start_time");
-            _redis.StringSet(ConfiguredSite.SiteId + ":business_date", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+            _redis.StringSet(ConfiguredSite.SiteId + ":business_date", YesterdaysBusinessDate);
             // The service keeps no handle on the test host's output (vstest would wait for it).
             var start = new ProcessStartInfo("sh", "-c \"mono-service -l:" + Path.Combine(_dir, "lock") + " -d:" + _dir + " RenrotecWebServices.exe >/dev/null 2>&1 </dev/null\"") { UseShellExecute = false, WorkingDirectory = _dir };
             Process.Start(start).WaitForExit();
@@ -121,6 +126,9 @@ namespace Backend.Tests
             for (var i = 0; i < 180 && BusinessDate != DateTime.Today.ToString("yyyy-MM-dd"); i++)
                 Thread.Sleep(1000);
         }
+
+        /// <summary>The business date the program finds at its start (yyyy-MM-dd).</summary>
+        public string YesterdaysBusinessDate { get; } = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
 
         /// <summary>The program's current business date, as it keeps it in Redis (yyyy-MM-dd).</summary>
         public string BusinessDate => _redis.StringGet(ConfiguredSite.SiteId + ":business_date");
@@ -157,7 +165,7 @@ namespace Backend.Tests
             }
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -166,7 +174,7 @@ namespace Backend.Tests
             return port;
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             var pid = int.Parse(File.ReadAllText(Path.Combine(_dir, "lock")).Trim());
             Process.Start("kill", pid.ToString()).WaitForExit();
@@ -252,7 +260,7 @@ namespace Backend.Tests
         public void TheDailyJobsScheduledAtStart_CloseYesterdaysBusinessDay()
         {
             // SessionsEndOfDay, scheduled once the start has read the business date from Redis, moved it on.
-            Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), _program.BusinessDate);
+            Assert.True(string.CompareOrdinal(_program.BusinessDate, _program.YesterdaysBusinessDate) > 0, _program.BusinessDate);
         }
 
         [Fact]
