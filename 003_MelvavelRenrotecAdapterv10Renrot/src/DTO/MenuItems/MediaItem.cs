@@ -42,7 +42,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.MenuItems
         [DataMember]
         public byte[] Thumbnail { get; set; }
 
-        [JoinTable("MenuItemComponentServingOptions")]
+        [JoinTable("MenuItemMediaItems")]
         public List<Renrotec.Integration.DTO.MenuItems.MenuItem> MenuItems { get; set; }
     }
 }
