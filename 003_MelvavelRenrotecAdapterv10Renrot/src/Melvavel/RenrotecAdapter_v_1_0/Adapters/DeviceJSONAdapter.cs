@@ -44,23 +44,24 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 				if (!devices.Any())
 					return JSONstring;
 
-				// The site is taken from the first device's first site link only, so every
-				// requested device is assumed to belong to that site; a device without any site
-				// link makes First() throw.
-				Guid siteId = devices.First().SiteDevices.First().SiteId;
+				// Components are limited to the devices' sites; each lookup below also matches
+				// the sites of its own device.
+				List<Guid> siteIds = devices.SelectMany(d => d.SiteDevices).Select(sd => sd.SiteId).Distinct().ToList();
 				// These queries are not run here; each FirstOrDefault below sends its own database
 				// query.
-				IQueryable<CoinDispenser> coinDispensers = _unitOfWork.CoinDispensers.Where(s => s.SiteId == siteId);
-				IQueryable<PaymentDevice> paymentDevices = _unitOfWork.PaymentDevices.Where(s => s.SiteId == siteId);
-				IQueryable<Scale> scales = _unitOfWork.Scales.Where(s => s.SiteId == siteId);
-				IQueryable<Scanner> scanners = _unitOfWork.Scanners.Where(s => s.SiteId == siteId);
+				IQueryable<CoinDispenser> coinDispensers = _unitOfWork.CoinDispensers.Where(s => siteIds.Contains(s.SiteId));
+				IQueryable<PaymentDevice> paymentDevices = _unitOfWork.PaymentDevices.Where(s => siteIds.Contains(s.SiteId));
+				IQueryable<Scale> scales = _unitOfWork.Scales.Where(s => siteIds.Contains(s.SiteId));
+				IQueryable<Scanner> scanners = _unitOfWork.Scanners.Where(s => siteIds.Contains(s.SiteId));
 
 				List<RenrotecDTO.Configuration.Device> deviceList = Mapper.Map<List<Device>, List<RenrotecDTO.Configuration.Device>>(devices.ToList());
+				int deviceIndex = 0;
 				foreach (var device in deviceList)
 				{
+					List<Guid> deviceSiteIds = devices[deviceIndex++].SiteDevices.Select(sd => sd.SiteId).ToList();
 					if (device.CoinDispenserId.HasValue)
 					{
-						device.CoinDispenser = Mapper.Map<CoinDispenser, RenrotecDTO.Configuration.CoinDispenser>(coinDispensers.FirstOrDefault(p => p.CoinDispenserId == device.CoinDispenserId.Value));
+						device.CoinDispenser = Mapper.Map<CoinDispenser, RenrotecDTO.Configuration.CoinDispenser>(coinDispensers.FirstOrDefault(p => deviceSiteIds.Contains(p.SiteId) && p.CoinDispenserId == device.CoinDispenserId.Value));
 						// A linked id whose row is missing or belongs to another site is cleared,
 						// so the JSON never carries an id without its object.
 						if (device.CoinDispenser == null)
@@ -68,19 +69,19 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 					}
 					if (device.PaymentDeviceId.HasValue)
 					{
-						device.PaymentDevice = Mapper.Map<PaymentDevice, RenrotecDTO.Configuration.PaymentDevice>(paymentDevices.FirstOrDefault(p => p.PaymentDeviceId == device.PaymentDeviceId.Value));
+						device.PaymentDevice = Mapper.Map<PaymentDevice, RenrotecDTO.Configuration.PaymentDevice>(paymentDevices.FirstOrDefault(p => deviceSiteIds.Contains(p.SiteId) && p.PaymentDeviceId == device.PaymentDeviceId.Value));
 						if (device.PaymentDevice == null)
 							device.PaymentDeviceId = null;
 					}
 					if (device.ScaleId.HasValue)
 					{
-						device.Scale = Mapper.Map<Scale, RenrotecDTO.Configuration.Scale>(scales.FirstOrDefault(p => p.ScaleId == device.ScaleId.Value));
+						device.Scale = Mapper.Map<Scale, RenrotecDTO.Configuration.Scale>(scales.FirstOrDefault(p => deviceSiteIds.Contains(p.SiteId) && p.ScaleId == device.ScaleId.Value));
 						if (device.Scale == null)
 							device.ScaleId = null;
 					}
 					if (device.ScannerId.HasValue)
 					{
-						device.Scanner = Mapper.Map<Scanner, RenrotecDTO.Configuration.Scanner>(scanners.FirstOrDefault(p => p.ScannerId == device.ScannerId.Value));
+						device.Scanner = Mapper.Map<Scanner, RenrotecDTO.Configuration.Scanner>(scanners.FirstOrDefault(p => deviceSiteIds.Contains(p.SiteId) && p.ScannerId == device.ScannerId.Value));
 						if (device.Scanner == null)
 							device.ScannerId = null;
 					}
