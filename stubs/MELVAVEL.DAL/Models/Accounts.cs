@@ -163,6 +163,7 @@ namespace MELVAVEL.DAL.Models
 
     public class SiteLocalization
     {
+        public Guid SiteId { get; set; }
         public Guid AccountLanguageId { get; set; }
         public string Name { get; set; }
         public string Address1 { get; set; }

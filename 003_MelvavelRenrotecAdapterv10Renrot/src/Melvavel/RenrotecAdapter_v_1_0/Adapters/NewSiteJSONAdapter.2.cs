@@ -720,10 +720,11 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                     sw.Restart();
                     using (MiniProfiler.StepStatic("Populate SiteLocalizations Data"))
                     {
-                        // Site localizations are filtered only by account language and not by
-                        // site, so each site receives the localized rows of every site that uses
-                        // the account's languages.
+                        // Site localizations are filtered by account language and by the current
+                        // site, so each site receives only its own localized rows.
+                        var currentSiteId = site.SiteId;
                         var localSiteLocalizations = cuow.SiteLocalizations
+                            .Where(sl => sl.SiteId == currentSiteId)
                             .Join(cuow.AccountLanguages.Where(a => a.AccountId == accountId), p => p.AccountLanguageId, e => e.AccountLanguageId,
                             (p, e) => new Renrotec.Integration.DTO.MenuCache.Composite.SiteLocalization()
                             {
