@@ -274,7 +274,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                     else
                     {
                         var accountSpecificQuery = db.MenuItemSchedulePriceChanges
-                            .Where(p => p.MenuItemId == mi.MenuItemId && p.ExpirationDate > DateTime.Now)
+                            .Where(p => p.MenuItemId == mi.MenuItemId && p.SiteId == null && p.ExpirationDate > DateTime.Now)
                             .Select
                                 (s => new MenuItemSchedulePriceChangeTuple
                                 {
@@ -350,7 +350,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
             // categories.
             var convCenterMenuItems = convenienceCenterCats
                 .SelectMany(cc => cc.ConvenienceCenterCategoryMenuItems, (cc, ccmi) => new { cc, ccmi })
-                .Where(a => a.ccmi.MenuItem.StartDate <= DateTime.UtcNow && a.ccmi.MenuItem.IsActive)
+                .Where(a => (!a.ccmi.MenuItem.StartDate.HasValue || a.ccmi.MenuItem.StartDate <= DateTime.UtcNow) && a.ccmi.MenuItem.IsActive)
                 .Select(a => a.ccmi.MenuItem)
                 .Distinct();
 
