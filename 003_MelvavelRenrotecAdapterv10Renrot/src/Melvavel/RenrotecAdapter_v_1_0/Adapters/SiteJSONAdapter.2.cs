@@ -222,7 +222,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                     // the related-item loop.
                     IEnumerable<Guid> existingMenuItemIds = menuItems.Select(mi => mi.MenuItemId);
 
-                    menuItems.ForEach(mi =>
+                    menuItems.ToList().ForEach(mi =>
                     {
                         if (mi.RelatedMenuItems != null)
                         {
@@ -233,12 +233,11 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                                     case ((short)AssociatedRelatedMenuItemType.Relation):
                                         {
                                             // Checks whether the related item is already present.
-                                            // The ids are compared to both AssociatedMenuItemId
-                                            // and RelatedMenuItemId. An item is added only when
+                                            // The ids are compared to AssociatedMenuItemId.
+                                            // An item is added only when
                                             // its criteria are absent, or when they are both
                                             // active and set.
-                                            var associatedRelatedMenuItem = menuItems.Where(m => m.MenuItemId == assoc.AssociatedMenuItemId &&
-                                                                             m.MenuItemId == assoc.RelatedMenuItemId).FirstOrDefault();
+                                            var associatedRelatedMenuItem = menuItems.Where(m => m.MenuItemId == assoc.AssociatedMenuItemId).FirstOrDefault();
                                             if (associatedRelatedMenuItem == null && (assoc.Criteria == null || (assoc.Criteria != null
                                                 && assoc.Criteria.IsActive && assoc.Criteria.IsSet)))
                                                 menuItems.Add(assoc.AssociatedMenuItem);

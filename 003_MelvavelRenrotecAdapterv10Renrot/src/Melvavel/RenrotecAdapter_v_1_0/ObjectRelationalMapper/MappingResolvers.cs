@@ -353,6 +353,9 @@ namespace Melvavel.RenrotecAdapter_v_1_0.ObjectRelationalMapper.Resolvers
         protected override List<Guid> ResolveCore(MELVAVEL.DAL.Models.MenuItem source)
         {
             List<Guid> retVal = new List<Guid>();
+            // SiteJSONAdapter clears the relations of an item it adds for a relation to null.
+            if (source.RelatedMenuItems == null)
+                return retVal;
             foreach (var item in source.RelatedMenuItems)
             {
                 retVal.Add(item.RelatedMenuItemId);
