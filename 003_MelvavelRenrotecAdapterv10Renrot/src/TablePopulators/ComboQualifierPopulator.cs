@@ -22,11 +22,13 @@ CREATE TABLE [ComboQualifiers] (
 )";
 
         /// <summary>
-        /// Priority is the combo-qualifier display order. A qualifier shared by two combos would
-        /// come back twice and break the QualifierId primary key; the joins keep the same account
+        /// Priority is the combo-qualifier display order. A qualifier shared by two combos is kept
+        /// once, under its lowest display order, to fit the QualifierId primary key; the joins keep the same account
         /// filter as the combo query.
         /// </summary>
         protected override string SELECT_SQL => @"
+SELECT QualifierId, ComboId, Priority, Name, OrderItemQuantityRequired, OrderItemDollarAmountRequired, IsForQualificationOnly
+FROM (
 SELECT
 	q.QualifierId,
 	c.ComboId,
@@ -34,7 +36,8 @@ SELECT
 	q.Name,
 	q.OrderItemQuantityRequired,
     q.OrderItemDollarAmountRequired,
-    cq.IsForQualificationOnly
+    cq.IsForQualificationOnly,
+    ROW_NUMBER() OVER (PARTITION BY q.QualifierId ORDER BY cq.DisplayOrder, c.ComboId) RowNum
 FROM Combos c
 	INNER JOIN MenuItems mi
 		ON c.MenuItemId = mi.MenuItemId
@@ -49,6 +52,8 @@ FROM Combos c
 		ON cq.QualifierId = q.QualifierId
 
 WHERE mi.AccountId = @accountId
-ORDER BY cq.DisplayOrder";
+) x
+WHERE x.RowNum = 1
+ORDER BY x.Priority";
     }
 }
