@@ -42,7 +42,7 @@ CREATE TABLE [ComboQualifierUpcharges] (
                 // and Combos, not from the upcharge's own MenuItemId. An upcharge whose qualifier
                 // belongs to no combo is never copied.
                 return @"
-SELECT
+SELECT DISTINCT
 	ucmi.ComboQualifierUpchargeId,
     ucmi.Name,
 	ucmi.MenuItemId,
