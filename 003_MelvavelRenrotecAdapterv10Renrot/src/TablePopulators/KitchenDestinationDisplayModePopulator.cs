@@ -11,7 +11,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators {
         /// </summary>
         protected override string DestinationTableName {
             // The returned name and the CREATE TABLE name are both used as written.
-            get { return "KitchenDestinationDisplayModess"; }
+            get { return "KitchenDestinationDisplayModes"; }
         }
 
         /// <summary>
