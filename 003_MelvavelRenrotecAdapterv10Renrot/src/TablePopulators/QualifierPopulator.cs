@@ -30,10 +30,21 @@ CREATE TABLE [Qualifiers] (
             get
             {
                 // IsForQualificationOnly comes from the combo link, and the program branch fills
-                // it with NULL. UNION ALL keeps duplicates, so a qualifier shared by two combos,
-                // or by a combo and a program, yields repeated QualifierIds, which collide on the
-                // primary key.
+                // it with NULL. A qualifier shared by two combos, or by a combo and a program,
+                // is kept once per QualifierId, preferring a non-NULL combo flag.
                 return @"
+SELECT
+r.QualifierId,
+r.Name,
+r.OrderItemQuantityRequired,
+r.OrderItemDollarAmountRequired,
+r.HasCombo,
+r.IsForQualificationOnly
+FROM (
+SELECT
+u.*,
+ROW_NUMBER() OVER (PARTITION BY u.QualifierId ORDER BY CASE WHEN u.IsForQualificationOnly IS NULL THEN 1 ELSE 0 END, u.IsForQualificationOnly DESC) AS rn
+FROM (
 SELECT
 q.QualifierId,
 q.Name,
@@ -65,7 +76,10 @@ ON q2.QualifierId = pq.QualifierId
 INNER JOIN Programs p
 ON pq.ProgramId = p.ProgramId
 WHERE p.AccountId = @accountId
-	AND p.SiteId = @siteId";
+	AND p.SiteId = @siteId
+) u
+) r
+WHERE r.rn = 1";
             }
         }
     }
