@@ -195,10 +195,11 @@ SELECT
                 // Turns AutoLogoffConceptSettings columns into one row per column, parented to the
                 // AutoLogOff row above. Both the site's concept row and any row marked
                 // IsDefaultValue pass the WHERE, so more than four candidate rows can exist. TOP 4
-                // caps the output at four, the number of named columns. Columns not named in the
-                // CASE get ''.
+                // caps the output at four, the number of named columns, taking the site's concept
+                // rows first and keeping one settings row's columns together. Columns not named
+                // in the CASE get ''.
                 sqlStatements.Add(@"
-SELECT TOP 4
+SELECT * FROM (SELECT TOP 4
 	newid() SystemSettingId,
 	CONVERT(nvarchar(128),sc.[Name]) [Name],
 	CONVERT(nvarchar(128),sc.[Name]) [Description],
@@ -227,6 +228,8 @@ FROM syscolumns sc
 		ON t.ConceptId = s.ConceptId
 WHERE s.SiteId = @siteId
 		OR t.IsDefaultValue = 1
+ORDER BY CASE WHEN s.SiteId = @siteId THEN 0 ELSE 1 END, t.AutoLogoffConceptSettingId, s.SiteId, sc.[name]
+) autoLogoff
 ");
 
                 // Pattern used by most branches below. syscolumns lists the settings table's
