@@ -218,8 +218,8 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
                 if (_source.State != ConnectionState.Open)
                     _source.Open();
 
-                // SqlParameters lives on the instance, so a second run on the same populator adds
-                // the same SqlParameter objects to a new command.
+                // SqlParameters lives on the instance, so each run adds copies of the SqlParameter
+                // objects to a new command.
                 using (var sourceCommand = _source.CreateCommand())
                 {
                     foreach (var item in SqlParameters)
@@ -247,7 +247,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
                                     break;
                             }
 
-                            sourceCommand.Parameters.Add(item);
+                            sourceCommand.Parameters.Add(((ICloneable)item).Clone());
                         }
                         else
                         {
@@ -299,10 +299,9 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
                                     count += 1;
                                 }
 
-                                // Every read row is mapped, including PaidOutReasons rows that
-                                // were not inserted, so the returned list can be longer than
+                                // Only inserted rows are mapped, so the returned list matches
                                 // count.
-                                if (generateCALSAVOJsonFile)
+                                if (generateCALSAVOJsonFile && (DestinationTableName != "PaidOutReasons" || $"{reader["IsSystemGenerated"]}".ToLower() == "false"))
                                 {
                                     try
                                     {
