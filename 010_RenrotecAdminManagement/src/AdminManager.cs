@@ -179,7 +179,7 @@ namespace Renrotec.AdminManagement
             Log.DebugFormat("CleanseAllUserJobRoles called for deviceId = {0}",deviceId);
             // Builds AllUserJobRoles from every job before the rates are filtered by clock-in
             // below, so the full list of jobs to assist in survives.
-            user = CleanseAllUserJobRoles(user);
+            user = CleanseAllUserJobRoles(Mapper.Map<User>(user));
 
             user = FilterDuplicateJobRates(user);
 
@@ -549,7 +549,7 @@ namespace Renrotec.AdminManagement
             User user = _cacheManager.Users.Find(u => u.UserId == userId);
             // Same test as UserHasOpenClosePermission, but a missing or disabled user gives false
             // instead of a fault.
-            return user != null && user.UserJobRates.Any(ujr => ujr.Job.JobPermissions.Any(p => p.Permission.PermissionCode == (int)Permissions.OpenClose));
+            return user != null && !user.Disabled && user.UserJobRates.Any(ujr => ujr.Job.JobPermissions.Any(p => p.Permission.PermissionCode == (int)Permissions.OpenClose));
         }
 
         #region helper methods
