@@ -46,6 +46,10 @@ namespace Renrotec.AlertManagement.Threshold
                     // Refund totals have their sign flipped, so 25 is compared as -25.
                     DollarThresholdToCompare = AdjustmentTotal * decimal.MinusOne;
                 }
+                else
+                {
+                    DollarThresholdToCompare = AdjustmentTotal;
+                }
 
                 DollarThresholdAdjustedAmount = FormatAmount(AdjustmentTotal);
             }
