@@ -72,7 +72,7 @@ namespace Renrotec.AuditLogManagement
 				{
 					var message = XElement.Parse(OperationContext.Current.RequestContext.RequestMessage.ToString());
 					var paramName = NSOE_USERID_HEADER.Split('-').Last().ToLower();
-					var element = message.Elements().FirstOrDefault(e => e.Name.LocalName.ToLower() == paramName);
+					var element = message.Descendants().FirstOrDefault(e => e.Name.LocalName.ToLower() == paramName);
 					if (element != null)
 					{
 						Guid.TryParse(element.Value, out userId);
