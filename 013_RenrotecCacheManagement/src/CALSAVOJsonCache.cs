@@ -43,9 +43,12 @@ namespace Renrotec.CacheManagement
                 }
                 catch (Exception ex)
                 {
-                    // On bad data the previous CacheData is kept, and ErrorsInitializingCache is
-                    // not set.
+                    // On bad data CacheData is reset to an empty CALSAVO, and ErrorsInitializingCache
+                    // is set.
                     Log.DebugFormat("Loading {0} error={1}", CacheType, ex.Message);
+                    Log.Error(ex);
+                    ErrorsInitializingCache = true;
+                    CacheData = new CALSAVO();
                 }
             }
             else
