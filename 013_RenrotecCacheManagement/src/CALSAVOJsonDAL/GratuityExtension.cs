@@ -42,7 +42,7 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
         }
 
         /// <summary>
-        /// Taxes is set to every cached tax, not just the ones linked to this gratuity as
+        /// Taxes holds only the cached taxes linked to this gratuity, as
         /// GetAllItems does. Returns null when no gratuity matches.
         /// </summary>
         public static Renrotec.DAL.Gratuity GetItemByGratuityId(this List<MELVAVEL.DTOAdapter.CALSAVOModels.Gratuities> gratuities, Guid gratuityId)
@@ -60,7 +60,7 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
                         IsPercentage = g.IsPercentage,
                         Name = g.Name,
                         NumberInPartyThreshold = g.NumberInPartyThreshold,
-                        Taxes = TaxExtension.GetAllItems(_cacheManager.CALSAVOJson.CacheData.Taxes)
+                        Taxes = GetGratuityTaxes(g.GratuityId)
                     }).FirstOrDefault();
         }
 
