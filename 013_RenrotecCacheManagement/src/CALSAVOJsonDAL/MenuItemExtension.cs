@@ -76,9 +76,9 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
         {
             // The menuItemIds check runs before the tax-code comparison, so an id match never
             // reads ExternalTaxCodes. A system-generated item that is not in the list and has null
-            // ExternalTaxCodes throws here. Contains on a List is a linear scan, so cost grows
+            // ExternalTaxCodes is skipped. Contains on a List is a linear scan, so cost grows
             // with both list sizes.
-            return menuItems.Where(mi => mi.IsSystemGenerated && ( menuItemIds.Contains(mi.MenuItemId) || mi.ExternalTaxCodes.Equals("NOTAX",System.StringComparison.InvariantCultureIgnoreCase))).Select(mi => new MenuItem2
+            return menuItems.Where(mi => mi.IsSystemGenerated && ( menuItemIds.Contains(mi.MenuItemId) || string.Equals(mi.ExternalTaxCodes, "NOTAX", System.StringComparison.InvariantCultureIgnoreCase))).Select(mi => new MenuItem2
             {
                 MenuItemId = mi.MenuItemId,
                 ExternalCode = mi.ExternalCode,
