@@ -23,10 +23,8 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
         /// <returns></returns>
         public static List<DAL.PromoItem> GetAllItems(this List<PromoItems> promoItems)
         {
-            // Each target field is filled from the source field named here, which is not always
-            // the one with the same name. EndTime is filled from EndDate, StartDate from
-            // StartTime, and StartTime from EndTime.
-            return promoItems.Select(pi => new Renrotec.DAL.PromoItem() { DelaySeconds = pi.DelaySeconds, Description = pi.Description, EndDate = pi.EndDate, EndTime = pi.EndDate, ExternalUrl = pi.ExternalUrl, GeneralPromoText = pi.GeneralPromoText, MenuItemCategoryId = pi.MenuItemCategoryId, MenuItemId = pi.MenuItemId, Name = pi.Name, PromoDisplayEventTypeId = pi.PromoDisplayEventTypeId, PromoItemId = pi.PromoItemId, PromoTypeId = pi.PromoTypeId, StartDate = pi.StartTime, StartTime = pi.EndTime }).ToList();
+            // Each target field is filled from the source field of the same name.
+            return promoItems.Select(pi => new Renrotec.DAL.PromoItem() { DelaySeconds = pi.DelaySeconds, Description = pi.Description, EndDate = pi.EndDate, EndTime = pi.EndTime, ExternalUrl = pi.ExternalUrl, GeneralPromoText = pi.GeneralPromoText, MenuItemCategoryId = pi.MenuItemCategoryId, MenuItemId = pi.MenuItemId, Name = pi.Name, PromoDisplayEventTypeId = pi.PromoDisplayEventTypeId, PromoItemId = pi.PromoItemId, PromoTypeId = pi.PromoTypeId, StartDate = pi.StartDate, StartTime = pi.StartTime }).ToList();
         }
 
         /// <summary>
@@ -38,9 +36,9 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
         public static List<DAL.DTO.MenuItems.PromoItem> GetItemsByMenuItemId(this List<PromoItems> promoItems, Guid menuItemId)
         {
             // EndTime and StartTime become strings, formatted with the current culture's short
-            // date and short time patterns. A display event type id that is not in the cache gives
+            // time pattern. A display event type id that is not in the cache gives
             // PromoDisplayEventType 0. Every promo item triggers its own scan of the event types.
-            return promoItems.Where(pi => pi.MenuItemId == menuItemId).Select(pi => new DAL.DTO.MenuItems.PromoItem() { DelaySeconds = pi.DelaySeconds, Description = pi.Description, EndDate = pi.EndDate, EndTime = pi.EndDate.ToShortDateString(), MenuItemCategoryId = pi.MenuItemCategoryId, MenuItemId = pi.MenuItemId, Name = pi.Name, PromoDisplayEventTypeId = pi.PromoDisplayEventTypeId, PromoItemId = pi.PromoItemId, PromoTypeId = pi.PromoTypeId, StartDate = pi.StartTime, StartTime = pi.EndTime.ToShortTimeString(), ExternalURL = pi.ExternalUrl, PromoDisplayEventType = _cacheManager.CALSAVOJson.CacheData.PromoDisplayEventTypes.GetItemByPromoDisplayEventTypeId(pi.PromoDisplayEventTypeId)?.EnumValue ?? 0 }).ToList();
+            return promoItems.Where(pi => pi.MenuItemId == menuItemId).Select(pi => new DAL.DTO.MenuItems.PromoItem() { DelaySeconds = pi.DelaySeconds, Description = pi.Description, EndDate = pi.EndDate, EndTime = pi.EndTime.ToShortTimeString(), MenuItemCategoryId = pi.MenuItemCategoryId, MenuItemId = pi.MenuItemId, Name = pi.Name, PromoDisplayEventTypeId = pi.PromoDisplayEventTypeId, PromoItemId = pi.PromoItemId, PromoTypeId = pi.PromoTypeId, StartDate = pi.StartDate, StartTime = pi.StartTime.ToShortTimeString(), ExternalURL = pi.ExternalUrl, PromoDisplayEventType = _cacheManager.CALSAVOJson.CacheData.PromoDisplayEventTypes.GetItemByPromoDisplayEventTypeId(pi.PromoDisplayEventTypeId)?.EnumValue ?? 0 }).ToList();
         }
 
         /// <summary>
@@ -53,7 +51,7 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
         {
             // Builds the same projection as GetItemsByMenuItemId, but filters on the category id.
             // Keep the two in step when either one changes.
-            return promoItems.Where(pi => pi.MenuItemCategoryId == menuItemCategoryId).Select(pi => new DAL.DTO.MenuItems.PromoItem() { DelaySeconds = pi.DelaySeconds, Description = pi.Description, EndDate = pi.EndDate, EndTime = pi.EndDate.ToShortDateString(), MenuItemCategoryId = pi.MenuItemCategoryId, MenuItemId = pi.MenuItemId, Name = pi.Name, PromoDisplayEventTypeId = pi.PromoDisplayEventTypeId, PromoItemId = pi.PromoItemId, PromoTypeId = pi.PromoTypeId, StartDate = pi.StartTime, StartTime = pi.EndTime.ToShortTimeString(), ExternalURL = pi.ExternalUrl, PromoDisplayEventType = _cacheManager.CALSAVOJson.CacheData.PromoDisplayEventTypes.GetItemByPromoDisplayEventTypeId(pi.PromoDisplayEventTypeId)?.EnumValue ?? 0 }).ToList();
+            return promoItems.Where(pi => pi.MenuItemCategoryId == menuItemCategoryId).Select(pi => new DAL.DTO.MenuItems.PromoItem() { DelaySeconds = pi.DelaySeconds, Description = pi.Description, EndDate = pi.EndDate, EndTime = pi.EndTime.ToShortTimeString(), MenuItemCategoryId = pi.MenuItemCategoryId, MenuItemId = pi.MenuItemId, Name = pi.Name, PromoDisplayEventTypeId = pi.PromoDisplayEventTypeId, PromoItemId = pi.PromoItemId, PromoTypeId = pi.PromoTypeId, StartDate = pi.StartDate, StartTime = pi.StartTime.ToShortTimeString(), ExternalURL = pi.ExternalUrl, PromoDisplayEventType = _cacheManager.CALSAVOJson.CacheData.PromoDisplayEventTypes.GetItemByPromoDisplayEventTypeId(pi.PromoDisplayEventTypeId)?.EnumValue ?? 0 }).ToList();
 
         }
     }
