@@ -38,7 +38,7 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
 
 			// Job payment options are gathered only when a user id is given; otherwise the
 			// property is left as the role mapping set it.
-			if (userId.HasValue)
+			if (userId.HasValue && item != null)
 			{
 				// Options from every job rate of the user are concatenated, so an option reached
 				// through two jobs appears twice.
