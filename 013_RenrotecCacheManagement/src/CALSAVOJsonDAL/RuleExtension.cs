@@ -47,7 +47,7 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
 		{
 			// This sequence is not materialised, so it is enumerated once for every rule tested
 			// against it.
-			var menuItemComponentCategoryRules = _cacheManager.CALSAVOJson.CacheData.MenuItemComponentCategoryRules.GetItemsByComponentCategoryId(componentCategoryId).Select(miccr => miccr.MenuItemComponentCategoryRuleId);
+			var menuItemComponentCategoryRules = _cacheManager.CALSAVOJson.CacheData.MenuItemComponentCategoryRules.GetItemsByComponentCategoryId(componentCategoryId).Select(miccr => miccr.Rule?.RuleId);
 			// The output follows the order of the rule cache, not the order of the links.
 			return rules.Where(r => menuItemComponentCategoryRules.Contains(r.RuleId)).Select(r => new Renrotec.DAL.DTO.MenuItems.Rule()
 			{	Description = r.Description,
