@@ -121,6 +121,7 @@ namespace Renrotec.CacheManagement
         SiteLocalizationsCache,
         [EnumMember]
         TaxLocalizationsCache,
+        [EnumMember]
         MiscellaneousConfiguration,
         [EnumMember]
         BreakSettingsCache,
