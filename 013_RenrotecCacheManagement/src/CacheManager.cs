@@ -554,31 +554,25 @@ namespace Renrotec.CacheManagement
 
                 foreach (KeyValuePair<string, Guid> kvPair in newKeys)
                 {
-                    // Known group: drop its old data, then replace the mapping. A name seen for
+                    // Known group: replace the mapping, then drop its old data. A name seen for
                     // the first time is just added.
                     if (cacheManager.DataKeys.ContainsKey(kvPair.Key))
                     {
-                        // Remove Old Reference
                         Guid oldGuid = cacheManager.DataKeys[kvPair.Key];
-
-                        if (cacheManager.CachedData.ContainsKey(oldGuid))
-                        {
-                            object outVal;
-
-                            cacheManager.CachedData.TryRemove(oldGuid, out outVal);
-                        }
-
-                        Guid guidTemp;
 
                         //Update Guid
                         bool tempBool;
 
-                        // The new Guid is added only if the old mapping could be removed. If
-                        // another thread removed it first, this name stays without a mapping until
-                        // a later update.
-                        if (cacheManager.DataKeys.TryRemove(kvPair.Key, out guidTemp))
+                        // The mapping is swapped in one step. If another thread changed it first,
+                        // its mapping is kept and that thread drops the old data.
+                        tempBool = cacheManager.DataKeys.TryUpdate(kvPair.Key, kvPair.Value, oldGuid);
+
+                        // Remove Old Reference
+                        if (tempBool && cacheManager.CachedData.ContainsKey(oldGuid))
                         {
-                            tempBool = cacheManager.DataKeys.TryAdd(kvPair.Key, kvPair.Value);
+                            object outVal;
+
+                            cacheManager.CachedData.TryRemove(oldGuid, out outVal);
                         }
                     }
                     else
@@ -1744,7 +1738,7 @@ namespace Renrotec.CacheManagement
                 return false;
             }
 
-            var newLaborSchedules = new Renrotec.DAL.DTO.LaborSchedules.LaborSchedules();
+            var newLaborSchedules = laborschedules;
 
             try
             {
@@ -2189,9 +2183,8 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                // This getter and several below are gated on the session cache's validity, not on
-                // their own group.
-                if (ValidSessionCache)
+                // This getter is gated on its own group's validity.
+                if (ValidAdjustmentReasonsCache)
                 {
                     var adjustmentReasonsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.AdjustmentReasonsCache.ToString()]] as AdjustmentReasons;
                     if (adjustmentReasonsCache != null)
@@ -2235,7 +2228,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidCombosCache)
                 {
                     var combosCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.CombosCache.ToString()]] as Combos;
                     if (combosCache != null)
@@ -2255,10 +2248,10 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (CacheReadableState)
                 {
                     var triggerCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.SystemSettings.ToString()]] as SystemSettingsCache;
-                    if (triggerCache != null)
+                    if (triggerCache != null && triggerCache.IsValidCache)
                     {
                         return triggerCache.DataTrigger;
                     }
@@ -2291,7 +2284,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidGratuityDefinitionCache)
                 {
                     var gratuityCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.GratuityCache.ToString()]] as GratuityCache;
                     if (gratuityCache != null)
@@ -2327,7 +2320,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidProgramsCache)
                 {
                     var programsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.ProgramsCache.ToString()]] as Programs;
                     if (programsCache != null)
@@ -2600,7 +2593,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidAccountLanguagesCache)
                 {
                     var accountLanguagesCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.AccountLanguagesCache.ToString()]] as AccountLanguages;
                     if (accountLanguagesCache != null)
@@ -2635,7 +2628,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidAdjustmentReasonLocalizationsCache)
                 {
                     var adjustmentReasonLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.AdjustmentReasonLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.AdjustmentReasonLocalizations;
                     if (adjustmentReasonLocalizationsCache != null)
@@ -2670,7 +2663,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidAreaLocalizationsCache)
                 {
                     var areaLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.AreaLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.AreaLocalizations;
                     if (areaLocalizationsCache != null)
@@ -2705,7 +2698,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidComponentCategoryLocalizationsCache)
                 {
                     var componentCategoryLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.ComponentCategoryLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.ComponentCategoryLocalizations;
                     if (componentCategoryLocalizationsCache != null)
@@ -2740,7 +2733,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidComponentLocalizationsCache)
                 {
                     var componentLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.ComponentLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.ComponentLocalizations;
                     if (componentLocalizationsCache != null)
@@ -2775,7 +2768,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidConvenienceCenterCategoryLocalizationsCache)
                 {
                     var convenienceCenterCategoryLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.ConvenienceCenterCategoryLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.ConvenienceCenterCategoryLocalizations;
                     if (convenienceCenterCategoryLocalizationsCache != null)
@@ -2811,7 +2804,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidCourseLocalizationsCache)
                 {
                     var courseLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.CourseLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.CourseLocalizations;
                     if (courseLocalizationsCache != null)
@@ -2846,7 +2839,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidGratuityLocalizationsCache)
                 {
                     var gratuityLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.GratuityLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.GratuityLocalizations;
                     if (gratuityLocalizationsCache != null)
@@ -2881,7 +2874,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidMenuItemCategoryLocalizationsCache)
                 {
                     var menuItemCategoryLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.MenuItemCategoryLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.MenuItemCategoryLocalizations;
                     if (menuItemCategoryLocalizationsCache != null)
@@ -2916,7 +2909,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidMenuItemLocalizationsCache)
                 {
                     var menuItemLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.MenuItemLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.MenuItemLocalizations;
                     if (menuItemLocalizationsCache != null)
@@ -2951,7 +2944,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidMenuLocalizationsCache)
                 {
                     var menuLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.MenuLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.MenuLocalizations;
                     if (menuLocalizationsCache != null)
@@ -2986,7 +2979,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidPaymentOptionLocalizationsCache)
                 {
                     var paymentOptionLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.PaymentOptionLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.PaymentOptionLocalizations;
                     if (paymentOptionLocalizationsCache != null)
@@ -3022,7 +3015,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidPromoItemLocalizationsCache)
                 {
                     var promoItemLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.PromoItemLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.PromoItemLocalizations;
                     if (promoItemLocalizationsCache != null)
@@ -3057,7 +3050,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidReceiptAccountSettingLocalizationsCache)
                 {
                     var receiptAccountSettingLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.ReceiptAccountSettingLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.ReceiptAccountSettingLocalizations;
                     if (receiptAccountSettingLocalizationsCache != null)
@@ -3092,7 +3085,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidReceiptLabelLocalizationsCache)
                 {
                     var receiptLabelLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.ReceiptLabelLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.ReceiptLabelLocalizations;
                     if (receiptLabelLocalizationsCache != null)
@@ -3127,7 +3120,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidReceiptSiteSettingLocalizationsCache)
                 {
                     var receiptSiteSettingLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.ReceiptSiteSettingLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.ReceiptSiteSettingLocalizations;
                     if (receiptSiteSettingLocalizationsCache != null)
@@ -3162,7 +3155,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidServingOptionCategoryLocalizationsCache)
                 {
                     var servingOptionCategoryLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.ServingOptionCategoryLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.ServingOptionCategoryLocalizations;
                     if (servingOptionCategoryLocalizationsCache != null)
@@ -3197,7 +3190,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidServingOptionLocalizationsCache)
                 {
                     var servingOptionLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.ServingOptionLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.ServingOptionLocalizations;
                     if (servingOptionLocalizationsCache != null)
@@ -3232,7 +3225,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidSiteLocalizationsCache)
                 {
                     var siteLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.SiteLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.SiteLocalizations;
                     if (siteLocalizationsCache != null)
@@ -3268,7 +3261,7 @@ namespace Renrotec.CacheManagement
         {
             get
             {
-                if (ValidSessionCache)
+                if (ValidTaxLocalizationsCache)
                 {
                     var taxLocalizationsCache = cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.TaxLocalizationsCache.ToString()]] as Renrotec.CacheManagement.Localization.TaxLocalizations;
                     if (taxLocalizationsCache != null)
@@ -3301,7 +3294,7 @@ namespace Renrotec.CacheManagement
         {
             DAL.DTO.Roles.UserLockout existingLockout;
 
-            if (!_userLockoutByDeviceId.ContainsKey(deviceId) || _userLockoutByDeviceId.TryRemove(deviceId, out existingLockout))
+            if (!UserLockoutByDeviceId.ContainsKey(deviceId) || _userLockoutByDeviceId.TryRemove(deviceId, out existingLockout))
             {
                 _userLockoutByDeviceId.TryAdd(deviceId, newUserLockout);
             }
