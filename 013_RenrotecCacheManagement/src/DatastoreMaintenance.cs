@@ -44,13 +44,13 @@ namespace Renrotec.CacheManagement
                     // a value.
                     if (!ColumExists(conn, "Printers", "GroupBySeatNumber"))
                     {
-                        string query = "ALTER TABLE Printers ADD COLUMN GroupBySeatNumber bit NOT NULL DEFAULT(0)";
+                        string query = "ALTER TABLE Printers ADD GroupBySeatNumber bit NOT NULL DEFAULT(0)";
                         ExecuteAdhocNonQuery(conn, query);
                     }
 
                     if (!ColumExists(conn, "Sites", "EnableSeatNumber"))
                     {
-                        string query = "ALTER TABLE Sites ADD COLUMN EnableSeatNumber bit NOT NULL DEFAULT(0)";
+                        string query = "ALTER TABLE Sites ADD EnableSeatNumber bit NOT NULL DEFAULT(0)";
                         ExecuteAdhocNonQuery(conn, query);
                     }
                 }
