@@ -39,9 +39,8 @@ namespace Renrotec.CacheManagement
             {
                 try
                 {
-                    // Double quotes are swapped for single quotes before deserializing, so string
-                    // values containing a double quote come out changed.
-                    string deviceDrawerJSONString = ObjUtils.DecompressString(Convert.FromBase64String(cachedJSONString)).Replace("\"", "'");
+                    // The decompressed JSON is deserialized as stored.
+                    string deviceDrawerJSONString = ObjUtils.DecompressString(Convert.FromBase64String(cachedJSONString));
                     CacheData = new DAL.DTO.Drawer.DrawerAssignments()
                     {
                         DeviceDrawers = Newtonsoft.Json.JsonConvert.DeserializeObject<DAL.DTO.Drawer.DrawerAssignments>(deviceDrawerJSONString)?.DeviceDrawers,
@@ -109,14 +108,12 @@ namespace Renrotec.CacheManagement
                 {
                     cashDrawers = new List<DAL.DTO.Drawer.CashDrawer>();
 
-                    // Assumes CashDrawers and DrawerUsers are non-null for every cached entry; a
-                    // null throws and drops the whole cache in InitializeCache.
-                    foreach (var cachedCashDrawer in cachedDeviceDrawer.CashDrawers)
+                    foreach (var cachedCashDrawer in cachedDeviceDrawer.CashDrawers ?? Enumerable.Empty<DAL.DTO.Drawer.CashDrawer>())
                     {
                         drawerUsers = new List<DAL.DTO.Drawer.DrawerUser>();
 
                         // Lets get only what we need from the drawer users so we cater va large number of users
-                        foreach (var cachedDrawerUser in cachedCashDrawer.DrawerUsers)
+                        foreach (var cachedDrawerUser in cachedCashDrawer.DrawerUsers ?? Enumerable.Empty<DAL.DTO.Drawer.DrawerUser>())
                         {
                             drawerUsers.Add(new DAL.DTO.Drawer.DrawerUser()
                             {
