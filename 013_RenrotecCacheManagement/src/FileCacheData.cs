@@ -51,6 +51,7 @@ namespace Renrotec.CacheManagement
             if (CacheType == FileCache.CacheType.JsonStockLevelData)
             {
                 _updateThread = new Thread(UpdateLoop);
+                _updateThread.IsBackground = true;
                 _updateThread.Start();
             }
         }
