@@ -35,8 +35,9 @@ namespace Renrotec.CacheManagement
 			{
 				List<Program> programs = _cacheManager.CALSAVOJson.CacheData.Programs.GetAllItems2();
 
-				// The list is never cleared, so a second initialization appends the same programs
-				// again and ToDictionary throws on the duplicate ProgramId.
+				// The list is cleared first, so a second initialization replaces the programs
+				// rather than appending duplicates that ToDictionary would reject.
+				_programList.Clear();
 				_programList.AddRange(programs);
 
 				config.Definitions.Programs = _programList.ToDictionary(p => p.ProgramId, p => p);
