@@ -63,9 +63,11 @@ namespace Renrotec.Common.Infrastructure
                 Log.DebugFormat("Create Lock: {0}", objectId);
 
                 ObjectLock objectLock = new ObjectLock(objectId, timeout);
-                repository.TryAdd(objectId, objectLock);
-                timer.Change(0, 1000);
-                return true;
+                if (repository.TryAdd(objectId, objectLock))
+                {
+                    timer.Change(0, 1000);
+                    return true;
+                }
             }
             return false;
         }
