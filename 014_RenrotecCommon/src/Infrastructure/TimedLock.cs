@@ -103,7 +103,7 @@ namespace Renrotec.Common.Infrastructure
                     }
 
                     // Wait for a signal indicating that the a lock was released.
-                    if (!System.Threading.Monitor.Wait(_dictLock, timeSpan))
+                    if (!System.Threading.Monitor.Wait(_dictLock, timeSpan) && wakeUpTime == giveUpTime)
                     {
                         // Timed out waiting for the release of the lock.
                         Log.WarnFormat(
