@@ -13,7 +13,7 @@ namespace Renrotec.Common.Messages
     }
 
     [Serializable()]
-    public struct MessageContainer
+    public class MessageContainer
     {
         List<MessageInfo> _children;
        
@@ -23,7 +23,7 @@ namespace Renrotec.Common.Messages
     }
 
     [Serializable()]
-    public struct MessageInfo
+    public class MessageInfo
     {
         List<MessageInfoAttrib> _messageInfoAttrib;
         List<MessageContainer> _children;
