@@ -328,7 +328,7 @@ namespace Renrotec.Common.Messages
                             XmlNode childNode = doc.CreateElement(childMessageInfo.Name);
                             // Children are one level deep here and only their values are written.
                             // Use PrepareRenrotecMessageTree for deeper nesting.
-                            childNode.InnerText = childMessageInfo.Value.ToString();
+                            childNode.InnerText = childMessageInfo.Value ?? string.Empty;
                             containerElem.AppendChild(childNode);
                         }
                         n.AppendChild(containerElem);
