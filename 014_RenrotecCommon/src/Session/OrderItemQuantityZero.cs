@@ -11,7 +11,7 @@ namespace Renrotec.Common.Session
             {
                 foreach (var check in session.Checks)
                 {
-                    if (check.OrderItems != null)
+                    if (check?.OrderItems != null)
                     {
                         foreach (var oi in check.OrderItems)
                         {
