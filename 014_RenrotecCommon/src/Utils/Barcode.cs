@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Globalization;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Reflection;
@@ -65,7 +66,7 @@ namespace Renrotec.Common.Utils
                 // The price becomes four digits with the decimal point removed, for example 12.34
                 // gives "1234". The 12 data digits are "02", the 5-digit code, 1 verifier digit
                 // and the 4-digit price. The EAN-13 writer adds the 13th digit.
-                var itemPrice = itemExtPrice.ToString("00.00").Replace(".", string.Empty);
+                var itemPrice = itemExtPrice.ToString("00.00", CultureInfo.InvariantCulture).Replace(".", string.Empty);
                 var pvd = GetPriceVerifierDigit(itemPrice);
                 data = "02" + itemId + pvd + itemPrice;
             }
@@ -73,7 +74,7 @@ namespace Renrotec.Common.Utils
             {
                 // Without a verifier digit, the price takes five digits instead, for example 12.34
                 // gives "01234". The data stays 12 digits long.
-                data = "02" + itemId + itemExtPrice.ToString("000.00").Replace(".", string.Empty);
+                data = "02" + itemId + itemExtPrice.ToString("000.00", CultureInfo.InvariantCulture).Replace(".", string.Empty);
             }
 
             var output = writer.Write(data);
