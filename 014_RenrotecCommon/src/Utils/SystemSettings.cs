@@ -52,8 +52,8 @@ namespace Renrotec.Common.Utils
         {
             get
             {
-                // The constructor rethrows on failure, so the field stays null and the next access
-                // tries again.
+                // Without a configuration database the settings start empty; the change handler
+                // loads them once a database is set.
                 if (instance == null)
                 {
                     instance = new SystemSettings();
@@ -71,7 +71,14 @@ namespace Renrotec.Common.Utils
             {
                 // Loads before subscribing, so the change handler never runs before the first load
                 // has finished.
-                this.dto = Load();
+                try
+                {
+                    this.dto = Load();
+                }
+                catch (Exception)
+                {
+                    this.dto = new SystemSetting();
+                }
                 ConfigurationDatabaseParameters.Instance.ValueChanged += this.OnConfigDatabaseParameterValueChanged;
             }
             catch (Exception x)
@@ -175,6 +182,7 @@ namespace Renrotec.Common.Utils
             catch (Exception x)
             {
                 Log.Error(x);
+                throw;
             }
 
             return settings;
