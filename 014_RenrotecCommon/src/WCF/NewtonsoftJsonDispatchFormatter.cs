@@ -30,6 +30,8 @@ namespace Renrotec.Common.WCF
         private readonly JsonSerializer _serializer;
         private readonly string _resultPropertyName;
         private static readonly byte[] VOID_RETURN_VALUE = Encoding.UTF8.GetBytes("{}");
+        // Loops are cut as _serializer does, but without its $id/$ref metadata in replies.
+        private static readonly JsonSerializer ResultSerializer = new JsonSerializer { ReferenceLoopHandling = ReferenceLoopHandling.Ignore };
 
         public NewtonsoftJsonDispatchFormatter(OperationDescription operation,
             IDispatchMessageFormatter baseFormatter)
@@ -156,7 +158,7 @@ namespace Renrotec.Common.WCF
             using (var jsonWriter = new JsonTextWriter(sw))
             {
                 jsonWriter.Formatting = Newtonsoft.Json.Formatting.Indented;
-                var resultToken = result != null ? JToken.FromObject(result) : NullToken;
+                var resultToken = result != null ? JToken.FromObject(result, ResultSerializer) : NullToken;
                 var recomposedResult = new JObject(new JProperty(_resultPropertyName, resultToken));
                 _serializer.Serialize(jsonWriter, recomposedResult);
                 sw.Flush();
