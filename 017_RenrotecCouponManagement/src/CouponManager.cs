@@ -636,7 +636,7 @@ namespace Renrotec.CouponManagement
                                 checkCreated);
                         }
 
-                        if (response != null)
+                        if (response != null && result.Status != ProcessCouponStatus.Error)
                         {
                             result.PromptMessage = response.PromptMessage;
                             result.Status = response.Status;
@@ -703,7 +703,7 @@ namespace Renrotec.CouponManagement
                                 session, requestedOffer, groupBySeat, acceptExpiredCoupon, checkCreated);
                         }
 
-                        // Unlike the program path, an error result here is returned as it is
+                        // As in the program path, an error result here is returned as it is
                         // rather than being overwritten by the prompt.
                         if (response != null && result.Status != ProcessCouponStatus.Error)
                         {
@@ -1162,6 +1162,7 @@ namespace Renrotec.CouponManagement
             }
 
             bool isOfflineRedemption = false;
+            Action revertComboOrderItems = null;
             OfferAdjustment offerAdjustment = null;
 
             try
@@ -1194,7 +1195,23 @@ namespace Renrotec.CouponManagement
                 //grab items in the amount of quantity required to avoid splitting of items
                 var orderItemIdsToCombo = GetSelectedComboOrderItemsFromQuantityRequired(deviceId, userId, session, sessionCheck, eligibleCombo);
 
+                var unmodifiedOrderItems = sessionCheck.OrderItems.Where(oi => orderItemIdsToCombo.Contains(oi.OrderItemId)).Select(i => new { OrderItemId = i.OrderItemId, Price = i.Price }).ToList();
+
                 var createdComboOrderItems = _comboManager.CreateComboFromOrderItems(session, checkId, dayPartId, deviceId, userId, eligibleCombo.ComboId, orderItemIdsToCombo);
+                revertComboOrderItems = () =>
+                {
+                    createdComboOrderItems
+                        .Where(oi => unmodifiedOrderItems.Any(uoi => uoi.OrderItemId == oi.OrderItemId))
+                        .ToList()
+                        .ForEach(oi =>
+                        {
+                            oi.Price = unmodifiedOrderItems.First(uoi => uoi.OrderItemId == oi.OrderItemId).Price;
+                            oi.ParentOrderItemId = null;
+                            oi.IsChildItem = false;
+                            oi.OrderItemAdjustments.RemoveAll(adj => adj.AdjustmentReasonId == eligibleCombo.AdjustmentReason.AdjustmentReasonId);
+                        });
+                    sessionCheck.UpdateSubtotal(_checkCalculationHandler);
+                };
                 var comboOrderItem = createdComboOrderItems.First(oi => oi.MenuItemId == eligibleCombo.MenuItemId);
                 var comboOrderItemAdjustment = comboOrderItem.OrderItemAdjustments.FirstOrDefault(adj => adj.AdjustmentReasonId == eligibleCombo.AdjustmentReason.AdjustmentReasonId);
 
@@ -1218,6 +1235,7 @@ namespace Renrotec.CouponManagement
                     var redeemOfferResponse = await _offerManager.RedeemOffer(CancellationToken.None, deviceId, sessionId, redeemOfferRequest);
                     if (redeemOfferResponse.Adjustments == null)
                     {
+                        revertComboOrderItems();
                         return ErrorResponseUnableToProcessCoupon(checkCreated, checkId);
                     }
 
@@ -1255,6 +1273,8 @@ namespace Renrotec.CouponManagement
             {
                 LogError(couponCode, deviceId, checkId, sessionId, ex);
             }
+
+            revertComboOrderItems?.Invoke();
 
             // offerAdjustment is only set after a redemption, so the offer is voided only when it
             // was redeemed before the failure.
