@@ -253,14 +253,13 @@ namespace Renrotec.DailyManagement
                     {
                         allPayments = allPayments.Where(p => p.UserId == filterId).ToList();
                         OpenIncompletePaidChecks = OpenIncompletePaidChecks.Where(p => p.UserId == filterId).ToList();
-                        // This yields the session once for every check the employee served in it.
-                        // A session with three of that employee's checks appears three times, and
-                        // every later per-session sum over todaysSessions counts its checks that
-                        // many times.
+                        // This yields each session in which the employee served at least one
+                        // check, once, however many of that employee's checks it holds.
                         var ses =
                             todaysSessions.SelectMany(ts => ts.Checks, (ts, c) => new { us = ts, c = c })
                                 .Where(a => a.c.ServerId == filterId)
-                                .Select(a => a.us);
+                                .Select(a => a.us)
+                                .Distinct();
                         if (ses != null)
                         {
                             todaysSessions = ses.ToList();
@@ -354,7 +353,8 @@ namespace Renrotec.DailyManagement
                         var ses =
                             todaysSessions.SelectMany(ts => ts.Checks, (ts, c) => new { us = ts, c = c })
                                 .Where(a => a.c.ServerId == filterId)
-                                .Select(a => a.us);
+                                .Select(a => a.us)
+                                .Distinct();
                         if (ses != null)
                         {
                             todaysSessions = ses.ToList();
@@ -635,7 +635,7 @@ namespace Renrotec.DailyManagement
             // 51.00 gives 9.00.
             OpenTotalDiscounts = openvoided.Sum(c => c.SubTotal - c.ExtendedSubTotal);
 
-            var closedvoided = ChecksFilteredByReason(openchecks, discountreasons);
+            var closedvoided = ChecksFilteredByReason(closedchecks, discountreasons);
             ClosedTotalDiscounts = closedvoided.Sum(c => c.SubTotal - c.ExtendedSubTotal);
 
             var discountvoids = 0m;
