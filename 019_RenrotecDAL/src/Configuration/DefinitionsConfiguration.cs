@@ -105,6 +105,9 @@ namespace Renrotec.DAL.Configuration
             Gratuities = template.Gratuities;
             PaidOutReasons = template.PaidOutReasons;
             PaymentOptions = template.PaymentOptions;
+            WebOrderingPaymentOptions = template.WebOrderingPaymentOptions;
+            WebOrderingAreas = template.WebOrderingAreas;
+            ReportingCategoryItems = template.ReportingCategoryItems;
             Programs = template.Programs;
             ReportingGroupSalesCategories = template.ReportingGroupSalesCategories;
             SalesCategories = template.SalesCategories;
