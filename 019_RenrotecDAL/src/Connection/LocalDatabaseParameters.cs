@@ -12,7 +12,7 @@ namespace Renrotec.DAL.Connection
         private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         private const string PROVIDER = "System.Data.SqlClient";
         private const string METADATA = "res://*/EntityFramework.RenrotecDataModel.csdl|res://*/EntityFramework.RenrotecDataModel.ssdl|res://*/EntityFramework.RenrotecDataModel.msl";
-        private const string DATASOURCE = ".\\sqlexpress;initial catalog=renrotec;integrated_security=true;multipleactiveresultsets=True;App=EntityFramework";
+        private const string DATASOURCE = "data source=.\\sqlexpress;initial catalog=renrotec;integrated security=true;multipleactiveresultsets=True;App=EntityFramework";
 
         // In C#, the singleton pattern must have following:
         // * private constructor
