@@ -19,6 +19,7 @@ namespace Renrotec.DAL.DTO.MenuItems
         /// <value>
         /// The modifier option menu item id.
         /// </value>
+        [DataMember]
         public virtual Guid ModifierOptionMenuItemId { get; set; }
 
         /// <summary>
@@ -27,6 +28,7 @@ namespace Renrotec.DAL.DTO.MenuItems
         /// <value>
         /// The modifier option id.
         /// </value>
+        [DataMember]
         public virtual Guid ModifierOptionId { get; set; }
 
         /// <summary>
@@ -44,6 +46,7 @@ namespace Renrotec.DAL.DTO.MenuItems
         /// <value>
         /// The menu item id.
         /// </value>
+        [DataMember]
         public virtual Guid MenuItemId { get; set; }
 
         /// <summary>
