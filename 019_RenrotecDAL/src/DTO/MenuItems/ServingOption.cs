@@ -180,15 +180,13 @@ namespace Renrotec.DAL.DTO.MenuItems
         {
             // The getter returns the stored field as it is, with no change.
             get { return this.isDefaultSpecified; }
-            // The setter stores the opposite of what it is given: assigning true makes the getter
-            // return false, and assigning false makes it return true. XmlSerializer can set
-            // Specified members while reading, so a round trip can flip whether IsDefault is
-            // emitted.
-            set { this.isDefaultSpecified = !value; }
+            // The setter stores the value it is given. XmlSerializer can set Specified members
+            // while reading, so a round trip keeps whether IsDefault is emitted.
+            set { this.isDefaultSpecified = value; }
         }
 
         /// <summary>
-        /// Starts false, so IsDefault is left out of XML until the setter is called with false.
+        /// Starts false, so IsDefault is left out of XML until the setter is called with true.
         /// </summary>
         private bool isDefaultSpecified;
 
