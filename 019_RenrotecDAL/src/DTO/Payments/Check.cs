@@ -457,16 +457,24 @@ namespace Renrotec.DAL.DTO.Payments
         {
             get
             {
-                // Reads without the lock; OrderItems never returns null, so this test is always
+                // Reads under the read lock; OrderItems never returns null, so this test is always
                 // true.
-                if (OrderItems != null)
+                this.rwlOrderItems.EnterReadLock();
+                try
                 {
-                    if (OrderItems.Any(o => o.MenuItemType == MenuItemType.Deposit || o.MenuItemType == MenuItemType.DepositRefund))
+                    if (OrderItems != null)
                     {
-                        return true;
+                        if (OrderItems.Any(o => o.MenuItemType == MenuItemType.Deposit || o.MenuItemType == MenuItemType.DepositRefund))
+                        {
+                            return true;
+                        }
                     }
+                    return false;
                 }
-                return false;
+                finally
+                {
+                    this.rwlOrderItems.ExitReadLock();
+                }
             }
         }
 
@@ -629,7 +637,7 @@ namespace Renrotec.DAL.DTO.Payments
         public Boolean Update(IList<OrderItem> items)
         {
             // Update is all-or-nothing by intent: it stops at the first item not already on the
-            // check, but items found before that point are still written.
+            // check, and then none of the items are written.
             bool bRet = true;
 
             if (items != null && items.Count > 0)
@@ -649,6 +657,7 @@ namespace Renrotec.DAL.DTO.Payments
                         else
                         {
                             bRet = false;
+                            oisToUpdate.Clear();
                             break;
                         }
                     }
