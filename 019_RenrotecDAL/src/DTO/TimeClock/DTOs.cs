@@ -249,7 +249,7 @@ namespace Renrotec.DAL.DTO.TimeClock
                 if (!BreakViolationWarningTime.HasValue)
                     return 0;
                 else
-                    return (BreakViolationWarningTime.Value.Hour * 60) + BreakViolationWarningTime.Value.Minute + 1;
+                    return (BreakViolationWarningTime.Value.Hour * 60) + BreakViolationWarningTime.Value.Minute;
             }
         }
     }
