@@ -98,10 +98,10 @@ namespace Renrotec.DAL
             {
                 get
                 {
-                    // Defaults to true when the keyword is absent. When present, the value must
+                    // Defaults to true when the keyword is absent and no user ID is given. When present, the value must
                     // parse as a boolean or be "SSPI" or "yes", in any case. For example, "no"
                     // gives false.
-                    bool returnValue = true;
+                    bool returnValue = string.IsNullOrWhiteSpace(UserId);
                     Regex regex = new Regex(@"Integrated\sSecurity(\s)*=(\s)*(?<SecurityMode>([^;]*))", RegexOptions.Multiline | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace | RegexOptions.IgnoreCase);
                     Match dataSourceMatcher = regex.Match(_connection);
                     if (dataSourceMatcher.Success)
