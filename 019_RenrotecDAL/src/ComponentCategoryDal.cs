@@ -38,12 +38,12 @@ namespace Renrotec.DAL
         }
 
         /// <summary>
-        /// Exact name match, with case sensitivity set by the database collation. Returns the first
-        /// match or null.
+        /// Exact, case-sensitive name match, made in memory because the database cannot compare
+        /// ntext for equality. Returns the first match or null.
         /// </summary>
         public ComponentCategory GetComponentCategoryByComponentName(string ComponentcategoryName)
         {
-            return DataContext.ComponentCategories.Where(Componentcategory => Componentcategory.Name == ComponentcategoryName).FirstOrDefault();
+            return DataContext.ComponentCategories.Where(Componentcategory => Componentcategory.Name.Contains(ComponentcategoryName)).AsEnumerable().FirstOrDefault(Componentcategory => Componentcategory.Name == ComponentcategoryName);
         }
 
     }

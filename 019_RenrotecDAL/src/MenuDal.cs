@@ -56,13 +56,14 @@ namespace Renrotec.DAL
 
         public Menu GetMenuByMenuName(String menuName)
         {
-            // Name match is exact as the database compares it; with duplicate names, whichever row
-            // comes first is returned, and null when none match.
+            // Name match is exact, made in memory because the database cannot compare ntext for
+            // equality; with duplicate names, whichever row comes first is returned, and null when
+            // none match.
             var menu = from menus in DataContext.Menus
-                       where menus.Name == menuName
+                       where menus.Name.Contains(menuName)
                        select menus;
 
-            return menu.FirstOrDefault();
+            return menu.AsEnumerable().FirstOrDefault(menus => menus.Name == menuName);
         }
         
         #endregion

@@ -34,7 +34,7 @@ namespace Renrotec.DAL
 
         public MenuItemCategory GetMenuItemCategoryByMenuItemName(string menuitemcategoryName)
         {
-            return DataContext.MenuItemCategories.Where(menuitemcategory => menuitemcategory.Name == menuitemcategoryName).FirstOrDefault();
+            return DataContext.MenuItemCategories.Where(menuitemcategory => menuitemcategory.Name.Contains(menuitemcategoryName)).AsEnumerable().FirstOrDefault(menuitemcategory => menuitemcategory.Name == menuitemcategoryName);
         }
     }
 }

@@ -54,10 +54,10 @@ namespace Renrotec.DAL
         public MenuItem GetMenuItemByMenuItemName(String menuitemName)
         {
             var menuitem = from menuitems in DataContext.MenuItems
-                           where menuitems.Name == menuitemName
+                           where menuitems.Name.Contains(menuitemName)
                            select menuitems;
 
-            return menuitem.FirstOrDefault();
+            return menuitem.AsEnumerable().FirstOrDefault(menuitems => menuitems.Name == menuitemName);
         }
 
         public List<MenuItem> GetMenuItemsByMenuItemCategoryId (Guid id)

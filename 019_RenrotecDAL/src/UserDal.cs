@@ -67,6 +67,7 @@ namespace Renrotec.DAL
                 .Include("UserRoles.Role")
                 .Include("UserRoles.Role.RolePermissions")
                 .Include("UserRoles.Role.RolePermissions.Permission")
+                .Where(user => user.UserName.Contains(userName)).AsEnumerable()
                 .FirstOrDefault(user => user.UserName == userName);
         }
 
