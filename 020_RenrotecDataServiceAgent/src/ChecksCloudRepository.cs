@@ -353,7 +353,7 @@ namespace Renrotec.DataService.Agent
 
                     // string.Concat turns the service result into a string before base64 decoding.
                     var cmpOut = string.Concat( client.GetCompressedCheckSearchResults( searchCriteria ) );
-                    if ( cmpOut != null )
+                    if ( !string.IsNullOrEmpty( cmpOut ) )
                     {
                         // convert from base64
                         var decodedStr = Convert.FromBase64String( cmpOut );
