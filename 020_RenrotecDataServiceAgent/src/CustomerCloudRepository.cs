@@ -266,9 +266,9 @@ namespace Renrotec.DataService.Agent
                     // Favorites is always overwritten. A DTO with no favourites is converted to an
                     // empty string, so saving it clears the stored favourites.
                     update.Favorites = entity.Favorites;
-                    // This uses local time, while CreateCustomer stamps CreatedDate and
+                    // This uses UTC, as CreateCustomer stamps CreatedDate and
                     // LastModifiedOn with UtcNow.
-                    update.LastModifiedOn = DateTime.Now;
+                    update.LastModifiedOn = DateTime.UtcNow;
                     context.UpdateObject(update);
                     context.SaveChanges();
                 }
