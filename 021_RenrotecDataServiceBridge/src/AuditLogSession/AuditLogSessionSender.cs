@@ -51,9 +51,8 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
 
 
         /// <summary>
-        /// After three failed attempts the snapshot is dropped with an error log entry and no
-        /// exception reaches the caller. Only failures outside the retry loop are rethrown as a
-        /// FaultException.
+        /// After three failed attempts the failure is logged and raised as an exception. Failures
+        /// are logged and rethrown as a FaultException.
         /// </summary>
         public void Send(SaveAuditLogSessionSnapshot meldevo)
         {
@@ -105,6 +104,7 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
             if (success == false)
             {
                 _log.ErrorFormat("Failed to send guest session.  AuditLogSessionId = {0}", meldevo.AuditLogSessionId);
+                throw new CommunicationException(string.Format("Failed to send audit log session.  AuditLogSessionId = {0}", meldevo.AuditLogSessionId));
             }
         }
 

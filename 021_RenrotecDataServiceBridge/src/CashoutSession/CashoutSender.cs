@@ -48,8 +48,8 @@ namespace Renrotec.DataService.Bridge.CashoutSession
         #endregion
 
         /// <summary>
-        /// A failed send after all retries is only logged by CallWebMethod and does not throw.
-        /// Exceptions from building the endpoint address are logged and rethrown as a
+        /// A failed send after all retries is logged by CallWebMethod and raised as an exception.
+        /// Exceptions from building the endpoint address or sending are logged and rethrown as a
         /// FaultException carrying only the message.
         /// </summary>
         public void Send(CashoutCommand cashoutCommand)
@@ -102,6 +102,7 @@ namespace Renrotec.DataService.Bridge.CashoutSession
             if (success == false)
             {
                 _log.ErrorFormat("Failed to send cashout.  CommandId = {0}", cashoutCommand.CommandId);
+                throw new CommunicationException(string.Format("Failed to send cashout.  CommandId = {0}", cashoutCommand.CommandId));
             }
         }
     }
