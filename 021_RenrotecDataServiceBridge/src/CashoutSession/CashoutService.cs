@@ -69,8 +69,9 @@ namespace Renrotec.DataService.Bridge.CashoutSession
             }
             catch (Exception ex)
             {
-                // Logged and swallowed: the call returns normally and the transaction completes.
+                // Logged and rethrown: the call fails and the transaction does not complete.
                 Log.Error(ex);
+                throw;
             }
         }
     }

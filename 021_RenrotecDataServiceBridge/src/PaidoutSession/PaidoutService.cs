@@ -60,7 +60,9 @@ namespace Renrotec.DataService.Bridge.PaidoutSession
             }
             catch (Exception ex)
             {
+                // Logged and rethrown: the call fails and the transaction does not complete.
                 Log.Error(ex);
+                throw;
             }
         }
     }

@@ -59,7 +59,9 @@ namespace Renrotec.DataService.Bridge.TimecardSession
             }
             catch (Exception ex)
             {
+                // Logged and rethrown: the call fails and the transaction does not complete.
                 Log.Error(ex);
+                throw;
             }
         }
     }
