@@ -31,8 +31,8 @@ namespace Renrotec.DataService.Bridge.GuestSession
         [OperationBehavior(TransactionScopeRequired = true)]
         public void Handle(SaveUserSessionSnapshot meldevo)
         {
-            // Unlike the lock and unlock handlers, failures here are logged and not rethrown. The
-            // call returns normally, so the transaction auto-completes.
+            // As in the lock and unlock handlers, failures here are logged and rethrown, so the
+            // transaction aborts and the snapshot stays queued.
             try
             {                
                 EndpointAddress serviceAddress = new EndpointAddress(DataServiceSettings.GuestSessionWebServiceUrl);
@@ -46,7 +46,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
 
                 if (apiResponse.StatusCode != System.Net.HttpStatusCode.OK)
                 {
-                    // The catch below only logs this exception, so the snapshot is not forwarded.
+                    // The catch below logs and rethrows this exception, so the snapshot is retried later.
                     throw new Exception("Service not available. Retry, queue and try later.");
                 }
 
@@ -68,6 +68,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
             catch (Exception ex)
             {
                 Log.ErrorFormat("Exception = {0}, Stack Trace = {1}, Inner Exception = {2}", ex.Message, ex.StackTrace, ex.InnerException);
+                throw new FaultException(ex.Message);
             }
         }
 
