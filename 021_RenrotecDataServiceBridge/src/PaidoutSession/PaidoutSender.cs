@@ -60,7 +60,7 @@ namespace Renrotec.DataService.Bridge.PaidoutSession
 
         /// <summary>
         /// Tries up to 3 times, sleeping 5 seconds after each failure (about 15 seconds worst
-        /// case), including after the last attempt. Exhausting retries is logged, not thrown.
+        /// case), including after the last attempt. Exhausting retries is logged, then thrown.
         /// </summary>
         private void CallWebMethod(PaidoutCommand paidoutCommand, EndpointAddress address, System.ServiceModel.Channels.Binding binding)
         {
@@ -98,9 +98,9 @@ namespace Renrotec.DataService.Bridge.PaidoutSession
 
             if (!isSuccess)
             {
-                // Logged only after all 3 attempts fail; the caller gets no exception in that
-                // case.
+                // Logged only after all 3 attempts fail; the caller then gets an exception.
                 _log.ErrorFormat("Failed to send paidout.  CommandId = {0}", paidoutCommand.CommandId);
+                throw new CommunicationException(string.Format("Failed to send paidout.  CommandId = {0}", paidoutCommand.CommandId));
             }
         }
     }
