@@ -58,7 +58,7 @@ namespace Renrotec.DataService.Bridge.TimecardSession
 
         /// <summary>
         /// Tries up to 3 times, sleeping 5 seconds after each failure (about 15 seconds worst
-        /// case), including after the last attempt. Exhausting retries is logged, not thrown.
+        /// case), including after the last attempt. Exhausting retries is logged and thrown.
         /// </summary>
         private void CallWebMethod(PunchCommand punchCommand, EndpointAddress address, System.ServiceModel.Channels.Binding binding)
         {
@@ -96,9 +96,9 @@ namespace Renrotec.DataService.Bridge.TimecardSession
 
             if (!isSuccess)
             {
-                // Logged only after all 3 attempts fail; the caller gets no exception in that
-                // case.
+                // Logged and thrown only after all 3 attempts fail.
                 _log.ErrorFormat("Failed to send cashout.  CommandId = {0}", punchCommand.CommandId);
+                throw new FaultException(string.Format("Failed to send punch command.  CommandId = {0}", punchCommand.CommandId));
             }
         }
     }
