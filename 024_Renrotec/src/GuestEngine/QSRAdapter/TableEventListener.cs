@@ -93,7 +93,19 @@ namespace Renrotec.GuestEngine.QSRAdapter
 						// dropped.
 						if (eventType == EventType.TableSeated)
 						{
-							FireOnTableSeated(GetTableSeatedInfo(message));
+							TableSeatParam? param = null;
+							try
+							{
+								param = GetTableSeatedInfo(message);
+							}
+							catch (Exception e)
+							{
+								Log.Error("Unable to read TableSeated message body; message dropped", e);
+							}
+							if (param != null)
+							{
+								FireOnTableSeated(param.Value);
+							}
 						}
 						else
 						{
