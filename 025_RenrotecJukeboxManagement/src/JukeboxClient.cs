@@ -164,9 +164,9 @@ namespace Renrotec.JukeboxManagement
             var response = _restClient.Get<RequestCreateResponse>(_hostUrl, _hostId, "request/create", dict);
 
             // A status code of 1 means the request was accepted.
-            if (response.response.status.code != 1)
+            if (response?.response?.status?.code != 1)
             {
-                var message = response.response.status.message;
+                var message = response?.response?.status?.message;
                 if (message != null)
                 {
                     // Known server messages map to specific localized faults. The queue check runs
