@@ -33,11 +33,23 @@ namespace Renrotec.KitchenEngine.Internal
         {
             Interlocked.Increment(ref Measurements.KitchenPrinterQueueLength);
 
-            ThreadPool.QueueUserWorkItem(o => SendToPrinter(items, check, config, itemComponents));
+            ThreadPool.QueueUserWorkItem(o =>
+            {
+                try
+                {
+                    SendToPrinter(items, check, config, itemComponents);
+                }
+                catch (Exception e)
+                {
+                    Log.ErrorFormat("KitchenTransaction Print Error {0}", e);
+                }
+            });
         }
 
         internal static void SendToPrinter(Dictionary<string, List<OrderedMenuItem>> items, KitchenCheck check, KitchenOutputConfiguration config, Dictionary<string, List<OrderedMenuItem>> itemComponents)
         {
+            try
+            {
             var printerManager = PrintEngineManager.Instance;  
             var locationPrinters = GetLocationPrinters();
             var printSettings = CacheManager.Instance.CALSAVOJson.CacheData.SystemSettings.SingleOrDefault(o => o.Name == "PrintItemByCourse");
@@ -147,7 +159,11 @@ namespace Renrotec.KitchenEngine.Internal
 					}
                 }
             }
-            Interlocked.Decrement(ref Measurements.KitchenPrinterQueueLength);
+            }
+            finally
+            {
+                Interlocked.Decrement(ref Measurements.KitchenPrinterQueueLength);
+            }
         }
 
         private static bool GroupItemsBySeatEnabledForPrinter(string printerName)
