@@ -37,9 +37,16 @@ namespace Renrotec.KitchenEngine.LogicControls
             // thrown here is not returned to the caller.
             ThreadPool.QueueUserWorkItem(o =>
             {
-                ExportSeparateRoutesToXML2(
-                    SeparateItemsByRoute(items, check, config),
-                    transactionType);
+                try
+                {
+                    ExportSeparateRoutesToXML2(
+                        SeparateItemsByRoute(items, check, config),
+                        transactionType);
+                }
+                catch (Exception)
+                {
+                    // Already logged by ExportSeparateRoutesToXML2.
+                }
             });
         }
 
@@ -307,9 +314,9 @@ namespace Renrotec.KitchenEngine.LogicControls
 
                     if (transactionType == KitchenTransactionType.DeleteItems)
                     {
-                        // The suffix is added to the ID that already has suffixes, once per item,
-                        // so it keeps growing. A sequence of 1 or less adds IntToLetters(0) = "".
-                        transactoin.Order.OrderID = Id = Id + IntToLetters(orderedItemToSerialize.SubmitToKitchenSequence > 1 ? orderedItemToSerialize.SubmitToKitchenSequence : 0);
+                        // The suffix is added to the base ID, so the last item's sequence sets it.
+                        // A sequence of 1 or less adds IntToLetters(0) = "".
+                        transactoin.Order.OrderID = Id + IntToLetters(orderedItemToSerialize.SubmitToKitchenSequence > 1 ? orderedItemToSerialize.SubmitToKitchenSequence : 0);
                     }
                 }
             }
