@@ -94,14 +94,15 @@ namespace Renrotec.KitchenEngine.QSRAdapter
         }
 
         /// <summary>
-        /// GetExtraComponents returns every ordered component that matches a recipe entry. This is
-        /// therefore true whenever the order still contains any recipe ingredient, not only when
-        /// something was changed.
+        /// Extras are judged with ProcessExtraComponents, so ordered components that only make up
+        /// the standard recipe portion do not count as changes.
         /// </summary>
         public bool HasNonStandardComponents()
         {
+            var extras = new List<QSRItemComponent>();
+            ProcessExtraComponents(extras);
             return GetRemovedComponents().Any() ||
-                   GetExtraComponents().Any() ||
+                   extras.Any() ||
                    GetAddedComponents().Any();
         }
 
@@ -289,10 +290,9 @@ namespace Renrotec.KitchenEngine.QSRAdapter
         {
             var list = new List<OrderItemComponent>();
 
-            // The loop runs per recipe entry, so a recipe that lists an ingredient twice adds each
-            // matching ordered component twice. For example, 2 recipe entries and 3 ordered
-            // cheeses give 6 entries.
-            foreach (OrderItemComponent recipeComponent in recipeComponents)
+            // The loop runs once per distinct ComponentId and location in the recipe, so each
+            // matching ordered component is added once even when the recipe lists it twice.
+            foreach (OrderItemComponent recipeComponent in recipeComponents.GroupBy(r => new { r.ComponentId, r.PlacementLocation }).Select(g => g.First()))
             {
                 List<OrderItemComponent> l = components.FindAll(
                     r => r.ComponentId == recipeComponent.ComponentId && r.PlacementLocation == recipeComponent.PlacementLocation).ToList();
