@@ -32,9 +32,9 @@ namespace Renrotec.KitchenEngine.QSRAdapter
 
         public override int GetHashCode()
         {
-            // The hash comes from the Component object, not from ComponentId, so two entries that
-            // are Equal can still hash differently when they hold different Component instances.
-            return this.Component.GetHashCode();
+            // The hash comes from ComponentId, matching Equals, so entries that are Equal hash the
+            // same even when they hold different Component instances.
+            return this.Component.ComponentId.GetHashCode();
         }
 
         public string GetActionString()
@@ -82,11 +82,10 @@ namespace Renrotec.KitchenEngine.QSRAdapter
             /// Serving Options
             foreach (var x in source.Where(x => x.Action == ComponentAction.HasServingOption))
             {
-                // Serving options match on ComponentId alone, whatever the Action of the dest
-                // entry. A serving option can therefore add its count to an existing Added or
-                // Extra entry for that component.
-                if (dest.Exists(c => c.Component.ComponentId == x.Component.ComponentId))
-                    dest.Find(c => c.Component.ComponentId == x.Component.ComponentId).Count += x.Count;
+                // Serving options match on both ComponentId and Action, so they only add their
+                // count to an existing serving option entry for that component.
+                if (dest.Exists(c => c.Component.ComponentId == x.Component.ComponentId && c.Action == ComponentAction.HasServingOption))
+                    dest.Find(c => c.Component.ComponentId == x.Component.ComponentId && c.Action == ComponentAction.HasServingOption).Count += x.Count;
                 else
                     dest.Add(x);
             }
