@@ -99,8 +99,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
                 {
                     var left = list1[i];
 
-                    // Example: left A,B,C and right A,D give common A, then left B and C; D is not
-                    // added to the right because this branch only adds from the left.
+                    // Example: left A,B,C and right A,D give common A, left B and C, and right D.
                     if (i < list2.Count)
                     {
                         var right = list2[i];
@@ -116,10 +115,14 @@ namespace Renrotec.KitchenEngine.QSRAdapter
                         }
                         else
                         {
-                            // Just add left
+                            // Add left and right
                         var newComponent1 = (OrderItemComponent)left.Clone();
                         newComponent1.PlacementLocation = PlacementLocationTag.Left;
                             this.leftBucket.Add(newComponent1);
+
+                        var newRight1 = (OrderItemComponent)right.Clone();
+                        newRight1.PlacementLocation = PlacementLocationTag.Right;
+                            this.rightBucket.Add(newRight1);
                     }
                     }
                     else
