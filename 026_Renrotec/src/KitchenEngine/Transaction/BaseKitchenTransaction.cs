@@ -69,6 +69,7 @@ namespace Renrotec.KitchenEngine.Transaction
         private const int LocationOutputTypeVideo = 1;
         private readonly OrderEntryConfiguration _configuration;
         private CacheManager _cacheManager;
+        private readonly object _courseLock = new object();
 
         protected readonly KitchenCheck Check;
         protected enum ServingOptionLevel
@@ -152,8 +153,8 @@ namespace Renrotec.KitchenEngine.Transaction
         public virtual void AddItem(List<OrderItem> list)
         {
             // Items are added in parallel, which is why the routing maps are ConcurrentDictionary;
-            // the lists inside them are plain List<T> and are appended to from several threads at
-            // once. CheckExpediteReasons and the check's DefaultCourseItems are also written from
+            // the lists inside them are plain List<T>, so each append locks the list it writes to.
+            // CheckExpediteReasons and the check's DefaultCourseItems are also written from
             // these threads.
             Parallel.ForEach(list, oi => AddItem(oi));
         }
@@ -315,7 +316,8 @@ namespace Renrotec.KitchenEngine.Transaction
                                         // indexer below always reads back that single stored list.
                                         if (!PrintedRoutedMenuItemComponents.ContainsKey(locationKey))
                                             PrintedRoutedMenuItemComponents.TryAdd(locationKey, new List<OrderedMenuItem>());
-                                        PrintedRoutedMenuItemComponents[locationKey].Add(compOrderedMenuItem);
+                                        lock (PrintedRoutedMenuItemComponents[locationKey])
+                                            PrintedRoutedMenuItemComponents[locationKey].Add(compOrderedMenuItem);
                                     }
                                 }
                             }
@@ -337,7 +339,8 @@ namespace Renrotec.KitchenEngine.Transaction
                     {
                         if (!PrintedRoutedMenuItems.ContainsKey(oi.itemPrinter))
                             PrintedRoutedMenuItems.TryAdd(oi.itemPrinter, new List<OrderedMenuItem>());
-                        PrintedRoutedMenuItems[oi.itemPrinter].Add(orderedMenuItem);
+                        lock (PrintedRoutedMenuItems[oi.itemPrinter])
+                            PrintedRoutedMenuItems[oi.itemPrinter].Add(orderedMenuItem);
                     }
                     else
                     {
@@ -357,7 +360,8 @@ namespace Renrotec.KitchenEngine.Transaction
                             {
                                 if (!KitchenVideoMenuItemsByLocationRoute.ContainsKey(location))
                                     KitchenVideoMenuItemsByLocationRoute.TryAdd(location, new List<OrderedMenuItem>());
-                                KitchenVideoMenuItemsByLocationRoute[location].Add(orderedMenuItem);
+                                lock (KitchenVideoMenuItemsByLocationRoute[location])
+                                    KitchenVideoMenuItemsByLocationRoute[location].Add(orderedMenuItem);
                             }
                             if (location.OutputType == null || location.OutputType == LocationOutputTypePrinter)
                             {
@@ -369,7 +373,8 @@ namespace Renrotec.KitchenEngine.Transaction
                                         printer.PrinterName);
                                     if (!PrintedRoutedMenuItems.ContainsKey(locationKey))
                                         PrintedRoutedMenuItems.TryAdd(locationKey, new List<OrderedMenuItem>());
-                                    PrintedRoutedMenuItems[locationKey].Add(orderedMenuItem);
+                                    lock (PrintedRoutedMenuItems[locationKey])
+                                        PrintedRoutedMenuItems[locationKey].Add(orderedMenuItem);
                                 }
                             }
                             // Output types above 1 match neither branch, so that location gets
@@ -476,12 +481,15 @@ namespace Renrotec.KitchenEngine.Transaction
                 // Every component of the order item is marked Regular, whatever its own modifier.
                 oit.Components = GetComponentList(oi, components, Component.ComponentModifier.Regular);
 
-                // Contains gives only case-sensitive de-duplication of reasons. It is a
-                // check-then-add on a shared list.
+                // Contains gives only case-sensitive de-duplication of reasons. The check-then-add
+                // on the shared list runs under its lock.
+                lock (CheckExpediteReasons)
+                {
                 if (oi.ExpediteDetails != null && oi.ExpediteDetails.ExpediteReason != null &&
                     !CheckExpediteReasons.Contains(oi.ExpediteDetails.ExpediteReason.Description))
                 {
                     CheckExpediteReasons.Add(oi.ExpediteDetails.ExpediteReason.Description);
+                }
                 }
 
                 GenerateDefaultCourseItem(oi);
@@ -505,6 +513,8 @@ namespace Renrotec.KitchenEngine.Transaction
             Log.InfoFormat("Generating default course item for OrderItemId = {0}", oi.OrderItemId);
             try
             {
+                lock (_courseLock)
+                {
 
                 // SingleOrDefault throws if a menu item has more than one prep category mapping.
                 // The catch below logs that and rethrows it.
@@ -524,9 +534,8 @@ namespace Renrotec.KitchenEngine.Transaction
                     var course = _cacheManager.CALSAVOJson.CacheData.Courses.SingleOrDefault(o => o.CourseId == prepCategory.CourseId);
 
 
-                    // Looking up first and adding only when nothing is found is not atomic.
-                    // Parallel adds can create two groups for one course, after which
-                    // SingleOrDefault throws on the next item for that course.
+                    // Looking up first and adding only when nothing is found runs under
+                    // _courseLock, so parallel adds create one group per course.
                     var courseItem =
                      Check.CheckInfo.DefaultCourseItems.SingleOrDefault(o => o.CourseId == course.CourseId);
 
@@ -574,6 +583,7 @@ namespace Renrotec.KitchenEngine.Transaction
                     {
                         courseItem.OrderItemIds.Add(oi.OrderItemId);
                     }
+                }
                 }
             }
             catch (Exception ex)
