@@ -513,7 +513,7 @@ namespace Renrotec.KitchenEngine.Transaction
             int max = GetLocationsForSplitCount(sides).Count;
             foreach (var comps in data.GroupBy((d) => d.Id))
             {
-                IEnumerable<IGrouping<Component.PlacementLocationTag, Component>> placementQuantities = comps.GroupBy((g) => g.Placement);
+                IEnumerable<IGrouping<Component.PlacementLocationTag, Component>> placementQuantities = comps.GroupBy((g) => g.Placement).ToList();
 
                 // A component present at every placement is folded into one None entry with the
                 // quantity all placements share, and each placement then keeps only what it has
@@ -534,10 +534,7 @@ namespace Renrotec.KitchenEngine.Transaction
                     }
                     else
                     {
-                        Component c = comps.First();
-                        c.Placement = Component.PlacementLocationTag.None;
-                        c.Quantity = min;
-                        returns.Add(c);
+                        Component c = placementQuantities.First((gp) => gp.Sum((g) => g.Quantity) == min).First();
 
                         foreach (var p in placementQuantities)
                         {
@@ -550,6 +547,12 @@ namespace Renrotec.KitchenEngine.Transaction
                                 returns.Add(c1);
                             }
                         }
+
+                        // c is changed only after every leftover is summed, so its own side's
+                        // sum is not read with the shared quantity in it.
+                        c.Placement = Component.PlacementLocationTag.None;
+                        c.Quantity = min;
+                        returns.Add(c);
                     }
                 }
                 else
