@@ -77,7 +77,7 @@ namespace Renrotec.ManagementInspector.Panels
 
 		private void InitClient()
 		{
-			if (client == null)
+			if (client == null || client.DataSource == WinApi.Clients.BaseClient.ClientDataSource.SnapShotFile)
 			{
 				client = new WinApi.Clients.TimeClockClient();
 			}
