@@ -123,10 +123,9 @@ namespace Renrotec.MemberManagement
 
             if (CanGetFromCache)
             {
-                // This dereferences LoyaltyAccount on every cached customer, so one cached
-                // customer with a null LoyaltyAccount throws here instead of falling through to
-                // the service.
-                customer = _cacheManager.Customers.FirstOrDefault(c => c.LoyaltyAccount.CardNumber == cardNumber);
+                // Cached customers with a null LoyaltyAccount are skipped, so they cannot match
+                // and the lookup can fall through to the service.
+                customer = _cacheManager.Customers.FirstOrDefault(c => c.LoyaltyAccount != null && c.LoyaltyAccount.CardNumber == cardNumber);
             }
             
             if (customer == null)
@@ -238,9 +237,9 @@ namespace Renrotec.MemberManagement
             {
                 // The query is deferred: Where and Select run again on every enumeration, once for
                 // Any below and again for the caller, against whatever the cache holds at that
-                // moment. A cached customer with a null Phone makes Contains throw.
+                // moment. A cached customer with a null Phone is skipped.
                 customers = _cacheManager.Customers
-                .Where(c => c.Phone.Contains(phoneNumberFragment))
+                .Where(c => c.Phone != null && c.Phone.Contains(phoneNumberFragment))
                 .Select(c => new CustomerSummary { CustomerId = c.CustomerId, FirstName = c.FirstName, LastName = c.LastName, Phone = c.Phone, EmailAddress = c.EmailAddress });
             }
             // Any cached match is returned alone, with no service call, so customers that exist
@@ -265,9 +264,9 @@ namespace Renrotec.MemberManagement
             if (CanGetFromCache)
             {
                 // This is a substring match, so "Sm" matches "Smith" and "Osman". A cached
-                // customer with a null LastName throws here.
+                // customer with a null LastName is skipped.
                 customers = _cacheManager.Customers
-                .Where(c => c.LastName.Contains(lastName))
+                .Where(c => c.LastName != null && c.LastName.Contains(lastName))
                 .Select(c => new CustomerSummary { CustomerId = c.CustomerId, FirstName = c.FirstName, LastName = c.LastName, Phone = c.Phone, EmailAddress = c.EmailAddress });
             }
             // Same rule as the phone search: one cached match is enough to skip the service, even
@@ -292,9 +291,9 @@ namespace Renrotec.MemberManagement
             if (CanGetFromCache)
             {
                 // This matches only against LoginName, and a cached customer with a null LoginName
-                // throws.
+                // is skipped.
                 customers = _cacheManager.Customers
-                .Where(c => c.LoginName.Contains(username))
+                .Where(c => c.LoginName != null && c.LoginName.Contains(username))
                 .Select(c => new CustomerSummary { CustomerId = c.CustomerId, FirstName = c.FirstName, LastName = c.LastName, Phone = c.Phone, EmailAddress = c.EmailAddress });
             }
             if (!customers.Any())
