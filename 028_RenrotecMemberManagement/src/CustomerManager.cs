@@ -126,9 +126,12 @@ namespace Renrotec.MemberManagement
             Customer existingCustomer = _membershipService.GetCustomerByCustomerId(Guid.NewGuid(), 0, GetUserExternalCode(userId), customer.CustomerId);
             // Favorites are always copied from the server's copy, so an update can never change
             // them through this method. If the customer isn't found, existingCustomer is null and
-            // this line throws.
-            customer.FavoriteGroups = existingCustomer.FavoriteGroups;
-            customer.FavoriteMenuItems = existingCustomer.FavoriteMenuItems;
+            // the favorites are left as passed in.
+            if (existingCustomer != null)
+            {
+                customer.FavoriteGroups = existingCustomer.FavoriteGroups;
+                customer.FavoriteMenuItems = existingCustomer.FavoriteMenuItems;
+            }
 
             Customer updated = _membershipService.UpdateCustomer(Guid.NewGuid(), 0, GetUserExternalCode(userId), customer);
             return updated;
