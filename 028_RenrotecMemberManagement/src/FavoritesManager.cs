@@ -162,7 +162,10 @@ namespace Renrotec.MemberManagement
                 foreach (FavoriteGroup group in customer.FavoriteGroups.Where(
                     x => x.FavoriteGroupId == favoriteGroupId))
                 {
-                    favoriteList.AddRange(group.FavoriteMenuItems);
+                    if (group.FavoriteMenuItems != null)
+                    {
+                        favoriteList.AddRange(group.FavoriteMenuItems);
+                    }
                 }
             }
 
@@ -298,7 +301,7 @@ namespace Renrotec.MemberManagement
                 // With cascade, a favourite is removed from the customer only if no other group
                 // still lists it; shared favourites survive and stay in their other groups.
                 // Without cascade, the group's items fall back into the root group.
-                if (cascade && group.FavoriteMenuItems != null)
+                if (cascade && group != null && group.FavoriteMenuItems != null)
                 {
                     foreach (var favorite in group.FavoriteMenuItems)
                     {
@@ -397,7 +400,12 @@ namespace Renrotec.MemberManagement
             {
                 // Only the group link is dropped; the favourite itself stays on the customer and,
                 // if no other group lists it, reappears in the root group.
-                customer.GetFavoriteGroup(groupId).RemoveFavorite(favoriteId);
+                FavoriteGroup group = customer.GetFavoriteGroup(groupId);
+                if (group == null)
+                {
+                    return false;
+                }
+                group.RemoveFavorite(favoriteId);
 
                 this._membershipService.UpdateCustomer(TEMPORARY_TRANSACTIONID(), TEMPORARY_CHECK_NUMBER, TEMPORARY_USER_NUMBER, customer);
 
