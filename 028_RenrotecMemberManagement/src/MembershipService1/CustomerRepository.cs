@@ -53,21 +53,31 @@ namespace Renrotec.MemberManagement.MembershipService1
         /// </summary>
         public void Commit()
         {
-            foreach (KeyValuePair<Guid, Customer> pair in _updated)
+            KeyValuePair<Guid, Customer>[] sentUpdates = _updated.ToArray();
+            foreach (KeyValuePair<Guid, Customer> pair in sentUpdates)
             {
                 CustomerCloudRepository.SaveCustomer(pair.Value);   
             }
 
-            // The queue is cleared only after every save returns. If one throws, all entries stay
+            // The sent entries are removed only after every save returns. If one throws, all entries stay
             // queued and are sent again on the next commit, including those already saved.
-            ClearUpdatedList();
+            foreach (KeyValuePair<Guid, Customer> pair in sentUpdates)
+            {
+                Customer removedCustomer;
+                _updated.TryRemove(pair.Key, out removedCustomer);
+            }
             
-            foreach (KeyValuePair<Guid, Customer> pair in _deleted)
+            KeyValuePair<Guid, Customer>[] sentDeletes = _deleted.ToArray();
+            foreach (KeyValuePair<Guid, Customer> pair in sentDeletes)
             {
                 CustomerCloudRepository.DeleteCustomer(pair.Value);
             }
 
-            ClearDeletedList();
+            foreach (KeyValuePair<Guid, Customer> pair in sentDeletes)
+            {
+                Customer removedCustomer;
+                _deleted.TryRemove(pair.Key, out removedCustomer);
+            }
         }
 
         /// <summary>
