@@ -986,11 +986,12 @@ namespace Renrotec.MoneyManagement
         }
 
         /// <summary>
-        /// Takes the most recent cashout of any type whose UserId matches.
+        /// Takes the most recent partial cashout whose UserId matches.
         /// </summary>
         private TipShareData GetPreviousTipShareCumulativeTotals(DateTime businessdate, Guid userId)
         {
             var lastUserCashout = _repository.GetCashoutsByBusinessDate(businessdate)
+                .Where(o => o.CashoutType == CashoutType.Partial)
                 .OrderByDescending(o => o.LastModifiedDateTime)
                 .FirstOrDefault(o => o.UserId == userId);
             if (lastUserCashout == null)
