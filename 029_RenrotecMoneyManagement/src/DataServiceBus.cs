@@ -140,9 +140,11 @@ namespace Renrotec.MoneyManagement
 					var address = new EndpointAddress(serviceEndpoint);
 
 					// Client code
-					var channelFactory = new ChannelFactory<ICashoutService>(binding, address);
-					var proxy = channelFactory.CreateChannel();
-					proxy.Handle(command);
+					using (var channelFactory = new ChannelFactory<ICashoutService>(binding, address))
+					{
+						var proxy = channelFactory.CreateChannel();
+						proxy.Handle(command);
+					}
 
 					scope.Complete();
 				}

@@ -26,12 +26,15 @@ namespace Renrotec.WinApi.Clients
         /// </summary>
         public Dictionary<Guid, string> GetMenuItemNames()
         {
-            var service = new ChannelFactory<IConfigurationService>(ServiceBinding(), ServiceAddress("ConfigurationService")).CreateChannel();
-            return Call(() => service.GetAllMenuItemCategories()
-                .SelectMany(c => c.MenuItemCategoryItems ?? new List<MenuItemCategoryItem>())
-                .Where(i => i.MenuItem != null)
-                .GroupBy(i => i.MenuItem.MenuItemId)
-                .ToDictionary(g => g.Key, g => g.First().MenuItem.Name));
+            using (var channelFactory = new ChannelFactory<IConfigurationService>(ServiceBinding(), ServiceAddress("ConfigurationService")))
+            {
+                var service = channelFactory.CreateChannel();
+                return Call(() => service.GetAllMenuItemCategories()
+                    .SelectMany(c => c.MenuItemCategoryItems ?? new List<MenuItemCategoryItem>())
+                    .Where(i => i.MenuItem != null)
+                    .GroupBy(i => i.MenuItem.MenuItemId)
+                    .ToDictionary(g => g.Key, g => g.First().MenuItem.Name));
+            }
         }
     }
 }
