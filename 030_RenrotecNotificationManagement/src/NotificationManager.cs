@@ -47,7 +47,6 @@ namespace Renrotec.NotificationManagement
             request.AddHeader("Authorization", "Bearer " + bearerToken);
             request.AddHeader("Content-Type", "application/json; charset=utf-8");
             request.RequestFormat = DataFormat.Json;
-            client.Execute(request);
             request.AddBody(notification);
             var response = client.Execute(request);
             var statusCode = response.StatusCode;
