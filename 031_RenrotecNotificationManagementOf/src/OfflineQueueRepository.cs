@@ -75,14 +75,13 @@ namespace Renrotec.NotificationManagement.OfflineQueue
 					}
 
                     // Sort saved files by lastWriteTime
-                    SortedList<DateTime, string> sortedList = new SortedList<DateTime, string>();
+                    List<KeyValuePair<DateTime, string>> sortedList = new List<KeyValuePair<DateTime, string>>();
 					List<string> listOfFiles = new List<string>();
                     listOfFiles.AddRange(Directory.EnumerateFiles(offlineNotificationsPath, siteServerId + ".*", SearchOption.TopDirectoryOnly));
                     foreach (var fileInfo in listOfFiles.Select(file => new FileInfo(file)).Where(fileInfo => fileInfo.Exists))
 					{
-						// SortedList rejects duplicate keys, so two files with the same last write
-						// time make Add throw, which fails the whole load.
-						sortedList.Add(fileInfo.LastWriteTime, fileInfo.FullName);
+						// Files with the same last write time are all kept.
+						sortedList.Add(new KeyValuePair<DateTime, string>(fileInfo.LastWriteTime, fileInfo.FullName));
 					}
 
 				    // Newest first, so a corrupt latest file falls back to the previous version.
@@ -91,11 +90,11 @@ namespace Renrotec.NotificationManagement.OfflineQueue
 						var filePathName = kvp.Value;
 						if (string.IsNullOrWhiteSpace(filePathName)) continue;
 
-						// Opened outside the try; if it cannot be opened the exception escapes the
-						// loop and the load is rethrown.
-						var fs = new FileStream(filePathName, FileMode.Open, FileAccess.Read);
+						// Opened inside the try; if it cannot be opened the next file is tried.
+						FileStream fs = null;
 						try
 						{
+							fs = new FileStream(filePathName, FileMode.Open, FileAccess.Read);
 							Log.DebugFormat("Attempting to deserialize from file:  {0}", filePathName);
 							OfflineQueueRepositoryObject offlineQueueRepositoryObject = new OfflineQueueRepositoryObject();
 							XmlSerializer serializer = new XmlSerializer(offlineQueueRepositoryObject.GetType());
@@ -113,7 +112,7 @@ namespace Renrotec.NotificationManagement.OfflineQueue
 						}
 						finally
 						{
-							fs.Close();
+							fs?.Close();
 						}
 					}
 

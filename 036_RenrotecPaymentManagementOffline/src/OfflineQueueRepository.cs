@@ -85,17 +85,16 @@ namespace Renrotec.PaymentManagement.OfflineQueue
 
                         if (siteServerId != Guid.Empty && Directory.Exists(paymentsFolder))
                         {
-                            // Keyed by last write time, so the newest save is tried first. Two
-                            // files with the identical timestamp would make Add throw, and the
-                            // outer catch rethrows that.
-                            var paymentFiles = new SortedList<DateTime, string>();
+                            // Keyed by last write time, so the newest save is tried first. Files
+                            // with the identical timestamp are all kept.
+                            var paymentFiles = new List<KeyValuePair<DateTime, string>>();
 
                             var files = new List<string>();
                             files.AddRange(Directory.EnumerateFiles(paymentsFolder, siteServerId + ".*", SearchOption.TopDirectoryOnly));
 
                             foreach (var file in files.Select(@file => new FileInfo(@file)).Where(fileInfo => fileInfo.Exists))
                             {
-                                paymentFiles.Add(file.LastWriteTime, file.FullName);
+                                paymentFiles.Add(new KeyValuePair<DateTime, string>(file.LastWriteTime, file.FullName));
                             }
 
                             foreach (var paymentFile in paymentFiles.OrderByDescending(f => f.Key))

@@ -62,7 +62,7 @@ namespace Renrotec.TimeClockManagement.Overrides
                         {
                             // https://msdn.microsoft.com/en-us/library/f7fa6hy4.aspx
                             // * wildcard is allowed in final file extension.
-                            SortedList<DateTime, string> lstFilesOrderedByDate = new SortedList<DateTime, string>();
+                            List<KeyValuePair<DateTime, string>> lstFilesOrderedByDate = new List<KeyValuePair<DateTime, string>>();
 
                             List<string> lstDirectoryEntries = new List<string>();
 
@@ -71,7 +71,7 @@ namespace Renrotec.TimeClockManagement.Overrides
 
                             foreach (FileInfo fileInfo in (from file in lstDirectoryEntries select new FileInfo(file)).Where(fileInfo => fileInfo.Exists))
                             {
-                                lstFilesOrderedByDate.Add(fileInfo.LastWriteTime, fileInfo.FullName);
+                                lstFilesOrderedByDate.Add(new KeyValuePair<DateTime, string>(fileInfo.LastWriteTime, fileInfo.FullName));
                             }
 
                             // Load the most recent version of timeclock file
@@ -80,9 +80,10 @@ namespace Renrotec.TimeClockManagement.Overrides
                                 string filePath = file.Value;                                
                                 if (!string.IsNullOrWhiteSpace(filePath))
                                 {                                    
-                                    FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                                    FileStream fs = null;
                                     try
                                     {
+                                        fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                                         Log.DebugFormat("Attempting to deserialize from file:  {0}", filePath);
                                         // deserialize.
                                         OverrideRepositoryObject objOverrideRepositoryObject = new OverrideRepositoryObject();
@@ -100,7 +101,7 @@ namespace Renrotec.TimeClockManagement.Overrides
                                     {
                                         Log.ErrorFormat("Error {0} processing timeclock overrides file: {1}.  Continuing to next file.", ex.Message, filePath);
                                     }
-                                    finally { fs.Close(); }                                    
+                                    finally { fs?.Close(); }                                    
                                 }
                             }
                         }
