@@ -60,9 +60,8 @@ namespace Renrotec.NotificationManagement.OfflineQueue
 				{
 					while (!_cancellationToken.IsCancellationRequested)
 					{
-						// ProcessRequestQueue is async void and is not awaited; a later pass can
-						// start while the previous one is still awaiting and pick up the same
-						// requests.
+						// ProcessRequestQueue runs to completion on this thread before the wait,
+						// so passes never overlap.
 						ProcessRequestQueue(_cancellationToken);
 						_cancellationToken.WaitHandle.WaitOne(2000);
 					}
@@ -74,7 +73,7 @@ namespace Renrotec.NotificationManagement.OfflineQueue
 			}
 		}
 
-		private async void ProcessRequestQueue(CancellationToken cancellationToken)
+		private void ProcessRequestQueue(CancellationToken cancellationToken)
 		{
 			var requests = OfflineQueueRepository.Instance.GetTopNQueuedRequestsOrderByAscending(10);
 			foreach (var queuedRequest in requests)
@@ -88,7 +87,7 @@ namespace Renrotec.NotificationManagement.OfflineQueue
 				{
 					Log.DebugFormat("Attempting to process notification for notificationId:{0}", queuedRequest.Notification.NotificationId);
 					NotificationManager notificationManager = new NotificationManager(_cacheManager);
-					var response = await notificationManager.PushNotificationsWithCheck(queuedRequest.Notification);
+					var response = notificationManager.PushNotificationsWithCheck(queuedRequest.Notification).GetAwaiter().GetResult();
 					var httpResponseMessage = response;
 					Log.DebugFormat("Notification processed. Response={0} for notificationId: {1}",
 						httpResponseMessage, queuedRequest.Notification.NotificationId);
