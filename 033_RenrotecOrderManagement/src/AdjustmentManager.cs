@@ -991,7 +991,7 @@ namespace Renrotec.OrderManagement
             {
                 // Each matched order item is followed by its combo children, so a combo and its
                 // children are returned together; an item named twice is added twice.
-                var match = session.Order.OrderItems.FirstOrDefault(o => o.OrderItemId == orderAdjustment.OrderItemId);
+                var match = session.Order?.OrderItems?.FirstOrDefault(o => o.OrderItemId == orderAdjustment.OrderItemId);
 
                 if (match != null)
                 {
