@@ -191,12 +191,11 @@ namespace Renrotec.OrderManagement
 
       var orderItems = GetAvailableOrderItems(check, orderItemIds);
 
-      // The item named in the error is the first check item that is not among the requested ids.
-      // It is not necessarily the requested item that was rejected.
+      // The item named in the error is the first requested check item that was rejected.
       if (orderItemIds.Count != orderItems.Count)
       {
-        var childItem = check.OrderItems.First(oi => !orderItemIds.Contains(oi.OrderItemId)); //find the child item from the list
-        throw RenrotecExceptionWrapper.Throw<RenrotecInvalidComboOperationException>(new RenrotecInvalidComboOperationException(string.Format(CommonResource.combo_invalid_operation_item_unavailable, childItem.DisplayName)));
+        var childItem = check.OrderItems.FirstOrDefault(oi => orderItemIds.Contains(oi.OrderItemId) && !orderItems.Contains(oi)); //find the child item from the list
+        throw RenrotecExceptionWrapper.Throw<RenrotecInvalidComboOperationException>(new RenrotecInvalidComboOperationException(string.Format(CommonResource.combo_invalid_operation_item_unavailable, childItem?.DisplayName)));
       }
 
       // This is reached only when the requested list was empty, because the count comparison above
@@ -544,7 +543,7 @@ namespace Renrotec.OrderManagement
       }
       Log.DebugFormat("Creating Combo {0} for sessionId {1}", combo.MenuItem.Name, check.ParentUserSessionId);
       // On a return check the combo item is marked as a return, and later its adjustment and
-      // upcharge change sign.
+      // upcharge change sign (a percentage of a discounted-price combo keeps its sign).
       var transactionType = OrderTransactionType.Sale;
       if (check.TransactionType == CheckTransactionType.Return)
         transactionType = OrderTransactionType.Return;
@@ -700,7 +699,8 @@ namespace Renrotec.OrderManagement
 
           if (comboOrderItem.TransactionType == OrderTransactionType.Return)
           {
-            adjustmentAmount *= -1;
+            if (!combo.AdjustmentReason.IsPercentage || combo.ComboType != ComboType.DiscountedPrice)
+              adjustmentAmount *= -1;
             upCharge *= -1;
           }
 
@@ -720,7 +720,21 @@ namespace Renrotec.OrderManagement
         Log.Error("Failed to create combo -- unwinding.", e);
         // Ungrouping needs the combo's menu item id on comboOrderItem to find its children and
         // restore their prices.
-        UngroupCombo(deviceId, check, comboOrderItem.OrderItemId);
+        if (check.GetOrderItemList().Any(oi => oi.OrderItemId == comboOrderItem.OrderItemId))
+        {
+          UngroupCombo(deviceId, check, comboOrderItem.OrderItemId);
+        }
+        else
+        {
+          foreach (var childItem in validatedOrderItems)
+          {
+            childItem.ParentOrderItemId = null;
+            childItem.IsChildItem = false;
+            childItem.OrderItemAdjustments = childItem.OrderItemAdjustments.Where(oia => oia.AdjustmentReasonId != combo.AdjustmentReason.AdjustmentReasonId).ToList();
+            if (!combo.ApplyAsMenuItemDiscounts && childItem.Price == 0 && childItem.OrderedPrice != 0)
+              childItem.Price = childItem.OrderedPrice;
+          }
+        }
         throw;
       }
 
