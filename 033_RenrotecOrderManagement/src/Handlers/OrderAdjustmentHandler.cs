@@ -107,6 +107,7 @@ namespace Renrotec.OrderManagement.Handlers
             var adjustmentReason = GetAdjustmentReason(comboItemOrderAdjustment.AdjustmentReasonId);
             orderItem.OrderItemAdjustments.RemoveAll(oia => oia.AdjustmentId == comboItemOrderAdjustment.AdjustmentId);
             SetOrderItemPropertyFromAdjustmentTypeRemoval(orderItem, adjustmentReason.AdjustmentType);
+            orderItem.UpdateSubtotal();
             returnItems.Add(orderItem);
             return returnItems;
         }
@@ -574,7 +575,7 @@ namespace Renrotec.OrderManagement.Handlers
                 {
                     // For a refund item whose amount equals the negated default, the amount is
                     // kept. Otherwise, the reason's default replaces the amount.
-                    if (orderItem.TransactionType != OrderTransactionType.Refund || !(adjustment.AdjustmentAmount.Value == -adjustmentReason.DefaultAmount))
+                    if (orderItem.TransactionType != OrderTransactionType.Refund || !(adjustment.AdjustmentAmount == -adjustmentReason.DefaultAmount))
                     {
                         adjustment.AdjustmentAmount = adjustmentReason.DefaultAmount;
                     }
