@@ -118,7 +118,7 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
         
             // Adjustments are read back from the check after totals and tax run, so the response
             // carries the recalculated values, not the request's.
-            List<WebOrderingAdjustment> updatedAdjustments = check.OrderItems.SelectMany(orderItem => orderItem.OrderItemAdjustments).Concat(check.CheckAdjustments ?? new List<OrderAdjustment>())
+            List<WebOrderingAdjustment> updatedAdjustments = check.OrderItems.SelectMany(orderItem => orderItem.OrderItemAdjustments ?? new List<OrderAdjustment>()).Concat(check.CheckAdjustments ?? new List<OrderAdjustment>())
                 .Where(adjustment => adjustmentIds.Contains(adjustment.AdjustmentId)).Select(adjustment =>
                     Mapper.Map<WebOrderingAdjustment>(adjustment, o => o.DisableCache = true)).ToList();
 
