@@ -128,11 +128,10 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Checks
             // Print receipts
             var deviceId = _orderManager.RegisterServerDevice();
             _sessionManager.SendPaymentReceivedMessages(userSession, deviceId, check.CheckId);
-            // If no cached location matches the session, reading PrintAfterPay throws after the
-            // payment has already been stored.
+            // If no cached location matches the session, no receipt is printed.
             if (CacheManager.Instance.Locations
                 .FirstOrDefault(l => l.LocationId == userSession.LocationId)
-                .PrintAfterPay)
+                ?.PrintAfterPay == true)
             {
 
                 PrintEngineManager.Instance.PrintOrderReceipt(userSession, deviceId, check.CheckId, false, true, false, 0, Guid.Empty, false);
