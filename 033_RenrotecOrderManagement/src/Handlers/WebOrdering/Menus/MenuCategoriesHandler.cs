@@ -59,7 +59,7 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Menus
             {
                 // Categories with no id are skipped and duplicates removed, so a category listed
                 // twice under the menu is returned once.
-                var selectedMenuCategoryIds = menu?.MenuMenuCategories?.MenuMenuCategory
+                var selectedMenuCategoryIds = menu?.MenuMenuCategories?.MenuMenuCategory?
                     .Select(menuCategory => menuCategory?.MenuItemCategory?.MenuItemCategoryId)
                     .Where((id) => id.HasValue)
                     .Select(id => id.Value).Distinct().ToArray();               
@@ -67,7 +67,7 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Menus
                 // Full category records come from the data definitions, in their own order, not
                 // the menu's; a menu with no linked ids yields an empty array.
                 return cachedMenu?.RenrotecMenuConfiguration?.DataDefinitions?.MenuItemCategories?.MenuItemCategory
-                    .Where((category) => selectedMenuCategoryIds.Any((id) => Equals(category.MenuItemCategoryId, id)))
+                    .Where((category) => selectedMenuCategoryIds?.Any((id) => Equals(category.MenuItemCategoryId, id)) == true)
                     .ToArray();
             }
 

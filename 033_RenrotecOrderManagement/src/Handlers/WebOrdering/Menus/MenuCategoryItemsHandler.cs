@@ -63,13 +63,13 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Menus
                     {
                         // Duplicate item ids are removed, so an item listed twice in the category
                         // is returned once; an entry with no MenuItem would throw here.
-                        var selectedItemIds = menuMenuCategory?.MenuItemCategory?.MenuItemCategoryItems?.MenuItemCategoryItem
+                        var selectedItemIds = menuMenuCategory?.MenuItemCategory?.MenuItemCategoryItems?.MenuItemCategoryItem?
                             .Select(item => item.MenuItem.MenuItemId).Distinct().ToArray();
 
                         // Item records come from the data definitions in their own order; a
                         // category with no linked items yields an empty array.
                         return cachedMenu?.RenrotecMenuConfiguration?.DataDefinitions?.MenuItems?.MenuItem
-                            .Where((item) => selectedItemIds.Any((selectedId) => Equals(selectedId, item.MenuItemId)))
+                            .Where((item) => selectedItemIds?.Any((selectedId) => Equals(selectedId, item.MenuItemId)) == true)
                             .ToArray();
                     }
                 }
