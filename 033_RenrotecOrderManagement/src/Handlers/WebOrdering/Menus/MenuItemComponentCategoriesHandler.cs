@@ -53,7 +53,9 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Menus
                 {
                     // The item must be listed under one of this menu's categories; an item defined
                     // elsewhere in the data but absent from this menu is treated as not found.
-                    var selectedMenuItemId = menuInfo?.MenuMenuCategories?.MenuMenuCategory.SelectMany(category =>
+                    var selectedMenuItemId = menuInfo?.MenuMenuCategories?.MenuMenuCategory
+                        .Where(category => category?.MenuItemCategory?.MenuItemCategoryItems?.MenuItemCategoryItem != null)
+                        .SelectMany(category =>
                         category?.MenuItemCategory?.MenuItemCategoryItems?.MenuItemCategoryItem.Select(
                             item => item.MenuItem.MenuItemId))
                         .FirstOrDefault(itemId => Equals(itemId, menuRequest.ItemId));
