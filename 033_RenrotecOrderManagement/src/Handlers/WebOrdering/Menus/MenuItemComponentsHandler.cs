@@ -53,7 +53,9 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Menus
                 {
                     // Only items reachable through this menu's categories count, so the same item
                     // id under another menu does not match here.
-                    var selectedMenuItemId = menuInfo?.MenuMenuCategories?.MenuMenuCategory.SelectMany(category =>
+                    var selectedMenuItemId = menuInfo?.MenuMenuCategories?.MenuMenuCategory
+                        .Where(category => category?.MenuItemCategory?.MenuItemCategoryItems?.MenuItemCategoryItem != null)
+                        .SelectMany(category =>
                         category?.MenuItemCategory?.MenuItemCategoryItems?.MenuItemCategoryItem.Select(
                             item => item.MenuItem.MenuItemId))
                         .FirstOrDefault(itemId => Equals(itemId, menuRequest.ItemId));
