@@ -98,6 +98,7 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Menus
                     // listed in several categories still matches once; categories without an item
                     // list contribute nothing.
                     var selectedMenuItemId = menuInfo.MenuMenuCategories?.MenuMenuCategory
+                        .Where(category => category?.MenuItemCategory?.MenuItemCategoryItems?.MenuItemCategoryItem != null)
                         .SelectMany(category => category?.MenuItemCategory?.MenuItemCategoryItems?.MenuItemCategoryItem?.Select(item => item.MenuItem.MenuItemId))
                         .FirstOrDefault(itemId => Equals(itemId, menuRequest.ItemId));
 
