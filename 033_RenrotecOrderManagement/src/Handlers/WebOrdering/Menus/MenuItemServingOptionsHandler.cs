@@ -65,7 +65,9 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Menus
                     // The item must be listed in one of this menu's categories; categories lacking
                     // an item list are skipped.
                     var selectedMenuItemId = menuInfo.MenuMenuCategories?.MenuMenuCategory
-                        .SelectMany(category => category?.MenuItemCategory?.MenuItemCategoryItems?.MenuItemCategoryItem?.Select(item => item.MenuItem.MenuItemId))
+                        .Select(category => category?.MenuItemCategory?.MenuItemCategoryItems?.MenuItemCategoryItem?.Select(item => item.MenuItem.MenuItemId))
+                        .Where(itemIds => itemIds != null)
+                        .SelectMany(itemIds => itemIds)
                         .FirstOrDefault(itemId => Equals(itemId, menuRequest.ItemId));
 
                     if (selectedMenuItemId.HasValue && menuRequest.ItemId == selectedMenuItemId.Value)
