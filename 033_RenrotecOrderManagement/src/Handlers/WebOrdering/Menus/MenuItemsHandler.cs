@@ -53,9 +53,9 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Menus
                         menuCategory => menuCategory?
                         .MenuItemCategory?
                         .MenuItemCategoryItems?
-                        .MenuItemCategoryItem
+                        .MenuItemCategoryItem?
                         .Select(
-                            categoryItem => categoryItem.MenuItem)).ToArray();
+                            categoryItem => categoryItem.MenuItem) ?? Enumerable.Empty<MenuItem>()).ToArray();
             }
             throw new InvalidOperationException(CommonResource.webordering_data_not_found);
         }
