@@ -30,14 +30,13 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Models.Menu.Structures
     public class ComponentCategoryTag
     {
         /// <summary>
-        /// Getter-only with no initializer, so this always reads null unless a serializer writes
-        /// the backing field directly.
+        /// Settable so a serializer can fill it from the menu data.
         /// </summary>
-        public Guid? ComponentCategoryTagId { get; }
+        public Guid? ComponentCategoryTagId { get; set; }
         /// <summary>
-        /// Getter-only like the id above; setting it in code is not possible.
+        /// Settable like the id above.
         /// </summary>
-        public string TagName { get; }
+        public string TagName { get; set; }
     }
 
     public class ComponentCategoryTags

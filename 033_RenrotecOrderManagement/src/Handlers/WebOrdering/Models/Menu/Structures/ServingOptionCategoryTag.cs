@@ -3,11 +3,11 @@ using System;
 namespace Renrotec.OrderManagement.Handlers.WebOrdering.Models.Menu.Structures
 {
     /// <summary>
-    /// Getter-only with no initializer; stays null unless a serializer writes the field.
+    /// Settable so a serializer can fill it from the menu data.
     /// </summary>
     public class ServingOptionCategoryTag
     {
-        public Guid? ServingOptionCategoryTagId { get; }
-        public string TagName { get; }
+        public Guid? ServingOptionCategoryTagId { get; set; }
+        public string TagName { get; set; }
     }
 }
