@@ -48,6 +48,7 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Sites
             var stockLevelUpdates = token?.ToObject<StockLevels>();
             var stockLevels = _cacheManager.StockLevels?.CacheData;
 
+            if (stockLevels != null)
             foreach (var menuItem in stockLevelUpdates.MenuItems)
             {
                 // Every cached entry with the same StockLevelId is matched, so duplicates in the
@@ -60,6 +61,7 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Sites
                     menuItem.StockCount = (menuItem.StockCount < 0 ? 0 : menuItem.StockCount) - x.StockCount;
                 }
             }
+            if (stockLevels != null)
             foreach (var component in stockLevelUpdates.Components)
             {
                 foreach (var x in stockLevels.Components.Where(x => x.StockLevelId == component.StockLevelId))
