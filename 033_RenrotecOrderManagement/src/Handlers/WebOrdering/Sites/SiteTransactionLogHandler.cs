@@ -9,6 +9,7 @@ using CyvoFen.Framework.Core.Logging;
 using CyvoFen.Framework.Core.Serialization.Contracts;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace Renrotec.OrderManagement.Handlers.WebOrdering.Sites
@@ -81,11 +82,11 @@ namespace Renrotec.OrderManagement.Handlers.WebOrdering.Sites
 
         private string GetSelectedLogFileSuffix(string trasnsactionLogDate)
         {
-            if (DateTime.TryParse(trasnsactionLogDate, out DateTime date))
+            if (DateTime.TryParse(trasnsactionLogDate, CultureInfo.CurrentCulture, DateTimeStyles.AdjustToUniversal, out DateTime date))
             {
-                // Parsed dates are shifted to UTC before formatting, so a local time near midnight
-                // can select the neighbouring day's file.
-                return date.ToUniversalTime().ToString(DateTimeLogSuffixFormat);
+                // Dates carrying a zone or offset are shifted to UTC before formatting; plain dates
+                // are used as given.
+                return date.ToString(DateTimeLogSuffixFormat);
             }
             // An unparsable or missing date falls back to today in UTC.
             return DateTime.Now.ToUniversalTime().Date.ToString(DateTimeLogSuffixFormat);
