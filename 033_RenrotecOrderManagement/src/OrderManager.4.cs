@@ -156,7 +156,11 @@ namespace Renrotec.OrderManagement
                 }
                 
                 // --Cancel Preauth CC memeber transactions
-                ClearCreditCardTransactionsAsync(userSession, deviceId).ConfigureAwait(false);
+                var isPreAuthCancelled = Task.Run(() => ClearCreditCardTransactionsAsync(userSession, deviceId)).GetAwaiter().GetResult();
+                if (!isPreAuthCancelled)
+                {
+                    throw new FaultException<RenrotecInvalidStateException>(new RenrotecInvalidStateException(CommonResource.void_authorization_error), CommonResource.faultreason_InvalidState);
+                }
                 
                 // The card on file is removed from the session only when the vault reports the
                 // delete succeeded. The return value is not used, so a failed delete does not stop
