@@ -318,13 +318,12 @@ namespace Renrotec.OrderManagement
             }
             else
             {
-                // TryGetValue leaves adjustmentReason null when the reason is not found. The line
-                // below then dereferences it, so an unknown reason id ends in a null reference
-                // when AdjustmentType is read.
+                // TryGetValue leaves adjustmentReason null when the reason is not found. The
+                // adjustment then keeps the AdjustmentType it already carries.
                 adjustment.AdjustmentReasonDescription = adjustmentReason?.Description ?? "UNKNOWN";
             }
             adjustment.OrderItemId = null;
-            adjustment.AdjustmentType = adjustmentReason.AdjustmentType;
+            adjustment.AdjustmentType = adjustmentReason?.AdjustmentType ?? adjustment.AdjustmentType;
             // The check-level adjustment takes max+1 and its per-item copy takes max+2. For
             // example, if the highest existing number is 7, the numbers are 8 and 9.
             adjustment.OrderAdjustmentSequenceNumber = newAdjustmentSequenceNumber + 1;
@@ -337,7 +336,7 @@ namespace Renrotec.OrderManagement
             subAdjustmentEntry.ParentAdjustmentId = adjustment.AdjustmentId;
             // A null memo is replaced with an empty string on the split entry only.
             subAdjustmentEntry.Memo = adjustment.Memo == null ? "" : adjustment.Memo;
-            subAdjustmentEntry.AdjustmentType = adjustmentReason.AdjustmentType;
+            subAdjustmentEntry.AdjustmentType = adjustmentReason?.AdjustmentType ?? subAdjustmentEntry.AdjustmentType;
             subAdjustmentEntry.OrderAdjustmentSequenceNumber = newAdjustmentSequenceNumber + 2;
 
             var result = _adjustmentManager.AddCheckAdjustmentsBySplittingToQualifiedItems(session, check, eligibleOrderItems, subAdjustmentEntry, deviceId);
