@@ -236,8 +236,16 @@ namespace Renrotec.OrderManagement
                 throw RenrotecExceptionWrapper.Throw(new RenrotecInvalidCouponException("Coupon redemption failed. Please verify if this is a valid coupon."));
 
             var orderAdjustmentResponse = new RedeemProgramAdjustmentResponse();
-            var addOrderItemAdjustmentResponse = _adjustmentManager.AddOrderItemAdjustments(session, deviceId, new List<OrderAdjustment> { adjustment });
-            orderAdjustmentResponse.AddOrderItemAdjustmentResponses.AddRange(addOrderItemAdjustmentResponse);
+            try
+            {
+                var addOrderItemAdjustmentResponse = _adjustmentManager.AddOrderItemAdjustments(session, deviceId, new List<OrderAdjustment> { adjustment });
+                orderAdjustmentResponse.AddOrderItemAdjustmentResponses.AddRange(addOrderItemAdjustmentResponse);
+            }
+            catch (FaultException<RenrotecInvalidAdjustmentException>)
+            {
+                _adjustmentManager.VoidRedemptions(adjustment);
+                throw;
+            }
 
             // Connected devices are told that this one line changed.
             sessionManager.SendOnOrderChangedMessage(session, deviceId, OrderChangedEventType.UpdateLines, new List<OrderItem>() { orderItem });
