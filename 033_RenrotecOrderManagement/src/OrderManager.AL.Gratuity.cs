@@ -112,7 +112,7 @@ namespace Renrotec.OrderManagement
             var gratuities = new List<CheckGratuityResponse>();
             // Reports the current calculated amounts of every gratuity already on the check.
             // Nothing is recalculated here.
-            foreach(var checkGratuity in check.CheckGratuities)
+            foreach(var checkGratuity in check.CheckGratuities ?? Enumerable.Empty<CheckGratuity>())
             {
                 gratuities.Add(
                     new CheckGratuityResponse
@@ -197,7 +197,7 @@ namespace Renrotec.OrderManagement
                 if(check == null)
                     throw new RenrotecInvalidCheckException(CommonResource.check_invalid_check).Throw();
 
-                ret.AddRange(check.CheckGratuities.Select(cg => new CheckGratuityResponse()
+                ret.AddRange((check.CheckGratuities ?? Enumerable.Empty<CheckGratuity>()).Select(cg => new CheckGratuityResponse()
                 {
                     CheckGratuityId = cg.CheckGratuityId,
                     Name = _configuration.Definitions.Gratuities[cg.GratuityId].Name,
@@ -285,7 +285,7 @@ namespace Renrotec.OrderManagement
                         // passed, and it is divided by 100 when the definition is a percentage.
                         foreach(var check in changedChecks)
                         {
-                            if(!check.CheckGratuities.Any(g => g.IsAutoGratuity))
+                            if(check.CheckGratuities == null || !check.CheckGratuities.Any(g => g.IsAutoGratuity))
                             {
                                 Log.DebugFormat("Auto gratuity adding gratuityId '{0}' for party size {1}, gratuityId={2}", applicableGratuity.Name, us.NumberInParty, applicableGratuity.GratuityId);
                                 AddCheckGratuity(us, check.CheckId, serverDeviceId, applicableGratuity.GratuityId, applicableGratuity.Amount, true);
