@@ -96,10 +96,9 @@ namespace Renrotec.OrderManagement.Services.Checks
                 // names a reason that is not in the configuration. Unknown reasons are therefore
                 // rejected and never skipped.
                 var adjustmentReason = _orderEntryConfiguration.Definitions.AdjustmentReasons[adjustment.AdjustmentReasonId];
-                // A null CustomerId is not equal to Guid.Empty, so this check catches only an
-                // explicitly empty customer. A loyalty adjustment on a check with no customer set
-                // gets past it.
-                if (adjustmentReason.IsProgramAdjustment && check.CustomerId == Guid.Empty)
+                // A null CustomerId is treated as Guid.Empty, so a loyalty adjustment needs a
+                // customer set on the check.
+                if (adjustmentReason.IsProgramAdjustment && (check.CustomerId ?? Guid.Empty) == Guid.Empty)
                 {
                     throw new InvalidOperationException(Common.Exceptions.Resources.CommonResource.webordering_invalid_loyalty_adjustment);
                 }
@@ -143,10 +142,10 @@ namespace Renrotec.OrderManagement.Services.Checks
                 var combo = _cacheManager.Combos.Single(c => c.MenuItem.MenuItemId.Equals(comboOrderItem.MenuItemId));
                 var comboItems = check.OrderItems.Where(oi => oi.ParentOrderItemId.Equals(comboOrderItem.OrderItemId)).ToList();
             
-                // A non-empty master check means this order has been priced before. Prices and
+                // A master check that holds this combo means it has been priced before. Prices and
                 // combo discounts are restored from it first, so that zeroing or discounting is
                 // not applied a second time.
-                if (userSession.MasterCheck.OrderItems.Any())
+                if (userSession.MasterCheck.OrderItems.Any(oi => oi.OrderItemId.Equals(comboOrderItem.OrderItemId)))
                 {
                     ResetComboAdjustments(userSession, combo, comboOrderItem, comboItems);
                     ResetComboItemPrice(userSession, comboOrderItem, comboItems);
