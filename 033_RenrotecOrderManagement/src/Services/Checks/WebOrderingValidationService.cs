@@ -175,6 +175,7 @@ namespace Renrotec.OrderManagement.Services.Checks
             List<WebOrderingOrderItem> orderItems = check.OrderItems ?? new List<WebOrderingOrderItem>();
 
             if (orderItems.Any(orderItem =>
+                 orderItem.MenuId != Guid.Empty &&
                  _cacheManager.CALSAVOJson.CacheData.Menus.Where(m => m.MenuId == orderItem.MenuId).Any() == false))
             {
                 throw new InvalidOperationException(CommonResource.webordering_invalid_menu);
