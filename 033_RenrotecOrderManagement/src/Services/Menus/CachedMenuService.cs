@@ -71,12 +71,26 @@ namespace Renrotec.OrderManagement.Services.Menus
                 // instead of seeing a half-finished swap.
                 lock(_lock)
                 {
-                    _currentCachedMenu = this.GetCachedMenu();
+                    try
+                    {
+                        _currentCachedMenu = this.GetCachedMenu();
+                    }
+                    catch (Exception ex)
+                    {
+                        this.Log().Error("Unable to reload cached menu for Web Ordering requests", ex);
+                    }
                 }
             },
             (ex) =>
             {
                 this.Log().Error("Error subscribing to Menu Changed Event in MenuCacheHandler", ex);
+                _backgroundScheduler.Schedule(() =>
+                {
+                    if (!disposedValue)
+                    {
+                        this.SubscribeToMenuChanged();
+                    }
+                });
             });
         }
 
