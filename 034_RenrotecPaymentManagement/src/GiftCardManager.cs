@@ -672,7 +672,7 @@ namespace Renrotec.PaymentManagement
             // split from this re-redeem.
             var reverseAdjustedRedeem = RedeemImpl(controller, giftCard, paymentToAdjust);
             paymentToAdjust.CardDetails.CardNumber = tempCardNumber;
-            TransferResponseCodesToPayment(paymentToAdjust, request, reverseAdjustedRedeem);
+            TransferResponseCodesToPayment(paymentToAdjust, paymentToAdjust, reverseAdjustedRedeem);
             return response;
         }
 
