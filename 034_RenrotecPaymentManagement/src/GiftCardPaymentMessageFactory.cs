@@ -38,7 +38,7 @@ namespace Renrotec.PaymentManagement
 
             messageInfoList.Add(info);
 
-            return RenrotecMessage.PrepareRenrotecMessage(RenrotecTopic.PaymentOut, RenrotecEvent.CreditCardPaymentResponse, MessagePriorityType.Normal, messageInfoList);
+            return RenrotecMessage.PrepareRenrotecMessage(RenrotecTopic.PaymentOut, evt, MessagePriorityType.Normal, messageInfoList);
         }
 
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
