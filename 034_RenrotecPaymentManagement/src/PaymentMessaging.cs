@@ -184,7 +184,7 @@ namespace Renrotec.PaymentManagement
             };
             if (SendExtendedData)
             {
-                noSaleMsg.ExtendedPayload = GetUserSessionXmlCompressed(deviceId);
+                noSaleMsg.ExtendedPayload = GetUserSessionXmlCompressed(sessionId);
             }
             return noSaleMsg;
         }
