@@ -60,8 +60,9 @@ namespace Renrotec.PaymentManagement.Objects
         public string StatusMsg { get; set; }
 
         /// <summary>
-        /// Lacks DataMember, so DataContractSerializer drops it and receivers see false.
+        /// Marked DataMember, so DataContractSerializer carries it across the contract.
         /// </summary>
+        [DataMember]
         public bool IsPrepaidCreditCard { get; set; }
     }
 }
