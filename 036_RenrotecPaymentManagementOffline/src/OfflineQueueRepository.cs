@@ -103,10 +103,11 @@ namespace Renrotec.PaymentManagement.OfflineQueue
 
                                 if (!string.IsNullOrWhiteSpace(filename))
                                 {
-                                    var readStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
+                                    FileStream readStream = null;
 
                                     try
                                     {
+                                        readStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
                                         Log.DebugFormat("Attempting to deserialize from file:  {0}", filename);
                                         var offlineQueueRepositoryObject = new OfflineQueueRepositoryObject();
                                         var xmlDeserializer = new XmlSerializer(offlineQueueRepositoryObject.GetType());
@@ -136,7 +137,10 @@ namespace Renrotec.PaymentManagement.OfflineQueue
                                     }
                                     finally
                                     {
-                                        readStream.Close();
+                                        if (readStream != null)
+                                        {
+                                            readStream.Close();
+                                        }
                                     }
                                 }
                             }
