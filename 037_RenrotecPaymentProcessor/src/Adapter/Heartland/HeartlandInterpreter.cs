@@ -36,9 +36,9 @@ namespace Renrotec.PaymentProcessor.Adapter.Heartland
             {
                 throw new System.NullReferenceException("TransferPaymentResult failed: "+ hResponse.Ver10.Header.GatewayRspMsg);
             }
-            if (cardDetail == null)
+            if (cardDetail == null && !(hResponse.Ver10.Transaction.Item is FindTransactionsRspType))
             {
-                throw new System.NullReferenceException("TransferPaymentResult failed: " + cardDetail.Ver10.Header.GatewayRspMsg);
+                throw new System.NullReferenceException("TransferPaymentResult failed: card detail object is null");
             }
 
             var paymentResponseLog = new Dictionary<string, string>();
@@ -166,7 +166,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Heartland
             // The approval code comes first from this reply, then from the payment itself or its
             // parent. Whatever is still null or empty after that is shown as "N/A" on both the
             // payment and the response.
-            if (authCode != "")
+            if ((authCode ?? "") != "")
             {
                 cResponse.PaymentInfo.ApprovalCode = authCode;
                 cResponse.ApprovalCode = authCode;
