@@ -196,8 +196,8 @@ namespace Renrotec.PaymentProcessor.Adapter.Heartland
 
 
                 var transaction = await ProcessRequestAsync(pmt, type, request);
-                // If the gateway call failed, ProcessRequestAsync dereferences a null response and
-                // throws, so the plain void is not reached in that case.
+                // If the gateway call failed, ProcessRequestAsync returns a declined response, so
+                // the plain void is tried in that case.
                 if (transaction.PaymentInfo.PaymentStatus == AuthorizationStatus.Approved)
                 {
                     if (transaction.StatusMsg == "REVERSED" || transaction.StatusMsg == "APPROVAL")
@@ -253,9 +253,25 @@ namespace Renrotec.PaymentProcessor.Adapter.Heartland
 
         private async Task<CreditCardPaymentResponse> ProcessRequestAsync(Payment pmt, CreditCardTransactionType type, PosRequestVer10Transaction transaction)
         {
-            // ProcessTransactionAsync returns null on failure, and the .PosResponse access then
-            // throws NullReferenceException.
+            // ProcessTransactionAsync returns null on failure, which is reported as a declined
+            // failure.
             var transactionResponse = await ProcessTransactionAsync(transaction, _webServiceUrl);
+
+            if (transactionResponse == null)
+            {
+                Log.WarnFormat("ProcessTransaction failed");
+                var failed = Shared.PreparePaymentResponse(type, pmt);
+                failed.PaymentInfo.TransactionStatus = TransactionState.Failed;
+                failed.PaymentInfo.PaymentStatus = AuthorizationStatus.Declined;
+                failed.ReferenceCode = "N/A";
+                failed.ApprovalCode = "N/A";
+                failed.StatusCode = "N/A";
+                failed.StatusMsg = "Payment Gateway error";
+                failed.Message = "Payment Engine Error";
+                failed.Succeeded = false;
+                Logging.LogPaymentResult(failed);
+                return failed;
+            }
 
             return ParseRequestResponse(pmt, type, transactionResponse.PosResponse);
         }
