@@ -255,9 +255,9 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
 
                 //no conversion for vantive and tsys
                 case MagensaProcessors.TSYS:
-                    // For TSYS the amount is |Amount| alone, with no tip, for every transaction
-                    // type. For example, Amount 20.00 with Tip 3.00 sends 20.00.
-                    amount = Math.Abs(request.Amount);
+                    // For TSYS captures the amount is |Amount| alone, with the tip sent as a detail.
+                    // Otherwise the tip is included except on refunds, for example 20.00 + 3.00 sends 23.00.
+                    amount = type == TransactionType.CAPTURE ? Math.Abs(request.Amount) : calculatedAmount;
                     break;
                 case MagensaProcessors.VantivExpress:
                 case MagensaProcessors.Heartland:
