@@ -128,7 +128,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PAX
                 // When the terminal reports an amount still due, the approval was partial and the
                 // tip can't exceed what was approved. Approved 5.00 against a 7.00 tip records
                 // 5.00 as the tip.
-                if (amountDue.HasValue && amountDue.Value != default(decimal))
+                if (type != CreditCardTransactionType.Completion && amountDue.HasValue && amountDue.Value != default(decimal))
                 {
                     // A null approvalAmount or tipAmount makes this comparison false, which falls
                     // through to the tip held on PaymentInfo.
@@ -141,7 +141,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PAX
                         ccresponse.ApprovedTipAmount = ccresponse.PaymentInfo.TipAmount;
                     }
                 }
-                else
+                else if (type != CreditCardTransactionType.Completion)
                 {
                     ccresponse.ApprovedTipAmount = tipAmount ?? decimal.Zero;
                 }
