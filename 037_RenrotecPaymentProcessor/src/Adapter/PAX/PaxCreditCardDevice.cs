@@ -51,7 +51,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PAX
         {
             try
             {
-                client.InitializeDeviceAsync();
+                client.InitializeDeviceAsync().GetAwaiter().GetResult();
             }
             catch (System.OperationCanceledException exp)
             {
