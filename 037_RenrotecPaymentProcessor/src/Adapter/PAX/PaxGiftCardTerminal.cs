@@ -245,12 +245,12 @@ namespace Renrotec.PaymentProcessor.Adapter.PAX
             switch (type)
             {
                 case DAL.DTO.DataCards.GiftCards.GiftCardTransactionType.Activate:
-                    // VoidAnyAsync reads payment.ParentPayment.PaymentNumber unconditionally, and
-                    // this payment never sets ParentPayment.
-                    return VoidAnyAsync(payment).Result;
+                    // This payment never sets ParentPayment, so the previous transaction number
+                    // is voided directly.
+                    return VoidAnyAsync(check ?? 0, previousTransactionNumber, 0).Result;
                 case DAL.DTO.DataCards.GiftCards.GiftCardTransactionType.VoidRedeem:
                 case DAL.DTO.DataCards.GiftCards.GiftCardTransactionType.VoidRedeemWithPin:
-                    return RedeemAsync(payment, giftCard).Result;
+                    return VoidAnyAsync(check ?? 0, previousTransactionNumber, 0).Result;
                 case DAL.DTO.DataCards.GiftCards.GiftCardTransactionType.VoidBalanceInquiry:
                 default:
                     throw new NotSupportedException(string.Format("CANCEL ( {0} )", type));
