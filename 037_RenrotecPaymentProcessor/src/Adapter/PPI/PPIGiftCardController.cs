@@ -1142,10 +1142,12 @@ namespace Renrotec.PaymentProcessor.Adapter.PPI
                 GiftCardTransactionState transactionState;
                 if (Enum.TryParse(r.TransactionState, true, out transactionState))
                 {
-                    // Success needs response code 1 and a parsed state other than Failed. A
-                    // non-empty state that does not parse gives false even when the code is 1.
+                    // Success needs response code 1 and a parsed state other than Failed, and the
+                    // state must not be the Unknown text that triggers a reversal. A non-empty
+                    // state that does not parse gives false even when the code is 1.
                     return r.ResponseCode == 1 &&
-                           transactionState != GiftCardTransactionState.Failed;
+                           transactionState != GiftCardTransactionState.Failed &&
+                           r.TransactionState != TRANSACTION_STATE_UNKNOWN;
                 }
             }
             else
