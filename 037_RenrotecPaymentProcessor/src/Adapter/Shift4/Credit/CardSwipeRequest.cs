@@ -153,7 +153,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Shift4.Credit
          requestDictionary.Add("InterfaceVersion", Header.InterfaceVersion);
          requestDictionary.Add("InterfaceName", Header.InterfaceName);
          requestDictionary.Add("CompanyName", Header.CompanyName);
-         requestDictionary.Add("AccessToken", Header.AccessToken);
+         requestDictionary.Add("AccessToken", string.IsNullOrEmpty(Header.AccessToken) ? "" : "********");
          requestDictionary.Add("InvoiceNo", request.PaymentNumber.ToString(CultureInfo.InvariantCulture));
          requestDictionary.Add("Memo", Memo);
          requestDictionary.Add("PartialAuth", "Allow");
