@@ -41,7 +41,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Shift4
                 // Log Payment transaction in DB (payment_recon table)
                 Logging.LogPaymentResult(response);
 
-                response.Succeeded = true;
+                response.Succeeded = response.PaymentInfo.PaymentStatus == AuthorizationStatus.Authorized;
 
                 return response;
             }
