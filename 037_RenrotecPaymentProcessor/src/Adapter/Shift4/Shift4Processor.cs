@@ -26,11 +26,11 @@ namespace Renrotec.PaymentProcessor.Adapter.Shift4
 
             var client = new RestClient(webServiceUrl);
 
-            // The request is logged with its payload in plain text, including whatever card data
-            // the request holds.
+            // The request is logged without its payload, so no card data the request holds is
+            // written.
             if (ApplicationSettings.SendShift4RequestToFile)
             {
-                Log.DebugFormat("Request to Shift4 = {0}", new JavaScriptSerializer().Serialize(request));
+                Log.DebugFormat("Request to Shift4 = {0}", webServiceUrl);
             }
 
             var restResponse = await client.ExecuteTaskAsync(newRequest);
