@@ -166,9 +166,8 @@ namespace Renrotec.PaymentProcessor.Adapter.Shift4
                 throw new NullReferenceException("Void failed, pmt.ParentPayment.ReferenceCode cannot be empty.");
             }
 
-            // This sends pmt.ReferenceCode, not ParentPayment.ReferenceCode, even though only the
-            // parent's code is checked above.
-            return ProcessInvoiceRequestAsync(pmt, type, true);
+            // This sends ParentPayment.ReferenceCode, the code checked above.
+            return ProcessVoidRequestAsync(pmt, type);
         }
 
         /// <summary>
@@ -317,6 +316,12 @@ namespace Renrotec.PaymentProcessor.Adapter.Shift4
         private async Task<CreditCardPaymentResponse> ProcessInvoiceRequestAsync(Payment pmt, CreditCardTransactionType type, bool isVoid = false)
         {
             Shift4Response response = await ProcessInvoiceTransactionAsync(GetWebServiceURL(type), pmt.ReferenceCode, isVoid);
+            return Shift4Interpreter.ParseCardRequestResponse(pmt, type, response);
+        }
+
+        private async Task<CreditCardPaymentResponse> ProcessVoidRequestAsync(Payment pmt, CreditCardTransactionType type)
+        {
+            Shift4Response response = await ProcessInvoiceTransactionAsync(GetWebServiceURL(type), pmt.ParentPayment.ReferenceCode, true);
             return Shift4Interpreter.ParseCardRequestResponse(pmt, type, response);
         }
 
