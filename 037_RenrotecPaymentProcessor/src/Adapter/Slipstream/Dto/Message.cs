@@ -440,9 +440,11 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream.Dto
             try
             {
                 // TransactionDate and TransactionTime must look like "MMddyy" and "HHmmss", for
-                // example "031524" and "143005". If the parse fails, nothing else in the response
-                // is filled in.
-                giftCardTransactionResponse.Timestamp = DateTime.ParseExact(string.Format("{0} {1}", TransactionDate, TransactionTime), "MMddyy HHmmss", null);
+                // example "031524" and "143005". If the parse fails, Timestamp is left unset and the
+                // rest of the response is still filled in.
+                DateTime timestamp;
+                if (DateTime.TryParseExact(string.Format("{0} {1}", TransactionDate, TransactionTime), "MMddyy HHmmss", null, System.Globalization.DateTimeStyles.None, out timestamp))
+                    giftCardTransactionResponse.Timestamp = timestamp;
 
                 giftCardTransactionResponse.ResponseCode = ResponseCode;
 
