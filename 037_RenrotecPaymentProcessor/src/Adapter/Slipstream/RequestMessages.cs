@@ -27,7 +27,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
             var request = new RequestMessage
             {
                 TransactionCode = (int)transactionType,
-                POSBusinessDate = DateTime.Now.ToString("MM/dd/yyyy"),
+                POSBusinessDate = businessDateTime.ToString("MM/dd/yyyy"),
                 TransactionAmount = amount,
                 TerminalNumber = GetMeasuredString(locationExternalCode, 6, false),
                 ServerNumber = GetMeasuredString(userExternalCode, 6, false),
