@@ -79,7 +79,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
             // A masked number, one containing '*', is replaced with the full number from the data
             // service. Track2Data is cleared so the request carries only the looked-up number.
             // Both changes are written back to the caller's giftCard object.
-            if (giftCard.CardNumber.Contains("*"))
+            if (giftCard.CardNumber != null && giftCard.CardNumber.Contains("*"))
             {
                 giftCard.CardNumber = _dataServiceAgent.GetCardNumber(giftCard, GetUserExternalCode(userId));
                 giftCard.Track2Data = null;
@@ -138,7 +138,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
 
             var userId = payment.UserId ?? Guid.Empty;
 
-            if (giftCard.CardNumber.Contains("*"))
+            if (giftCard.CardNumber != null && giftCard.CardNumber.Contains("*"))
             {
                 giftCard.CardNumber = _dataServiceAgent.GetCardNumber(giftCard, GetUserExternalCode(userId));
                 giftCard.Track2Data = null;
@@ -170,7 +170,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
 
             var userId = payment.UserId ?? Guid.Empty;
 
-            if (giftCard.CardNumber.Contains("*"))
+            if (giftCard.CardNumber != null && giftCard.CardNumber.Contains("*"))
             {
                 giftCard.CardNumber = _dataServiceAgent.GetCardNumber(giftCard, GetUserExternalCode(userId));
                 giftCard.Track2Data = null;
@@ -203,7 +203,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
 
             var userId = payment.UserId ?? Guid.Empty;
 
-            if (giftCard.CardNumber.Contains("*"))
+            if (giftCard.CardNumber != null && giftCard.CardNumber.Contains("*"))
             {
                 giftCard.CardNumber = _dataServiceAgent.GetCardNumber(giftCard, GetUserExternalCode(userId));
                 giftCard.Track2Data = null;
@@ -237,7 +237,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
                 check = 0;
             }
 
-            if (giftCard.CardNumber.Contains("*"))
+            if (giftCard.CardNumber != null && giftCard.CardNumber.Contains("*"))
             {
                 giftCard.CardNumber = _dataServiceAgent.GetCardNumber(giftCard, GetUserExternalCode(userId));
                 giftCard.Track2Data = null;
@@ -281,7 +281,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
         {
             var userId = payment.UserId ?? Guid.Empty;
 
-            if (giftCard.CardNumber.Contains("*"))
+            if (giftCard.CardNumber != null && giftCard.CardNumber.Contains("*"))
             {
                 giftCard.CardNumber = _dataServiceAgent.GetCardNumber(giftCard, GetUserExternalCode(userId));
                 giftCard.Track2Data = null;
@@ -312,7 +312,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
         {
             var userId = payment.UserId ?? Guid.Empty;
 
-            if (giftCard.CardNumber.Contains("*"))
+            if (giftCard.CardNumber != null && giftCard.CardNumber.Contains("*"))
             {
                 giftCard.CardNumber = _dataServiceAgent.GetCardNumber(giftCard, GetUserExternalCode(userId));
                 giftCard.Track2Data = null;
@@ -340,7 +340,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
 
         public GiftCardTransactionResponse VoidRedeem(GiftCardVoidRedeemRequest request)
         {
-            if (request.GiftCard.CardNumber.Contains("*"))
+            if (request.GiftCard.CardNumber != null && request.GiftCard.CardNumber.Contains("*"))
             {
                 request.GiftCard.CardNumber = _dataServiceAgent.GetCardNumber(request.GiftCard, GetUserExternalCode(request.UserId));
                 request.GiftCard.Track2Data = null;
@@ -406,13 +406,12 @@ namespace Renrotec.PaymentProcessor.Adapter.Slipstream
                         // returns 0. SocketConnection.Read swallows exceptions, so a receive
                         // timeout or a read error also returns 0. A reply cut short that way
                         // reaches LoadXml incomplete and fails there.
-                        while (_client.Read(buffer, 0, buffer.Length) > 0)
+                        int bytesRead;
+                        while ((bytesRead = _client.Read(buffer, 0, buffer.Length)) > 0)
                         {
-                            // The whole 8192-byte buffer is decoded, not only the bytes just read,
-                            // so unread zero bytes become '\0' characters in the string.
-                            // CleanUpResponse later turns them into spaces so that LoadXml accepts
-                            // the trailing padding.
-                            receiveBytes += Encoding.UTF8.GetString(buffer);
+                            // Only the bytes just read are decoded. CleanUpResponse later turns
+                            // any characters that XML rejects into spaces before LoadXml.
+                            receiveBytes += Encoding.UTF8.GetString(buffer, 0, bytesRead);
                             buffer = new byte[8192];
 
                             if (receiveBytes.Contains("</MSG_MXOPENRESPONSE>"))
