@@ -157,11 +157,11 @@ namespace Renrotec.PaymentProcessor.Adapter.TSYS
             // tip 2.00 and adjustment 1.50 give 3.50.
             decimal tip = request.ParentPayment.TipAmountRemainingAfterRefunds + request.TipAmount;
             // The new total is the parent's remaining amount, this payment's amount and the new
-            // tip, e.g. 20.00 + 0 + 3.50 = 23.50, while "tip" below carries only the adjustment.
+            // tip, e.g. 20.00 + 0 + 3.50 = 23.50, while "tip" below carries the new tip.
             decimal amount = request.ParentPayment.AmountRemainingAfterRefunds + request.Amount + tip;
 
             requestData.Add("transactionAmount", amount);
-            requestData.Add("tip", request.TipAmount);
+            requestData.Add("tip", tip);
             requestData.Add("transactionID", request.ParentPayment.RecordNo);
 
             Logging.WriteLogRequestData(requestData);
