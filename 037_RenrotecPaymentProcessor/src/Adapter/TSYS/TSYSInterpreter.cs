@@ -87,8 +87,8 @@ namespace Renrotec.PaymentProcessor.Adapter.TSYS
             {
                 // Empty amounts count as zero; a non-numeric amount makes Convert.ToDecimal throw,
                 // and nothing here catches it.
-                response.RequestedAmount = Convert.ToDecimal((tResponse.transactionAmount ?? "") == "" ? "0" : tResponse.transactionAmount);
-                response.ApprovedAmount = Convert.ToDecimal((tResponse.processedAmount ?? "") == "" ? "0" : tResponse.processedAmount);
+                response.RequestedAmount = Convert.ToDecimal((tResponse.transactionAmount ?? "") == "" ? "0" : tResponse.transactionAmount, CultureInfo.InvariantCulture);
+                response.ApprovedAmount = Convert.ToDecimal((tResponse.processedAmount ?? "") == "" ? "0" : tResponse.processedAmount, CultureInfo.InvariantCulture);
 
                 response.ApprovedTipAmount = 0;
                 // Amount is compared as an absolute value so negative refund amounts still compare
