@@ -1,6 +1,7 @@
 namespace Renrotec.PaymentProcessor.Adapter.TSYS
 {
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Xml;
     using System.Xml.Linq;
 
@@ -99,21 +100,21 @@ namespace Renrotec.PaymentProcessor.Adapter.TSYS
             }
             else if (kvp.Value is decimal)
             {
-                element.Value = ((decimal)kvp.Value).ToString("0.00");
+                element.Value = ((decimal)kvp.Value).ToString("0.00", CultureInfo.InvariantCulture);
             }
             else if (kvp.Value is double)
             {
-                element.Value = ((double)kvp.Value).ToString("0.00");
+                element.Value = ((double)kvp.Value).ToString("0.00", CultureInfo.InvariantCulture);
             }
             else if (kvp.Value is float)
             {
-                element.Value = ((float)kvp.Value).ToString("0.00");
+                element.Value = ((float)kvp.Value).ToString("0.00", CultureInfo.InvariantCulture);
             }
             else if (kvp.Value is int)
             {
                 // Integers are also written with two decimals, so 5 becomes "5.00". The format
-                // uses the current culture, so the decimal separator can be a comma.
-                element.Value = ((int)kvp.Value).ToString("0.00");
+                // uses the invariant culture, so the decimal separator is always a dot.
+                element.Value = ((int)kvp.Value).ToString("0.00", CultureInfo.InvariantCulture);
             }
             else
             {
