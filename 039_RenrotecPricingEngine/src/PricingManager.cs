@@ -473,7 +473,7 @@ namespace Renrotec.PricingEngine
                     foreach( var orderItemComponent in orderItem.Components )
                     {
                         //get the orderItemComponent that isn't a default
-                        if( !item.MenuItemComponents.Any( o => o.IsDefault && o.ComponentId == orderItemComponent.ComponentId ) )
+                        if( item.MenuItemComponents == null || !item.MenuItemComponents.Any( o => o.IsDefault && o.ComponentId == orderItemComponent.ComponentId ) )
                         {
                             // A component counts as non-default when the menu item lists no
                             // default entry with the same ComponentId, whatever its placement.
@@ -491,7 +491,7 @@ namespace Renrotec.PricingEngine
                     foreach( var orderItemServingOption in orderItem.ServingOptions )
                     {
                         //get the orderItemServingOption that isn't a default
-                        if( !item.MenuItemComponentServingOptions.Any( o => o.IsDefault &&
+                        if( item.MenuItemComponentServingOptions == null || !item.MenuItemComponentServingOptions.Any( o => o.IsDefault &&
                                                                             o.ServingOptionId == orderItemServingOption.ServingOptionId ) )
                         {
                             // Same rule for serving options: any default entry with this
