@@ -322,9 +322,11 @@ namespace Renrotec.PrintEngine.HTMLReport
                     receiptLog.Error(ex);
                 }
                            
-                // This container is never given the HTML. Its PerformLayout result is used only as
-                // the watermark area.
+                // This container holds the same HTML at the same maximum size. Its PerformLayout
+                // result is used only as the watermark area.
                 HtmlContainer container = new HtmlContainer();
+                container.MaxSize = new SizeF(295, 8100);
+                container.SetHtml(HTMLtext);
                     // Renders the page into a box 295 units wide and 8100 units tall, starting at
                     // the top-left corner.
                     HtmlRender.RenderGdiPlus(e.Graphics,

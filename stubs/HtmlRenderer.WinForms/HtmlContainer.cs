@@ -11,14 +11,14 @@ namespace TheArtOfDev.HtmlRenderer.WinForms
 
         internal PointF Location { get; set; }
 
-        internal SizeF MaxSize { get; set; }
+        public SizeF MaxSize { get; set; }
 
         /// <summary>
         /// The size the document took in the last PerformLayout; empty while no html is set.
         /// </summary>
         public SizeF ActualSize { get; private set; }
 
-        internal void SetHtml(string html)
+        public void SetHtml(string html)
         {
             _document = new HtmlDocument();
             _document.LoadHtml(html ?? string.Empty);
