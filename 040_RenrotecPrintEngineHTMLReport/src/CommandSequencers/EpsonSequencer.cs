@@ -123,8 +123,8 @@ namespace Renrotec.PrintEngine.HTMLReport.CommandSequencers
             courseName = hasCourse ? string.Format(" {0} ", courseName) :  string.Format("# {0} #",courseName.ToUpper());
             // An odd-length label removes one more fill character. Example: width 33, " Mains "
             // (7) leaves 25 dashes, 12 before and 13 after, totalling 32; a label longer than
-            // width makes lineLength negative and throws.
-            int lineLength = width - (courseName.Length + (courseName.Length % 2));
+            // width gets no fill characters.
+            int lineLength = Math.Max(0, width - (courseName.Length + (courseName.Length % 2)));
             string _line = new string(character, lineLength);
             sb.Append(_line.Insert(lineLength / 2, courseName));
 
