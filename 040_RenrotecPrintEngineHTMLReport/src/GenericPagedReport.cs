@@ -254,6 +254,8 @@ namespace Renrotec.PrintEngine.HTMLReport {
                 var s = TokenReplace(this.ReportHeader) + sb.ToString() + TokenReplace(this.ReportFooter);
 
                 var container = new HtmlContainer();
+                container.MaxSize = new SizeF(295, 8100);
+                container.SetHtml(s);
                 HtmlRender.RenderGdiPlus(
                     e.Graphics, s, new PointF(), new SizeF(295, 8100), null, null, null);
 
