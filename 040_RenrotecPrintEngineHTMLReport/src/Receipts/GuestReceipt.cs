@@ -509,8 +509,8 @@ namespace Renrotec.PrintEngine.HTMLReport.Receipts
                 strReturn.AppendLine(ReportHTMLSource.Item_Detail_Container_Start);
                 strReturn.AppendFormat(ReportHTMLSource.Menu_Item_Display_Format, Bold(ReceiptTextResource.RewardsSummary), "&nbsp;", "");
                 // Masking keeps the first letter of the last name, for example "Ann B.". An empty
-                // last name makes Substring throw.
-                strReturn.AppendFormat(ReportHTMLSource.Menu_Item_Display_Format, Check.PrintOptions.MaskMemberInformationOnReceipt == true ? Check.Customer.FirstName + " " + Check.Customer.LastName.Substring(0, 1) + "." : Check.Customer.FirstName + " " + Check.Customer.LastName, "&nbsp;", "");
+                // last name is left out.
+                strReturn.AppendFormat(ReportHTMLSource.Menu_Item_Display_Format, Check.PrintOptions.MaskMemberInformationOnReceipt == true ? Check.Customer.FirstName + " " + (string.IsNullOrEmpty(Check.Customer.LastName) ? "" : Check.Customer.LastName.Substring(0, 1) + ".") : Check.Customer.FirstName + " " + Check.Customer.LastName, "&nbsp;", "");
                 var primaryLoyaltyProgram = Check.Customer.LoyaltyAccount != null ? Check.Customer.LoyaltyAccount.Description : string.Empty;
                 strReturn.AppendFormat(ReportHTMLSource.Menu_Item_Display_Format, string.IsNullOrEmpty(primaryLoyaltyProgram) ? "&nbsp;" : Check.Customer.LoyaltyAccount.Description, "&nbsp;", "");
 
