@@ -102,7 +102,7 @@ namespace Renrotec.PrintEngine.HTMLReport.Receipts
 
             if (!string.IsNullOrEmpty(Check.GuestName))
             {
-                guestInfo = string.Format(guestInfo, Check.GuestName);
+                guestInfo = Check.GuestName;
             }
 
             // A check with no server name prints the localized guest label in the server slot.
@@ -416,16 +416,16 @@ namespace Renrotec.PrintEngine.HTMLReport.Receipts
                 width -= SEAT_COLUMN_WIDTH;
             }
 
+            int baseWidth = width;
             List<FormattedOrderItemLine> lines = new List<FormattedOrderItemLine>();
             foreach (Component item in oi.Components.OrderBy(p => p.ComponentCategoryDisplayOrder)
                 .ThenBy(p => p.KitchenDisplayOrder)
                 .ThenBy(p => (int)p.Placement))
             {
 
-                // This subtraction is inside the loop, so width keeps shrinking for each later
-                // component of the same item. With seat "12", each component removes (2+1)*2 = 6
-                // columns.
-                width -= AdjustSeatColumnWidth(item.SeatNumber);
+                // The seat column is taken from the base width for each component of the same
+                // item. With seat "12", the component loses (2+1)*2 = 6 columns.
+                width = baseWidth - AdjustSeatColumnWidth(item.SeatNumber);
 
                 // Build each component name and serving options
                 int adjustedWidth = (printFormat == FormattedOrderItemLine.OutputFormat.Standard ? width : notifyWidth);
