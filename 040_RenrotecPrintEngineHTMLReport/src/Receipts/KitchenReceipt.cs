@@ -88,7 +88,7 @@ namespace Renrotec.PrintEngine.HTMLReport.Receipts
 
             if (!string.IsNullOrEmpty(Check.GuestName))
             {
-                guestName = string.Format(guestName, Check.GuestName);
+                guestName = Check.GuestName;
             }
 
             var serverName = string.IsNullOrEmpty(Check.ServerName)
