@@ -75,16 +75,14 @@ namespace Renrotec.PrintEngine.HTMLReport.Receipts
 
             string detailCheckFooter = @"</table>
 	</td>
-</tr>
-</table>";
+</tr>";
 
 
             StringBuilder sbItems = new StringBuilder();
 
             sbItems.AppendLine(detailTableHead);
 
-            // Every item opens an image row whose nested table needs closing; the closing markup
-            // after the loop closes only the last one.
+            // Every item opens an image row whose nested table is closed at the end of that item.
             foreach (OrderedMenuItem m in Check.OrderedItems)
             {
 
@@ -144,10 +142,10 @@ namespace Renrotec.PrintEngine.HTMLReport.Receipts
                 }
 
                 sbItems.AppendLine("</tr>");
+                sbItems.AppendLine(detailCheckFooter);
             }
            
 
-            sbItems.AppendLine(detailCheckFooter);
             sbItems.AppendLine("</table>");
 
             return sbItems.ToString();
