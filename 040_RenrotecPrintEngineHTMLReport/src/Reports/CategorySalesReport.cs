@@ -68,9 +68,12 @@ namespace Renrotec.PrintEngine.HTMLReport.Reports
                 List<ItemSale> itemSales = category.ItemSales;
                 if (itemSortOption != null)
                 {
-                    // The search filter applies only when items are sorted; with no item sort
-                    // option every item is printed unfiltered.
+                    // Items are sorted before the search filter is applied.
                     itemSales = GetStringFilteredList(GetSortedContainer(itemSales, itemSortOption), ReportData.SearchFilter);
+                }
+                else
+                {
+                    itemSales = GetStringFilteredList(itemSales, ReportData.SearchFilter);
                 }
                 // Categories with no items left after filtering are skipped entirely, including
                 // their totals.
