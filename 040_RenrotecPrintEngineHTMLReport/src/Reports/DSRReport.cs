@@ -64,6 +64,10 @@ namespace Renrotec.PrintEngine.HTMLReport.Reports
                     ReportName += string.Format("<br/>Locations: {0}", _reportData.LocationNames);
                 }
             }
+            else
+            {
+                return;
+            }
 
             GenerateDSRSummary();
             GenerateSalesStatistics();
@@ -549,10 +553,10 @@ namespace Renrotec.PrintEngine.HTMLReport.Reports
                 string format = "C2";
                 switch (findType)
                 {
-                    // P2 multiplies by 100 and adds a percent sign, so a value of 0.5 prints as
-                    // "50.00 %".
+                    // N2 prints the hours as a plain number with two decimals, so a value of 40.5
+                    // prints as "40.50".
                     case DsrDataPointType.TotalHours:
-                        format = "P2";
+                        format = "N2";
                         break;
                     case DsrDataPointType.TotalCover:
                         // A custom format with no currency symbol and at most two decimals: 12.5
