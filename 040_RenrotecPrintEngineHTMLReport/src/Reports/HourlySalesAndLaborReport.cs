@@ -59,8 +59,12 @@ namespace Renrotec.PrintEngine.HTMLReport.Reports
 				defaultSortOption = this.ReportData.SortOptions[0];
 			}
 			// The totals and hourly rows both read details[0], so an empty list after filtering
-			// throws here rather than printing an empty report.
+			// prints an empty report.
 			List<HourlySummary> details = GetStringFilteredList<HourlySummary>(GetSortedContainer<HourlySummary>(this.TypedData, defaultSortOption), this.ReportData.SearchFilter);
+			if (details.Count == 0)
+			{
+				return;
+			}
 			
 			AddPrintedLine(EncloseInStyledDiv(
 				EncloseTableRow(
