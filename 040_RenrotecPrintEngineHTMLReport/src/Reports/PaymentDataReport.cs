@@ -58,9 +58,11 @@ namespace Renrotec.PrintEngine.HTMLReport.Reports
 		{
 			base.GeneratePrintData();
 			PaymentData paymentData = null;
-			// With no data, paymentData stays null, and every case below dereferences it.
+			// With no data there is nothing to list beyond the base output.
 			if (TypedData.Count > 0)
 				paymentData = TypedData[0];
+			else
+				return;
 
 			SortOption defaultSortOption = null;
 			if (this.ReportData.SortOptions != null && this.ReportData.SortOptions.Count > 0)
