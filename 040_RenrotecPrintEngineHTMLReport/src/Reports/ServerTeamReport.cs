@@ -67,13 +67,14 @@ namespace Renrotec.PrintEngine.HTMLReport.Reports
             {
                 foreach (var team in toPrint)
                 {
-                    var so2 = ReportData.SortOptions.Count > 1 ? ReportData.SortOptions.OrderByDescending(so1 => so1.SortOrder).FirstOrDefault() : null;
+                    var so2 = ReportData.SortOptions != null && ReportData.SortOptions.Count > 1 ? ReportData.SortOptions.OrderByDescending(so1 => so1.SortOrder).FirstOrDefault() : null;
 
                     List<TeamUserSales> salesFiltered = team.UsersSales;
                     if (so2 != null)
                     {
-                        salesFiltered = GetStringFilteredList(GetSortedContainer(salesFiltered, so2), ReportData.SearchFilter);
+                        salesFiltered = GetSortedContainer(salesFiltered, so2);
                     }
+                    salesFiltered = GetStringFilteredList(salesFiltered, ReportData.SearchFilter);
 
                     if (salesFiltered.Count > 0)
                     {
