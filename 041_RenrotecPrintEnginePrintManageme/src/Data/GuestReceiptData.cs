@@ -149,8 +149,7 @@ namespace Renrotec.PrintEngine.PrintManagement.Data
         }
 
         /// <summary>
-        /// CheckData is never assigned here, so ExtractOrderedItems receives null, and the items
-        /// argument is only null-checked.
+        /// CheckData is never assigned here; the items argument is used as the ordered item list.
         /// </summary>
         public static GuestReceiptData Create(Guid deviceId, List<OrderedItem> items)
         {
@@ -173,7 +172,7 @@ namespace Renrotec.PrintEngine.PrintManagement.Data
             data.Restaurant = RestaurantInfo.LoadFromSettings();
             data.LocationData = RetrieveLocation(deviceId);
             data.Servers = RetrieveServerInfo();
-            data.OrderedItemList = ExtractOrderedItems(data.CheckData, data.ReceiptFormat);
+            data.OrderedItemList = items;
 
             return data;
         }
