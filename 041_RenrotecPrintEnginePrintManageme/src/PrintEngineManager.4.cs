@@ -429,7 +429,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                         default:
                             string dir = @"C:\temp\log\receipts";
                             Directory.CreateDirectory(dir);
-                            File.WriteAllText($@"{dir}\{DateTime.Now:yyyyMMddHHmmssffff}-{printerName}-Receipt.html", receipt.SourceHTML);
+                            File.WriteAllText($@"{dir}\{DateTime.Now:yyyyMMddHHmmssffff}-{printerName.Replace('\\', '_')}-Receipt.html", receipt.SourceHTML);
                             break;
                     }
                 }
