@@ -559,10 +559,10 @@ namespace Renrotec.PrintEngine.PrintManagement
                             if (punch.BreakType == BreakType.Break)
                             {
                                 // Here the punch is the return from break and timeOutTimestamp is
-                                // when the break began, so the negated difference is positive. For
-                                // example, back at 12:30 and out at 12:00 gives -0.5 * -1 = 0.5
+                                // when the break began, so the difference is positive. For
+                                // example, back at 12:30 and out at 12:00 gives 0.5
                                 // hours.
-                                timeCardPunch.PunchTotalHours = (punch.PunchDateTime.Subtract(timeOutTimestamp.PunchDateTime).TotalHours) * -1;
+                                timeCardPunch.PunchTotalHours = (punch.PunchDateTime.Subtract(timeOutTimestamp.PunchDateTime).TotalHours);
                             }
                             else if (punch.BreakType == BreakType.Meal)
                             {
