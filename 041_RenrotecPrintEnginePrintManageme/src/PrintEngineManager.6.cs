@@ -83,7 +83,10 @@ namespace Renrotec.PrintEngine.PrintManagement
                 check.GuestName = c.GuestName;
             }
 
-            check.Customer = session.Customers.GetSelectedOrFirst(c.CustomerId != Guid.Empty ? c.CustomerId : session.CustomerId);
+            if (session != null)
+            {
+                check.Customer = session.Customers.GetSelectedOrFirst(c.CustomerId != Guid.Empty ? c.CustomerId : session.CustomerId);
+            }
 
             string areaName = "";
             if (location != null)
@@ -305,7 +308,7 @@ namespace Renrotec.PrintEngine.PrintManagement
 
             // A deposit is added as a synthetic authorized payment with a fresh PaymentId on every
             // print. Because it is authorized, it reduces the balance due.
-            if (session.DepositPaymentTotal != 0)
+            if (session != null && session.DepositPaymentTotal != 0)
             {
                 var deposit = new CyvoFen.Core.DTO.Data.Payment
                 {
@@ -471,7 +474,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                 {
                     check.TotalTaxes += check.SuspenseListTaxOwed;
                 }
-                else 
+                else if (session != null)
                 {
                     check.TotalTaxes += session.Order.OrderItems.Sum(to => to.Tax);
                 }
@@ -480,7 +483,7 @@ namespace Renrotec.PrintEngine.PrintManagement
             ProcessGratuityTaxes(c, check);
 
             check.TotalForgivenTax = c.TaxForgiven;
-            if (printOptions.IncludeBalanceDue)
+            if (printOptions.IncludeBalanceDue && session != null)
             {
                 check.TotalForgivenTax += session.Order.OrderItems.Sum(tf => tf.TaxForgiven);
             }
@@ -511,7 +514,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                 Log.ErrorFormat("Print subsytem calculation error: GetExpectedCheckTotal={0} != Check.Total {1}", expectedTotal, check.Total);
             }
 
-            check.GrossSaleAmount = GetGrossSaleAmount(c, session.SessionId);
+            check.GrossSaleAmount = GetGrossSaleAmount(c, session != null ? session.SessionId : Guid.Empty);
 
             // Canceled payments are left out of the balance due. Voided and refunded payments are
             // not filtered here, and the synthetic deposit line is subtracted like any other
@@ -539,7 +542,7 @@ namespace Renrotec.PrintEngine.PrintManagement
             // Member info is masked according to the location setting.
             if (includeGuestInfo && session != null && session.Customers.Count > 0)
             {
-                check.DeliveryInformation = GetDeliveryInformation(session.Customers, c.CustomerId != Guid.Empty ? c.CustomerId : session.CustomerId, MaskMemberInfoOnReceipt(location.LocationId));
+                check.DeliveryInformation = GetDeliveryInformation(session.Customers, c.CustomerId != Guid.Empty ? c.CustomerId : session.CustomerId, location == null || MaskMemberInfoOnReceipt(location.LocationId));
             }
 
             if(!printOptions.IncludeOrderItemPrice){
