@@ -55,14 +55,14 @@ namespace Renrotec.PrintEngine.PrintManagement
                         foreach (var GratuityTax in gratuity.CheckGratuityTaxes)
                         {
                             // SingleOrDefault throws if the tax cache holds the same TaxId twice,
-                            // and yields null when the id is not in the cache; the next line reads
-                            // taxItem without a null check.
+                            // and yields null when the id is not in the cache; such a tax is then
+                            // folded into the gratuity.
                             var taxItem = taxes.Where(t => t.TaxId == GratuityTax.TaxId).SingleOrDefault();
                             // Every gratuity tax is added to TotalTaxes, whether it is listed on
                             // its own line or folded into the gratuity, so the check total always
                             // includes it.
                             check.TotalTaxes += GratuityTax.Tax;
-                            if (taxItem.DisplaySeparately)
+                            if (taxItem != null && taxItem.DisplaySeparately)
                             {
                                 check.GratuityTaxes.Add(new NamedAmount
                                 {
