@@ -48,11 +48,11 @@ namespace Renrotec.PrintEngine.PrintManagement
             var comboAdjustmentIds = _cacheManager.Combos.Select(c => c.AdjustmentReason.AdjustmentReasonId);
 
             //Void adjustment reason ids
-            var voidedItems = _cacheManager.CALSAVOJson.CacheData.AdjustmentReasons.GetAllItems2().Where(ar => ar.AdjustmentType == AdjustmentType.Item).Select(ar => ar.AdjustmentReasonId);
+            var voidedItems = _cacheManager.CALSAVOJson.CacheData.AdjustmentReasons.GetAllItems2().Where(ar => ar.AdjustmentType == AdjustmentType.Void).Select(ar => ar.AdjustmentReasonId);
 
             //Filter voided items and their combo children from the list of order items
             var audibleOIs = new List<OrderItem>();
-            // Drops items that carry any item-type adjustment reason, and also drops children of
+            // Drops items that carry any void adjustment reason, and also drops children of
             // combo parents as reported by IsComboItemChild; combo children are printed later as
             // components of their parent.
             audibleOIs.AddRange(orderItems.Where(oi => !IsComboItemChild(orderItems, oi.ParentOrderItemId)
