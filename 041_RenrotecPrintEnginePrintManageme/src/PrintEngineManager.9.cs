@@ -456,7 +456,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                             NotificationDateTime = bn.Schedule,
                             NotificationType = bn.NotificationType.ToString("G"),
                             AcknowledgedBy = bn.AcknowledgedByManager != Guid.Empty ?
-                                CacheManager.Instance.Users.FirstOrDefault(u => u.UserId == bn.AcknowledgedByManager).FullName : "NA"
+                                CacheManager.Instance.Users.Where(u => u.UserId == bn.AcknowledgedByManager).Select(u => u.FullName).FirstOrDefault() : "NA"
                         };
                         breakNotifsList.Add(breakNotif);
                     }
@@ -507,7 +507,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                             NotificationType = bn.NotificationType.ToString("G"),
                             BreakLabel = userBreak.BreakLabel,
                             AcknowledgedBy = bn.AcknowledgedByManager != Guid.Empty ?
-                                CacheManager.Instance.Users.FirstOrDefault(u => u.UserId == bn.AcknowledgedByManager).FullName : "NA"
+                                CacheManager.Instance.Users.Where(u => u.UserId == bn.AcknowledgedByManager).Select(u => u.FullName).FirstOrDefault() : "NA"
                         };
                         breakNotifsList.Add(breakNotif);
                     }
