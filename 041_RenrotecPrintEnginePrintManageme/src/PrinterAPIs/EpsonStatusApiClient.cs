@@ -69,15 +69,15 @@ namespace Renrotec.PrintEngine.PrintManagement.PrinterAPIs
                 }
                 statusApi.CloseMonPrinter();
                 // Thrown only to reach the catch below, which logs it and reports the drawer as
-                // closed.
+                // unknown.
                 throw new Exception("Printer status monitor invalid.");
             }
             catch (Exception e)
             {
                 Log.DebugFormat("Error checking drawer status: {0}", e.Message);
-                // Any failure is reported as Closed rather than raised, so callers cannot tell an
+                // Any failure is reported as Unknown rather than raised, so callers can tell an
                 // error from a shut drawer.
-                return CashDrawerStatus.Closed;
+                return CashDrawerStatus.Unknown;
             }
         }
     }
