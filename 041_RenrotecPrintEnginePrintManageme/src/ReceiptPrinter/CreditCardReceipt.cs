@@ -125,8 +125,7 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
 
             y += lineHeight + this.margin;
 
-            // If CheckData is null, the amounts stay at zero. The adjustment loop below still
-            // dereferences CheckData.
+            // If CheckData is null, the amounts stay at zero and no adjustments are drawn.
             if (this.GuestReceiptInfo.CheckData != null)
             {
                 subtotal = this.GuestReceiptInfo.CheckData.SubTotal;
@@ -138,6 +137,7 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
             y = this.DrawLineItem(g, labelFontBold, labelFont, lineHeight, x, y, "Subtotal", string.Format("{0:C}", subtotal));
 
             Font italicFont = new Font(font.FontFamily, font.Size, FontStyle.Italic);
+            if (this.GuestReceiptInfo.CheckData != null)
             foreach (var adjustment in this.GuestReceiptInfo.CheckData.CheckAdjustments)
             {
                 if (adjustment.IsPercentage)
@@ -155,7 +155,7 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
                 }
             }
 
-            if (this.GuestReceiptInfo.CheckData.CheckAdjustments.Any())
+            if (this.GuestReceiptInfo.CheckData != null && this.GuestReceiptInfo.CheckData.CheckAdjustments.Any())
             {
                 // The second Subtotal line shows ExtendedSubTotal and appears only when at least
                 // one check adjustment exists.
@@ -508,12 +508,15 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
 
             y = this.DrawItems(e.Graphics, font, x, y);
 
-            // PaymentListData is used here without the null check that DrawItems applies. Each
+            // PaymentListData gets the same null check that DrawItems applies. Each
             // Credit payment gets its own slip.
-            var creditCardPayments = GuestReceiptInfo.PaymentListData.Where(pmt => pmt.PaymentType == Renrotec.DAL.DTO.Payments.PaymentType.Credit);
-            foreach (Payment pmt in creditCardPayments)
+            if (GuestReceiptInfo.PaymentListData != null)
             {
-                y = this.DrawCreditCardSlip(e.Graphics, x, y, pmt);
+                var creditCardPayments = GuestReceiptInfo.PaymentListData.Where(pmt => pmt.PaymentType == Renrotec.DAL.DTO.Payments.PaymentType.Credit);
+                foreach (Payment pmt in creditCardPayments)
+                {
+                    y = this.DrawCreditCardSlip(e.Graphics, x, y, pmt);
+                }
             }
 
             y = this.DrawFooter(e.Graphics, x, y);
