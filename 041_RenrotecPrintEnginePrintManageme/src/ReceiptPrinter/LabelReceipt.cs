@@ -44,8 +44,8 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
         public List<OrderedItem> OrderedItems { get { return this.GuestReceiptInfo.OrderedItemList; } }
 
         /// <summary>
-        /// CurrentCount is the 1-based index of the label being printed. Zero is treated as 1, and
-        /// it is not reset between print jobs.
+        /// CurrentCount is the 1-based index of the label being printed. Zero, or a value past the
+        /// last item, is treated as 1.
         /// </summary>
         public int CurrentCount { get; set; }
         #region Overrides of Document from Printing Namespace
@@ -82,11 +82,10 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
             int y = top;
 
             int lineHeight = (int)font.GetHeight(g);
-            if (CurrentCount == 0)
+            if (CurrentCount == 0 || CurrentCount > OrderedItems.Count)
                 CurrentCount = 1;
 
-            // The guestName argument is passed through, but DrawHeader reads the name from
-            // CheckData.
+            // The item's guest name is passed through and printed by DrawHeader.
             y = DrawHeader(g, left, top, OrderedItems[CurrentCount - 1].GuestName);
             y += (this.margin + 4);
 
@@ -188,10 +187,10 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
             }
 
 
-            if ((this.ReceiptInfo.CheckData.GuestName ?? "") != "" && (this.ReceiptInfo.CheckData.GuestName ?? "") != NO_GUEST_NAME)
+            if ((guestName ?? "") != "" && (guestName ?? "") != NO_GUEST_NAME)
             {
                 //Remove new lines and chop off at 25 for printing space
-                string shortName = this.ReceiptInfo.CheckData.GuestName.Replace("\r\n", " ").Replace("\n", " ").Replace("\r", " ");
+                string shortName = guestName.Replace("\r\n", " ").Replace("\n", " ").Replace("\r", " ");
 
                 if (shortName.Length > subItemOffset)
                 {
