@@ -148,9 +148,9 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
         {
             var servers = ReceiptInfo.Servers;
 
-            var checkNum = ReceiptInfo.CheckData.CheckNumber.ToString();
-            var orderType = ReceiptInfo.CheckData.OrderType.ToString();
-            var guestName = ReceiptInfo.CheckData.GuestName;
+            var checkNum = ReceiptInfo.CheckData != null ? ReceiptInfo.CheckData.CheckNumber.ToString() : string.Empty;
+            var orderType = ReceiptInfo.CheckData != null ? ReceiptInfo.CheckData.OrderType.ToString() : string.Empty;
+            var guestName = ReceiptInfo.CheckData != null ? ReceiptInfo.CheckData.GuestName : null;
             var table = string.Empty;
             var area = string.Empty;
             var dayPart = string.Empty;
@@ -299,7 +299,7 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
             // IncludePickupTime is set.
             if (IncludePickupTime)
             {
-                if (ReceiptInfo.CheckData.PickupTime.HasValue)
+                if (ReceiptInfo.CheckData != null && ReceiptInfo.CheckData.PickupTime.HasValue)
                 {
                     g.DrawString(string.Format("Order Pick Up:"), font, brush, x, y);
                     // The label and the time below it are separated by the row height alone, with
@@ -362,17 +362,21 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
             }
 
             // get the size
-            var image = Image.FromFile(path);
-            var width = image.Width;
-            var height = image.Height;
+            using (var image = Image.FromFile(path))
+            {
+                var width = image.Width;
+                var height = image.Height;
 
-            // The bitmap keeps the image's own pixel size, so the logo is neither scaled nor
-            // cropped to the print width.
-            var bitmap = new Bitmap(image, new Size(width, height));
-            g.DrawImage(bitmap, left, top);
+                // The bitmap keeps the image's own pixel size, so the logo is neither scaled nor
+                // cropped to the print width.
+                using (var bitmap = new Bitmap(image, new Size(width, height)))
+                {
+                    g.DrawImage(bitmap, left, top);
+                }
 
-            // The next row starts directly below the logo, with no margin.
-            return top + height;
+                // The next row starts directly below the logo, with no margin.
+                return top + height;
+            }
         }
 
         protected virtual int DrawLine(int left, int top, int width)
