@@ -173,11 +173,11 @@ namespace Renrotec.PrintEngine.PrintManagement.ReceiptPrinter
 					if (!punch.IsDeleted || !punch.IsAdjustment)
 					{ column1.Add(column3); }
 
-					// Only live, completed punches count toward hours; adjusted, deleted and
-					// still-open punches add nothing.
+					// Only live, completed punches count toward hours; adjusted, deleted,
+					// still-open and clock-in-less punches add nothing.
 					if (!punch.IsDeleted && !punch.IsAdjustment)
 					{
-						if (punch.TimeOut.HasValue)
+						if (punch.TimeOut.HasValue && punch.TimeIn != DateTime.MinValue)
 						{
 							// Minutes accumulate here and are converted to hours only when
 							// printed.
