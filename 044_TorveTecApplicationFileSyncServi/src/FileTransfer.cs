@@ -66,7 +66,12 @@ namespace TorveTec.Application.FileSyncServices
                 {
                     return null;
                 }
-                Stream streamFile = File.Open(file.ToString(), FileMode.Open);
+                string fullPath = Path.GetFullPath(file.ToString());
+                if (!GetSyncFolders().Any(f => IsInFolder(fullPath, f.Path)))
+                {
+                    return null;
+                }
+                Stream streamFile = File.Open(file.ToString(), FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 return streamFile;
 
             }
@@ -79,6 +84,12 @@ namespace TorveTec.Application.FileSyncServices
         public bool FileExists(string file)
         {
             return File.Exists(file);
+        }
+
+        private static bool IsInFolder(string fullPath, string folder)
+        {
+            string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
 
         private List<SyncFolder> GetSyncFolders()
