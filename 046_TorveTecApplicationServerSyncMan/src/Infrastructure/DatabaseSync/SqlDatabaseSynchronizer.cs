@@ -124,7 +124,7 @@ namespace TorveTec.Application.ServerSyncManager.Infrastructure.DatabaseSync {
             }
 
             // Add Table
-            sscProvisioning.SetCreateTableDefault(DbSyncCreationOption.Create);
+            sscProvisioning.SetCreateTableDefault(DbSyncCreationOption.CreateOrUseExisting);
 
             // Apply creates the sync tracking objects for the scope in the local database.
             sscProvisioning.Apply();
