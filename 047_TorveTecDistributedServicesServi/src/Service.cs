@@ -235,30 +235,37 @@ namespace TorveTec.DistributedServices.ServiceHost
                 return;
             }
 
-            Log.Info("Discovering synchronization endpoint");
-            var uri = await ServiceDiscoverer.FindSyncServiceAsync(Constants.DISCOVERY_SCOPE_REMOTE)
-                .ConfigureAwait(false);
-
-            if (uri == null)
+            try
             {
-                Log.Warn("No primary server found");
-                return;
+                Log.Info("Discovering synchronization endpoint");
+                var uri = await ServiceDiscoverer.FindSyncServiceAsync(Constants.DISCOVERY_SCOPE_REMOTE)
+                    .ConfigureAwait(false);
+
+                if (uri == null)
+                {
+                    Log.Warn("No primary server found");
+                    return;
+                }
+
+                UriBuilder remotePOSEventServiceUriBuilder =
+                    new UriBuilder(uri) { Path = "TorveTec/POSEventService" };
+                ServiceDiscoverer.RegisterToPrimaryRemote(remotePOSEventServiceUriBuilder.Uri);
+
+                var remoteSyncServiceUriBuilder = new Dictionary<SyncServiceType, UriBuilder>();
+                remoteSyncServiceUriBuilder.Add(
+                    SyncServiceType.SqlSyncService,
+                    new UriBuilder(uri) { Path = "TorveTec/SqlSyncService" });
+                remoteSyncServiceUriBuilder.Add(
+                    SyncServiceType.FileSyncService,
+                    new UriBuilder(uri) { Path = "TorveTec/FileTransferService" });
+                Log.InfoFormat("Starting synchronization with remote URL = {0}", uri);
+
+                SyncProcessor.StartSyncProcess(remoteSyncServiceUriBuilder);
             }
-
-            UriBuilder remotePOSEventServiceUriBuilder =
-                new UriBuilder(uri) { Path = "TorveTec/POSEventService" };
-            ServiceDiscoverer.RegisterToPrimaryRemote(remotePOSEventServiceUriBuilder.Uri);
-
-            var remoteSyncServiceUriBuilder = new Dictionary<SyncServiceType, UriBuilder>();
-            remoteSyncServiceUriBuilder.Add(
-                SyncServiceType.SqlSyncService,
-                new UriBuilder(uri) { Path = "TorveTec/SqlSyncService" });
-            remoteSyncServiceUriBuilder.Add(
-                SyncServiceType.FileSyncService,
-                new UriBuilder(uri) { Path = "TorveTec/FileTransferService" });
-            Log.InfoFormat("Starting synchronization with remote URL = {0}", uri);
-
-            SyncProcessor.StartSyncProcess(remoteSyncServiceUriBuilder);
+            catch (Exception ex)
+            {
+                Log.Error("Synchronization attempt failed", ex);
+            }
         }
 
         #endregion
