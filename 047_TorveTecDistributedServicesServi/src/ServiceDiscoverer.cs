@@ -67,7 +67,7 @@ namespace TorveTec.DistributedServices.ServiceHost
 
                         var otherServers = ParseAddresses(ipAddresses);
 
-                        if (otherServers.Any(ip => myIpAddresses.Contains(ip)))
+                        if (!otherServers.Any(ip => myIpAddresses.Contains(ip)))
                         {
                             Log.InfoFormat("Detected a primary instance on network. Address = {0}, IPAddresses = {1}, Scope = {2}", detectedPrimary.Address,  string.Join(", ", otherServers), searchScope);
                             return true;
