@@ -389,6 +389,53 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void WebOrder_MenusItems_AnswersTheItemsOfAMenuThatHasAnEmptyCategory()
+        {
+            var burger = new MenuItem { MenuItemId = Guid.NewGuid(), Name = "Burger" };
+            var mains = new MenuItemCategory { MenuItemCategoryId = Guid.NewGuid(), MenuItemCategoryItems = new MenuItemCategoryItems { MenuItemCategoryItem = new[] { new MenuItemCategoryItem { MenuItem = burger } } } };
+            // A category set up on the menu but given no items yet.
+            var desserts = new MenuItemCategory { MenuItemCategoryId = Guid.NewGuid() };
+            var lunch = new MenuInfo { MenuId = Guid.NewGuid(), MenuMenuCategories = new MenuMenuCategories { MenuMenuCategory = new[] { new MenuMenuCategory { MenuItemCategory = mains }, new MenuMenuCategory { MenuItemCategory = desserts } } } };
+            var menu = new Menu { Value = new CachedMenu { RenrotecMenuConfiguration = new RenrotecMenuConfiguration { MenuDefinitions = new MenuDefinitions { Menu = new[] { lunch } } } } };
+            var manager = new WebOrderManager(new IWebOrderHandler[] { new Renrotec.OrderManagement.Handlers.WebOrdering.Menus.MenuItemsHandler(menu) }, new NoSerializer(), null);
+
+            var response = manager.GetResponse(new WebOrderingRequest { Type = "menus/items", Data = new JValue(lunch.MenuId.ToString()) });
+
+            Assert.True(response.Success, response.ErrorMessage);
+            Assert.Equal(new[] { "Burger" }, ((MenuItem[])response.Data).Select(m => m.Name));
+        }
+
+        [Fact]
+        public void Combo_OnAReturnCheck_TakesItsPercentageOffTheRefund()
+        {
+            var pos = Program.Value;
+            var config = OrderEntryConfiguration.Instance;
+            Check check;
+            var session = pos.OpenCheck(out check);
+            check.TransactionType = CheckTransactionType.Return;
+            // Returned items carry negative prices: 6.00 and 4.00 back.
+            var sandwich = new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = Guid.NewGuid(), DisplayName = "Sandwich", MenuItemType = MenuItemType.Standard, Price = -6m, BasePrice = -6m, Quantity = 1 };
+            var drink = new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = Guid.NewGuid(), DisplayName = "Drink", MenuItemType = MenuItemType.Standard, Price = -4m, BasePrice = -4m, Quantity = 1 };
+            check.OrderItems.Add(sandwich);
+            check.OrderItems.Add(drink);
+            // A lunch combo priced at 10% off its items.
+            var reason = new AdjustmentReason { AdjustmentReasonId = Guid.NewGuid(), AdjustmentType = AdjustmentType.Discount, IsPercentage = true, DefaultAmount = 10m };
+            var combo = new Renrotec.DAL.DTO.Combo { ComboId = Guid.NewGuid(), ComboType = ComboType.DiscountedPrice, AdjustmentReason = reason, MenuItem = new ConfiguredMenuItem { MenuItemId = Guid.NewGuid(), Name = "Lunch", IsActive = true } };
+            foreach (var item in new[] { sandwich, drink })
+                combo.ComboQualifiers.Add(new Renrotec.DAL.DTO.ComboQualifier { QualifierId = Guid.NewGuid(), OrderItemQuantityRequired = 1, MenuItemIds = new List<Guid> { item.MenuItemId }, QualifierMenuItems = new List<QualifierMenuItem> { new QualifierMenuItem { MenuItemId = item.MenuItemId } } });
+            var combos = config.Menu.Combos.ToDictionary(c => c.Key, c => c.Value);
+            combos.Add(combo.ComboId, combo);
+            config.Menu.Combos = combos;
+            config.Definitions.AdjustmentReasons = config.Definitions.AdjustmentReasons.Concat(new[] { new KeyValuePair<Guid, AdjustmentReason>(reason.AdjustmentReasonId, reason) }).ToDictionary(r => r.Key, r => r.Value);
+
+            var lunch = pos.Combos.CreateComboFromOrderItems(check, Guid.Empty, session.DeviceId, CacheTests.UserId, combo.ComboId, new List<Guid> { sandwich.OrderItemId, drink.OrderItemId }, 0, true);
+
+            Assert.Equal(OrderTransactionType.Return, lunch[0].TransactionType);
+            // 10.00 back less 10%: 9.00 is refunded, not 11.00.
+            Assert.Equal(-9.00m, lunch[0].Price);
+        }
+
+        [Fact]
         public void Item_UpdateSubtotal_PricesTheItemAndItsTax()
         {
             Configuration();
