@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using System.ServiceModel;
 using Renrotec.AdminManagement;
 using Renrotec.CacheManagement;
+using Renrotec.CacheManagement.CALSAVOJsonDAL;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Exceptions.Resources;
 using Renrotec.Common.Utilities;
@@ -47,6 +48,8 @@ namespace Backend.Tests
         private static readonly Guid PrinterId = Guid.NewGuid();
         private static readonly Guid AreaId = Guid.NewGuid();
         private static readonly Guid LocationId = Guid.NewGuid();
+        private static readonly Guid RuleId = Guid.NewGuid();
+        private static readonly Guid ComponentCategoryId = Guid.NewGuid();
 
         /// <summary>
         /// The configuration database gets its default configurations and a registered device
@@ -76,6 +79,9 @@ namespace Backend.Tests
             snapshot.Areas.Add(new Areas { AreaId = AreaId, Name = "Patio" });
             snapshot.Locations.Add(new Locations { LocationId = LocationId, AreaId = AreaId, Name = "Table 7", IsActive = true });
             snapshot.Users.Add(new Users { UserId = UserId, UserName = "ann", FullName = "Ann Server", KeyCode = "4321" });
+            snapshot.Rules.Add(new Rules { RuleId = Guid.NewGuid(), Name = "Pick one" });
+            snapshot.Rules.Add(new Rules { RuleId = RuleId, Name = "Pick two", MinRequired = 2 });
+            snapshot.MenuItemComponentCategoryRules.Add(new MenuItemComponentCategoryRules { MenuItemComponentCategoryRuleId = Guid.NewGuid(), RuleRuleId = RuleId, ComponentCategoryId = ComponentCategoryId, MenuItemId = Guid.NewGuid() });
             FileCache.Save(FileCache.CacheType.CALSAVOJsonData, Convert.ToBase64String(ObjUtils.ConvertToJsonAndCompressNewtonsoft(snapshot)));
         }
 
@@ -92,7 +98,31 @@ namespace Backend.Tests
             Assert.Equal(RegistrationInfo.RegistrationStatus.Online, registration.Status);
             Assert.Equal(RegistrationInfo.RegistrationStatus.Unknown, configuration.RegisterDevice(Guid.NewGuid()).Status);
         }
-    
+
+        [Fact]
+        public void ComponentCategoryRules_AreTheRulesItsLinksName()
+        {
+            var rules = CacheManager.Instance.CALSAVOJson.CacheData.Rules.GetItemsByComponentCategoryId(ComponentCategoryId);
+
+            Assert.Equal(new[] { "Pick two" }, rules.Select(r => r.Name));
+        }
+
+        [Fact]
+        public void DrawerAssignments_WithAnApostropheInAUserName_SurviveAReload()
+        {
+            var deviceId = Guid.NewGuid();
+            var assignments = new Renrotec.DAL.DTO.Drawer.DrawerAssignments();
+            assignments.DeviceDrawers.Add(new Renrotec.DAL.DTO.Drawer.DeviceDrawer { DeviceId = deviceId, DeviceName = "Till 2" });
+            assignments.DeviceDrawers[0].CashDrawers.Add(new Renrotec.DAL.DTO.Drawer.CashDrawer { DrawerId = Guid.NewGuid(), DrawerName = "Drawer 1", DrawerNumber = 1 });
+            assignments.DeviceDrawers[0].CashDrawers[0].DrawerUsers.Add(new Renrotec.DAL.DTO.Drawer.DrawerUser { UserId = UserId, UserFullName = "Pat O'Brien" });
+            CacheManager.Instance.UpdateDrawerAssignmentCache(deviceId, assignments);
+
+            CacheManager.Instance.Refresh(CacheMemberType.DrawerAssignments, Renrotec.DAL.Configuration.OrderEntryConfiguration.Instance);
+
+            var reloaded = CacheManager.Instance.DrawerAssignments.CacheData.DeviceDrawers.Single(d => d.DeviceId == deviceId);
+            Assert.Equal("Pat O'Brien", reloaded.CashDrawers.Single().DrawerUsers.Single().UserFullName);
+        }
+
         [Fact]
         public void AdminKeyCodeSignIn_AcceptsTheUsersCode_AndLocksTheDeviceOutAfterFiveWrongCodes()
         {
