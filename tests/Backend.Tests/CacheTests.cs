@@ -138,5 +138,20 @@ namespace Backend.Tests
             Assert.Throws<FaultException<RenrotecInvalidUserException>>(() => admin.AuthenticateUserWithKeyCode("4321", device));
             Assert.Equal(UserId, admin.AuthenticateUserWithKeyCode("4321", Guid.NewGuid()).UserId);
         }
+
+        [Fact]
+        public void AdminKeyCodeSignIn_LeavesTheCachedUsersRolesAndJobRates()
+        {
+            Renrotec.DAL.ObjectRelationalMapper.AutoMapperFactory.CreateMaps();
+            var admin = new AdminManager(new NoTimeClock(), CacheManager.Instance);
+            var cached = CacheManager.Instance.Users.Find(u => u.UserId == UserId);
+            var roles = cached.UserRoles;
+            var jobRates = cached.UserJobRates;
+
+            Assert.Null(admin.AuthenticateUserWithKeyCode("4321", Guid.NewGuid()).UserRoles);
+
+            Assert.Same(roles, cached.UserRoles);
+            Assert.Same(jobRates, cached.UserJobRates);
+        }
     }
 }

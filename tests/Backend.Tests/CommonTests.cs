@@ -127,6 +127,18 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void HeldLock_IsTaken_WhenItExpiresWithinTheWait()
+        {
+            var id = Guid.NewGuid();
+            TimedLock.Lock(id, TimeSpan.Zero, TimeSpan.FromMilliseconds(200));
+
+            using (TimedLock.Lock(id, TimeSpan.FromSeconds(2), TimeSpan.FromSeconds(1), LockOriginator.OrderEntry))
+            {
+                Assert.Equal(LockOriginator.OrderEntry, TimedLock.GetLockOriginator(id));
+            }
+        }
+
+        [Fact]
         public void SystemRequest_TakesOverAnNSPayLock_ButNotTheOtherWay()
         {
             var id = Guid.NewGuid();
