@@ -136,6 +136,27 @@ namespace Backend.Tests
             Assert.Equal(comboDrink.SentForPrepOn, combo.SentForPrepOn);
             Assert.NotNull(combo.SentForPrepOn);
         }
+
+        // Guards the KitchenComponentParser mend: the share both halves have goes to the whole item
+        // once, and each half keeps only what it has beyond that.
+        [Fact]
+        public void KitchenComponentParser_AddedOnBothHalves_GivesTheSharedPartOnTheWholeItemAndTheRestOnItsHalf()
+        {
+            Renrotec.DAL.ObjectRelationalMapper.AutoMapperFactory.CreateMaps();
+            var bacon = Guid.NewGuid();
+            var halves = new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = Guid.NewGuid(), NumberOfPlacements = 2, Quantity = 1 };
+            foreach (var side in new[] { PlacementLocationTag.Left, PlacementLocationTag.Left, PlacementLocationTag.Left, PlacementLocationTag.Right, PlacementLocationTag.Right })
+                halves.Components.Add(new OrderItemComponent { ComponentId = bacon, Name = "Bacon", PlacementLocation = side });
+
+            using (var parser = new Renrotec.KitchenEngine.Transaction.KitchenComponentParser(halves, Renrotec.DAL.Configuration.OrderEntryConfiguration.Instance))
+            {
+                var added = parser.AddedComponents;
+
+                Assert.Equal(2, added.Count);
+                Assert.Equal(2, added.Single(c => c.Placement == CyvoFen.Core.DTO.Data.Component.PlacementLocationTag.None).Quantity);
+                Assert.Equal(1, added.Single(c => c.Placement == CyvoFen.Core.DTO.Data.Component.PlacementLocationTag.Left).Quantity);
+            }
+        }
     }
 
     public class FreshKdsKitchenTests : IClassFixture<StartedCache>

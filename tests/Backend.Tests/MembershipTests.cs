@@ -63,6 +63,8 @@ namespace Backend.Tests
         {
             [OperationContract] Member GetCustomerByEmailAddress(HeaderInfo headerInfo, string emailAddress);
             [OperationContract] Member CreateCustomer(HeaderInfo headerInfo, Member customer, string password);
+            [OperationContract] Member GetCustomerByCustomerId(HeaderInfo headerInfo, Guid customerId);
+            [OperationContract] Member UpdateCustomer(HeaderInfo headerInfo, Member customer);
             [OperationContract] CardTransactionResult RedeemCustomerReward(HeaderInfo headerInfo, Guid customerId, Guid programId, decimal redeemAmount);
             [OperationContract] CardTransactionResult VoidRedeemCustomerReward(HeaderInfo headerInfo, Guid customerId, Guid programId, string referenceCode, string authorizationCode, decimal redeemAmount);
         }
@@ -72,7 +74,8 @@ namespace Backend.Tests
         /// user who sent them, and each member's program balances, taken by redemptions as far as
         /// they go and given back by a void of the redemption's reference.
         /// </summary>
-        [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
+        // Mono sends a FaultException's own reason only when exception details are included; .NET always sends it.
+        [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, IncludeExceptionDetailInFaults = true)]
         internal class CloudMembership : IMembership
         {
             public readonly List<Tuple<Member, string, int>> Members = new List<Tuple<Member, string, int>>();
@@ -85,6 +88,21 @@ namespace Backend.Tests
             public Member CreateCustomer(HeaderInfo headerInfo, Member customer, string password)
             {
                 Members.Add(Tuple.Create(customer, password, headerInfo.UserNumber));
+                return customer;
+            }
+
+            public Member GetCustomerByCustomerId(HeaderInfo headerInfo, Guid customerId)
+            {
+                return Members.Select(m => m.Item1).FirstOrDefault(m => m.CustomerId == customerId);
+            }
+
+            /// <summary>Updates a member it keeps; a member it does not know is a not-found fault.</summary>
+            public Member UpdateCustomer(HeaderInfo headerInfo, Member customer)
+            {
+                var stored = Members.FirstOrDefault(m => m.Item1.CustomerId == customer.CustomerId);
+                if (stored == null)
+                    throw new FaultException("Customer not found");
+                Members[Members.IndexOf(stored)] = Tuple.Create(customer, stored.Item2, headerInfo.UserNumber);
                 return customer;
             }
 
@@ -206,6 +224,23 @@ namespace Backend.Tests
                 Assert.Null(till.GetCustomerByEmailAddress("nobody@example.com", cashier.UserId));
 
                 Assert.Throws<FaultException<RenrotecInvalidCustomerException>>(() => till.Create(new Customer { FirstName = "No id" }, cashier.UserId));
+            });
+        }
+
+        // Guards the CustomerManager mend: a member the service does not know is created, not lost.
+        [Fact]
+        public void LegacyCreateOrUpdate_OfAMemberTheServiceDoesNotKnow_CreatesIt()
+        {
+            WithCloud(cloud =>
+            {
+                var cashier = new User { UserId = Guid.NewGuid(), ExternalCode = 12 };
+                var customer = new Customer { CustomerId = Guid.NewGuid(), FirstName = "Grace", LastName = "Hopper", EmailAddress = "grace@example.com", Password = "secret" };
+
+                Manager(new List<User> { cashier }).LegacyCreateOrUpdate(customer, cashier.UserId);
+
+                var stored = Assert.Single(cloud.Members);
+                Assert.Equal(customer.CustomerId, stored.Item1.CustomerId);
+                Assert.Equal("Hopper", stored.Item1.LastName);
             });
         }
 
