@@ -135,6 +135,30 @@ namespace Backend.Tests
             Assert.Equal("07:00:00", (string)on["SiteDefinitions"]["SiteHours"].Single()["StartTime"]);
         }
 
+        /// <summary>
+        /// With the DataStreamGP58 toggle off (SiteJSONAdapter), an item related to a menu item is
+        /// added to the site's items once, and a related item already on the menu is not repeated.
+        /// </summary>
+        [Fact]
+        public void SiteData_AddsEachRelatedItemOnce()
+        {
+            foreach (var name in Enum.GetNames(typeof(LocationTypes)).Where(n => !_db.LocationTypes.Any(t => t.EnumName == n)))
+                _db.LocationTypes.Add(new LocationType { LocationTypeId = Guid.NewGuid(), EnumName = name });
+            MenuItem burger = Item("Burger", 8.50), fries = Item("Fries", 3.25), shake = Item("Shake", 4.75);
+            foreach (var related in new[] { fries, shake })
+                burger.RelatedMenuItems.Add(new MenuItemRelatedMenuItem { AssociatedMenuItemId = related.MenuItemId, RelatedMenuItemId = burger.MenuItemId, IsActive = true, AssociatedMenuItem = related, RelatedMenuItem = burger, Associated_RelatedMenuItem = new AssociatedRelatedMenuItem { Type = (short)AssociatedRelatedMenuItemType.Relation } });
+            var menu = Lunch(burger, fries);
+            var area = _db.Areas.Add(new Area { AreaId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Dining room" });
+            area.AreaSites.Add(new AreaSite { AreaId = area.AreaId, SiteId = _site.SiteId, Area = area });
+            _site.AreaSites.Add(area.AreaSites.Single());
+            var allDay = _db.DayParts.Add(new DayPart { DayPartId = Guid.NewGuid(), Name = "All day", DOW = 127 });
+            area.AreaDayPartMenus.Add(_db.AreaDayPartMenus.Add(new AreaDayPartMenu { AreaDayPartMenuId = Guid.NewGuid(), AreaId = area.AreaId, DayPartId = allDay.DayPartId, MenuId = menu.MenuId, DayPart = allDay, Menu = menu }));
+
+            var json = JObject.Parse(Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId))["RenrotecMenuConfiguration"];
+
+            Assert.Equal(new[] { "Burger", "Fries", "Shake" }, json["DataDefinitions"]["MenuItems"]["MenuItem"].Select(i => (string)i["Name"]).OrderBy(n => n));
+        }
+
         [Fact]
         public void DeviceData_HoldsTheDeviceAndTheScaleOfItsSite()
         {
@@ -147,6 +171,24 @@ namespace Backend.Tests
             Assert.Equal(device.DeviceId, (Guid)json["DeviceId"]);
             Assert.Equal("Front Till", (string)json["Name"]);
             Assert.Equal(scale.ScaleId, (Guid)json["Scale"]["ScaleId"]);
+        }
+
+        /// <summary>Devices of two sites published together each keep the scale of their own site.</summary>
+        [Fact]
+        public void DeviceData_KeepsEachDevicesScale_WhenDevicesOfTwoSitesArePublishedTogether()
+        {
+            var uptown = _db.Sites.Add(new Site { SiteId = Guid.NewGuid(), AccountId = _account.AccountId, Account = _account, Name = "Uptown", ConceptId = _site.ConceptId });
+            var devices = new[] { (_site, "Front Till", "Deli scale"), (uptown, "Back Till", "Produce scale") }.Select(d =>
+            {
+                var scale = _db.Scales.Add(new Scale { ScaleId = Guid.NewGuid(), SiteId = d.Item1.SiteId, Name = d.Item3 });
+                var device = _db.Devices.Add(new Device { DeviceId = Guid.NewGuid(), Name = d.Item2, ScaleId = scale.ScaleId });
+                device.SiteDevices.Add(new SiteDevice { SiteId = d.Item1.SiteId, DeviceId = device.DeviceId });
+                return device;
+            }).ToList();
+
+            var json = JArray.Parse(_adapter.CreateJsonContent(new Dictionary<Guid, List<Guid>> { { _site.SiteId, new List<Guid> { devices[0].DeviceId } }, { uptown.SiteId, new List<Guid> { devices[1].DeviceId } } }, _account.AccountId, PublishNotificationTypes.DeviceData));
+
+            Assert.Equal(devices.Select(d => d.ScaleId), devices.Select(d => (Guid?)json.Single(j => (Guid)j["DeviceId"] == d.DeviceId)["Scale"]["ScaleId"]));
         }
 
         [Fact]
