@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Renrotec.DAL.DTO.MoneyManagement;
+using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.EntityFramework.LocalDatabase;
 using Renrotec.DAL.ObjectRelationalMapper;
 using Xunit;
@@ -31,6 +32,21 @@ namespace Backend.Tests
             Assert.Equal(30, dto.StartTimeOfDay.Minute);
             Assert.Equal(DateTime.MinValue, dto.StartDate);
             Assert.Equal(DateTime.MaxValue, dto.EndDate);
+        }
+
+        [Fact]
+        public void CheckUpdate_WithAnItemNotOnTheCheck_ChangesNoItem()
+        {
+            var check = new Renrotec.DAL.DTO.Payments.Check();
+            var fries = new OrderItem { OrderItemId = Guid.NewGuid(), DisplayName = "Fries", Quantity = 1 };
+            check.OrderItems.Add(fries);
+            var moreFries = new OrderItem { OrderItemId = fries.OrderItemId, DisplayName = "Fries", Quantity = 2 };
+
+            Assert.False(check.Update(new List<OrderItem> { moreFries, new OrderItem { OrderItemId = Guid.NewGuid(), Quantity = 1 } }));
+            Assert.Same(fries, check.GetOrderItemList().Single());
+
+            Assert.True(check.Update(new List<OrderItem> { moreFries }));
+            Assert.Same(moreFries, check.GetOrderItemList().Single());
         }
 
         [Fact]

@@ -9,8 +9,10 @@ using System.Text;
 using System.Threading.Tasks;
 using Renrotec.Common.Utils;
 using Renrotec.DAL.DTO.Configuration;
+using Renrotec.DataService.Bridge.CashoutSession;
 using Renrotec.DataService.Bridge.CommandWebBridge.Services;
 using Renrotec.DataService.Bridge.TimecardSession;
+using Renrotec.DataService.ServiceBus.Data.Cashout;
 using Renrotec.DataService.ServiceBus.Data.Labor;
 using Renrotec.JukeboxManagement;
 using Unity;
@@ -88,6 +90,15 @@ namespace Backend.Tests
             {
                 host.Close();
             }
+        }
+
+        [Fact]
+        public void Cashout_WhenTheCloudIsDown_FailsSoTheQueuedCommandIsKept()
+        {
+            LoadSettings("DataService", new Dictionary<string, string> { { "DataHandlerServiceUrl", "http://localhost:" + FreePort() + "/DataHandler" } });
+            var command = new CashoutDataCommand(DateTime.Today, "H4sIAAAA", Guid.NewGuid(), Guid.NewGuid()) { DataSchemaVersion = 1 };
+
+            Assert.ThrowsAny<Exception>(() => new CashoutService().Handle(command));
         }
 
         /// <summary>Takes the request Twilio's client would send and answers as the provider does.</summary>
