@@ -136,6 +136,66 @@ namespace Backend.Tests
             }
         }
 
+        [Fact]
+        public async Task TsysTipAdjustSendsTheNewTipAndASaleUnderACommaCultureSendsAndReadsADotAmount()
+        {
+            using (var gateway = new TsysGateway())
+            {
+                var tsys = new TSYSWebServices(new RequestHeader("88800000282601", "KEY", "DEV"), gateway.Url);
+                var sale = SwipedCard(25m, 2m, "4111111111111111");
+                Assert.True((await tsys.SaleAsync(sale)).Succeeded);
+
+                var adjust = new Payment { PaymentId = Guid.NewGuid(), ParentPaymentId = sale.PaymentId, ParentPayment = sale, PaymentNumber = sale.PaymentNumber, TipAmount = 1.50m };
+                await tsys.AdjustChargeAsync(adjust);
+
+                Assert.Equal("28.50", (string)gateway.LastRequest.Element("transactionAmount"));
+                Assert.Equal("3.50", (string)gateway.LastRequest.Element("tip"));
+
+                var culture = System.Globalization.CultureInfo.CurrentCulture;
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try
+                {
+                    var commaSale = SwipedCard(25m, 2m, "4111111111111111");
+                    var approved = await tsys.SaleAsync(commaSale);
+
+                    Assert.Equal("27.00", (string)gateway.LastRequest.Element("transactionAmount"));
+                    Assert.True(approved.Succeeded);
+                    Assert.Equal(27m, approved.ApprovedAmount);
+                }
+                finally
+                {
+                    System.Globalization.CultureInfo.CurrentCulture = culture;
+                }
+            }
+        }
+
+        [Fact]
+        public void Shift4DeclineIsReportedAsFailed()
+        {
+            var sale = SwipedCard(30m, 0m, "4111111111111111");
+            var reply = new Renrotec.PaymentProcessor.Adapter.Shift4.Shift4Response
+            {
+                Result = new List<Renrotec.PaymentProcessor.Adapter.Shift4.Result>
+                {
+                    new Renrotec.PaymentProcessor.Adapter.Shift4.Result
+                    {
+                        DateTime = DateTimeOffset.Now,
+                        Amount = new Renrotec.PaymentProcessor.Adapter.Shift4.Amount { Total = 30m },
+                        Card = new Renrotec.PaymentProcessor.Adapter.Shift4.Card { Type = "VS", Number = "XXXXXXXXXXXX1111", Token = new Renrotec.PaymentProcessor.Adapter.Shift4.Token { Value = "8ad91111" } },
+                        Merchant = new Renrotec.PaymentProcessor.Adapter.Shift4.Merchant { Mid = "15" },
+                        Receipt = new List<Renrotec.PaymentProcessor.Adapter.Shift4.Receipt>(),
+                        Transaction = new Renrotec.PaymentProcessor.Adapter.Shift4.Transaction { ResponseCode = "D", Invoice = sale.PaymentNumber.ToString(), AuthorizationCode = "" }
+                    }
+                }
+            };
+
+            var declined = Renrotec.PaymentProcessor.Adapter.Shift4.Shift4Interpreter.ParseCardRequestResponse(sale, CreditCardTransactionType.Sale, reply);
+
+            Assert.Equal(AuthorizationStatus.Failed, sale.PaymentStatus);
+            Assert.Equal("DECLINED", declined.StatusMsg);
+            Assert.False(declined.Succeeded);
+        }
+
         private static void PaymentSettings(params string[] nameValues)
         {
             var settings = new SubsystemSetting { Name = "Payment", Settings = new System.Collections.Generic.Dictionary<string, Setting>() };
