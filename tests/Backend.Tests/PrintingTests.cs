@@ -158,9 +158,9 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void CashDrawer_IsReportedClosedWhenThePrinterCannotBeReached()
+        public void CashDrawer_IsReportedUnknownWhenThePrinterCannotBeReached()
         {
-            Assert.Equal(CashDrawerStatus.Closed, EpsonStatusApiClient.GetCashDrawerStatus("127.0.0.1:" + FreePort(), false));
+            Assert.Equal(CashDrawerStatus.Unknown, EpsonStatusApiClient.GetCashDrawerStatus("127.0.0.1:" + FreePort(), false));
         }
 
         [Fact]
@@ -299,6 +299,20 @@ namespace Backend.Tests
             Assert.Contains("Lemonade", chit);
             Assert.Contains("-- Kitchen --", chit);
             Assert.Contains("\x1dV", chit);
+        }
+
+        [Theory]
+        [InlineData(CyvoFen.Core.DTO.Printing.ReceiptType.Kitchen)]
+        [InlineData(CyvoFen.Core.DTO.Printing.ReceiptType.KitchenComponent)]
+        public void KitchenChit_BoxesTheGuestNameOfTheCheck(CyvoFen.Core.DTO.Printing.ReceiptType chit)
+        {
+            File.Delete(FilePrinter.PathOf("Kitchen"));
+            var check = BurgerCheck();
+            check.GuestName = "Ann Bell";
+
+            Assert.True(Renrotec.PrintEngine.PrintManagement.PrintEngineManager.Instance.PrintHTMLReceipt(chit, check, "Kitchen"));
+
+            Assert.Contains("Ann Bell", File.ReadAllText(FilePrinter.PathOf("Kitchen"), Encoding.GetEncoding(1252)));
         }
 
         [Fact]

@@ -238,6 +238,42 @@ namespace Backend.Tests
             Assert.DoesNotContain("%%", html);
         }
 
+        [Fact]
+        public void Category_report_lists_only_the_items_that_match_the_search()
+        {
+            var food = new CyvoFen.Core.DTO.Reporting.Sales.CategorySalesData { Title = "Food", Value = 27m, Percentage = 1m };
+            food.ItemSales.Add(new CyvoFen.Core.DTO.Reporting.Sales.ItemSale { Name = "Burger", Count = 2, Price = 16m, Percentage = 0.6m });
+            food.ItemSales.Add(new CyvoFen.Core.DTO.Reporting.Sales.ItemSale { Name = "Fries", Count = 4, Price = 11m, Percentage = 0.4m });
+            var request = new PrintRequest
+            {
+                ReportType = ReportType.Categories, SiteName = "Main Street", SearchFilter = "burg",
+                Data = new List<CyvoFen.Core.DTO.Reporting.Sales.CategorySalesData> { food }
+            };
+
+            var report = HTMLReportFactory.Create(request.ReportType, request, new PrintableDocument());
+            report.ReportData = request;
+            report.RenderHTML();
+
+            Assert.Contains("Burger", report.SourceHTML);
+            Assert.DoesNotContain("Fries", report.SourceHTML);
+        }
+
+        [Fact]
+        public void Dsr_report_of_a_day_without_data_still_renders_its_heading()
+        {
+            var request = new PrintRequest
+            {
+                ReportType = ReportType.DsrSummary, SiteName = "Main Street",
+                Data = new List<DsrData>()
+            };
+
+            var report = HTMLReportFactory.Create(request.ReportType, request, new PrintableDocument());
+            report.ReportData = request;
+            report.RenderHTML();
+
+            Assert.Contains("Main Street", report.SourceHTML);
+        }
+
         private static TimeCard Shifts(Guid user, Guid job, DateTime periodStart, params (int day, int inHour, int outHour)[] shifts)
         {
             var card = new TimeCard
