@@ -20,9 +20,10 @@ namespace TorveTec.Domain.Model.Aggregates.DeserializationAggregate.Configuratio
 
 		private DeviceManager ()
 		{
-            // Replaces the shared deploy lock with a new object whenever this singleton is first
+            // Creates the shared deploy lock, if none exists yet, when this singleton is first
             // built.
-            GenericDeployable.deployLock = new object();	
+            if (GenericDeployable.deployLock == null)
+                GenericDeployable.deployLock = new object();	
 		}
     
 		public static DeviceManager Instance {

@@ -32,8 +32,9 @@ namespace TorveTec.Domain.Model.Aggregates.DeserializationAggregate.Configuratio
         /// </summary>
         private UserManager()
         {
-            // Replaces the shared deploy lock object whenever the single instance is created.
-            GenericDeployable.deployLock = new object();
+            // Creates the shared deploy lock, if none exists yet, when the single instance is created.
+            if (GenericDeployable.deployLock == null)
+                GenericDeployable.deployLock = new object();
         }
 
         /// <summary>
