@@ -120,6 +120,11 @@ namespace TorveTec.Domain.Model.Aggregates.DeserializationAggregate.Configuratio
                             // exist.
                             Command.ExecuteNonQuery(string.Format("DELETE FROM AreaRoles WHERE UserRoleId IN (SELECT UserRoleId FROM UserRoles {0})", whereClause), connection, transaction);
                             Command.ExecuteNonQuery(string.Format("DELETE FROM RolePermissions WHERE RoleId IN (SELECT RoleId FROM UserRoles {0})", whereClause), connection, transaction);
+                            // The file's roles get their permissions anew below, also those no deployed user held before.
+                            var fileRoleIds = deserializedUsers.SelectMany(u => u.UserRoles).Select(ur => ur.Role.RoleId.ToString()).Distinct()
+                                .Select((id, i) => new { Name = "@RoleId" + i, id }).ToDictionary(p => p.Name, p => p.id);
+                            if (fileRoleIds.Any())
+                                Command.ExecuteNonQuery(string.Format("DELETE FROM RolePermissions WHERE RoleId IN ({0})", string.Join(",", fileRoleIds.Keys)), fileRoleIds, connection, transaction);
                             Command.ExecuteNonQuery(string.Format("DELETE FROM UserRoles {0}", whereClause), connection, transaction);
 
                             Command.ExecuteNonQuery(string.Format("DELETE FROM UserJobRates {0}", whereClause), connection, transaction);
@@ -135,6 +140,14 @@ namespace TorveTec.Domain.Model.Aggregates.DeserializationAggregate.Configuratio
                                 if (adjustmentReasonsExist)
                                     Command.ExecuteNonQuery(string.Format("DELETE FROM JobAdjustmentReasons WHERE JobId IN ({0})",
                                         string.Join(",", allOptions)), connection, transaction);
+
+                                // The jobs' links are written anew below, each with a new id.
+                                var jobIds = deserializedUsers.SelectMany(u => u.UserJobRates).Select(r => r.JobId.ToString()).Distinct()
+                                    .Select((id, i) => new { Name = "@JobId" + i, id }).ToDictionary(p => p.Name, p => p.id);
+                                var jobIdList = string.Join(",", jobIds.Keys);
+                                Command.ExecuteNonQuery(string.Format("DELETE FROM JobAreasAccess WHERE JobId IN ({0})", jobIdList), jobIds, connection, transaction);
+                                Command.ExecuteNonQuery(string.Format("DELETE FROM JobPermissions WHERE JobId IN ({0})", jobIdList), jobIds, connection, transaction);
+                                Command.ExecuteNonQuery(string.Format("DELETE FROM JobWorkflows WHERE JobId IN ({0})", jobIdList), jobIds, connection, transaction);
                             }
 
                             // Distinct compares object references, so the same permission arriving
@@ -158,7 +171,7 @@ namespace TorveTec.Domain.Model.Aggregates.DeserializationAggregate.Configuratio
                             var deployedRoles = new List<Guid>();
 
                             GenericDeployable.Log.Debug("Add/Update Roles");
-                            var roles = deserializedUsers.SelectMany(users => users.UserRoles, (users, userRoles) => userRoles.Role).Distinct();
+                            var roles = deserializedUsers.SelectMany(users => users.UserRoles, (users, userRoles) => userRoles.Role).GroupBy(r => r.RoleId).Select(g => g.First()).ToList();
                             // Clearing this list has no effect, because permissions are not
                             // written again after this point.
                             deployedPermissions.Clear();
@@ -179,7 +192,7 @@ namespace TorveTec.Domain.Model.Aggregates.DeserializationAggregate.Configuratio
                             GenericDeployable.Log.Debug("Add Role Permissions");
                             // RolePermissions for these roles were deleted above. Each row gets a
                             // new id, and a role listed by several users is inserted only once
-                            // because of the Distinct in roles.
+                            // because roles holds one entry per role id.
                             foreach (var role in roles)
                             {
                                 foreach (var permission in role.Permissions)
@@ -204,12 +217,11 @@ namespace TorveTec.Domain.Model.Aggregates.DeserializationAggregate.Configuratio
                             // locally. Ids missing from these lists are skipped without error.
                             var deployedPaymentOptions = Command.GetPrimaryKeyValues<Guid>("SELECT PaymentOptionId FROM PaymentOptions", connection);
                             var deployedAdjustmentReasons = new List<Guid>();
-                            // These lists are read from the link tables themselves, not from
-                            // Areas, Permissions or Workflows. An id is therefore accepted only if
-                            // some job already links to it.
-                            var existingAreaAccesses = Command.GetPrimaryKeyValues<Guid>("SELECT AreaId FROM JobAreasAccesses", connection);
-                            var existingPermissions = Command.GetPrimaryKeyValues<Guid>("SELECT PermissionId FROM JobPermissions", connection);
-                            var existingWorkflows = Command.GetPrimaryKeyValues<Guid>("SELECT WorkflowId FROM JobWorkflows", connection);
+                            // These lists are read from Areas, Permissions and Workflows, so an id
+                            // is accepted when the referenced row exists locally.
+                            var existingAreaAccesses = Command.GetPrimaryKeyValues<Guid>("SELECT AreaId FROM Areas", connection);
+                            var existingPermissions = Command.GetPrimaryKeyValues<Guid>("SELECT PermissionId FROM Permissions", connection);
+                            var existingWorkflows = Command.GetPrimaryKeyValues<Guid>("SELECT WorkflowId FROM Workflows", connection);
                             if (adjustmentReasonsExist)
                                 deployedAdjustmentReasons = Command.GetPrimaryKeyValues<Guid>("SELECT AdjustmentReasonId FROM AdjustmentReasons", connection);
                             foreach (var job in jobs)
@@ -261,7 +273,7 @@ namespace TorveTec.Domain.Model.Aggregates.DeserializationAggregate.Configuratio
                                             accessColList.Add("@JobId", access.JobId.ToString());
                                             accessColList.Add("@AreaId", access.AreaId.ToString());
                                             colList = accessColList;
-                                            DoTableInsert("JobAreaAccesses", colList, connection, transaction);
+                                            DoTableInsert("JobAreasAccess", colList, connection, transaction);
                                         }
                                     }
 
