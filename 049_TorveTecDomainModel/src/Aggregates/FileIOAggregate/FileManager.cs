@@ -283,12 +283,13 @@ namespace TorveTec.Domain.Model.Aggregates.FileIOAggregate
                         catch (Exception exp)
                         {
                             Log.ErrorFormat("File copy error {0} to {1}. {2}", rollbackFile, destPath, exp);
+                            continue;
                         }
 
                         if (File.Exists(destPath))
                         {
                             Log.DebugFormat("Rolling back CALSAVO file prior to NotificationPayloadId {0}", payloadId);
-                            ClientProxy.ChangeDatabase(rollbackFile, payloadId);
+                            ClientProxy.ChangeDatabase(destPath, payloadId);
                         }
                         else
                         {
@@ -402,6 +403,7 @@ namespace TorveTec.Domain.Model.Aggregates.FileIOAggregate
                     catch (Exception exp)
                     {
                         Log.ErrorFormat("Unable to delete {0}. {1}", files[0], exp);
+                        break;
                     }
                     files = Directory.GetDirectories(purgeParentPath, pathSpecification, SearchOption.TopDirectoryOnly);
                 }
@@ -437,7 +439,7 @@ namespace TorveTec.Domain.Model.Aggregates.FileIOAggregate
                     Array.Sort(dateVersions, files);
 
                     Log.DebugFormat("Purging oldest backup file {0}", files[0]);
-                    // Unlike the directory purge, a failed delete here ends the whole purge
+                    // As in the directory purge, a failed delete ends the whole purge, here
                     // through the outer catch.
                     File.Delete(files[0]);
                     files = Directory.GetFiles(purgePath, fileSpecification, SearchOption.TopDirectoryOnly);
