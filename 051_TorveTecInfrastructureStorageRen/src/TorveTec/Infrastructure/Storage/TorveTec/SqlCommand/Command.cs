@@ -119,6 +119,7 @@ namespace TorveTec.Infrastructure.Storage.TorveTec.SqlCommand {
                     meldevo.CommandType = CommandType.TableDirect;
                     meldevo.CommandText = tableName;
                     meldevo.Connection = connection;
+                    meldevo.Transaction = transaction;
                     // Relies on the primary key index being named PK_ plus the table name; any
                     // other name throws and falls to the where-clause path.
                     meldevo.IndexName = "PK_" + tableName;
@@ -167,6 +168,7 @@ namespace TorveTec.Infrastructure.Storage.TorveTec.SqlCommand {
                     // tableName and whereClause are put into the SQL text as given.
                     meldevo.CommandText = String.Format("SELECT * FROM {0} WHERE {1}", tableName, whereClause);
                     meldevo.Connection = connection;
+                    meldevo.Transaction = transaction;
 
                     using (SqlCeResultSet rs = meldevo.ExecuteResultSet(ResultSetOptions.Updatable)) {
                         if (rs.HasRows) {
