@@ -98,7 +98,12 @@ namespace TorveTec.Infrastructure.Storage.TorveTec.UnitOfWork {
                     ex.Entries.ToList()
                               .ForEach(entry => {
                                   // GetDatabaseValues returns null when the row has been deleted.
-                                  entry.OriginalValues.SetValues(entry.GetDatabaseValues());
+                                  var databaseValues = entry.GetDatabaseValues();
+                                  if (databaseValues == null) {
+                                      entry.State = System.Data.Entity.EntityState.Detached;
+                                  } else {
+                                      entry.OriginalValues.SetValues(databaseValues);
+                                  }
                               });
                 }
             } while (saveFailed);
