@@ -106,8 +106,8 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost.Configuration
                 MenuItemCategoryItem.ResetCache();
                 PaymentOption.ResetCache();
                 PricingOverride.ResetCache();
-                // ReportingCategoryItem and ReportingSalesCategoryItem are not reset here, so they
-                // keep whatever was loaded first until the process restarts.
+                ReportingCategoryItem.ResetCache();
+                ReportingSalesCategoryItem.ResetCache();
                 SalesCategory.ResetCache();
                 ServingOption.ResetCache();
                 Site.ResetCache();
