@@ -43,8 +43,9 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost.Configuration
             {
                 Log.Debug("Synchronizing NSOE database.");
                 _dataManager.SyncRenrotecDatabase();
-                CacheDictionary = new DataCache();
-                CacheDictionary.Init();
+                DataCache newCache = new DataCache();
+                newCache.Init();
+                CacheDictionary = newCache;
             }
             catch (Exception e)
             { 
@@ -383,7 +384,8 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost.Configuration
         internal Guid GetAreaIdByLocationId(Guid Id)
         {
             Log.DebugFormat("GetAreaIdByLocationId called id={0}", Id);
-            return CacheDictionary.Location.Cache.FirstOrDefault(o => o.LocationId == Id).AreaId;
+            Renrotec.DAL.Location location = CacheDictionary.Location.Cache.FirstOrDefault(o => o.LocationId == Id);
+            return (location == null) ? Guid.Empty : location.AreaId;
         }
         /// <summary>
         /// A missing location, or a location whose Area is null, gives the unknown text.
@@ -915,7 +917,7 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost.Configuration
                     return jobRates;
 
                 // Order by Activation Date so that if multiple rates exists for a Job, the latest one will be added
-                foreach (UserJobRate ujr in user.UserJobRates.OrderBy(j => j.ActivationDate))
+                foreach (UserJobRate ujr in user.UserJobRates.OrderByDescending(j => j.ActivationDate))
                 {
                     // Add the most recent rate for this job (if one doesn't already exist)
                     if (ujr != null && !jobRates.ContainsKey(ujr.JobId))
