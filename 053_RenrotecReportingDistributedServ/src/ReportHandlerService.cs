@@ -515,13 +515,10 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost {
 		}
 
 		/// <summary>
-		/// The dateTime argument is not passed on; the aggregate's parameterless overload is
-		/// called.
+		/// The business date that dateTime falls in, by the site's start of business.
 		/// </summary>
 		public DateTime GetBusinessDayByDateTime(DateTime dateTime) {
-			var dataAggregate = CreateDataAggregate();
-
-			return dataAggregate.GetBusinessDayByDateTime();
+			return ApplicationSettings.GetConfiguredBusinessDateLegacy(dateTime);
 		}
 
 		public OvertimeRulesType GetOvertimeRulesType() {
