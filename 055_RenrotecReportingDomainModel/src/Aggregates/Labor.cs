@@ -33,6 +33,10 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
 			{
 				List<Guid> userIds;
 				var laborProcessor = GetLaborProcessorForPayPeriodEndDate(payPeriodEndDate, oneWeekPayPeriod, out userIds, true);
+				if (laborProcessor == null)
+				{
+					return new List<PayRecordSummary>();
+				}
 				// Payroll takes the period length from the caller; timekeeping and the other
 				// reports read it from the site settings.
 				return new CyvoFen.Reporting.Domain.ReportBuilder.Labor().GetPayroll(laborProcessor, userIds, _configuration.JobNamesById, _configuration.UserNamesById, _configuration.UserKeyCodesByUserId);
@@ -52,6 +56,10 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
 			{
 				List<Guid> userIds;
 				var laborProcessor = GetLaborProcessorForPayPeriodEndDate(payPeriodEndDate, ApplicationSettings.ServerSite.OneWeekPayPeriod, out userIds, true);
+				if (laborProcessor == null)
+				{
+					return new List<TimeRecordSummary>();
+				}
 				return new CyvoFen.Reporting.Domain.ReportBuilder.Labor().GetTimeKeeping(laborProcessor, userIds, _configuration.JobNamesById, _configuration.UserNamesById, _configuration.UserKeyCodesByUserId);
 			}
 			catch (Exception e)
@@ -319,7 +327,7 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
 			DateTime payPeriodEndDate = GetPayPeriodEndDate(businessDate);
 			var dailyLaborJobRecords = new List<DailyLaborJobRecord>();
 
-			var laborData = GetDailyLaborJobRecordsProcessors(payPeriodEndDate, laborProcessors);
+			var laborData = GetDailyLaborJobRecordsProcessors(payPeriodEndDate, laborProcessors) ?? new List<DailyLaborJobRecord>();
 
 			if (jobIds.Any())
 			{
@@ -333,7 +341,7 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
 				// Same rule as the non-processor overload: a business date on the period's last
 				// day also takes records from the period ending 14 days later, looked up among the
 				// given processors.
-				dailyLaborJobRecords.AddRange(GetDailyLaborJobRecordsProcessors(payPeriodEndDate.AddDays(14), laborProcessors));
+				dailyLaborJobRecords.AddRange(GetDailyLaborJobRecordsProcessors(payPeriodEndDate.AddDays(14), laborProcessors) ?? new List<DailyLaborJobRecord>());
 			}
 
 			return dailyLaborJobRecords.Any() ? dailyLaborJobRecords.Where(o => o.BusinessDate == businessDate).ToList() : dailyLaborJobRecords;
@@ -343,7 +351,7 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
 		{
 			Log.Debug("method called");
 			List<Guid> userIds;
-			return GetLaborProcessorForPayPeriodEndDate(payPeriodEndDate, ApplicationSettings.ServerSite.OneWeekPayPeriod, out userIds).DailyLaborJobRecords;
+			return GetLaborProcessorForPayPeriodEndDate(payPeriodEndDate, ApplicationSettings.ServerSite.OneWeekPayPeriod, out userIds)?.DailyLaborJobRecords ?? new List<DailyLaborJobRecord>();
 		}
 
 		internal List<DailyLaborJobRecord> GetDailyLaborJobRecordsProcessors(DateTime payPeriodEndDate, List<LaborProcessor> laborProcessors)
@@ -421,6 +429,10 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
 			{
 				var newUsers = new List<Guid>();
 				var laborProcessor = GetLaborProcessorForPayPeriodEndDate(payPeriodEndDate, ApplicationSettings.ServerSite.OneWeekPayPeriod, out newUsers);
+				if (laborProcessor == null)
+				{
+					return;
+				}
 				// Parallel.ForEach runs the periods on several threads and List is not
 				// thread-safe, so both lists are only changed under the lock; the processors end
 				// up in completion order, not date order.
@@ -450,6 +462,10 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
 			{
 				var newUsers = new List<Guid>();
 				var laborProcessor = GetLaborProcessorForPayPeriodEndDate(payPeriodEndDate, ApplicationSettings.ServerSite.OneWeekPayPeriod, out newUsers);
+				if (laborProcessor == null)
+				{
+					return;
+				}
 				lock (syncRoot)
 				{
 					// Only owners are added to the user list, but each period's processor still
