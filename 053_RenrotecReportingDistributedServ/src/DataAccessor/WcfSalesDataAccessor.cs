@@ -29,7 +29,7 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost.DataAccessor
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private static readonly object UserSessionCacheLock = new object();
-        private static readonly Dictionary<DateTime, List<UserSession>> UserSessionCache = new Dictionary<DateTime, List<UserSession>>();
+        private static readonly Dictionary<DateTime, List<Renrotec.Common.Session.UserSession>> UserSessionCache = new Dictionary<DateTime, List<Renrotec.Common.Session.UserSession>>();
 
         public IEnumerable<Cashout> GetCashoutsByBusinessDates(DateTime startDate, DateTime endDate)
         {
@@ -126,11 +126,11 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost.DataAccessor
         {
             lock (UserSessionCacheLock)
             {
-                List<UserSession> sessions;
-                if (!UserSessionCache.TryGetValue(businessDate.Date, out sessions))
+                List<Renrotec.Common.Session.UserSession> stored;
+                if (!UserSessionCache.TryGetValue(businessDate.Date, out stored))
                 {
                     Log.DebugFormat("Reading user sessions of {0:d}", businessDate);
-                    var stored = new List<Renrotec.Common.Session.UserSession>();
+                    stored = new List<Renrotec.Common.Session.UserSession>();
                     foreach (var dailySession in new DailySessionDal().SelectRecordsByBusinessDate(businessDate.Date))
                     {
                         // Each record holds a serialized Hashtable of the day's user sessions.
@@ -139,10 +139,10 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost.DataAccessor
                             stored.AddRange(table.Values.OfType<Renrotec.Common.Session.UserSession>().Where(s => !s.IsTraining));
                         }
                     }
-                    sessions = new CyvoFen.Reporting.Mapping.Sessions().MapUserSessions(stored);
-                    UserSessionCache[businessDate.Date] = sessions;
+                    UserSessionCache[businessDate.Date] = stored;
                 }
-                return sessions;
+                // Each read maps its own copies: the reports prorate team sessions in place.
+                return new CyvoFen.Reporting.Mapping.Sessions().MapUserSessions(stored);
             }
         }
 

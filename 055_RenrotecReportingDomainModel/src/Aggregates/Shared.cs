@@ -245,6 +245,7 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
                 ServerSystemSetting.IncludeChargedTipsInCashOwed);
 
             var userSessions = salesData.GetUserSessionsByBusinessDates(startDate, endDate);
+            var processed = new HashSet<UserSession>();
 
             foreach (var userId in userIds)
             {
@@ -254,12 +255,15 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
                     {
                         if (userSession.TeamUsers.Any(o => o.UserId == userId))
                         {
-                            ProRateUserSession(userSession, userSession.TeamUsers.First(o => o.UserId == userId).Proration);
-                            sales.ProcessUserSession(userSession);
+                            if (processed.Add(userSession))
+                            {
+                                ProRateUserSession(userSession, userSession.TeamUsers.Where(o => userIds.Contains(o.UserId)).Sum(o => o.Proration));
+                                sales.ProcessUserSession(userSession);
+                            }
                             continue;
                         }
                     }
-                    if (userSession.Owners.Contains(userId))
+                    if (userSession.Owners.Contains(userId) && processed.Add(userSession))
                     {
                         sales.ProcessUserSession(userSession);
                     }
@@ -277,6 +281,8 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
                 configuration.LocationIdsByAreaId, configuration.AdjustmentReasonIdsByAdjustmentType, checkFilter,
                 configuration.SalesCategoryIdsExcludedForTipShare, ServerSystemSetting.IncludeChargedTipsInCashOwed);
 
+            var processed = new HashSet<UserSession>();
+
             foreach (var userId in userIds)
             {
                 foreach (var userSession in userSessions)
@@ -285,12 +291,15 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
                     {
                         if (userSession.TeamUsers.Any(o => o.UserId == userId))
                         {
-                            ProRateUserSession(userSession, userSession.TeamUsers.First(o => o.UserId == userId).Proration);
-                            areaSales.ProcessUserSession(userSession);
+                            if (processed.Add(userSession))
+                            {
+                                ProRateUserSession(userSession, userSession.TeamUsers.Where(o => userIds.Contains(o.UserId)).Sum(o => o.Proration));
+                                areaSales.ProcessUserSession(userSession);
+                            }
                             continue;
                         }
                     }
-                    if (userSession.Owners.Contains(userId))
+                    if (userSession.Owners.Contains(userId) && processed.Add(userSession))
                     {
                         areaSales.ProcessUserSession(userSession);
                     }
@@ -365,6 +374,7 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
                 ServerSystemSetting.IncludeChargedTipsInCashOwed);
 
             var userSessions = salesData.GetUserSessionsByBusinessDates(startDate, endDate);
+            var processed = new HashSet<UserSession>();
 
             foreach (var userId in userIds)
             {
@@ -374,23 +384,27 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
                     {
                         if (userSession.TeamUsers.Any(o => o.UserId == userId))
                         {
-                            ProRateUserSession(userSession, userSession.TeamUsers.First(o => o.UserId == userId).Proration);
-                            foreach (var check in userSession.Checks)
+                            if (processed.Add(userSession))
                             {
-                                if (locationIds.Contains(check.SourceLocationId))
+                                ProRateUserSession(userSession, userSession.TeamUsers.Where(o => userIds.Contains(o.UserId)).Sum(o => o.Proration));
+                                foreach (var check in userSession.Checks)
                                 {
-                                    sales.ProcessCheck(check);
-                                }
-                            }
-                            if (userSession.Owners.Contains(userId))
-                            {
-                                foreach (var ownersCheck in userSession.Checks)
-                                {
-                                    if (locationIds.Contains(ownersCheck.SourceLocationId))
+                                    if (locationIds.Contains(check.SourceLocationId))
                                     {
-                                        sales.ProcessUserSession(userSession);
+                                        sales.ProcessCheck(check);
                                     }
                                 }
+                            }
+                            continue;
+                        }
+                    }
+                    if (userSession.Owners.Contains(userId) && processed.Add(userSession))
+                    {
+                        foreach (var ownersCheck in userSession.Checks)
+                        {
+                            if (locationIds.Contains(ownersCheck.SourceLocationId))
+                            {
+                                sales.ProcessCheck(ownersCheck);
                             }
                         }
                     }
@@ -400,7 +414,7 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
             {
                 foreach (var owner in userSession.Owners)
                 {
-                    if (userSession.TeamUsers != null && userSession.TeamUsers.Any(o => o.UserId == owner))
+                    if (userIds.Contains(owner) && userSession.TeamUsers != null && userSession.TeamUsers.Any(o => o.UserId == owner) && processed.Add(userSession))
                     {
                         ProRateUserSession(userSession, userSession.TeamUsers.First(o => o.UserId == owner).Proration);
                         foreach (var check in userSession.Checks)
@@ -427,6 +441,7 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
                 configuration.SalesCategoryIdsExcludedForTipShare, ServerSystemSetting.IncludeChargedTipsInCashOwed);
 
             var userSessions = salesData.GetUserSessionsByBusinessDates(startDate, endDate);
+            var processed = new HashSet<UserSession>();
 
             foreach (var userId in userIds)
             {
@@ -436,18 +451,21 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
                     {
                         if (userSession.TeamUsers.Any(o => o.UserId == userId))
                         {
-                            ProRateUserSession(userSession, userSession.TeamUsers.First(o => o.UserId == userId).Proration);
-                            foreach (var check in userSession.Checks)
+                            if (processed.Add(userSession))
                             {
-                                if (locationIds.Contains(check.SourceLocationId))
+                                ProRateUserSession(userSession, userSession.TeamUsers.Where(o => userIds.Contains(o.UserId)).Sum(o => o.Proration));
+                                foreach (var check in userSession.Checks)
                                 {
-                                    areaSales.ProcessCheck(check);
+                                    if (locationIds.Contains(check.SourceLocationId))
+                                    {
+                                        areaSales.ProcessCheck(check);
+                                    }
                                 }
                             }
                             continue;
                         }
                     }
-                    if (userSession.Owners.Contains(userId))
+                    if (userSession.Owners.Contains(userId) && processed.Add(userSession))
                     {
                         foreach (var ownersCheck in userSession.Checks)
                         {
@@ -646,6 +664,7 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
                                 sales.ProcessCheck(check);
                             }
                         }
+                        break;
                     }
                 }
             }
