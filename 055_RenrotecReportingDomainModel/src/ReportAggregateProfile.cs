@@ -21,7 +21,7 @@ namespace Renrotec.Reporting.Domain.Model {
             // Navigation collections on a component may hold rows that belong to other owners, so
             // each is filtered to rows whose key equals this component's id before mapping.
             CreateMap<DAL.Component, DTO.Entities.Component>()
-                .ForMember(d => d.MenuItemComponentServingOptions, opt => opt.MapFrom(s => s.MenuItemComponentServingOptions.Where(micso => micso.MenuItemId == s.ComponentId)))
+                .ForMember(d => d.MenuItemComponentServingOptions, opt => opt.MapFrom(s => s.MenuItemComponentServingOptions.Where(micso => micso.ComponentId == s.ComponentId)))
                 .ForMember(d => d.PricingLevelJunctions, opt => opt.MapFrom(s => s.PricingLevelJunctions.Where(plj => plj.ComponentId == s.ComponentId)));
             // Category rules are left unset on the report object; mapping them would pull in menu
             // item rules that this map does not filter.
