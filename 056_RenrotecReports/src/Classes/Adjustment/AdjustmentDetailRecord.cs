@@ -55,16 +55,16 @@ namespace Renrotec.Reports.Classes.Adjustment
 		/// </summary>
 		public AdjustmentDetailRecord()
 		{
-			// Only the default constructor sets TransformTemplate, which is also the one
-			// XmlSerializer uses.
+			// The default constructor sets TransformTemplate; it is also the one
+			// XmlSerializer uses, and the dated overload chains to it.
 			TransformTemplate = XSLTemplate.ArrayOfItem;
 		}
 
 		/// <summary>
-		/// This overload does not chain to this(), so TransformTemplate is left unset when a record
+		/// This overload chains to this(), so TransformTemplate is also set when a record
 		/// is built with a date.
 		/// </summary>
-		public AdjustmentDetailRecord(DateTime businessdate)
+		public AdjustmentDetailRecord(DateTime businessdate) : this()
 		{
 			BusinessDate = businessdate;
 		}
