@@ -139,12 +139,12 @@ namespace Renrotec.Reports.Classes.Check
         }
 
         /// <summary>
-        /// Quotes are not doubled, so a value holding a quote or line break breaks the CSV row;
+        /// Quotes are doubled, so a value holding a quote or line break stays in one CSV field;
         /// null becomes an empty field.
         /// </summary>
         private string Enquote(object val, bool endOfLine = false)
         {
-            return string.Format("\"{0}\"{1}", val, (endOfLine ? "" : ","));
+            return string.Format("\"{0}\"{1}", string.Format("{0}", val).Replace("\"", "\"\""), (endOfLine ? "" : ","));
         }
     }
 
