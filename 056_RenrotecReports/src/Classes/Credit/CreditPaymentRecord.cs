@@ -11,12 +11,12 @@ namespace Renrotec.Reports.Classes.Credit
     {
         public CreditPaymentRecord()
         {
-            // Only the parameterless constructor sets the template; the dated constructor leaves
-            // the base default.
+            // The parameterless constructor sets the template; the dated constructor chains here
+            // so both use it.
             TransformTemplate = XSLTemplate.ArrayOfItem;
         }
 
-        public CreditPaymentRecord(System.DateTime businessdate)
+        public CreditPaymentRecord(System.DateTime businessdate) : this()
         {
             BusinessDate = businessdate;
         }
