@@ -28,7 +28,7 @@ namespace Renrotec.Reports
         /// </summary>
         private ReportingServiceClient _reportingServiceClient;
         /// <summary>
-        /// Long-lived channel shared by most lookups. It is created once and never recreated here.
+        /// Long-lived channel shared by most lookups. Instance replaces it when it has faulted.
         /// </summary>
         private IReportHandlerService _reportingService;
         /// <summary>
@@ -107,6 +107,17 @@ namespace Renrotec.Reports
                             _instance = new DALHelper();
                     }
                 }
+                else if (IsFaulted(_instance._reportingService))
+                {
+                    lock (SyncRoot)
+                    {
+                        if (IsFaulted(_instance._reportingService))
+                        {
+                            ((ICommunicationObject)_instance._reportingService).Abort();
+                            _instance._reportingService = _instance._reportingServiceClient.ChannelFactory.CreateChannel();
+                        }
+                    }
+                }
 
                 return _instance;
             }
@@ -119,6 +130,12 @@ namespace Renrotec.Reports
         private ReportingServiceClient CreateClient()
         {
             return new ReportingServiceClient();
+        }
+
+        private static bool IsFaulted(IReportHandlerService service)
+        {
+            ICommunicationObject channel = service as ICommunicationObject;
+            return channel != null && channel.State == CommunicationState.Faulted;
         }
 
         #endregion
@@ -143,14 +160,25 @@ namespace Renrotec.Reports
         /// <summary>
         /// The name is cached on first use, so later changes on the server stay hidden until
         /// RefreshDatabasePointer runs. If the service returns null, that null is cached too.
-        /// Check-then-add is not atomic, so two threads adding the same id can make Add throw.
+        /// Access to the cache is locked, and a refresh swapping the cache does not affect a running lookup.
         /// </summary>
         internal string GetMenuItemName(Guid id)
         {
-            if (!MenuItems.ContainsKey(id))
-                MenuItems.Add(id, _reportingService.GetMenuItemName(id));
+            Dictionary<Guid, string> menuItems = MenuItems;
+            string name;
+            lock (menuItems)
+            {
+                if (menuItems.TryGetValue(id, out name))
+                    return name;
+            }
 
-            return MenuItems[id];
+            name = _reportingService.GetMenuItemName(id);
+            lock (menuItems)
+            {
+                menuItems[id] = name;
+            }
+
+            return name;
         }
 
         internal string GetMenuItemItemCategoryName(Guid id)
@@ -190,10 +218,14 @@ namespace Renrotec.Reports
         {
             if (id.HasValue)
             {
-                if (!UserNames.ContainsKey(id.Value))
-                    UserNames.Add(id.Value, _reportingService.GetUserNameById(id));
+                var userNames = UserNames;
+                lock (userNames)
+                {
+                    if (!userNames.ContainsKey(id.Value))
+                        userNames.Add(id.Value, _reportingService.GetUserNameById(id));
 
-                return UserNames[id.Value];
+                    return userNames[id.Value];
+                }
             }
             else
                 return _reportingService.GetUserNameById(id);
@@ -266,10 +298,14 @@ namespace Renrotec.Reports
         /// </summary>
         internal string GetAreaNameByLocationId(Guid Id)
         {
-            if (!AreaNames.ContainsKey(Id))
-                AreaNames.Add(Id, _reportingService.GetAreaNameByLocationId(Id));
+            var areaNames = AreaNames;
+            lock (areaNames)
+            {
+                if (!areaNames.ContainsKey(Id))
+                    areaNames.Add(Id, _reportingService.GetAreaNameByLocationId(Id));
 
-            return AreaNames[Id];
+                return areaNames[Id];
+            }
         }
 
         internal List<Location> GetListOfLocationsOrderByName()
@@ -279,10 +315,14 @@ namespace Renrotec.Reports
 
         internal string GetLocationNameById(Guid id)
         {
-            if (!LocationNames.ContainsKey(id))
-                LocationNames.Add(id, _reportingService.GetLocationNameById(id));
+            var locationNames = LocationNames;
+            lock (locationNames)
+            {
+                if (!locationNames.ContainsKey(id))
+                    locationNames.Add(id, _reportingService.GetLocationNameById(id));
 
-            return LocationNames[id];
+                return locationNames[id];
+            }
         }
 
         #endregion
@@ -291,10 +331,14 @@ namespace Renrotec.Reports
 
         internal string GetComponentNameById(Guid id)
         {
-            if (!ComponentNames.ContainsKey(id))
-                ComponentNames.Add(id, _reportingService.GetComponentNameById(id));
+            var componentNames = ComponentNames;
+            lock (componentNames)
+            {
+                if (!componentNames.ContainsKey(id))
+                    componentNames.Add(id, _reportingService.GetComponentNameById(id));
 
-            return ComponentNames[id];
+                return componentNames[id];
+            }
         }
 
         internal int GetComponentDisplayOrder(Guid id)
@@ -314,10 +358,14 @@ namespace Renrotec.Reports
         /// <returns>The component's category name.</returns>
         internal string GetComponentComponentCategoryDescriptionById(Guid id)
         {
-            if (!ComponentCategoryDescriptions.ContainsKey(id))
-                ComponentCategoryDescriptions.Add(id, _reportingService.GetComponentComponentCategoryDescriptionById(id));
+            var componentCategoryDescriptions = ComponentCategoryDescriptions;
+            lock (componentCategoryDescriptions)
+            {
+                if (!componentCategoryDescriptions.ContainsKey(id))
+                    componentCategoryDescriptions.Add(id, _reportingService.GetComponentComponentCategoryDescriptionById(id));
 
-            return ComponentCategoryDescriptions[id];
+                return componentCategoryDescriptions[id];
+            }
         }
 
         #endregion
@@ -345,10 +393,14 @@ namespace Renrotec.Reports
         /// <returns>Then serving option's name.</returns>
         internal string GetServingOptionName(Guid id)
         {
-            if (!ServingOptions.ContainsKey(id))
-                ServingOptions.Add(id, _reportingService.GetServingOptionName(id));
+            var servingOptions = ServingOptions;
+            lock (servingOptions)
+            {
+                if (!servingOptions.ContainsKey(id))
+                    servingOptions.Add(id, _reportingService.GetServingOptionName(id));
 
-            return ServingOptions[id];
+                return servingOptions[id];
+            }
         }
 
         /// <summary>
@@ -447,10 +499,14 @@ namespace Renrotec.Reports
 
         public string GetMenuName(Guid menuId)
         {
-            if (!Menus.ContainsKey(menuId))
-                Menus.Add(menuId, _reportingService.GetMenuName(menuId));
+            var menus = Menus;
+            lock (menus)
+            {
+                if (!menus.ContainsKey(menuId))
+                    menus.Add(menuId, _reportingService.GetMenuName(menuId));
 
-            return Menus[menuId];
+                return menus[menuId];
+            }
         }
 
         #endregion
