@@ -74,7 +74,7 @@ namespace Renrotec.Common.Utilities
                 System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
                 // The writer encodes as UTF-8 with an XML declaration, and the text is later
                 // decoded as UTF-8, so both sides must keep the same encoding.
-                System.Xml.XmlTextWriter xmlTextWriter = new System.Xml.XmlTextWriter(memoryStream, System.Text.Encoding.UTF8);
+                System.Xml.XmlTextWriter xmlTextWriter = new System.Xml.XmlTextWriter(memoryStream, new System.Text.UTF8Encoding(false));
                 xs.Serialize(xmlTextWriter, pObject, namespaces);
                 // The writer is never flushed or closed before the stream is read, so the bytes
                 // taken here are only those the writer has already pushed to the stream.
