@@ -84,6 +84,7 @@ namespace Renrotec.Reports.Reports
                                             AdjustmentType = dal.GetAdjustmentTypeNameByAdjustmentReasonId(adj.AdjustmentReasonId),
                                             AdjustmentReason = dal.GetAdjustmentReasonDescriptionByAdjustmentReasonId(adj.AdjustmentReasonId),
                                             UserName = dal.GetUserNameById(adj.UserId),
+                                            Area = check.SourceLocationId == Guid.Empty ? "UNKNOWN" : dal.GetAreaNameByLocationId(check.SourceLocationId),
                                         };
                                         adjrecords.Add(id, rec);
                                     }
