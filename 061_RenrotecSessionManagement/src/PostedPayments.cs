@@ -74,7 +74,7 @@ namespace Renrotec.SessionManagement
             for (DateTime d = startDate; d.Date <= endDate.Date; d = d.AddDays(1))
             {
                 // For any date other than current business date, we can merely get a list of user sessions for that date and walk it for payments
-                if (d != businessDate)
+                if (d.Date != businessDate.Date)
                 {
                     List<UserSession> sessions = new List<UserSession>();
                     sessions = SessionManager.CreateInstance().GetUserSessionsforBusinessDate(d);
