@@ -33,12 +33,15 @@ namespace Renrotec.SessionManagement
         {
             get
             {
-                // Lazy creation is outside the lock, so two threads arriving first can each build
-                // an instance.
-                if (instance == null)
+                // Lazy creation is inside the lock, so only one instance is ever built
+                // and it is complete before any thread sees it.
+                lock (_locker)
                 {
-                    instance = new SessionDictionary();
-                    instance._sessionIdsWithChangedChecks = new List<Guid>();
+                    if (instance == null)
+                    {
+                        instance = new SessionDictionary();
+                        instance._sessionIdsWithChangedChecks = new List<Guid>();
+                    }
                 }
                 return instance;
             }
