@@ -66,6 +66,8 @@ namespace Renrotec.SessionManagement
 		{
 			bool added = false;
 
+            lock (thisLock)
+            {
 			if (Listeners.Contains(sessionId))
 			{
 				if (!((List<Guid>)Listeners[sessionId]).Contains(deviceId))
@@ -85,6 +87,7 @@ namespace Renrotec.SessionManagement
 				Log.DebugFormat("Listener Device {0} added to session {1}. (New Session)", deviceId, sessionId);
 				OnListenersChanged(new ListenersChangedEventArgs(sessionId, deviceId, ListenerChangedEventType.Added) { TotalCount = ((List<Guid>)Listeners[sessionId]).Count });
 			}
+            }
 
 			return added;
 		}
@@ -96,6 +99,8 @@ namespace Renrotec.SessionManagement
 		{
             List<Guid> listAllActiveListeners = new List<Guid>();                   
 
+            lock (thisLock)
+            {
             foreach (object listenersValue in Listeners.Values)
 			{
 				foreach (Guid deviceId in listenersValue as List<Guid>)
@@ -106,6 +111,7 @@ namespace Renrotec.SessionManagement
                     }
 				}
 			}
+            }
             return listAllActiveListeners;                                     
         }
 
@@ -128,8 +134,8 @@ namespace Renrotec.SessionManagement
         {
             var sessionList = new List<Guid>();
                 
-            // thisLock only guards against GetSessionIds and RemoveDevice running together; Add
-            // and Remove do not take it.
+            // thisLock guards GetSessionIds, GetAllListeners and RemoveDevice against each other
+            // and against Add and Remove.
             lock (thisLock)  // Dirty Read / Modified Session Data Exception
             {
                 foreach (var key in this.Listeners.Keys)
@@ -166,6 +172,8 @@ namespace Renrotec.SessionManagement
 		{
 			bool removed = false;
 
+            lock (thisLock)
+            {
 			if (Listeners.Contains(sessionId))
 			{
 				Listeners.Remove(sessionId);
@@ -173,6 +181,7 @@ namespace Renrotec.SessionManagement
 				Log.DebugFormat("Listener Session removed: {0}", sessionId);
 				OnListenersChanged(new ListenersChangedEventArgs(sessionId, ListenerChangedEventType.Unregistered) { TotalCount = 0, SuppressSnapshot = quiet});
 			}
+            }
 			return removed;
 		}
 
@@ -188,6 +197,8 @@ namespace Renrotec.SessionManagement
 		public bool Remove(Guid deviceId, Guid sessionId)
 		{
 			bool removed = false;
+            lock (thisLock)
+            {
 			if (Listeners.Contains(sessionId))
 			{
 				Log.DebugFormat("Listener Device {0} attempt remove from session {1}", deviceId, sessionId);
@@ -198,6 +209,7 @@ namespace Renrotec.SessionManagement
 					OnListenersChanged(new ListenersChangedEventArgs(sessionId, deviceId, ListenerChangedEventType.Removed) { TotalCount = ((List<Guid>)Listeners[sessionId]).Count });
 				}
 			}
+            }
 			return removed;
 		}
 
