@@ -116,13 +116,14 @@ namespace Renrotec.SessionManagement
             decimal forwardBalance;
             foreach (var check in openChecks)
             {
-                // Reference-only checks are removed from the session but still go through the
-                // balance step below in the same pass, since there is no continue.
+                // Reference-only checks are removed from the session and skip the
+                // balance step below.
                 if (check.ForReferenceOnly)
                 {
                     Log.DebugFormat("Removing external check ({0}) from User Session ({1})",
                                     check.CheckId, session.SessionId);
                     session.RemoveCheck(check);
+                    continue;
                 }
 
                 //Map rems-pay finance entity to the check, to make the check open for manual payment
