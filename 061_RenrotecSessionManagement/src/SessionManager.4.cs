@@ -224,7 +224,7 @@ namespace Renrotec.SessionManagement
         /// <summary>
         /// Moves a parked session to a location and device, then optionally sets its owner. If the
         /// inner steps fail, the session is parked again and the error is logged but not rethrown.
-        /// The owner update and the snapshot still run, and the method still returns true.
+        /// The owner update and the snapshot are then skipped, and the method returns false.
         /// </summary>
         public bool UnparkUserSession(Guid sessionId, Guid deviceId, Guid locationId, Guid ownerId)
         {
@@ -245,6 +245,7 @@ namespace Renrotec.SessionManagement
                     Log.Error(ex);
                     //Rollback....
                     ObjectStore.ParkUserSession(sessionId);
+                    return false;
                 }
 
                 // Guid.Empty means no owner was given, so the session's owners are left untouched.
@@ -521,6 +522,7 @@ namespace Renrotec.SessionManagement
             catch (Exception ex)
             {
                 Log.ErrorFormat("Session Manager: SubmitOrder Exception: {0}", ex);
+                throw;
             }
 
             // The editable check is repeated outside the try, so a lock fault is not swallowed by
