@@ -236,6 +236,7 @@ namespace Renrotec.SessionManagement
             catch (Exception ex)
             {
                 Log.Error(ex);
+                throw;
             }
 
             return ret;
@@ -282,10 +283,10 @@ namespace Renrotec.SessionManagement
                     }
                     ret = ObjectStore.UpdateSessionOrderItemProperties(deviceId, sessionId, updatedItems, bLockItems, broadcastLocalMessages, _currentConfiguration, TaxEngineManager);
 
-                    // Items are matched by menu item, and only the difference is returned to
+                    // Items are matched by order item, and only the difference is returned to
                     // stock. For example, an original quantity of 5 updated to 3 gives back 2.
                     var oos = (from o in decreasedItems
-                        join u in ret on o.MenuItemId equals u.MenuItemId
+                        join u in ret on o.OrderItemId equals u.OrderItemId
                         select new OrderItem
                         {
                             MenuItemId = o.MenuItemId,
