@@ -130,11 +130,12 @@ namespace Renrotec.SessionManagement
             var response = new MoveOrCopyPreOrderToLocationResponse();
             response.SessionId = sess.SessionId;
 
-            // The check covers every item now in the destination session, not just the ones copied
-            // in, so items already in the session count towards stock as well.
+            // The check covers only the items copied in by this call, so items already in the
+            // destination session are not counted towards stock again.
             if (sess?.Order?.OrderItems?.Any() == true)
             {
-                List<OrderItem> eligibleItems = sess.Order.OrderItems.GetItemsEligibleForStockLevelmaintenance();
+                List<OrderItem> eligibleItems = sess.Order.OrderItems.GetItemsEligibleForStockLevelmaintenance()
+                    .Where(i => items.Any(c => c.OrderItemId == i.OrderItemId)).ToList();
                 if (eligibleItems.Any())
                 {
                    
