@@ -424,14 +424,15 @@ namespace Renrotec.SessionManagement
                         }
                     }
 
-                    // Tax is recalculated only if at least one check is not a credit check, but
-                    // once it is, every check is recalculated, including credit checks.
+                    // Tax is recalculated only if at least one check is not a credit check, and
+                    // then only for the checks that are not credit checks.
                     if (taxCheckCandidates)
                     {
                         //the rest, normal checks
                         foreach (var check in associatedChecks)
                         {
-                            TaxEngineManager.RecalculateTaxAmount(check, deviceId, siteId, sessionId, broadcastLocalMessages);
+                            if (check.TransactionType != CheckTransactionType.Credit)
+                                TaxEngineManager.RecalculateTaxAmount(check, deviceId, siteId, sessionId, broadcastLocalMessages);
                         }
                     }
                 }
