@@ -187,6 +187,7 @@ namespace Renrotec.SocketManagement.SocketService
                 {
                     Log.Error("Exception thrown receiving from RemoteEndPoint = " + clientInfo.EndpointAddress, ex);
                     RemoveClientSocketInfo(clientInfo);
+                    socket.Close();
                     return;
                 }
 
@@ -195,6 +196,7 @@ namespace Renrotec.SocketManagement.SocketService
                     // remote host closed the socket gracefully
                     Log.DebugFormat("Socket shutdown. RemoteEndPoint = {0}", clientInfo.EndpointAddress);
                     RemoveClientSocketInfo(clientInfo);
+                    socket.Close();
                     return;
                 }
 
@@ -248,6 +250,10 @@ namespace Renrotec.SocketManagement.SocketService
                         {
                             socket.BeginReceive(clientInfo.DataBuffer, 0, 1024, SocketFlags.None, OnReceiveDataCallback, clientInfo);
                             Log.InfoFormat("OnReceiveDataCallback, Ready to receive data from DeviceId {0} at RemoteEndpoint {1}.", clientInfo.DeviceId, clientInfo.EndpointAddress);
+                        }
+                        else
+                        {
+                            socket.Close();
                         }
                     }
                     catch (Exception ex)
@@ -418,10 +424,10 @@ namespace Renrotec.SocketManagement.SocketService
         private void RemoveClientSocketInfo(ClientSocketInfo item)
         {
             
-            if (workerSocketInfos.ContainsKey(item.DeviceId))
+            ClientSocketInfo info;
+            if (workerSocketInfos.TryGetValue(item.DeviceId, out info) && (ReferenceEquals(info, item) || info.CurrentSocket == item.CurrentSocket))
             {
-                ClientSocketInfo info;
-                if (workerSocketInfos.TryRemove(item.DeviceId, out info))
+                if (((ICollection<KeyValuePair<Guid, ClientSocketInfo>>)workerSocketInfos).Remove(new KeyValuePair<Guid, ClientSocketInfo>(item.DeviceId, info)))
                 {
                     
                     
@@ -507,7 +513,7 @@ namespace Renrotec.SocketManagement.SocketService
         /// <param name="state">The state.</param>
         private void RemoveAllDisconnectedClients(Object state)
         {
-            var clients = (from info in workerSocketInfos.Values where !info.CurrentSocket.IsConnected() select info).ToList();
+            var clients = (from info in workerSocketInfos.Values where IsDisconnected(info) select info).ToList();
 
             if(clients.Any())Log.InfoFormat("Removing {0} disconnected clients.", clients.Count);
 
@@ -518,7 +524,7 @@ namespace Renrotec.SocketManagement.SocketService
             {
                 try
                 {
-                    client.CurrentSocket.Close(CLIENT_SOCKET_CLOSE_TIMEOUT_SECONDS);
+                    if (client.CurrentSocket != null) client.CurrentSocket.Close(CLIENT_SOCKET_CLOSE_TIMEOUT_SECONDS);
                     client.CurrentSocket = null;
                     RemoveClientSocketInfo(client);
                     removedCount++;
@@ -533,6 +539,19 @@ namespace Renrotec.SocketManagement.SocketService
             if (removedCount > 0)
             {
                 Log.DebugFormat("Removed stale sockets. ( Removed = {0}, Failed to remove = {1}, New Count = {2} )", removedCount, failedToRemove, workerSocketInfos.Count);
+            }
+        }
+
+        private static bool IsDisconnected(ClientSocketInfo info)
+        {
+            try
+            {
+                var socket = info.CurrentSocket;
+                return socket == null || !socket.IsConnected();
+            }
+            catch (ObjectDisposedException)
+            {
+                return true;
             }
         }
 
