@@ -97,7 +97,7 @@ namespace Renrotec.TableManagement
             {
                 var locationUserDal = new LocationUserDal();
                 var locations = locationUserDal.SelectRecordsByLocation(locationId);
-                var locationUsers = locations.Select(x => x.LocationId).Distinct().ToList();
+                var locationUsers = locations.Select(x => x.UserId).Distinct().ToList();
 
                 return _sessionManager.AttachDeviceAndCreateSession(deviceId, locationId, ApplicationSettings.GetCurrentBusinessDate(), locationUsers);
             }
@@ -1046,7 +1046,7 @@ namespace Renrotec.TableManagement
             List<LocationDetails> seatableLocationList = null;
 
             var userSessionList = from us in _sessionManager.GetAllSessions(false)
-                                  where us.NumberInParty > 0
+                                  where us.NumberInParty > 0 && locations.Any(l => l.LocationId == us.LocationId)
                                   select new LocationDetails
                                   {
                                       UserSessionOwners = us.Owners,
@@ -1141,8 +1141,7 @@ namespace Renrotec.TableManagement
 
             message.MessageAttrbutes.Add(attrib);
 
-            attrib.Name = "Age";
-            attrib.Value = "Not Specified";
+            attrib = new MessageInfoAttrib { Name = "Age", Value = "Not Specified" };
             if (age > 0)
             {
                 attrib.Value = age.ToString();
@@ -1311,7 +1310,7 @@ namespace Renrotec.TableManagement
 
             return new RenrotecMessage(MessagePriorityType.DefaultSetting, payload)
             {
-                Event = RenrotecEvent.SeatTable,
+                Event = RenrotecEvent.TableCleared,
                 SourceId = deviceId,
                 LocationId = locationId,
                 SessionId = sessionId
