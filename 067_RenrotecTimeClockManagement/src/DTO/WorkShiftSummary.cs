@@ -339,7 +339,7 @@ namespace Renrotec.TimeClockManagement.DTO
 
             if (previousBreakMinutes > 0)
             {
-                DateTime previousBreakDueTime = previousBreakTime.AddMinutes((nextBreakTime.Subtract(previousBreakTime).Minutes) - warningSetting);
+                DateTime previousBreakDueTime = previousBreakTime.AddMinutes((nextBreakTime.Subtract(previousBreakTime).TotalMinutes) - warningSetting);
                 if (previousBreakDueTime >= DateTime.Now)
                 {
                     return previousBreakTime.AddMilliseconds(-previousBreakTime.Millisecond);
