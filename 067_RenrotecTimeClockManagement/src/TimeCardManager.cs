@@ -236,6 +236,10 @@ namespace Renrotec.TimeClockManagement
             }
 
             var summary = GetWorkShiftSummaryByUser(userId);
+            if (summary.ShiftList.Count == 0)
+            {
+                return new BreakStatus();
+            }
             
             var breakStatus = GetBreakStatusFromShiftSummary(summary);
 
@@ -346,46 +350,55 @@ namespace Renrotec.TimeClockManagement
             {
                 return;
             }
-            var userWorkShiftSummary = GetWorkShiftSummary(null, null);
-            Log.DebugFormat("{0} user summaries.", userWorkShiftSummary.Count);
-
-            // we have a summary of each user's time clock activity, including active breaks. Just process them here.
-            foreach (var summary in userWorkShiftSummary)
+            try
             {
-                if (summary.IsBreakUser && summary.IsClockedIn && !summary.IsOnBreak)
+                var userWorkShiftSummary = GetWorkShiftSummary(null, null);
+                Log.DebugFormat("{0} user summaries.", userWorkShiftSummary.Count);
+
+                // we have a summary of each user's time clock activity, including active breaks. Just process them here.
+                foreach (var summary in userWorkShiftSummary)
                 {
-                    var timeStamp = DateTime.Now;
-
-                    if (BreakSettings.Break1IsActive && summary.Break1WarningBreached)
+                    if (summary.IsBreakUser && summary.IsClockedIn && !summary.IsOnBreak)
                     {
-                        Log.DebugFormat("Upcoming break for user {0}.", summary.UserId);
-                        ProcessBreakNotification(NotificationType.Reminder, summary, 1, timeStamp);
+                        var timeStamp = DateTime.Now;
 
-                        if (summary.Break1AlertBreached)
+                        if (BreakSettings.Break1IsActive && summary.Break1WarningBreached)
                         {
-                            Log.DebugFormat("Break time for user {0}.", summary.UserId);
-                            ProcessBreakNotification(NotificationType.Accountable, summary, 1, timeStamp);
+                            Log.DebugFormat("Upcoming break for user {0}.", summary.UserId);
+                            ProcessBreakNotification(NotificationType.Reminder, summary, 1, timeStamp);
+
+                            if (summary.Break1AlertBreached)
+                            {
+                                Log.DebugFormat("Break time for user {0}.", summary.UserId);
+                                ProcessBreakNotification(NotificationType.Accountable, summary, 1, timeStamp);
+                            }
                         }
-                    }
 
-                    if (BreakSettings.Break2IsActive && summary.Break2WarningBreached)
-                    {
-                        Log.DebugFormat("Upcoming break for user {0}.", summary.UserId);
-                        ProcessBreakNotification(NotificationType.Reminder, summary, 2, timeStamp);
-
-
-                        if (summary.Break2AlertBreached)
+                        if (BreakSettings.Break2IsActive && summary.Break2WarningBreached)
                         {
-                            Log.DebugFormat("Break time for user {0}.", summary.UserId);
-                            ProcessBreakNotification(NotificationType.Accountable, summary, 2, timeStamp);
+                            Log.DebugFormat("Upcoming break for user {0}.", summary.UserId);
+                            ProcessBreakNotification(NotificationType.Reminder, summary, 2, timeStamp);
+
+
+                            if (summary.Break2AlertBreached)
+                            {
+                                Log.DebugFormat("Break time for user {0}.", summary.UserId);
+                                ProcessBreakNotification(NotificationType.Accountable, summary, 2, timeStamp);
+                            }
                         }
                     }
                 }
             }
-
-            // The timer is re-armed only after every user is processed. The next run therefore
-            // starts a full minute after this one ends.
-            _breakChecker.Change(interval, -1);
+            catch (Exception e)
+            {
+                Log.Error(e);
+            }
+            finally
+            {
+                // The timer is re-armed after the users are processed, even if processing fails.
+                // The next run therefore starts a full minute after this one ends.
+                _breakChecker.Change(interval, -1);
+            }
         }
         /// <summary>
         /// Builds the summary from the user's punches between their last non-break punch and now.
@@ -393,6 +406,10 @@ namespace Renrotec.TimeClockManagement
         private WorkShiftSummary GetWorkShiftSummaryByUser(Guid userId)
         {
             var lastPunch = GetLastNonBreakPunch(userId);
+            if (lastPunch == null || lastPunch.PunchType != PunchType.In)
+            {
+                return new WorkShiftSummary(BreakSettings);
+            }
             var punches = new PunchDal().GetPunchesBetweenTimePeriod(userId, lastPunch.PunchDateTime, DateTime.Now);
             return ProcessPunches(punches);
         }
@@ -1877,19 +1894,22 @@ namespace Renrotec.TimeClockManagement
         public IDisposable LockObjectId(Guid objectId)
         {
             Log.DebugFormat("method called objectId:{0}", objectId);
-            if (_objectLocks.ContainsKey(objectId))
+            lock (_objectLocks)
             {
-                if (_objectLocks[objectId] <= DateTime.Now.AddSeconds(-60))
+                if (_objectLocks.ContainsKey(objectId))
                 {
-                    Log.DebugFormat("Expiring lock, objectId:{0}", objectId);
-                    _objectLocks.Remove(objectId);
+                    if (_objectLocks[objectId] <= DateTime.Now.AddSeconds(-60))
+                    {
+                        Log.DebugFormat("Expiring lock, objectId:{0}", objectId);
+                        _objectLocks.Remove(objectId);
+                    }
+                    else
+                    {
+                        throw new Exception("Processing... Please stand by");
+                    }
                 }
-                else
-                {
-                    throw new Exception("Processing... Please stand by");
-                }
+                _objectLocks.Add(objectId, DateTime.Now.AddSeconds(31));
             }
-            _objectLocks.Add(objectId, DateTime.Now.AddSeconds(31));
             Log.DebugFormat("LockUserOperation registered for objectId:{0}", objectId);
             return Disposable.Create(() => UnlockObjectId(objectId));
         }
@@ -1897,10 +1917,13 @@ namespace Renrotec.TimeClockManagement
         private void UnlockObjectId(Guid objectId)
         {
             Log.DebugFormat("method called objectId:{0}", objectId);
-            if (_objectLocks.ContainsKey(objectId))
+            lock (_objectLocks)
             {
-                _objectLocks.Remove(objectId);
-                Log.DebugFormat("UnlockUserOperation unregistered for objectId:{0}", objectId);
+                if (_objectLocks.ContainsKey(objectId))
+                {
+                    _objectLocks.Remove(objectId);
+                    Log.DebugFormat("UnlockUserOperation unregistered for objectId:{0}", objectId);
+                }
             }
         }
 
@@ -2257,7 +2280,7 @@ namespace Renrotec.TimeClockManagement
                     if (hasDup)
                     {
                         var duplicateNewId = Guid.NewGuid();
-                        foreach (var punchAdjustment in deletedPunch.Adjustments.Where(o=>o.PunchDeleted))
+                        foreach (var punchAdjustment in deletedPunch.Adjustments.Where(o=>o.PunchDeleted && deletedPunch.Adjustments.Count(a => a.PunchAdjustmentId == o.PunchAdjustmentId && a.PunchDeleted) > 1))
                         {
                             punchAdjustment.PunchAdjustmentId = duplicateNewId;
                             break;
