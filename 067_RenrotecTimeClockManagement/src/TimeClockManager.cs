@@ -350,7 +350,7 @@ namespace Renrotec.TimeClockManagement
                         if (HasNonCashedOutChecks(userId))
                         {
                             adjustedCashoutUserId = CashoutUser(currentBusinessDate, userId, previousPunch.JobId,
-                                previousPunch.PunchId, pairId, ServerSystemSetting.ResetTotalsOnFinalizeCashout);
+                                GetLastNonBreakPunch(previousPunch.UserId).PunchId, pairId, ServerSystemSetting.ResetTotalsOnFinalizeCashout);
                         }
                     }
                 }
