@@ -5,6 +5,7 @@ namespace Renrotec.TransactionManagement
         #region Private Member Variables
 
         private static NumberSequenceRepository repository;
+        private static readonly object syncRoot = new object();
 
         #endregion
 
@@ -16,20 +17,23 @@ namespace Renrotec.TransactionManagement
         /// </summary>
         public static int GetNextNumber(NumberSequenceRange range)
         {
-            if (repository == null)
+            lock (syncRoot)
             {
-                repository = new NumberSequenceRepository();
-            }
-            var sequence = repository.Retrieve(range);
-            if (sequence == null)
-            {
-                sequence = NumberSequenceFactory.Create(range);
+                if (repository == null)
+                {
+                    repository = new NumberSequenceRepository();
+                }
+                var sequence = repository.Retrieve(range);
+                if (sequence == null)
+                {
+                    sequence = NumberSequenceFactory.Create(range);
+                    repository.Save(range, sequence);
+                }
+                var number = sequence.GetNext();
+                // Saved after GetNext so that the advanced counter is what the next call retrieves.
                 repository.Save(range, sequence);
+                return number;
             }
-            var number = sequence.GetNext();
-            // Saved after GetNext so that the advanced counter is what the next call retrieves.
-            repository.Save(range, sequence);
-            return number;
         }
 
         #endregion
