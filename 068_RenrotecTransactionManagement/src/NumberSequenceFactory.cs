@@ -20,6 +20,9 @@ namespace Renrotec.TransactionManagement
                     sequence = new NumberSequence(range.ToString(), 1, 99999, 1);
                     break;
                 case NumberSequenceRange.CheckNumber:
+                case NumberSequenceRange.PaymentNumber:
+                case NumberSequenceRange.PreOrder:
+                case NumberSequenceRange.WebPreOrder:
                 case NumberSequenceRange.Check:
             sequence = new NumberSequence(range.ToString(), 1, int.MaxValue, 1);
                     break;
