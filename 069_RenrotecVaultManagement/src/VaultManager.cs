@@ -547,7 +547,8 @@ namespace Renrotec.VaultManagement
                         try
                         {
                             UserSession us = DeserializeSession(response.SessionData);
-                            vaultSessions.Add(us);
+                            if (us != null)
+                                vaultSessions.Add(us);
                         }
                         catch (Exception ex)
                         {
@@ -622,7 +623,7 @@ namespace Renrotec.VaultManagement
                     memoryStr.Close();
                 }
             }
-            if (us.NumberInParty == 0)
+            if (us != null && us.NumberInParty == 0)
                 us.NumberInParty = 1;
 
             return us;
