@@ -478,6 +478,7 @@ namespace Renrotec.WebServices
             catch (Exception ex)
             {
                 Log.Error(ex);
+                throw;
             }
 
             Log.DebugFormat("GetConfiguration Finished for DeviceId: {0}", deviceId);
@@ -1021,7 +1022,7 @@ namespace Renrotec.WebServices
                     };
                     tableDefinition.AssignedUsers = new List<UserConfigurationData>();
 
-                    var location = layouts.Single(o => o.LocationId == locationDefinition.LocationId);
+                    var location = layouts.FirstOrDefault(o => o.LocationId == locationDefinition.LocationId);
                     if (location != null)
                     {
                         tableDefinition.LocationType = location.LocationType ?? 0;
@@ -1335,7 +1336,7 @@ namespace Renrotec.WebServices
             lock (new object())
             {
                 //Backup for a rollback in case anything goes wrong (probably the DB)
-                MELVAVEL.DTOAdapter.CALSAVOModels.CALSAVO original = _cacheManager.CALSAVOJson.CacheData;
+                MELVAVEL.DTOAdapter.CALSAVOModels.CALSAVO original = JsonConvert.DeserializeObject<MELVAVEL.DTOAdapter.CALSAVOModels.CALSAVO>(JsonConvert.SerializeObject(_cacheManager.CALSAVOJson.CacheData));
                 try
                 {
                     if (Guid.TryParse(requestKeyValue, out requestKey))
@@ -1441,9 +1442,9 @@ namespace Renrotec.WebServices
                             _cacheManager.CALSAVOJson.CacheData.RolePermissions.Add(
                                 new MELVAVEL.DTOAdapter.CALSAVOModels.RolePermissions
                                 {
-                                    PermissionId = new Guid(),
+                                    PermissionId = p.PermissionId,
                                     RoleId = r.RoleId,
-                                    RolePermissionId = p.PermissionId
+                                    RolePermissionId = Guid.NewGuid()
                                 });
                         }
                     }
@@ -1493,7 +1494,7 @@ namespace Renrotec.WebServices
                                     new MELVAVEL.DTOAdapter.CALSAVOModels.JobPaymentOptions
                                     {
                                         JobId = jpo.JobId,
-                                        JobPaymentOptionId = new Guid(),
+                                        JobPaymentOptionId = Guid.NewGuid(),
                                         PaymentOptionId = jpo.PaymentOptionId
                                     });
                             }
