@@ -229,7 +229,7 @@ namespace Renrotec.WebServices.ConfigurationState
             var menuChangedNotifier = UnityDependencyResolver.Resolve<IOrderEntryEventNotifier>(UnityDependencyResolver.Container);
 
             // The first upload runs at startup and each menu change triggers another; each branch
-            // falls back to false on error, but a caught error in the change branch ends further
+            // falls back to false on error, and a failed change-driven upload does not stop later
             // change-driven uploads.
             Observable.FromAsync(ct => offerManager.UploadMenu(ct), TaskPoolScheduler.Default)
                 .Catch<bool, Exception>(ex =>
@@ -238,12 +238,12 @@ namespace Renrotec.WebServices.ConfigurationState
                     return Observable.Return(false);
                 })
                 .Merge(menuChangedNotifier.ObserveMenuChangedNotifications(CacheMgr.CurrentSite.SiteId)
-                    .SelectMany(_ => Observable.FromAsync(ct => offerManager.UploadMenu(ct), TaskPoolScheduler.Default))
-                    .Catch<bool, Exception>(ex =>
-                    {
-                        this.Log().Error("Error uploading Menu data for OfferProvider.", ex);
-                        return Observable.Return(false);
-                    }))
+                    .SelectMany(_ => Observable.FromAsync(ct => offerManager.UploadMenu(ct), TaskPoolScheduler.Default)
+                        .Catch<bool, Exception>(ex =>
+                        {
+                            this.Log().Error("Error uploading Menu data for OfferProvider.", ex);
+                            return Observable.Return(false);
+                        })))
                 .Subscribe(isUploaded =>
                 {
                     if (!isUploaded)
