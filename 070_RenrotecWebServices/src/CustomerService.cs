@@ -463,12 +463,22 @@ namespace Renrotec.WebServices
             // Mask the loyalty number
             if (customer != null)
             {
+                string originalCardNumber = null;
                 if (customer.LoyaltyAccount != null && customer.LoyaltyAccount.CardNumber != null)
                 {
+                    originalCardNumber = customer.LoyaltyAccount.CardNumber;
                     customer.LoyaltyAccount.CardNumber = MaskLoyaltyCardNumber(customer.LoyaltyAccount.CardNumber);
                 }
 
-                PrintEngineManager.Instance.ProgramEnrollmentSummaryReport(customer, deviceId, locationId);
+                try
+                {
+                    PrintEngineManager.Instance.ProgramEnrollmentSummaryReport(customer, deviceId, locationId);
+                }
+                finally
+                {
+                    if (originalCardNumber != null)
+                        customer.LoyaltyAccount.CardNumber = originalCardNumber;
+                }
             }
 
             return true;
