@@ -165,6 +165,7 @@ namespace Renrotec.WebServices
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, ResponseFormat = WebMessageFormat.Json)]
         RegistrationInfo RegisterDevice2(Guid registrationId, DeviceDiagnostics diagnostics);
 
+        [OperationContract]
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest, ResponseFormat = WebMessageFormat.Json)]
         [FaultContract(typeof(RenrotecInvalidDeviceException))]
         RegistrationInfo RegisterNewDevice(Guid registrationId, string deviceCode, DeviceDiagnostics diagnostics);
