@@ -299,12 +299,13 @@ namespace Renrotec.WebServices
 
 		
 		/// <summary>
-		/// This method has no OperationContract attribute, so WCF does not expose it as a service
-		/// operation despite its WebInvoke and FaultContract attributes.
+		/// Refunds the payment.
 		/// </summary>
+		/// <param name="request">The request.</param>
 		[FaultContract(typeof(RenrotecDeviceNotAttachedException))]
         [FaultContract(typeof(RenrotecMissingCreditCardDataException))]
         [FaultContract(typeof(RenrotecInvalidPaymentException))]
+        [OperationContract]
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.Wrapped, ResponseFormat = WebMessageFormat.Json)]
         Task<RefundPaymentResponse> RefundPayment(Renrotec.DAL.DTO.Payments.Payment request);
 
@@ -315,6 +316,7 @@ namespace Renrotec.WebServices
         [FaultContract(typeof(RenrotecMissingCreditCardDataException))]
         [FaultContract(typeof(RenrotecDeviceNotAttachedException))]
         [FaultContract(typeof(RenrotecInvalidPaymentException))]
+        [OperationContract]
         [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.Wrapped, ResponseFormat = WebMessageFormat.Json)]
         Task<AdjustPaymentResponse> AdjustPayment(Renrotec.DAL.DTO.Payments.Payment request);
 
