@@ -287,6 +287,8 @@ namespace Renrotec.WebServices
                 {
                     if (i.GiftCardTransaction == null)
                         throw new ArgumentException("OrderItem does not have gift card information.");
+                    if (i.GiftCardTransaction.GiftCardInfo == null)
+                        throw new FaultException<RenrotecMissingGiftCardDataException>(new RenrotecMissingGiftCardDataException(CommonResource.giftcard_object_null), CommonResource.faultreason_MissingGiftCardData);
                 }
 
                 Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId, true);
@@ -307,9 +309,8 @@ namespace Renrotec.WebServices
 
                 foreach (var item in items)
                 {
-                    // A null GiftCardTransaction was already rejected above, so only a missing
-                    // GiftCardInfo reaches the else branch. Because that branch throws, any cards
-                    // earlier in the list stay activated.
+                    // A null GiftCardTransaction or GiftCardInfo was already rejected above, so
+                    // the else branch is not reached before any card is activated.
                     if ((item.GiftCardTransaction != null) && (item.GiftCardTransaction.GiftCardInfo != null))
                     {
                         var request = new GiftCardTransactionRequest
