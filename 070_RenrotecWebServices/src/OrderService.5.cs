@@ -394,7 +394,20 @@ namespace Renrotec.WebServices
                     _adminService.ForceLocationLock(sessionId, serverDeviceId, sessionResult.UserSession.LocationId);
                 }
 
-                var checkId = _orderManager.SubmitScheduledSessionToKitchen(sessionResult.UserSession, serverDeviceId);
+                Guid checkId;
+                try
+                {
+                    checkId = _orderManager.SubmitScheduledSessionToKitchen(sessionResult.UserSession, serverDeviceId);
+                }
+                catch
+                {
+                    if (isLocationLocked && !unparkedSession)
+                    {
+                        Log.DebugFormat("Release location lock, sessionId={0}, deviceId={1}, locationId={2}", sessionId, serverDeviceId, sessionResult.UserSession.LocationId);
+                        _adminService.ReleaseLocationLock(sessionId, serverDeviceId, sessionResult.UserSession.LocationId);
+                    }
+                    throw;
+                }
 
                 if (isLocationLocked)
                 {
