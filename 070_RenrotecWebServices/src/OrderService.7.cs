@@ -130,6 +130,9 @@ namespace Renrotec.WebServices
 
                             if (orderItem.GiftCardTransaction != null)
                             {
+                                if (adjustment.GiftCardTransaction == null)
+                                    throw new FaultException<RenrotecMissingGiftCardDataException>(new RenrotecMissingGiftCardDataException(Common.Exceptions.Resources.CommonResource.giftcard_object_null), Common.Exceptions.Resources.CommonResource.faultreason_MissingGiftCardData);
+
                                 if(orderItem.GiftCardTransaction.TransactionNumber.HasValue)
                                 {
                                     // The transaction number is copied onto the adjustment before
