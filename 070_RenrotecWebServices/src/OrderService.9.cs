@@ -414,7 +414,7 @@ namespace Renrotec.WebServices
             UserSession us = sessionManager.GetUserSession(sessionId);
             if ((us != null) && _tableManager.IsValidLocation(locationId))
             {
-                if (sessionManager.GetUserSessionByLocationId(locationId) == null)
+                if (sessionManager.GetUserSessionByLocationId(locationId) != null)
                 {
                     us.LocationId = Guid.Empty;
                     us.MasterCheck.SourceLocationId = Guid.Empty;
