@@ -271,7 +271,7 @@ namespace Renrotec.WebServices
                 }
                 else
                 {
-                    response.ApprovedTipAmount = result.ApprovedTipAmount + 0.01M;
+                    response.ApprovedTipAmount = result.ApprovedTipAmount;
                 }
             }
             else
@@ -501,11 +501,12 @@ namespace Renrotec.WebServices
                     : session.GetCheckById(payment.CheckId);
 
                 // When no check matches, including a session that has no checks, a new check is
-                // added and the first check in the session is used.
+                // added and that new check is used.
                 if (check == null)
                 {
-                    session.AddCheck(payment.DeviceId, new Check(session.SessionId));
-                    check = session.Checks.FirstOrDefault();
+                    var newCheck = new Check(session.SessionId);
+                    session.AddCheck(payment.DeviceId, newCheck);
+                    check = newCheck;
                 }
 
                 // Pointing the payment at the resolved check matters when the caller sent an empty
