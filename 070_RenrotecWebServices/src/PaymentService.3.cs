@@ -123,7 +123,7 @@ namespace Renrotec.WebServices
             if (payment.Offline)
             {
                 OfflineCreditCardTransaction.Instance.UpdateChargeAmountForPaymentRequest(payment.PaymentId, chargeAmount + payment.Amount);
-                OfflineCreditCardTransaction.Instance.UpdateTipAmountForPaymentRequest(payment.PaymentId, tipAmount);
+                OfflineCreditCardTransaction.Instance.UpdateTipAmountForPaymentRequest(payment.PaymentId, tipAmount + payment.TipAmount);
             }
 
             Log.DebugFormat("Payment {0} TipAmount:{1} ChargeAmount: {2}", payment.PaymentId, tipAmount, chargeAmount);
@@ -209,6 +209,11 @@ namespace Renrotec.WebServices
             {
                 Log.Error("AuthorizePayment ArgumentException", ex);
                 throw new FaultException<RenrotecInvalidPaymentRequestException>(new RenrotecInvalidPaymentRequestException(ex.Message));
+            }
+            catch (FaultException ex)
+            {
+                Log.Error(ex);
+                throw;
             }
             catch (Exception ex)
             {
