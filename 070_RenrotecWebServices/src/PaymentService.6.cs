@@ -124,7 +124,7 @@ namespace Renrotec.WebServices {
             foreach (var oi in oiList) {
                 //Get ending balance
                 GiftCardTransactionResponse giftCardTransactionResponse = this.BalanceInquiryAsync(sessionId, deviceId, oi.GiftCardTransaction.GiftCardInfo).Result;
-                var balance = giftCardTransactionResponse?.GiftCardInfo.Balance ?? 0.00M;
+                var balance = giftCardTransactionResponse?.GiftCardInfo.Balance ?? oi.GiftCardTransaction.GiftCardInfo.Balance;
                 if (oi.GiftCardTransaction.GiftCardInfo.Balance == balance) { //POSMKS-8900 Proxy was unable to update the server with new Balance, hence we do it ourselves.
                     if (oi.TransactionType == OrderTransactionType.Refund)
                         oi.GiftCardTransaction.GiftCardInfo.Balance = oi.GiftCardTransaction.GiftCardInfo.Balance + oi.AdjustedPrice;
@@ -393,6 +393,8 @@ namespace Renrotec.WebServices {
                             }
                         }
                         Log.DebugFormat("Lock released {0}.", checkId);
+                        if (!result)
+                            break;
                     }
                     catch (TimeoutException)
                     {
