@@ -286,8 +286,9 @@ namespace Renrotec.WebServices
                         {
                             CreditCardManager cm = CreditCardManager.CreateInstance();
                             // The no-sale message is sent only after the zero payment is applied.
-                            // The method itself always returns false, whatever the outcome.
+                            // The method returns true once the no-sale message has been sent.
                             cm.SendNoSaleMessage(sessionId, deviceId, us.LocationId);
+                            result = true;
                         }
                     }
                 }
