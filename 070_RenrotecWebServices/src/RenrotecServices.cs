@@ -351,8 +351,9 @@ namespace Renrotec.WebServices
             {
                 Log.Info("Stopping connection to Listener ...");
                 // MelvavelHubConnection and AppState are null when start-up stopped at the redundancy
-                // check, so this path then ends in the catch below.
-                MelvavelHubConnection.Stop();
+                // check, so they are only stopped when present.
+                if (MelvavelHubConnection != null)
+                    MelvavelHubConnection.Stop();
 
                 if (SessionMgr != null)
                 {
@@ -371,7 +372,8 @@ namespace Renrotec.WebServices
                 }
 
                 Log.Info("Disposing application state ...");
-                AppState.Dispose();
+                if (AppState != null)
+                    AppState.Dispose();
 
                 Log.Info("Stopping WCF Services...");
                 PerformServiceHostCleanup();
@@ -382,7 +384,8 @@ namespace Renrotec.WebServices
                 if (WebAdmin != null)
                     WebAdmin.Dispose();
 
-                metricCollector.Dispose();
+                if (metricCollector != null)
+                    metricCollector.Dispose();
 
                 Log.Info("SKIPPING: Disposing the Unity container...");
 
