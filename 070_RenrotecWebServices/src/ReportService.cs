@@ -561,7 +561,7 @@ namespace Renrotec.WebServices
                     printEngineManager.PrintHTMLReport(printReq, printerId);
                     break;
                 case ReportType.PaidOuts:
-                    ValidateDateRequirements(true, printRequest.StartDate.HasValue, false, printRequest.EndDate.HasValue);
+                    ValidateDateRequirements(true, printRequest.StartDate.HasValue, true, printRequest.EndDate.HasValue);
                     printReq.ReportStartDate = printRequest.StartDate.Value;
                     printReq.ReportEndDate = printRequest.EndDate.Value;
                     var paidOutPrintabledata = GetPaidoutData(deviceId, printRequest.StartDate.Value, printRequest.EndDate.Value);
@@ -570,6 +570,7 @@ namespace Renrotec.WebServices
                     break;
                 case ReportType.CashoutDSRFromCashoutId:
                     ValidateCashoutId(printRequest);
+                    ValidateDateRequirements(true, printRequest.StartDate.HasValue, false, printRequest.EndDate.HasValue);
                     var dsrData = _cashoutManager.GetCashoutById(printRequest.CashoutId);
                     printReq.ReportStartDate = printRequest.StartDate.Value;
                     printReq.ReportEndDate= printRequest.StartDate.Value;
@@ -615,7 +616,7 @@ namespace Renrotec.WebServices
                     printEngineManager.PrintHTMLReport(printReq, printerId);
                     break;
                 case ReportType.BreakNotification:
-                    ValidateDateRequirements(false, printRequest.StartDate.HasValue, true, printRequest.EndDate.HasValue);
+                    ValidateDateRequirements(true, printRequest.StartDate.HasValue, true, printRequest.EndDate.HasValue);
                     printReq.ReportStartDate = printRequest.StartDate.Value;
                     printReq.ReportEndDate = printRequest.EndDate.Value;
                     printReq.BreakTypeFilter = printRequest.BreakTypeFilter;
@@ -624,7 +625,7 @@ namespace Renrotec.WebServices
                     printEngineManager.PrintHTMLReport(printReq, printerId);
                     break;
                 case ReportType.TeamSummary:
-                    ValidateDateRequirements(false, printRequest.StartDate.HasValue, true, printRequest.EndDate.HasValue);
+                    ValidateDateRequirements(true, printRequest.StartDate.HasValue, true, printRequest.EndDate.HasValue);
                     printReq.ReportStartDate = printRequest.StartDate.Value;
                     printReq.ReportEndDate = printRequest.EndDate.Value;
                     printReq.TeamNumbers = printRequest.TeamNumbers;
