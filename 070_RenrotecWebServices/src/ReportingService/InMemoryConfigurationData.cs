@@ -254,10 +254,10 @@ namespace Renrotec.WebServices.ReportingService
             if (user == null || user.UserJobRates == null)
                 return jobRates;
 
-            // Rates are visited in ascending activation date and only the first one seen for each
-            // job is kept, so each job maps to its earliest activated rate, not its latest.
-            // Example: a job with rates 12.00 from March and 14.00 from June yields 12.00.
-            foreach (var jobRate in user.UserJobRates.OrderBy(j => j.ActivationDate))
+            // Rates are visited in descending activation date and only the first one seen for each
+            // job is kept, so each job maps to its latest activated rate.
+            // Example: a job with rates 12.00 from March and 14.00 from June yields 14.00.
+            foreach (var jobRate in user.UserJobRates.OrderByDescending(j => j.ActivationDate))
             {
                 if (!jobRates.ContainsKey(jobRate.JobId))
                     jobRates.Add(jobRate.JobId, new PayRate { ActivationDate = jobRate.ActivationDate, Rate = jobRate.Rate });
