@@ -219,7 +219,7 @@ namespace Renrotec.WebServices.ReportingService
         /// <inheritdoc />
         public string GetMenuItemItemCategoryName(Guid id)
         {
-            return _reportAggregate.GetMenuItemCategoryNameById(id);
+            return _reportAggregate.GetMenuItemCategoryNameById(_reportAggregate.GetMenuItemMenuItemCategoryId(id));
         }
 
         /// <inheritdoc />
