@@ -73,7 +73,7 @@ namespace Renrotec.WebServices.ReportingService {
         public bool Equals(List<CategorySalesData> x, List<CategorySalesData> y) {
             var controlLookups = x.GroupBy(csd => csd.BusinessDate).ToDictionary(gp => gp.Key, gp => gp.GroupBy(csd => csd.CategoryId).ToDictionary(gp2 => gp2.Key, gp2 => gp2.Sum(csd => csd.ItemSales.Sum(itm => itm.Price))));
             var candidateLookups = y.GroupBy(csd => csd.BusinessDate).ToDictionary(gp => gp.Key, gp => gp.GroupBy(csd => csd.CategoryId).ToDictionary(gp2 => gp2.Key, gp2 => gp2.Sum(csd => csd.ItemSales.Sum(itm => itm.Price))));
-            return x.Count == y.Count & controlLookups.All(xDate => xDate.Value.All(xCategoryId => xCategoryId.Value == candidateLookups[xDate.Key][xCategoryId.Key]));
+            return x.Count == y.Count & controlLookups.All(xDate => xDate.Value.All(xCategoryId => candidateLookups.ContainsKey(xDate.Key) && candidateLookups[xDate.Key].ContainsKey(xCategoryId.Key) && xCategoryId.Value == candidateLookups[xDate.Key][xCategoryId.Key]));
         }
 
         public int GetHashCode(List<CategorySalesData> obj) {
@@ -84,7 +84,7 @@ namespace Renrotec.WebServices.ReportingService {
             Func<decimal, ItemSale, decimal> aggregator = (i, item) => i + item.Price;
             var xLookup = DoubleLookup(x, i => i.BusinessDate, i => i.ItemCategory, 0.00m, aggregator);
             var yLookup = DoubleLookup(y, i => i.BusinessDate, i => i.ItemCategory, 0.00m, aggregator);
-            return x.Count == y.Count && xLookup.All(bd => bd.Value.All(id => yLookup[bd.Key][id.Key] == id.Value));
+            return x.Count == y.Count && xLookup.All(bd => bd.Value.All(id => yLookup.ContainsKey(bd.Key) && yLookup[bd.Key].ContainsKey(id.Key) && yLookup[bd.Key][id.Key] == id.Value));
         }
 
         public int GetHashCode(List<ItemSale> obj) {
@@ -179,7 +179,7 @@ namespace Renrotec.WebServices.ReportingService {
         private bool CompareWithDoubleLookup<T, TFirst, TSecond, TAccumulate>(ICollection<T> control, ICollection<T> candidate, Func<T, TFirst> first, Func<T, TSecond> second, TAccumulate seed, Func<TAccumulate, T, TAccumulate> aggregator, Func<TAccumulate, TAccumulate, bool> valueEqualityComparer) {
             var controlLookup = this.DoubleLookup(control, first, second, seed, aggregator);
             var candidateLookup = this.DoubleLookup(candidate, first, second, seed, aggregator);
-            return control.Count == candidate.Count && controlLookup.All(k1 => k1.Value.All(k2 => valueEqualityComparer(candidateLookup[k1.Key][k2.Key], k2.Value)));
+            return control.Count == candidate.Count && controlLookup.All(k1 => k1.Value.All(k2 => candidateLookup.ContainsKey(k1.Key) && candidateLookup[k1.Key].ContainsKey(k2.Key) && valueEqualityComparer(candidateLookup[k1.Key][k2.Key], k2.Value)));
         }
 
         public bool Equals(PaymentData x, PaymentData y) {
