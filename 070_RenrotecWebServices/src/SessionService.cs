@@ -592,11 +592,15 @@ namespace Renrotec.WebServices
 
 						// bulk copy the data from the data table to the newly created table
 						bc.WriteToServer(dt);
-					} catch (Exception) { } finally {
+					} catch (Exception ex) {
+						Log.Error(string.Format("Failed to create or load table {0}", dt.TableName), ex);
+					} finally {
 						bc.Close();
 					}
 				}
-			} catch (Exception) { }
+			} catch (Exception ex) {
+				Log.Error(string.Format("Failed to load data for table {0}", dt.TableName), ex);
+			}
 		}
 
 		/// <summary>
