@@ -103,9 +103,8 @@ namespace Renrotec.WebServices.SignalR
                 Task task = hubProxy.Invoke(methodName, arguments);
 
                 // The returned task is the continuation, so callers never see the invoke fault; on
-                // success the continuation is cancelled rather than run.
-                return task.ContinueWith(t => { Log.Error(t.Exception.InnerException); },
-                    TaskContinuationOptions.OnlyOnFaulted);
+                // success the continuation runs and completes without logging.
+                return task.ContinueWith(t => { if (t.IsFaulted) Log.Error(t.Exception.InnerException); });
             }
             catch (Exception e)
             {
