@@ -51,7 +51,7 @@ namespace Renrotec.WebServices.SignalR
         public void Start(Func<CancellationToken, Task> func)
         {
             Closed += ReconnectAfterDelay;
-            ReconnectAsync(func);
+            ReconnectAsync(func).ContinueWith(t => Log.Error(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         public void Stop()
@@ -71,8 +71,8 @@ namespace Renrotec.WebServices.SignalR
         }
 
         /// <summary>
-        /// The continuation is async, so the returned task completes when the lambda's task is
-        /// created, not when func finishes; a fault in Start or func is not surfaced through it.
+        /// The async continuation is unwrapped, so the returned task completes when func finishes
+        /// and a fault in Start or func is surfaced through it.
         /// </summary>
         private Task ReconnectAsync(Func<CancellationToken, Task> func = null)
         {
@@ -82,7 +82,7 @@ namespace Renrotec.WebServices.SignalR
                 await t;
                 if (func != null)
                     await func(CancellationToken.None);
-            });
+            }).Unwrap();
         }
     }
 }
