@@ -98,7 +98,12 @@ namespace Renrotec.WebServices.SignalR
             // GetResponse runs synchronously inside the hub event handler. SelectMany lets pushes
             // overlap, so responses can reach the hub out of request order.
             _requestsSubjectOrdering
-                .Select(webOrderingRequest => _webOrderManager.GetResponse(webOrderingRequest))
+                .SelectMany(webOrderingRequest => Observable.Defer(() => Observable.Return(_webOrderManager.GetResponse(webOrderingRequest)))
+                    .Catch<WebOrderingResponse, Exception>(ex =>
+                    {
+                        this.Log().Error("Error building response for Ordering request", ex);
+                        return Observable.Empty<WebOrderingResponse>();
+                    }))
                 .SelectMany(response => Observable.FromAsync(ct => Push(ct, response), _backgroundScheduler))
                 .Subscribe(_ => { }, ex => this.Log().Error("Error subscribing to Ordering requests", ex))
                 .DisposeWith(_subscriptions);
