@@ -306,10 +306,6 @@ namespace Renrotec.WebServices
             using (timeClockManager.LockObjectId(userId))
             {
                 var result = timeClockManager.ClockOut(userId, breakType, requestedByUserId, deviceId, jobId, declaredTip, false, false, Guid.Empty, breakId);
-                if (result.Error)
-                {
-                    throw new Exception(result.ErrorMessage);
-                }
                 return result;
             }
         }
