@@ -229,9 +229,9 @@ namespace Renrotec.WebServices
                 .RegisterType<IWebOrderManager>(new ContainerControlledLifetimeManager(), new InjectionFactory(c => new WebOrderManager(c.Resolve<IWebOrderHandler[]>(), c.Resolve<ISerializer>("JsonSerializer"), c.Resolve<ISessionManager>())))
                 .RegisterType<IWebTableHandler, ResetTableHandler>("ResetTableHandler")
                 .RegisterType<IWebTableManager>(new ContainerControlledLifetimeManager(), new InjectionFactory(c => new WebTableManager(c.Resolve<IWebTableHandler[]>(), c.Resolve<ISerializer>("JsonSerializer"), c.Resolve<ISessionManager>())))
-                .RegisterInstance<IMessagePublisher<WebOrderingResponse>>(new TopicClientService<WebOrderingResponse>(
-                    AzureConfigurationManager.Configuration.Namespace.Topics.ElementAt(0)?.ConnectionString, 
-                    AzureConfigurationManager.Configuration.Namespace.Topics.ElementAt(0)?.Path), new ContainerControlledLifetimeManager())
+                .RegisterType<IMessagePublisher<WebOrderingResponse>>(new ContainerControlledLifetimeManager(), new InjectionFactory(c => new TopicClientService<WebOrderingResponse>(
+                    AzureConfigurationManager.Configuration.Namespace.Topics.ElementAtOrDefault(0)?.ConnectionString, 
+                    AzureConfigurationManager.Configuration.Namespace.Topics.ElementAtOrDefault(0)?.Path)))
                 .RegisterType<IMessageSplitter, StandardTierMessageSplitter>(new InjectionConstructor(
                     new ResolvedParameter<ISerializer>("JsonSerializer"),
                     new InjectionParameter<ushort>((ushort)192),
