@@ -20,6 +20,7 @@ namespace CyvoFen.Scheduler
         private readonly log4net.ILog log;
        
         private bool schedulerStarted;
+        private volatile bool stopRequested;
         private Thread workerThread;
         private IContainer components;
 
@@ -44,6 +45,7 @@ namespace CyvoFen.Scheduler
             {
                 // Startup runs on its own thread so OnStart returns promptly to the service
                 // control manager while the retries continue.
+                stopRequested = false;
                 var threadStart = new ThreadStart(WorkerFunction);
                 workerThread = new Thread(threadStart);
                 workerThread.Start();
@@ -90,7 +92,7 @@ namespace CyvoFen.Scheduler
                     log.Error(ex);
                     Thread.Sleep(1000);
                 }
-            } while (!schedulerStarted);
+            } while (!schedulerStarted && !stopRequested);
 
         }
 
@@ -99,6 +101,7 @@ namespace CyvoFen.Scheduler
             try
             {
                 log.Info("Stopping Scheduler Instance");
+                stopRequested = true;
                 ScheduleSingleton.Instance().Stop();
                 // Waits at most two seconds for the startup thread.
                 workerThread.Join(new TimeSpan(0, 0, 0, 2));
