@@ -64,9 +64,10 @@ namespace CyvoFen.Core.DTO.Reporting.Labor
 		public decimal GiftCardTips { get; set; }
 
 		/// <summary>
-		/// Without [DataMember], DataContractSerializer does not write DeclaredTips, so it reads as
-		/// 0 on the receiving side. Binary serialization still includes it.
+		/// With [DataMember], DataContractSerializer writes DeclaredTips like the other tip fields.
+		/// Binary serialization also includes it.
 		/// </summary>
+		[DataMember]
 		public decimal DeclaredTips { get; set; }
 
 		[DataMember]
@@ -79,7 +80,7 @@ namespace CyvoFen.Core.DTO.Reporting.Labor
 		public decimal LaborProductivity { get; set; }
 
 		/// <summary>
-		/// The same applies to both break-hour properties: they are not written by
+		/// Both break-hour properties lack [DataMember]: they are not written by
 		/// DataContractSerializer and arrive as 0.
 		/// </summary>
 		public double PaidBreakHours { get; set; }
