@@ -24,9 +24,16 @@ namespace CyvoFen.Framework.Azure.Redis
         public RedisCacheService(string cacheConfiguration, ISerializer serializer)
         {
             _serializer = serializer.ThrowIfNull(nameof(serializer));
-            // The multiplexer is created lazily and thread-safely, so construction never connects
-            // and connection errors surface on the first call.
-            _redisDatabaseConnection = new Lazy<ConnectionMultiplexer>(() => ConnectionMultiplexer.Connect(cacheConfiguration), true);
+            // The multiplexer is created lazily and thread-safely, so construction never connects;
+            // while the server is unreachable calls fail until the connection is re-established.
+            _redisDatabaseConnection = new Lazy<ConnectionMultiplexer>(() => ConnectMultiplexer(cacheConfiguration), true);
+        }
+
+        private static ConnectionMultiplexer ConnectMultiplexer(string cacheConfiguration)
+        {
+            ConfigurationOptions options = ConfigurationOptions.Parse(cacheConfiguration);
+            options.AbortOnConnectFail = false;
+            return ConnectionMultiplexer.Connect(options);
         }
 
         public bool Delete(string key)
