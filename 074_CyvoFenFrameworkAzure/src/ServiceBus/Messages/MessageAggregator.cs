@@ -128,6 +128,7 @@ namespace CyvoFen.Framework.Azure.ServiceBus.Messages
                 if (sessionSubMessage == null)
                 {
                     this.Log().Debug("Finished reading sub messages for session " + session.Id + " without a count.");
+                    isSessionAbandoned = true;
                     break;
                 }
 
