@@ -13,6 +13,7 @@ namespace CyvoFen.Framework.Azure.ServiceBus {
     public class ServiceBusMessage<T>: IServiceBusMessage<T> {
         private readonly BrokeredMessage _brokeredMessage;
         private T _body;
+        private bool _bodyRead;
         private Dictionary<string, object> _header;
 
         public ServiceBusMessage( BrokeredMessage brokeredMessage) {
@@ -28,10 +29,10 @@ namespace CyvoFen.Framework.Azure.ServiceBus {
 
         public T Body {
             get {
-                // The body is cached after the first read; a null result is read again on every
-                // access, and for value types the null check never holds.
-                if ( _body == null && _brokeredMessage != null) {
+                // The body is cached after the first read, including a null or default result.
+                if ( !_bodyRead && _brokeredMessage != null) {
                     _body = _brokeredMessage.GetBody<T>();
+                    _bodyRead = true;
                 }
                 return _body;
             }
