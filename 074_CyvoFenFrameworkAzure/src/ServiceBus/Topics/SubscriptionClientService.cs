@@ -64,7 +64,7 @@ namespace CyvoFen.Framework.Azure.ServiceBus.Topics
 
         public Task DeadLetter(CancellationToken ct, IMessage<T> message)
         {
-            return GetFromMessage(message).Abandon(ct);
+            return GetFromMessage(message).DeadLetter(ct);
         }
 
         /// <summary>
