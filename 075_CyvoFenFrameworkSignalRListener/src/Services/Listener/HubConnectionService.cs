@@ -114,8 +114,8 @@ namespace CyvoFen.Framework.SignalR.Listener.Services.Listener
             _subscriptions = new CompositeDisposable();
             _observersSubscriptions = new CompositeDisposable();
             _registrations = new Dictionary<Type, IHubListener>();
-            // Disconnect and ReJoinHubGroup await this task, but no shown code ever completes it,
-            // so those awaits wait until it is replaced or completed elsewhere.
+            // Disconnect and ReJoinHubGroup await this task; it is completed once the hub
+            // connection has started.
             _hubConnectionTaskCompletionSource = new TaskCompletionSource<IHubProxy>();
         }
 
@@ -131,6 +131,9 @@ namespace CyvoFen.Framework.SignalR.Listener.Services.Listener
             // Each call replaces the connection with a new one for the given URL, so headers set
             // earlier through SetHeader on the old connection do not carry over.
             this._hubConnection = new HubConnection(url);
+            // The new connection's proxy completes a new source, so Disconnect does not use a proxy
+            // of the replaced connection.
+            _hubConnectionTaskCompletionSource = new TaskCompletionSource<IHubProxy>();
             this._isReconnectable = isReconnectable;
             isReconnectStop = false;
             if (this._isReconnectable)
@@ -299,9 +302,9 @@ namespace CyvoFen.Framework.SignalR.Listener.Services.Listener
             }
             catch (Exception ex)
             {
-                // All errors are logged and swallowed here, so the catch in InternalConnect does
-                // not receive connection failures raised in this block.
+                // Errors are logged here and passed on to the catch in InternalConnect.
                 this.Log().ErrorFormat("Error in GetHubProxy: {0}", ex);
+                throw;
             }
             finally
             {
@@ -317,11 +320,13 @@ namespace CyvoFen.Framework.SignalR.Listener.Services.Listener
         /// <returns></returns>
         private async Task HubConnectionStart(CancellationToken ct, IHubProxy hubProxy)
         {
-            // The continuation runs whether Start succeeded or failed; when it failed, the
-            // listener and group steps run against a connection that never started, and their
-            // errors are logged with task.Exception.
+            // A failed or cancelled start is rethrown, so the listener and group steps run only
+            // on a started connection.
             await _hubConnection.Start().ContinueWith(async task =>
             {
+                if (task.IsFaulted || task.IsCanceled)
+                    throw (Exception)task.Exception ?? new OperationCanceledException();
+
                 try
                 {
                     this.Log().InfoFormat("Hub client connected to {0} with connection id {1}. Hub client proxy creation successful", _hubName, _hubConnection.ConnectionId);
@@ -337,16 +342,17 @@ namespace CyvoFen.Framework.SignalR.Listener.Services.Listener
                     }
                     // The group join ignores the caller's token and always runs with an empty one.
                     await JoinHubGroup(default(CancellationToken), hubProxy, _groupName);
+                    _hubConnectionTaskCompletionSource?.TrySetResult(hubProxy);
                 }
-                catch (OperationCanceledException)
+                catch (OperationCanceledException ex)
                 {
-                    this.Log().ErrorFormat("Hub client connection failed. Hub client proxy was cancelled by external resource: {0}", task.Exception?.Message);
+                    this.Log().ErrorFormat("Hub client connection failed. Hub client proxy was cancelled by external resource: {0}", ex.Message);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    this.Log().ErrorFormat("Hub client connection failed: {0}", task.Exception?.Message);
+                    this.Log().ErrorFormat("Hub client connection failed: {0}", ex.Message);
                 }
-            }, ct);
+            }, ct).Unwrap();
         }
 
         /// <summary>
@@ -508,10 +514,9 @@ namespace CyvoFen.Framework.SignalR.Listener.Services.Listener
         /// <returns></returns>
         private async Task InvokeHubMethod(IHubProxy proxy, string methodName, params object[] args)
         {
-            // Task.Run receives a delegate that returns the ConfiguredTaskAwaitable without
-            // awaiting it, so this await completes when the invoke has been sent, not when the
-            // server replies, and errors in the invoke are not thrown here.
-            await Task.Run(() => proxy.Invoke(methodName, args).ConfigureAwait(false));
+            // This await completes when the server replies, and errors in the invoke are thrown
+            // here.
+            await proxy.Invoke(methodName, args).ConfigureAwait(false);
         }
 
         /// <summary>
