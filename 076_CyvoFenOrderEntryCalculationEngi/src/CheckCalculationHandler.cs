@@ -70,9 +70,13 @@ namespace CyvoFen.OrderEntry.CalculationEngine
             {
                 orderItem.OrderItemAdjustments = orderItem.OrderItemAdjustments.Where(oia => oia != null).ToList();
             }
+            else
+            {
+                orderItem.OrderItemAdjustments = new List<OrderAdjustment>();
+            }
 
-            // Throws if OrderItemAdjustments was null, since only the non-null case is filtered
-            // above. Amounts are zeroed first so the running sums in CalculateOrderItemValues
+            // A null OrderItemAdjustments is replaced by an empty list above. Amounts are zeroed
+            // first so the running sums in CalculateOrderItemValues
             // never see stale values from an earlier pass.
             orderItem.OrderItemAdjustments.Where(oia => !oia.TaxExempt).ToList().ForEach(oia =>
             {

@@ -39,14 +39,13 @@ namespace CyvoFen.OrderEntry.CalculationEngine
 
         /// <summary>
         /// Returns the signed adjustment total: item adjustments and forgiven tax are subtracted,
-        /// gratuities added. A null item list contributes zero, but a null OrderItemAdjustments on
-        /// any item would throw.
+        /// gratuities added. A null item list or a null OrderItemAdjustments contributes zero.
         /// </summary>
         public static decimal GetExpectedCheckAdjustmentTotal(this Check check)
         {
             var total = decimal.Zero;
             var orderItems = check.GetOrderItemList();
-            total = total - (orderItems != null ? orderItems.SelectMany(oi => oi.OrderItemAdjustments).
+            total = total - (orderItems != null ? orderItems.SelectMany(oi => oi.OrderItemAdjustments ?? new List<Renrotec.DAL.DTO.OrderAdjustment>()).
                 Sum(oi => oi.ExtendedAppliedAdjustmentAmount) : decimal.Zero)
                 - (orderItems != null ? orderItems.Sum(oi => oi.TaxForgiven) : decimal.Zero);
 
