@@ -196,8 +196,8 @@ namespace CyvoFen.OrderEntry.CalculationEngine
             var authorizations = check.AppliedPayments;
             // A null payment list makes the check non-modifiable, while an empty list makes it
             // modifiable.
-            return authorizations == null ? false : !authorizations.Where(payment => (payment.PaymentType.Equals(PaymentType.Pre_Authorization)))
-                                                                   .Where(payment => (payment.TransactionStatus.Equals(TransactionState.Approved))).Any(); // Check for any approved pre-auth payments
+            return authorizations == null ? false : !authorizations.Where(payment => (!payment.PaymentType.Equals(PaymentType.Pre_Authorization)))
+                                                                   .Where(payment => (payment.TransactionStatus.Equals(TransactionState.Approved))).Any(); // Check for any approved non-pre-auth payments
         }
     }
 }
