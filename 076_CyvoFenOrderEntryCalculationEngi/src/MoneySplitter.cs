@@ -70,15 +70,15 @@ namespace CyvoFen.OrderEntry.CalculationEngine
         ///<summary>
         /// Calculated prices will rarely be exactly equal to the original dollar amount because of rounding.
         /// To increase accuracy we will take a penny at a time from or add a penny to an object.
-        /// We start with 0-price objects, then move from higher requested quantities towards lower requested quantities.
+        /// When adding, we start with 0-price objects, then move from higher requested quantities towards lower requested quantities.
         /// </summary>
         private static void AdjustPricesToMatchOriginalTotal<T>(Decimal originalMoneyAmount, decimal quantityTotal, List<SplitResult<T>> results)
         {
             var overallPriceTotal = results.Sum(v => (decimal)v.SplitAmount);
             var roundedMoneyPenniesToDistribute = Math.Round(originalMoneyAmount - overallPriceTotal, PRICE_DECIMALS);
-            // Zero-priced results come first so they get a penny before any larger share, then the
-            // largest quantities.
-            var workableOrderedResults = results.OrderByDescending(r => r.SplitAmount == decimal.Zero).ThenByDescending(r => r.RequestedQuantity).ToList();
+            // When pennies are added, zero-priced results come first so they get a penny before any
+            // larger share, then the largest quantities.
+            var workableOrderedResults = results.OrderByDescending(r => roundedMoneyPenniesToDistribute > decimal.Zero && r.SplitAmount == decimal.Zero).ThenByDescending(r => r.RequestedQuantity).ToList();
 
             int debugLoopCount = 0;
             // At most one penny goes to each result in one pass, so a leftover larger than one
