@@ -44,6 +44,8 @@ namespace CyvoFen.OrderEntry.CalculationEngine
                                                            obj.IsNewItem
                                                        }, obj.Quantity)).ToList();
 
+            var originalBasePrice = originalOrderItem.BasePrice;
+
             foreach (var splitRequest in splitRequests)
             {
                 if (splitRequest.Item.OrderItem.MenuItemType == MenuItemType.Value)
@@ -62,7 +64,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine
 
             var prices = MoneySplitter.Split(
                 originalOrderItem.MenuItemType == MenuItemType.Value
-                    ? Math.Round((originalOrderItem.BasePrice / originalOrderItem.Quantity), 2)
+                    ? Math.Round((originalBasePrice / originalOrderItem.Quantity), 2)
                     : originalOrderItem.Price,
                 splitRequests);
 
