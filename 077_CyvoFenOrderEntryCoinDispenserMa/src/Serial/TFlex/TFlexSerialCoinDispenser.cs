@@ -45,6 +45,8 @@ namespace CyvoFen.OrderEntry.CoinDispenserManagement.Serial.TFlex
                 data.ForEach(b => builder.Append(b.ToString("X2") + " "));
                 Log.Debug(builder.ToString());
 
+                lock (_commands)
+                {
                 if (_commands.Count == 0 && data.Count > 0)
                 {
                     ResponseLogger.LogMachineStatus(data[0]);
@@ -69,6 +71,7 @@ namespace CyvoFen.OrderEntry.CoinDispenserManagement.Serial.TFlex
                         this.SendCommand(dispenseCommand.ToByteArray());
                     }
                 }
+                }
             }
             catch (Exception ex)
             {
@@ -80,10 +83,13 @@ namespace CyvoFen.OrderEntry.CoinDispenserManagement.Serial.TFlex
         {
             var resetCommand = new ResetCommand(command.DeviceId);
 
+            lock (_commands)
+            {
             _commands.Clear();
 
             _commands.Enqueue(resetCommand);
             _commands.Enqueue(command);
+            }
 
             Log.InfoFormat("=== Sending reset command to Coin Dispenser: {0} ===", Id);
 
