@@ -114,11 +114,14 @@ namespace CyvoFen.OrderEntry.CustomerDisplay.Epson
             }
             finally
             {
-                if (_port != null)
+                lock (threadLock)
                 {
-                    if (_port.IsOpen)
-                        _port.Close();
-                    _port.Dispose();
+                    if (_port != null)
+                    {
+                        if (_port.IsOpen)
+                            _port.Close();
+                        _port.Dispose();
+                    }
                 }
             }
         }
