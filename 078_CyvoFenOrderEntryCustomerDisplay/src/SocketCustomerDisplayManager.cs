@@ -127,7 +127,13 @@ namespace CyvoFen.OrderEntry.CustomerDisplay
         {
             try
             {
-                // The map is cleared before the rebuild; displays removed here are not disposed.
+                // The map is cleared before the rebuild; displays removed here are disposed first.
+                foreach (ICustomerDisplay old in _displays.Values)
+                {
+                    var item = old as IDisposable;
+                    if (item != null)
+                        item.Dispose();
+                }
                 _displays.Clear();
 
                 foreach (Renrotec.DAL.CustomerDisplay dto in dtos)
