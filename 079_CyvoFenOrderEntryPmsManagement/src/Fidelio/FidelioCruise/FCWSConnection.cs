@@ -51,9 +51,9 @@ namespace CyvoFen.OrderEntry.PmsManagement.Fidelio.FidelioCruise
 
         public static FCWSConnection GetFCWSConnector()
         {
-            // A new instance is made whenever there is no session yet, so settings passed to
-            // InitializeConnection on an earlier instance are not carried over.
-            if (instance == null || sessionId == String.Empty)
+            // The same instance is kept while there is no session yet, so settings passed to
+            // InitializeConnection stay available for a later login.
+            if (instance == null)
             {
                 instance = new FCWSConnection();
             }
