@@ -98,7 +98,7 @@ namespace CyvoFen.OrderEntry.PmsManagement.Fidelio
                         }
 
                         var equalOrGreaterThanCheckSumIndex = indexETX + 1;
-                        this.StorePartialFrame(buffer, offset, equalOrGreaterThanCheckSumIndex - offset);
+                        this.StorePartialFrame(buffer, offset, equalOrGreaterThanCheckSumIndex - offset + 1);
 
                         this._completedFramesToEmit.Enqueue(this._partiallyReadFrame);
                         this._partiallyReadFrame = null;
