@@ -441,9 +441,9 @@ namespace CyvoFen.OrderEntry.PmsManagement.Fidelio
                     }
 
                     IFidelioRequest request;
-                    if (_requestTasks.TryGetValue(msg.RequestNumber, out request))
+                    if (_requestTasks.TryRemove(msg.RequestNumber, out request))
                     {
-                        // The entry stays in the pending table after handling.
+                        // The entry is taken out of the pending table before handling.
                         request.Handle(msg);
                     }
                 }
@@ -453,6 +453,7 @@ namespace CyvoFen.OrderEntry.PmsManagement.Fidelio
                     // Disposing on any read error makes the client report disconnected, which
                     // sends the next pass into the reconnect path.
                     _client.Dispose();
+                    CancelPendingRequests();
                 }
             }
 
