@@ -7,7 +7,7 @@ namespace CyvoFen.OrderEntry.PmsManagement.Fidelio.Messaging
     [DataContract]
     public enum PostingFlag
     {
-        [EnumMember(Value = "Y")] AllowPostingBeyondCreditLimit,
-        [EnumMember(Value = "N")] Normal,
+        [EnumMember(Value = "Y")] AllowPostingBeyondCreditLimit = 1,
+        [EnumMember(Value = "N")] Normal = 0,
     }
 }
