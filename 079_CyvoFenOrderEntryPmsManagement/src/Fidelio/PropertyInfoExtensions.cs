@@ -31,9 +31,9 @@ namespace CyvoFen.OrderEntry.PmsManagement.Fidelio
 
         public static bool IsList(this System.Reflection.PropertyInfo pi)
         {
-            // Any generic property type counts as a list, so a nullable property would be treated
-            // as one too.
-            return pi.PropertyType.GetGenericArguments().Length > 0;
+            // Any generic property type other than a nullable value type counts as a list.
+            return pi.PropertyType.GetGenericArguments().Length > 0
+                && Nullable.GetUnderlyingType(pi.PropertyType) == null;
         }
 
         /// <summary>

@@ -149,10 +149,10 @@ namespace CyvoFen.OrderEntry.PmsManagement.Fidelio.Messaging
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             SerializeObject(info, this);
-            // Properties with generic arguments are taken as lists here; each item's fields are
+            // List properties are taken here; each item's fields are
             // flattened into the same field set as the message itself rather than nested.
             var listObjects = GetType().GetProperties()
-                .Where(p => p.GetCustomAttribute<DataMemberAttribute>() != null && p.PropertyType.GetGenericArguments().Length>=1)
+                .Where(p => p.GetCustomAttribute<DataMemberAttribute>() != null && p.IsList())
                 .ToList();
 
             foreach (var prop in listObjects)
