@@ -157,7 +157,7 @@ namespace CyvoFen.OrderEntry.PrinterManagement
                     }
 
                     // With printers [A, B] and i = 1 this gives "<REDIRECTED_TO> B <FROM> A".
-                    actualPrinterName = string.Format("{0} {1}", i == 0 ? "" : PrintResource.REDIRECTED_TO, document.DestinationPrinterNames[i]) + " " + PrintResource.FROM + " " + document.DestinationPrinterNames[0];
+                    actualPrinterName = string.Format("{0} {1}", i == 0 ? "" : PrintResource.REDIRECTED_TO, document.DestinationPrinterNames[i]) + (i == 0 ? "" : " " + PrintResource.FROM + " " + document.DestinationPrinterNames[0]);
                     actualPrinterName = actualPrinterName.Trim(); // in case the value is 0, it can have a white space at the end
                 }
                 else
@@ -296,6 +296,8 @@ namespace CyvoFen.OrderEntry.PrinterManagement
         /// <param name="status"></param>
         private void UpdatePrinterDestination(string intendedPrinter, string finalDestination, PrintStatus status)
         {
+            lock (printerDestinations)
+            {
             var raiseEvent = false;
             // On first sight of a printer the outcome is recorded. An event is raised only if it
             // differs from the printer name, ignoring case.
@@ -327,6 +329,7 @@ namespace CyvoFen.OrderEntry.PrinterManagement
                 }
                 // Stored so the same outcome on the next job raises no event.
                 printerDestinations[intendedPrinter] = finalDestination;
+            }
             }
         }
 
