@@ -226,7 +226,7 @@ namespace CyvoFen.OrderEntry.ScaleManagement
             var weightDigits = Encoding.ASCII.GetChars(buffer, offset, count);
             foreach (var character in weightDigits)
             {
-                if (Char.IsDigit(character) || character == '.')
+                if (Char.IsDigit(character) || character == '.' || character == '-')
                 {
                     sb.Append(character);
                 }
