@@ -83,9 +83,10 @@ namespace CyvoFen.Reporting.BI.Classes
         {
             foreach (var oa in orderAdjustments)
             {
-                // The tax-exempt list has no duplicate check, so an adjustment passed in twice is
-                // counted twice in TaxExempt.
-                if (AdjustmentReasonIdsTaxExempt.Contains(oa.AdjustmentReasonId))
+                // The tax-exempt list is deduplicated, so an adjustment passed in twice is
+                // counted once in TaxExempt.
+                if (AdjustmentReasonIdsTaxExempt.Contains(oa.AdjustmentReasonId) &&
+                    !_adjustmentsTaxExempt.Any(a => a.AdjustmentId == oa.AdjustmentId))
                 {
                     _adjustmentsTaxExempt.Add(oa);
                 }
@@ -95,9 +96,11 @@ namespace CyvoFen.Reporting.BI.Classes
                 {
                     _adjustmentsByReasonId.Add(oa.AdjustmentReasonId, new List<OrderAdjustment>());
                 }
-                // Reason buckets are not deduplicated either; adding the same batch again repeats
-                // its entries here, unlike the main and non-revenue lists.
-                _adjustmentsByReasonId[oa.AdjustmentReasonId].Add(oa);
+                // Reason buckets are deduplicated, like the main and non-revenue lists.
+                if (!_adjustmentsByReasonId[oa.AdjustmentReasonId].Any(a => a.AdjustmentId == oa.AdjustmentId))
+                {
+                    _adjustmentsByReasonId[oa.AdjustmentReasonId].Add(oa);
+                }
 
                 // File to non-revenue if the isNonRevenue flag was set to true.
                 if (isNonRevenue && !_adjustmentsNonRevenue.Any(a => a.AdjustmentId == oa.AdjustmentId))
