@@ -32,7 +32,7 @@ namespace CyvoFen.Reporting.BI.Classes
 
         public void AddPaidout(PaidOut paidOut)
         {
-            if (_paidouts.Count(o => o.PaymentId == paidOut.PaymentId) > 0)
+            if (_paidouts.Concat(_startingBanks).Concat(_cashDrops).Concat(_cashDeposits).Count(o => o.PaymentId == paidOut.PaymentId) > 0)
             {
                 throw new Exception("Paidout already exists, cannot be added twice.");
             }
