@@ -94,9 +94,9 @@ namespace CyvoFen.Reporting.BI.Classes
 
         private void MainProc(DateTime periodStartDate, DateTime periodEndDate, Dictionary<Guid, List<PayRate>> payRateByJobId, IEnumerable<Punch> activePunches, int decimalPlaces, bool generatePunchOutForUsersStillOnClock = true, bool isFromGetTimeKeeping=false)
         {            
-            // Whole days only; a partial final day is not counted, and days at or after this index
-            // get no daily record.
-            int numberOfDaysInPeriod = (periodEndDate - periodStartDate).Days;
+            // A partial final day counts as a whole day; days at or after this index get no daily
+            // record.
+            int numberOfDaysInPeriod = (int)Math.Ceiling((periodEndDate - periodStartDate).TotalDays);
             bool stillOnClock = false;
 
             activePunches = GroomPunches(periodStartDate, periodEndDate, activePunches);
@@ -322,7 +322,7 @@ namespace CyvoFen.Reporting.BI.Classes
                         Log.Error(exc);
                     }
                 }
-                else if (stillOnClock & generatePunchOutForUsersStillOnClock)
+                else if (stillOnClock & generatePunchOutForUsersStillOnClock && i == paidClockIns.Count - 1)
                 {
                     DateTime punchOutDateTime = DateTime.Now;
                     var punchIn = paidClockIns[paidClockIns.Count - 1];
@@ -380,7 +380,7 @@ namespace CyvoFen.Reporting.BI.Classes
                         Log.Error(exc);
                     }
                 }
-                else if (stillOnClock & generatePunchOutForUsersStillOnClock)
+                else if (stillOnClock & generatePunchOutForUsersStillOnClock && i == paidClockIns.Count - 1)
                 {
                     DateTime punchOutDateTime = DateTime.Now;
                     var punchIn = paidClockIns[paidClockIns.Count - 1];
@@ -446,14 +446,15 @@ namespace CyvoFen.Reporting.BI.Classes
         void SetOvertimeRules(OvertimeRules overtimeRules)
         {
             // When a rule is disabled the threshold becomes the full day (24) or week (168) and
-            // the multiplier 0, so the tier is never reached and contributes no pay.
-            _dailyOvertime1Threshold = overtimeRules.DailyOvertimeEnabled ? overtimeRules.DailyOvertimeHoursThreshold : 24;
+            // the multiplier 0, so the tier is never reached and contributes no pay; with only
+            // daily tier 2 enabled, tier 1 takes the tier-2 threshold with a band of 0.
+            _dailyOvertime1Threshold = overtimeRules.DailyOvertimeEnabled ? overtimeRules.DailyOvertimeHoursThreshold : (overtimeRules.DailyOvertime2Enabled ? overtimeRules.DailyOvertime2HoursThreshold : 24);
             _dailyOvertime1Multiplier = overtimeRules.DailyOvertimeEnabled ? overtimeRules.DailyOvertimeMultiplier : 0;
             // Stored as the width of the band above the first threshold, because
             // GenerateDailyLaborRecord compares it against OverTime1 rather than total hours.
             // Example: thresholds 8 and 12 give a band of 4, so 13 hours split into 8 regular, 4
             // OT1 and 1 OT2.
-            _dailyOvertime2Threshold = (overtimeRules.DailyOvertime2Enabled ? overtimeRules.DailyOvertime2HoursThreshold - (overtimeRules.DailyOvertimeEnabled ? overtimeRules.DailyOvertimeHoursThreshold : 0) : 24);
+            _dailyOvertime2Threshold = (overtimeRules.DailyOvertime2Enabled ? overtimeRules.DailyOvertime2HoursThreshold - (overtimeRules.DailyOvertimeEnabled ? overtimeRules.DailyOvertimeHoursThreshold : overtimeRules.DailyOvertime2HoursThreshold) : 24);
             _dailyOvertime2Multiplier = overtimeRules.DailyOvertime2Enabled ? overtimeRules.DailyOvertime2Multiplier : 0;
             _weeklyOvertimeThreshold = overtimeRules.WeeklyOvertimeEnabled ? overtimeRules.WeeklyOvertimeHoursThreshold : 168;
             _weeklyOvertimeMultiplier = overtimeRules.WeeklyOvertimeEnabled ? overtimeRules.WeeklyOvertimeMultiplier : 0;
@@ -533,12 +534,11 @@ namespace CyvoFen.Reporting.BI.Classes
             }
 
             decimal totalOvertimePay = dailyLaborJobRecord.OverTimePay;
-            // The hourly overtime segment covers OverTime1 and WeeklyOverTime, matching what
-            // OverTimePay includes except for seventh-day tier 1, which is laid out in the
-            // double-time segment instead.
-            decimal totalOverTime = dailyLaborJobRecord.OverTime1 + dailyLaborJobRecord.WeeklyOverTime;
+            // The hourly overtime segment covers OverTime1, WeeklyOverTime and seventh-day tier 1,
+            // matching what OverTimePay includes.
+            decimal totalOverTime = dailyLaborJobRecord.OverTime1 + dailyLaborJobRecord.WeeklyOverTime + dailyLaborJobRecord.SeventhDay1;
             decimal computedOverTime = 0.0m;
-            endTime = markTime.AddHours((double)dailyLaborJobRecord.OverTime1 + (double)dailyLaborJobRecord.WeeklyOverTime);
+            endTime = markTime.AddHours((double)dailyLaborJobRecord.OverTime1 + (double)dailyLaborJobRecord.WeeklyOverTime + (double)dailyLaborJobRecord.SeventhDay1);
             while (markTime < endTime)
             {
                 if (!dailyLaborJobRecord.HourlyTimeAndPay.ContainsKey(markTime.Hour))
@@ -570,9 +570,9 @@ namespace CyvoFen.Reporting.BI.Classes
             }
 
             decimal totalDoubleTimePay = dailyLaborJobRecord.DoubleTimePay;
-            decimal totalDoubleTime = dailyLaborJobRecord.OverTime2 + dailyLaborJobRecord.SeventhDay1 + dailyLaborJobRecord.SeventhDay2;
+            decimal totalDoubleTime = dailyLaborJobRecord.OverTime2 + dailyLaborJobRecord.SeventhDay2;
             decimal computedDoubleTime = 0.0m;            
-            endTime = markTime.AddHours((double)(dailyLaborJobRecord.OverTime2 + dailyLaborJobRecord.SeventhDay1 + dailyLaborJobRecord.SeventhDay2));
+            endTime = markTime.AddHours((double)(dailyLaborJobRecord.OverTime2 + dailyLaborJobRecord.SeventhDay2));
             while (markTime < endTime)
             {
                 if (!dailyLaborJobRecord.HourlyTimeAndPay.ContainsKey(markTime.Hour))
@@ -1144,6 +1144,7 @@ namespace CyvoFen.Reporting.BI.Classes
                             // delta -2.5 moves 2.5 hours to weekly overtime.
                             decimal delta = (runningTotal - _weeklyOvertimeThreshold) * -1;
                             ApplyDeltaWeeklyOT(weekRecord, jobRecord, delta, dayRecord);
+                            runningTotal += delta;
                         }
                         if (jobRecord.WeeklyOverTime > 0 && runningTotal < _weeklyOvertimeThreshold)
                         {
