@@ -40,7 +40,7 @@ namespace CyvoFen.Reporting.BI.Classes
                 // through, so the parent is taken back out.
                 if (payment.TransactionType == TransactionType.CAPTURE && capturedCancelled.Any(o => o.PaymentId == payment.ParentPaymentId))
                 {
-                    capturedAuthorizationIds.Add(payment.PaymentId);
+                    capturedAuthorizationIds.Add(payment.ParentPaymentId.Value);
                 }
             }
 
