@@ -42,12 +42,12 @@ namespace CyvoFen.Reporting.BI.Mappings
 
         public List<MenuItemType> GiftCardsIssuedMenuItemTypes
         {
-            get { return new List<MenuItemType>() { (MenuItemType.Comp), (MenuItemType.Discount), (MenuItemType.TimeClock) }; }
+            get { return new List<MenuItemType>() { (MenuItemType.GiftCard) }; }
         }
 
         public List<MenuItemType> GiftCardCashoutMenuItemTypes
         {
-            get { return new List<MenuItemType>() { (MenuItemType.Void) }; }
+            get { return new List<MenuItemType>() { (MenuItemType.GiftCardCashOut) }; }
         }
     }
 }
