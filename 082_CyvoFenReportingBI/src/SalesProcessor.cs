@@ -228,14 +228,14 @@ namespace CyvoFen.Reporting.BI
             _gratuities.AddGratuities(check.CheckGratuities);
             // The payment must carry its check's transaction type before AddPayments and
             // AddCheckPayment run, so both see it.
-            foreach (var payment in check.AppliedPayments)
-            {
-                //This is added for filtering check payments from the Payments Report
-                payment.CheckTransactionType = check.TransactionType;
-            }
-            _payments.AddPayments(check.AppliedPayments);
             if (check.AppliedPayments != null)
             {
+                foreach (var payment in check.AppliedPayments)
+                {
+                    //This is added for filtering check payments from the Payments Report
+                    payment.CheckTransactionType = check.TransactionType;
+                }
+                _payments.AddPayments(check.AppliedPayments);
                 AddCheckPayment(check, check.AppliedPayments);
             }
             // Only new checks and refunds count as checks. No-sale checks are counted separately,
