@@ -56,22 +56,21 @@ namespace CyvoFen.Reporting.BI.DTO.TimeClock
         public decimal DoubleOvertimeHours { get; set; }
 
         /// <summary>
-        /// DateTimeOffset is not natively supported by XmlSerializer; the DataType hints still name
-        /// the XML schema type intended.
+        /// DateTimeOffset is not natively supported by XmlSerializer, so no DataType hint is given.
         /// </summary>
-        [XmlElement(DataType = "dateTime")]
+        [XmlElement]
         [DataMember]
         public DateTimeOffset PeriodStartDateTime { get; set; }
-        [XmlElement(DataType = "dateTime")]
+        [XmlElement]
         [DataMember]
         public DateTimeOffset PeriodEndDateTime   { get; set; }
         /// <summary>
-        /// Business dates use the date type, so only the day part is meant.
+        /// Business dates: only the day part is meant.
         /// </summary>
-        [XmlElement(DataType = "date")]
+        [XmlElement]
         [DataMember]
         public DateTimeOffset PeriodStartBusinessDate { get; set; }
-        [XmlElement(DataType = "date")]
+        [XmlElement]
         [DataMember]
         public DateTimeOffset PeriodEndBusinessDate { get; set; }
 

@@ -22,13 +22,10 @@ namespace CyvoFen.Reporting.BI.DTO.TimeClock
         public Guid PunchId { get; set; }
         [DataMember]
         public decimal TipAmount { get; set; }
-        /// <summary>
-        /// Business date is serialized as a full dateTime here, unlike TimeCard, which uses date.
-        /// </summary>
-        [XmlElement(DataType = "dateTime")]
+        [XmlElement]
         [DataMember]
         public DateTimeOffset TipBusinessDate { get; set; }
-        [XmlElement(DataType = "dateTime")]
+        [XmlElement]
         [DataMember]
         public DateTimeOffset TipDateTime { get; set; }
         [DataMember]

@@ -15,7 +15,7 @@ namespace CyvoFen.Reporting.BI.DTO.TimeClock
         public Guid TipAdjustmentId { get; set; }
         [DataMember]
         public Guid AdjustedByUserId { get; set; }
-        [XmlElement(DataType = "dateTime")]
+        [XmlElement]
         [DataMember]
         public DateTimeOffset DateTimeStamp { get; set; }
         [DataMember]
