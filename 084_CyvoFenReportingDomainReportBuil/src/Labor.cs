@@ -670,11 +670,11 @@ namespace CyvoFen.Reporting.Domain.ReportBuilder
                     Timestamp = breakNotification.TimeStamp.ToString("dd/MM/yyyy hh:mm:ss tt")
                 };
 
-                if (breakNotification.AlertType.Equals(CyvoFen.Core.DTO.Reporting.Labor.BreakAlertType.Warning))
+                if (breakNotification.AlertType == CyvoFen.Reporting.BI.DTO.TimeClock.BreakAlertType.BreakTimeNotification)
                 {
                     breakLog.BreakAlertType = CyvoFen.Core.DTO.Reporting.Labor.BreakAlertType.Warning;
                 }
-                else if (breakNotification.AlertType.Equals(CyvoFen.Core.DTO.Reporting.Labor.BreakAlertType.Violation))
+                else if (breakNotification.AlertType == CyvoFen.Reporting.BI.DTO.TimeClock.BreakAlertType.BreakTimeAlert)
                 {
                     breakLog.BreakAlertType = CyvoFen.Core.DTO.Reporting.Labor.BreakAlertType.Violation;
                 }
