@@ -157,13 +157,11 @@ namespace CyvoFen.OrderEntry.CalculationEngine.Mappings
 
         private static CheckGratuity MapCheckGratuity(CheckGratuityDto checkGratuity)
         {
-            // CheckGratuityTaxes is mapped without a null check, so a gratuity whose tax
-            // collection is null throws here.
             return new CheckGratuity
             {
                 ApplyAmount = checkGratuity.ApplyAmount,
                 CheckGratuityId = checkGratuity.CheckGratuityId,
-                CheckGratuityTaxes = MapCheckGratuityTaxes(checkGratuity.CheckGratuityTaxes),
+                CheckGratuityTaxes = checkGratuity.CheckGratuityTaxes == null ? new List<CheckGratuityTax>() : MapCheckGratuityTaxes(checkGratuity.CheckGratuityTaxes),
                 CheckId = checkGratuity.CheckId,
                 GratuityAmount = checkGratuity.GratuityAmount,
                 GratuityId = checkGratuity.GratuityId,
