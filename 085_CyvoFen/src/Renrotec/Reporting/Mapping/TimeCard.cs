@@ -78,7 +78,7 @@ namespace Renrotec.Reporting.Mapping
                         PunchId = punch.PunchId,
                         PunchDateTime = punch.PunchDateTime.ToDateTimeOffsetSafely(),
                         PunchBusinessDate = punch.PunchBusinessDate.ToDateTimeOffsetSafely(),
-                        PunchByUserId = punch.DeletedByUserId,
+                        PunchByUserId = punch.PunchByUserId,
                         DeletedByUserId = punch.DeletedByUserId,
                         Deleted = punch.Deleted,
                         JobId = punch.JobId,
