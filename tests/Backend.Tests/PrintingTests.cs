@@ -108,6 +108,41 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void SocketServer_KeepsPushingToADeviceThatRegisteredAgainOnANewConnection()
+        {
+            File.Delete(ConfigurationDatabaseParameters.Instance.ConnectionString);
+            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+            var deviceId = Guid.NewGuid();
+            using (var db = new RenrotecModelContainer())
+            {
+                db.Devices.Add(new Device { DeviceId = deviceId, Name = "POS 1", DeviceConfigurationId = Guid.NewGuid(), ApplicationConfigurationId = Guid.NewGuid() });
+                db.SaveChanges();
+            }
+            var port = FreePort();
+            var registration = "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Registration\"}";
+
+            using (var socketManager = new SocketManager(port, TaskPoolScheduler.Default, MessageManager.Instance.DispatchedMessages))
+            {
+                socketManager.StartListener();
+                using (var lost = new TcpClient("127.0.0.1", port))
+                using (var device = new TcpClient("127.0.0.1", port))
+                {
+                    WriteMessage(lost.GetStream(), registration);
+                    System.Threading.Thread.Sleep(500);
+                    var stream = device.GetStream();
+                    stream.ReadTimeout = 10000;
+                    WriteMessage(stream, registration);
+                    System.Threading.Thread.Sleep(500);
+
+                    MessageManager.Instance.Dispatch(new SocketDispatchEventArgs(
+                        new RenrotecMessage { SourceId = Guid.NewGuid(), Payload = "<OpenCheck Number=\"12\"/>" }, new[] { deviceId }));
+
+                    Assert.Equal("<OpenCheck Number=\"12\"/>", ReadMessage(stream));
+                }
+            }
+        }
+
+        [Fact]
         public void SocketServer_ClosesTheSocketOfAnUnknownDevice()
         {
             File.Delete(ConfigurationDatabaseParameters.Instance.ConnectionString);

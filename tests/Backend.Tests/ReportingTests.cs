@@ -27,6 +27,8 @@ using Renrotec.DAL.Connection;
 using Renrotec.DAL.DatabaseUpgrades;
 using Renrotec.DAL.EntityFramework.LocalDatabase;
 using Renrotec.PrintEngine.HTMLReport;
+using Renrotec.Reports.Classes.Check;
+using Renrotec.Reports.Classes.Item;
 using Renrotec.Reporting.DistributedServices.ServiceHost;
 using Xunit;
 using DsrBuilder = CyvoFen.Reporting.Domain.ReportBuilder.Dsr;
@@ -272,6 +274,24 @@ namespace Backend.Tests
             report.RenderHTML();
 
             Assert.Contains("Main Street", report.SourceHTML);
+        }
+
+        [Fact]
+        public void Csv_exports_keep_an_item_name_with_a_quote_in_one_field()
+        {
+            var day = new DateTime(2001, 2, 3);
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            var listing = new CheckListingData { Report = CheckListingData.ReportType.CheckListingWithComponents, ExportBasePath = folder };
+            listing.Checks.Add(new CheckListingRecord(day) { Items = { new ItemListingRecord { ItemName = "12\" Pizza" } } });
+            var menuMix = new ItemSalesData { ExportBasePath = folder };
+            menuMix.ItemSales.Add(new ItemSalesRecord(day) { Name = "12\" Pizza" });
+
+            listing.ExportToCSV("checkitemcomponentlisting", day, day);
+            menuMix.ExportToCSV("menumix", day, day);
+
+            Assert.Contains(",\"12\"\" Pizza\",", File.ReadAllLines(Path.Combine(folder, "csv", "20010203checkitemcomponentlisting.csv"))[1]);
+            Assert.Contains(",\"12\"\" Pizza\",", File.ReadAllLines(Path.Combine(folder, "csv", "20010203menumix.csv"))[1]);
+            Directory.Delete(folder, true);
         }
 
         private static TimeCard Shifts(Guid user, Guid job, DateTime periodStart, params (int day, int inHour, int outHour)[] shifts)
