@@ -27,6 +27,19 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void NumberGenerator_GivesEachOfSeveralTerminalsItsOwnCheckNumber()
+        {
+            var numbers = new System.Collections.Concurrent.ConcurrentBag<int>();
+            var terminals = Enumerable.Range(0, 4).Select(_ => new System.Threading.Thread(() =>
+            {
+                for (var i = 0; i < 25; i++) numbers.Add(NumberGeneratorService.GetNextNumber(NumberSequenceRange.Check));
+            })).ToList();
+            terminals.ForEach(t => t.Start());
+            terminals.ForEach(t => t.Join());
+            Assert.Equal(100, numbers.Distinct().Count());
+        }
+
+        [Fact]
         public void AuditLogQueue_StoresAQueuedSessionInItsFileAndReadsItBack()
         {
             var eventId = Guid.NewGuid();
