@@ -30,6 +30,7 @@ namespace Backend.Tests
     {
         private static readonly Guid JobId = Guid.NewGuid();
         private static readonly Guid BreakUserId = Guid.NewGuid();
+        private static readonly Guid ShiftUserId = Guid.NewGuid();
 
         public TimeClockTests()
         {
@@ -42,6 +43,8 @@ namespace Backend.Tests
                     db.UserJobRates.Add(new UserJobRate { UserJobRateId = Guid.NewGuid(), UserId = CacheTests.UserId, JobId = JobId, ActivationDate = DateTime.Today });
                     db.Users.Add(new User { UserId = BreakUserId, UserName = "bob", FullName = "Bob Server", KeyCode = "5432" });
                     db.UserJobRates.Add(new UserJobRate { UserJobRateId = Guid.NewGuid(), UserId = BreakUserId, JobId = JobId, ActivationDate = DateTime.Today });
+                    db.Users.Add(new User { UserId = ShiftUserId, UserName = "cy", FullName = "Cy Server", KeyCode = "6543" });
+                    db.UserJobRates.Add(new UserJobRate { UserJobRateId = Guid.NewGuid(), UserId = ShiftUserId, JobId = JobId, ActivationDate = DateTime.Today });
                     // The server's site: two-week pay periods counted from Sunday 4 January 2026.
                     db.Sites.Add(new Site
                     {
@@ -130,6 +133,28 @@ namespace Backend.Tests
             Assert.Equal(new DateTime(2026, 3, 15), card.PeriodEndDateTime);
             Assert.Equal(new[] { start, start.AddHours(3), start.AddHours(3.5), start.AddHours(8) }, card.ActivePunches.Select(p => p.PunchDateTime).OrderBy(t => t));
             Assert.True(card.IsClockedOut);
+        }
+
+        [Fact]
+        public void BreakStatus_NamesTheBreakDueTwoHoursIntoTheShift_AndNoBreakOnceClockedOut()
+        {
+            var timeClock = TimeClock();
+            var user = ShiftUserId;
+            var clockIn = timeClock.ClockInAtTime(user, JobId, user, Guid.Empty, DateTime.Now.AddMinutes(-140), true, user).Punch.PunchDateTime;
+            var breaks = CacheManager.Instance.BreakSettings;
+            breaks.Break1IsActive = true;
+            breaks.Break1RepeatTime = new DateTime(1, 1, 1, 2, 0, 0);
+            breaks.Break1AlertTime = new DateTime(1, 1, 1, 0, 15, 0);
+            try
+            {
+                Assert.Equal(clockIn.AddHours(2), timeClock.GetBreakStatus(user, Guid.Empty).UserBreaks.Single().NextBreakSchedule, TimeSpan.FromSeconds(1));
+                timeClock.ClockOutAtTime(user, BreakType.None, user, Guid.Empty, clockIn.AddMinutes(130), JobId, true, user, 0m, false);
+                Assert.Empty(timeClock.GetBreakStatus(user, Guid.Empty).UserBreaks);
+            }
+            finally
+            {
+                breaks.Break1IsActive = false;
+            }
         }
 
         private static StackExchange.Redis.IDatabase _redis;
