@@ -160,6 +160,14 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void PaymentService_AnswersANoSaleAsDone()
+        {
+            var check = OpenCheckWithTwoBurgers();
+
+            Assert.Equal("{\"NoSaleResult\":true}", Post("PaymentService", "NoSale", Json("sessionId", check.Session, "deviceId", ConfiguredSite.CounterId)));
+        }
+
+        [Fact]
         public void PaymentService_RefusesACardTheGatewayDeclines()
         {
             var check = OpenCheckWithTwoBurgers();
