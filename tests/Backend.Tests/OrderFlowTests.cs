@@ -168,6 +168,20 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void PaymentService_AdjustsTheTipOfACardPayment_AndRefundsPartOfIt()
+        {
+            var check = OpenCheckWithTwoBurgers();
+            var paymentId = Regex.Match(PayByCard(check, "4111111111111111", 16.00m), "\"PaymentId\":\"([0-9a-f-]{36})\"").Groups[1].Value;
+            Func<string, string> onThePayment = amounts => "{\"request\":{\"PaymentId\":\"" + Guid.NewGuid() + "\",\"ParentPaymentId\":\"" + paymentId + "\",\"SessionId\":\"" + check.Session + "\",\"CheckId\":\"" + check.Check +
+                "\",\"DeviceId\":\"" + ConfiguredSite.CounterId + "\",\"UserId\":\"" + ConfiguredSite.ServerUserId + "\",\"PaymentType\":1," + amounts + "}}";
+
+            var adjusted = Post("PaymentService", "AdjustPayment", onThePayment("\"TipAmount\":3.00"));
+            Assert.Contains("\"Succeeded\":true", adjusted);
+            Assert.Contains("\"ApprovedAmount\":19.00", adjusted);
+            Assert.Contains("\"Succeeded\":true", Post("PaymentService", "RefundPayment", onThePayment("\"Amount\":-5.00")));
+        }
+
+        [Fact]
         public void PaymentService_RefusesACardTheGatewayDeclines()
         {
             var check = OpenCheckWithTwoBurgers();
