@@ -136,6 +136,19 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void OrderService_ActivatesNoCardOfABatchWhoseSecondCardLacksItsData()
+        {
+            var card = "6006" + new Random().Next(10000000, 99999999) + "0000";
+            var sale = OpenCheckWithTwoBurgers();
+            Func<string, string> giftCardItem = info => "{\"OrderItemId\":\"" + Guid.NewGuid() + "\",\"MenuItemId\":\"" + ConfiguredSite.BurgerId + "\",\"DisplayName\":\"Gift card\",\"MenuItemType\":" +
+                (int)Renrotec.DAL.DTO.MenuItemType.ActivateGiftCard + ",\"Price\":50.00,\"Quantity\":1,\"GiftCardTransaction\":{\"RequestedAmount\":50.00" + info + "}}";
+            _program.Post("OrderService", "AddGiftCardItemsToCheckAndActivate", "{\"sessionId\":\"" + sale.Session + "\",\"deviceId\":\"" + ConfiguredSite.CounterId + "\",\"checkId\":\"" + sale.Check + "\",\"userId\":\"" + ConfiguredSite.ServerUserId +
+                "\",\"items\":[" + giftCardItem(",\"GiftCardInfo\":{\"CardNumber\":\"" + card + "\",\"EnteredHow\":1,\"CardSwipeInfo\":{\"EncryptedTrack2\":\";" + card + "=3012?\"}}") + "," + giftCardItem("") + "]}");
+
+            Assert.DoesNotContain("\"Succeeded\":true", PayByGiftCard(OpenCheckWithTwoBurgers(), card, 5.00m).Body);
+        }
+
+        [Fact]
         public void OrderService_VoidsAnItemAlreadySentToTheKitchen()
         {
             var check = OpenCheckWithTwoBurgers(submitToKitchen: true);
