@@ -5,8 +5,11 @@ using System.Linq;
 using System.Messaging;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using CyvoFen.Framework.Core.Serialization.Contracts;
 using CyvoFen.OrderEntry.CalculationEngine;
+using Microsoft.AspNet.SignalR.Client;
+using Microsoft.AspNet.SignalR.Client.Hubs;
 using Newtonsoft.Json.Linq;
 using Renrotec.CacheManagement;
 using Renrotec.Common.Session;
@@ -33,6 +36,9 @@ using Renrotec.OrderManagement.Handlers.WebOrdering.Models.Menu.Structures;
 using Renrotec.OrderManagement.Handlers.WebOrdering.Sites;
 using Renrotec.OrderManagement.Services.Menus.Contract;
 using Renrotec.SessionManagement;
+using Renrotec.TableManagement;
+using Renrotec.TableManagement.Handlers.Contracts;
+using Renrotec.WebServices.SignalR;
 using StackExchange.Redis;
 using Unity;
 using Unity.Injection;
@@ -403,6 +409,38 @@ namespace Backend.Tests
 
             Assert.True(response.Success, response.ErrorMessage);
             Assert.Equal(new[] { "Burger" }, ((MenuItem[])response.Data).Select(m => m.Name));
+        }
+
+        [Fact]
+        public void WebOrderHub_AfterARequestWithoutAType_StillAnswersTheNextRequest()
+        {
+            var fries = new MenuItem { MenuItemId = Guid.NewGuid(), Name = "Fries" };
+            var menu = new Menu { Value = new CachedMenu { RenrotecMenuConfiguration = new RenrotecMenuConfiguration { DataDefinitions = new RenrotecDataDefinitions { MenuItems = new MenuItems { MenuItem = new[] { fries } } } } } };
+            var orders = new WebOrderManager(new IWebOrderHandler[] { new SiteMenuItemsHandler(menu) }, new NoSerializer(), null);
+            var hub = new WebOrderHub();
+            new WOAPIHubListener(orders, new WebTableManager(new IWebTableHandler[0], new NoSerializer(), null), System.Reactive.Concurrency.Scheduler.Immediate, null, null, "PushMessage", "GetResponse").Listen(hub);
+
+            hub.Send(new WebOrderingRequest { CorrelationId = Guid.NewGuid() });
+            hub.Send(new WebOrderingRequest { CorrelationId = Guid.NewGuid(), Type = "sites/menuItems", Data = new JArray(fries.MenuItemId.ToString()) });
+
+            var answered = Assert.Single(hub.Pushed);
+            Assert.Equal("sites/menuItems", answered.Type);
+            Assert.True(answered.Success);
+        }
+
+        /// <summary>The web-ordering hub as 070's listener sees it: it pushes requests and records the answers.</summary>
+        private sealed class WebOrderHub : IHubProxy
+        {
+            private readonly HubProxy _hub = new HubProxy(new HubConnection("http://localhost/"), "BroadcastHub");
+            public readonly List<WebOrderingResponse> Pushed = new List<WebOrderingResponse>();
+            public void Send(WebOrderingRequest request) => _hub.InvokeEvent("PushMessage", new[] { JToken.FromObject(request) });
+            public Task Invoke(string method, params object[] args) { Pushed.Add((WebOrderingResponse)args[0]); return Task.FromResult(0); }
+            public Task<T> Invoke<T>(string method, params object[] args) => throw new NotSupportedException();
+            public Task Invoke<T>(string method, Action<T> onProgress, params object[] args) => throw new NotSupportedException();
+            public Task<TResult> Invoke<TResult, TProgress>(string method, Action<TProgress> onProgress, params object[] args) => throw new NotSupportedException();
+            public Subscription Subscribe(string eventName) => _hub.Subscribe(eventName);
+            public JToken this[string name] { get => _hub[name]; set => _hub[name] = value; }
+            public Newtonsoft.Json.JsonSerializer JsonSerializer => _hub.JsonSerializer;
         }
 
         [Fact]
