@@ -96,6 +96,20 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void Recalculate_PricesAnItemWhoseAdjustmentListIsNull()
+        {
+            var check = new Check();
+            var item = Item(5m, 2m);
+            check.Add(item);
+            item.OrderItemAdjustments = null;
+
+            check.UpdateSubtotal(Handler());
+
+            Assert.Equal(10m, item.ExtendedPrice);
+            Assert.Equal(10m, check.ExtendedSubTotal);
+        }
+
+        [Fact]
         public void BalanceDue_CountsApprovedCapturesOnly()
         {
             var container = new UnityContainer();
