@@ -1,10 +1,12 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Web;
+using System.Threading;
 using System.Threading.Tasks;
 using CyvoFen.Scheduler;
 using Renrotec.CacheManagement;
@@ -99,6 +101,35 @@ namespace Backend.Tests
             Assert.Equal(EndPointCallBackType.Restful, info.EndPointCallBackType);
             Assert.Equal(ScheduleInterval.Minutely, info.Interval);
             Assert.True(_scheduler.CancelJob(jobId));
+        }
+
+        [Fact]
+        public void TheService_StoppedWhileItsPortIsBusy_Exits()
+        {
+            // 072 retries its hosts every second while its port (8092 in its App.config) is taken.
+            var holder = new TcpListener(IPAddress.Loopback, 8092);
+            try { holder.Start(); } catch (SocketException) { holder = null; }
+            var lockFile = Path.Combine(Path.GetTempPath(), "scheduler-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Process.Start(new ProcessStartInfo("sh", "-c \"mono-service -l:" + lockFile + " -d:" + AppDomain.CurrentDomain.BaseDirectory
+                    + " CyvoFen.Communications.Scheduler.exe >/dev/null 2>&1 </dev/null\"") { UseShellExecute = false }).WaitForExit();
+                Thread.Sleep(3000);
+                var pid = File.ReadAllText(lockFile).Trim();
+                Process.Start("kill", pid).WaitForExit();
+                // Mono can't wait for a process it did not start, so its /proc entry is watched.
+                for (var i = 0; i < 20 && Directory.Exists("/proc/" + pid); i++)
+                    Thread.Sleep(500);
+                var exited = !Directory.Exists("/proc/" + pid);
+                if (!exited)
+                    Process.Start("kill", "-9 " + pid).WaitForExit();
+                Assert.True(exited, "the stopped service kept running");
+            }
+            finally
+            {
+                holder?.Stop();
+                File.Delete(lockFile);
+            }
         }
 
         [Fact]
