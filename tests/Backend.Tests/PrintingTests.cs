@@ -432,5 +432,51 @@ namespace Backend.Tests
                 cache.Devices.Remove(till);
             }
         }
+
+        [Fact]
+        public void LedDisplay_IsDisconnectedWhenAConfigurationPushReplacesIt()
+        {
+            var deviceId = Guid.NewGuid();
+            var display = new MELVAVEL.DTOAdapter.CALSAVOModels.CustomerDisplays { CustomerDisplayId = Guid.NewGuid(), Name = "LED 2", IpAddress = "127.0.0.1", DisplayType = (int)CustomerDisplayType.LED };
+            var till = new MELVAVEL.DTOAdapter.CALSAVOModels.Devices { DeviceId = deviceId, Name = "Till 10", CustomerDisplayId = display.CustomerDisplayId };
+            var cache = Renrotec.CacheManagement.CacheManager.Instance.CALSAVOJson.CacheData;
+            var peer = new TcpListener(IPAddress.Loopback, 0);
+            peer.Start();
+            display.ComPort = ((IPEndPoint)peer.LocalEndpoint).Port;
+            cache.CustomerDisplays.Add(display);
+            cache.Devices.Add(till);
+            var container = new Unity.UnityContainer();
+            Unity.UnityContainerExtensions.RegisterInstance<Renrotec.SessionManagement.ISessionManager>(container, Renrotec.SessionManagement.SessionManager.CreateInstance());
+            var configuration = new System.Reactive.Subjects.Subject<Renrotec.DAL.Configuration.OrderEntryConfiguration>();
+            var events = new System.Reactive.Subjects.Subject<RenrotecEventArgs>();
+            try
+            {
+                using (new CyvoFen.OrderEntry.CustomerDisplay.SocketCustomerDisplayManager(configuration, container, events))
+                {
+                    configuration.OnNext(Renrotec.DAL.Configuration.OrderEntryConfiguration.Instance);
+                    events.OnNext(new RenrotecEventArgs(deviceId, new RenrotecMessage
+                    {
+                        Event = RenrotecEvent.DeviceTransfer,
+                        Payload = "<RenrotecMessage><Payload><Source><StartOrder/></Source></Payload></RenrotecMessage>"
+                    }));
+
+                    using (var connection = peer.AcceptTcpClient())
+                    {
+                        var stream = connection.GetStream();
+                        stream.ReadTimeout = 10000;
+                        stream.Read(new byte[3], 0, 3);
+                        configuration.OnNext(Renrotec.DAL.Configuration.OrderEntryConfiguration.Instance);
+                        // The display that the push replaced closes its connection.
+                        Assert.Equal(0, stream.Read(new byte[3], 0, 3));
+                    }
+                }
+            }
+            finally
+            {
+                peer.Stop();
+                cache.CustomerDisplays.Remove(display);
+                cache.Devices.Remove(till);
+            }
+        }
     }
 }
