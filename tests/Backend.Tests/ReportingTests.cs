@@ -341,6 +341,22 @@ namespace Backend.Tests
 
             Assert.Equal((8d, 4d, 1d, 160m), (payroll.RegularHours, payroll.OvertimeHours, payroll.DoubletimeHours, payroll.TotalPay));
         }
+
+        [Fact]
+        public void Payroll_pays_double_time_past_the_daily_threshold_when_it_is_the_only_daily_rule()
+        {
+            var user = Guid.NewGuid();
+            var job = Guid.NewGuid();
+            var rates = new Dictionary<Guid, List<PayRate>> { { job, new List<PayRate> { new PayRate { ActivationDate = new DateTime(2020, 1, 1), Rate = 10m } } } };
+            var labor = new LaborProcessor(rates, new OvertimeRules { DailyOvertime2Enabled = true, DailyOvertime2HoursThreshold = 12m, DailyOvertime2Multiplier = 2m });
+            labor.Process(Shifts(user, job, new DateTime(2024, 1, 1), (0, 6, 19)), 2);
+
+            var payroll = new LaborBuilder().GetPayroll(labor, new List<Guid> { user },
+                new Dictionary<Guid, string>(), new Dictionary<Guid, string>(), new Dictionary<Guid, string>()).Single();
+
+            Assert.Equal((12d, 0d, 1d, 140m), (payroll.RegularHours, payroll.OvertimeHours, payroll.DoubletimeHours, payroll.TotalPay));
+        }
+
     }
 
     /// <summary>
