@@ -357,6 +357,14 @@ namespace Backend.Tests
             Assert.Equal((12d, 0d, 1d, 140m), (payroll.RegularHours, payroll.OvertimeHours, payroll.DoubletimeHours, payroll.TotalPay));
         }
 
+        [Fact]
+        public void Sales_count_a_check_that_has_no_payments_list()
+        {
+            var check = ClosedCheck(Item(Burger, 10m, 1));
+            check.AppliedPayments = null;
+
+            Assert.Equal(10m, AreaSalesOf(check).Sales.GrossSales);
+        }
     }
 
     /// <summary>
