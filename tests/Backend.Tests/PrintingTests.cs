@@ -39,6 +39,14 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void Scale_KeepsTheSignOfANegativeReading()
+        {
+            var reply = Encoding.ASCII.GetBytes("\n  -1.25lb\r\nS00\r\x03");
+
+            Assert.Equal(-1.25m, new WeighTronixScaleProtocol().ParseWeighCommandResponse(reply, 0, reply.Length).Weight);
+        }
+
+        [Fact]
         public void Scale_ReportsMotionAndOverCapacityFromTheStatusBits()
         {
             var protocol = new WeighTronixScaleProtocol();
