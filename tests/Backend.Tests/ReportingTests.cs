@@ -30,9 +30,13 @@ using Renrotec.PrintEngine.HTMLReport;
 using Renrotec.Reports.Classes.Check;
 using Renrotec.Reports.Classes.Item;
 using Renrotec.Reporting.DistributedServices.ServiceHost;
+using Renrotec.Reporting.DistributedServices.ServiceHost.Configuration;
+using Renrotec.Reporting.DistributedServices.ServiceHost.DataAccessor;
+using Renrotec.Reporting.Domain.Model;
 using Xunit;
 using DsrBuilder = CyvoFen.Reporting.Domain.ReportBuilder.Dsr;
 using LaborBuilder = CyvoFen.Reporting.Domain.ReportBuilder.Labor;
+using ReportShared = Renrotec.Reporting.Domain.Model.Aggregates.Shared;
 using SalesBuilder = CyvoFen.Reporting.Domain.ReportBuilder.Sales;
 
 namespace Backend.Tests
@@ -182,6 +186,54 @@ namespace Backend.Tests
             Assert.Equal(26m, Line(dsr, DsrDataPointType.NetSales));
             Assert.Equal(2, dsr.CheckCount);
             Assert.Equal(26m, dsr.Media.PaymentsTotal);
+        }
+
+        /// <summary>The day's one session, as the daily close stores it: one closed check of 2 x 10.</summary>
+        private static void StoreSession(DateTime day, List<Guid> owners, params Renrotec.DAL.DTO.Teams.TeamUser[] team)
+        {
+            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+            var session = new Renrotec.Common.Session.UserSession { LocationId = Location, Owners = owners, TeamUsers = team.ToList() };
+            session.Checks.Add(StoredCheck(10m, 2, 20m, true));
+            using (var dal = new DailySessionDal())
+            {
+                dal.InsertRecord(new Renrotec.DAL.EntityFramework.DailySession
+                {
+                    DailySessionId = Guid.NewGuid(), BusinessDate = day,
+                    SessionData = ObjUtils.Serialize(new Hashtable { { session.SessionId, session } })
+                }, Guid.Empty);
+            }
+        }
+
+        [Fact]
+        public void Sales_of_two_owners_count_the_session_they_share_once()
+        {
+            var owners = new List<Guid> { Guid.NewGuid(), Guid.NewGuid() };
+            var day = new DateTime(2026, 3, 9);
+            StoreSession(day, owners);
+            var config = new DALConfigurationData(ReportAggregate.Mapper);
+            var sales = new WcfSalesDataAccessor();
+            var locations = new List<Guid> { Location };
+
+            Assert.Equal(20m, ReportShared.GetSalesDataForOwnersAndLocations(config, sales, day, day, owners, locations).GrossSales);
+            Assert.Equal(20m, ReportShared.GetAreaSalesDataForTeamAndOwnedSesionsByOwnersAndLocations(config, sales, day, day, owners, locations).Sales.GrossSales);
+        }
+
+        [Fact]
+        public void Sales_of_team_members_take_their_share_of_the_team_session_and_leave_the_days_sales_whole()
+        {
+            var ann = Guid.NewGuid();
+            var bob = Guid.NewGuid();
+            var day = new DateTime(2026, 3, 10);
+            StoreSession(day, new List<Guid> { ann }, new Renrotec.DAL.DTO.Teams.TeamUser { UserId = ann, Proration = 0.5m },
+                new Renrotec.DAL.DTO.Teams.TeamUser { UserId = bob, Proration = 0.5m });
+            var config = new DALConfigurationData(ReportAggregate.Mapper);
+            var sales = new WcfSalesDataAccessor();
+            Func<List<Guid>, decimal> teamSales = users =>
+                ReportShared.GetAreaSalesDataForTeamAndOwnedSessions(config, sales, day, day, users, sales.GetUserSessionsByBusinessDates(day, day)).Sales.GrossSales;
+
+            Assert.Equal(10m, teamSales(new List<Guid> { ann }));
+            Assert.Equal(20m, teamSales(new List<Guid> { ann, bob }));
+            Assert.Equal(20m, Line(new ReportHandlerService().GetDsr(day, day), DsrDataPointType.GrossSales));
         }
 
         [Fact]
