@@ -460,6 +460,19 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void Business_day_of_a_time_is_the_day_the_site_opened_before_it()
+        {
+            using (var client = new Renrotec.Reports.DataAccessor.ReportingServiceClient())
+            {
+                var service = client.ChannelFactory.CreateChannel();
+                service.RefreshRenrotecDatabasePointer();
+
+                // The configured site's business day starts at midnight.
+                Assert.Equal(new DateTime(2026, 1, 5), service.GetBusinessDayByDateTime(new DateTime(2026, 1, 5, 14, 0, 0)));
+            }
+        }
+
+        [Fact]
         public void Reports_window_shows_the_csv_its_export_wrote_and_none_for_a_day_without_sales()
         {
             Assert.NotNull(InspectorTests.Display.Value);
