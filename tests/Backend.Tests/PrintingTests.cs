@@ -85,14 +85,7 @@ namespace Backend.Tests
         [Fact]
         public void SocketServer_PushesADispatchedMessageToTheRegisteredDevice()
         {
-            File.Delete(ConfigurationDatabaseParameters.Instance.ConnectionString);
-            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
-            var deviceId = Guid.NewGuid();
-            using (var db = new RenrotecModelContainer())
-            {
-                db.Devices.Add(new Device { DeviceId = deviceId, Name = "POS 1", DeviceConfigurationId = Guid.NewGuid(), ApplicationConfigurationId = Guid.NewGuid() });
-                db.SaveChanges();
-            }
+            var deviceId = WebServicesTests.ANewConfigurationWithOneDevice();
             var port = FreePort();
 
             using (var socketManager = new SocketManager(port, TaskPoolScheduler.Default, MessageManager.Instance.DispatchedMessages))
@@ -118,14 +111,7 @@ namespace Backend.Tests
         [Fact]
         public void SocketServer_KeepsPushingToADeviceThatRegisteredAgainOnANewConnection()
         {
-            File.Delete(ConfigurationDatabaseParameters.Instance.ConnectionString);
-            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
-            var deviceId = Guid.NewGuid();
-            using (var db = new RenrotecModelContainer())
-            {
-                db.Devices.Add(new Device { DeviceId = deviceId, Name = "POS 1", DeviceConfigurationId = Guid.NewGuid(), ApplicationConfigurationId = Guid.NewGuid() });
-                db.SaveChanges();
-            }
+            var deviceId = WebServicesTests.ANewConfigurationWithOneDevice();
             var port = FreePort();
             var registration = "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Registration\"}";
 
@@ -400,6 +386,30 @@ namespace Backend.Tests
         [Fact]
         public void LedDisplay_GetsTheNewOrderPacketWhenItsDeviceStartsAnOrder()
         {
+            WithAStartedOrderOnAnLedDisplay((configuration, stream) =>
+            {
+                var packet = new byte[3];
+                stream.Read(packet, 0, 3);
+                Assert.Equal(new CyvoFen.OrderEntry.CustomerDisplay.Delphi.DelphiOcsPacketCommands().StartNewOrder(), packet);
+            });
+        }
+
+        [Fact]
+        public void LedDisplay_IsDisconnectedWhenAConfigurationPushReplacesIt()
+        {
+            WithAStartedOrderOnAnLedDisplay((configuration, stream) =>
+            {
+                stream.Read(new byte[3], 0, 3);
+                configuration.OnNext(Renrotec.DAL.Configuration.OrderEntryConfiguration.Instance);
+                // The display that the push replaced closes its connection.
+                Assert.Equal(0, stream.Read(new byte[3], 0, 3));
+            });
+        }
+
+        /// <summary>Starts the manager with an LED display on a local listener, starts an order on its till and hands
+        /// over the configuration pushes and the display's connection.</summary>
+        private static void WithAStartedOrderOnAnLedDisplay(Action<System.Reactive.Subjects.Subject<Renrotec.DAL.Configuration.OrderEntryConfiguration>, NetworkStream> use)
+        {
             var deviceId = Guid.NewGuid();
             var display = new MELVAVEL.DTOAdapter.CALSAVOModels.CustomerDisplays { CustomerDisplayId = Guid.NewGuid(), Name = "LED 1", IpAddress = "127.0.0.1", DisplayType = (int)CustomerDisplayType.LED };
             var till = new MELVAVEL.DTOAdapter.CALSAVOModels.Devices { DeviceId = deviceId, Name = "Till 9", CustomerDisplayId = display.CustomerDisplayId };
@@ -426,56 +436,9 @@ namespace Backend.Tests
 
                     using (var connection = peer.AcceptTcpClient())
                     {
-                        var packet = new byte[3];
-                        connection.GetStream().ReadTimeout = 10000;
-                        connection.GetStream().Read(packet, 0, 3);
-                        Assert.Equal(new CyvoFen.OrderEntry.CustomerDisplay.Delphi.DelphiOcsPacketCommands().StartNewOrder(), packet);
-                    }
-                }
-            }
-            finally
-            {
-                peer.Stop();
-                cache.CustomerDisplays.Remove(display);
-                cache.Devices.Remove(till);
-            }
-        }
-
-        [Fact]
-        public void LedDisplay_IsDisconnectedWhenAConfigurationPushReplacesIt()
-        {
-            var deviceId = Guid.NewGuid();
-            var display = new MELVAVEL.DTOAdapter.CALSAVOModels.CustomerDisplays { CustomerDisplayId = Guid.NewGuid(), Name = "LED 2", IpAddress = "127.0.0.1", DisplayType = (int)CustomerDisplayType.LED };
-            var till = new MELVAVEL.DTOAdapter.CALSAVOModels.Devices { DeviceId = deviceId, Name = "Till 10", CustomerDisplayId = display.CustomerDisplayId };
-            var cache = Renrotec.CacheManagement.CacheManager.Instance.CALSAVOJson.CacheData;
-            var peer = new TcpListener(IPAddress.Loopback, 0);
-            peer.Start();
-            display.ComPort = ((IPEndPoint)peer.LocalEndpoint).Port;
-            cache.CustomerDisplays.Add(display);
-            cache.Devices.Add(till);
-            var container = new Unity.UnityContainer();
-            Unity.UnityContainerExtensions.RegisterInstance<Renrotec.SessionManagement.ISessionManager>(container, Renrotec.SessionManagement.SessionManager.CreateInstance());
-            var configuration = new System.Reactive.Subjects.Subject<Renrotec.DAL.Configuration.OrderEntryConfiguration>();
-            var events = new System.Reactive.Subjects.Subject<RenrotecEventArgs>();
-            try
-            {
-                using (new CyvoFen.OrderEntry.CustomerDisplay.SocketCustomerDisplayManager(configuration, container, events))
-                {
-                    configuration.OnNext(Renrotec.DAL.Configuration.OrderEntryConfiguration.Instance);
-                    events.OnNext(new RenrotecEventArgs(deviceId, new RenrotecMessage
-                    {
-                        Event = RenrotecEvent.DeviceTransfer,
-                        Payload = "<RenrotecMessage><Payload><Source><StartOrder/></Source></Payload></RenrotecMessage>"
-                    }));
-
-                    using (var connection = peer.AcceptTcpClient())
-                    {
                         var stream = connection.GetStream();
                         stream.ReadTimeout = 10000;
-                        stream.Read(new byte[3], 0, 3);
-                        configuration.OnNext(Renrotec.DAL.Configuration.OrderEntryConfiguration.Instance);
-                        // The display that the push replaced closes its connection.
-                        Assert.Equal(0, stream.Read(new byte[3], 0, 3));
+                        use(configuration, stream);
                     }
                 }
             }

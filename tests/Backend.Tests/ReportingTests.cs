@@ -171,14 +171,7 @@ namespace Backend.Tests
             session.Checks.Add(StoredCheck(10m, 2, 20m, true));
             session.Checks.Add(StoredCheck(6m, 1, 6m, true));
             session.Checks.Add(StoredCheck(9m, 1, 0m, false));
-            using (var dal = new DailySessionDal())
-            {
-                dal.InsertRecord(new Renrotec.DAL.EntityFramework.DailySession
-                {
-                    DailySessionId = Guid.NewGuid(), BusinessDate = day,
-                    SessionData = ObjUtils.Serialize(new Hashtable { { session.SessionId, session } })
-                }, Guid.Empty);
-            }
+            StoreSession(day, session);
 
             var dsr = new ReportHandlerService().GetDsr(day, day);
 
@@ -194,6 +187,12 @@ namespace Backend.Tests
             CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
             var session = new Renrotec.Common.Session.UserSession { LocationId = Location, Owners = owners, TeamUsers = team.ToList() };
             session.Checks.Add(StoredCheck(10m, 2, 20m, true));
+            StoreSession(day, session);
+        }
+
+        /// <summary>Stores the day's sessions as the daily close does: one record holding a serialized Hashtable of them.</summary>
+        private static void StoreSession(DateTime day, Renrotec.Common.Session.UserSession session)
+        {
             using (var dal = new DailySessionDal())
             {
                 dal.InsertRecord(new Renrotec.DAL.EntityFramework.DailySession

@@ -63,8 +63,8 @@ namespace Backend.Tests
             Assert.Equal(2, (await service.GetResidentsByRoomNumber("12")).Count);
         }
 
-        [Fact]
-        public void DeviceService_KnowsARegisteredDeviceOnly()
+        /// <summary>A new configuration database holding one device, whose id it returns.</summary>
+        internal static Guid ANewConfigurationWithOneDevice()
         {
             File.Delete(ConfigurationDatabaseParameters.Instance.ConnectionString);
             CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
@@ -74,6 +74,13 @@ namespace Backend.Tests
                 db.Devices.Add(new Device { DeviceId = deviceId, Name = "POS 1", DeviceConfigurationId = Guid.NewGuid(), ApplicationConfigurationId = Guid.NewGuid() });
                 db.SaveChanges();
             }
+            return deviceId;
+        }
+
+        [Fact]
+        public void DeviceService_KnowsARegisteredDeviceOnly()
+        {
+            var deviceId = ANewConfigurationWithOneDevice();
             var service = new DeviceService();
 
             Assert.True(service.IsKnownDevice(deviceId));
