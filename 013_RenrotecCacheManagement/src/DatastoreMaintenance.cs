@@ -79,18 +79,18 @@ namespace Renrotec.CacheManagement
             if (connection.State != ConnectionState.Open)
                 connection.Open();
 
-            using (SqlCeCommand meldevo = connection.CreateCommand())
+            using (SqlCeCommand cmd = connection.CreateCommand())
             {
-                meldevo.CommandText =
+                cmd.CommandText =
                     "SELECT COUNT(*) ColumnExists " +
                     "FROM INFORMATION_SCHEMA.COLUMNS " +
                     "WHERE TABLE_NAME = @tableName " +
                     "AND COLUMN_NAME = @columnName";
-                meldevo.Parameters.AddWithValue("@tableName", tableName);
-                meldevo.Parameters.AddWithValue("@columnName", columnName);
+                cmd.Parameters.AddWithValue("@tableName", tableName);
+                cmd.Parameters.AddWithValue("@columnName", columnName);
                 // COUNT(*) comes back as an int in SQL Server Compact, so the cast holds, and a
                 // count of 0 means the column is absent.
-                var exists = (int)meldevo.ExecuteScalar();
+                var exists = (int)cmd.ExecuteScalar();
                 return exists != 0;
             }
         }
@@ -100,10 +100,10 @@ namespace Renrotec.CacheManagement
             if (connection.State != ConnectionState.Open)
                 connection.Open();
 
-            using (SqlCeCommand meldevo = connection.CreateCommand())
+            using (SqlCeCommand cmd = connection.CreateCommand())
             {
-                meldevo.CommandText = query;
-                meldevo.ExecuteNonQuery();
+                cmd.CommandText = query;
+                cmd.ExecuteNonQuery();
             }
         }
 

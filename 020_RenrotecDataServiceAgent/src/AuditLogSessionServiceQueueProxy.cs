@@ -27,9 +27,9 @@ namespace Renrotec.DataService.Agent
 
         #region IAuditLogSessionService Members
 
-        public bool Handle(DataService.ServiceBus.Data.SaveAuditLogSessionSnapshot meldevo)
+        public bool Handle(DataService.ServiceBus.Data.SaveAuditLogSessionSnapshot cmd)
         {
-            return Channel.Handle(meldevo);
+            return Channel.Handle(cmd);
         }
 
         public void Dispose()

@@ -80,7 +80,7 @@ namespace Renrotec.DataService.Agent
             try
             {
                     var session = new AuditLogSessionService();
-                    var meldevo = new SaveAuditLogSessionSnapshot()
+                    var cmd = new SaveAuditLogSessionSnapshot()
                     {
                         AuditLogSessionId = Guid.NewGuid(),
                         BusinessDate = ApplicationSettings.GetCurrentBusinessDate().AtMidnight().ToDateTimeUnspecified(),
@@ -88,7 +88,7 @@ namespace Renrotec.DataService.Agent
                         SiteId = siteId,
                         SchemaVersion = 0
                     };
-                    res = session.Handle(meldevo);
+                    res = session.Handle(cmd);
 
             }
             catch (Exception ex)

@@ -27,19 +27,19 @@ namespace Renrotec.DataService.Agent
 
         #region IGuestSessionService Members
 
-        public void Handle(DataService.ServiceBus.Data.SaveUserSessionSnapshot meldevo)
+        public void Handle(DataService.ServiceBus.Data.SaveUserSessionSnapshot cmd)
         {
-            Channel.Handle(meldevo);
+            Channel.Handle(cmd);
         }
 
-        public void Handle(DataService.ServiceBus.Data.LockCheckRequest meldevo)
+        public void Handle(DataService.ServiceBus.Data.LockCheckRequest cmd)
         {
-            Channel.Handle(meldevo);
+            Channel.Handle(cmd);
         }
 
-        public void Handle(DataService.ServiceBus.Data.UnlockCheckRequest meldevo)
+        public void Handle(DataService.ServiceBus.Data.UnlockCheckRequest cmd)
         {
-            Channel.Handle(meldevo);
+            Channel.Handle(cmd);
         }
 
         public void Dispose()

@@ -23,9 +23,9 @@ namespace Renrotec.MoneyManagement
 
         #region IPaidoutService
 
-        public void Handle(PaidoutDataCommand meldevo)
+        public void Handle(PaidoutDataCommand cmd)
         {
-            Channel.Handle(meldevo);
+            Channel.Handle(cmd);
         }
 
         #endregion

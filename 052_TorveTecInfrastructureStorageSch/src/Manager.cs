@@ -225,9 +225,9 @@ namespace TorveTec.Infrastructure.Storage.Schema
 
             // An empty connectionString argument means the configured TorveTecConnection
             // string is used.
-            using (SqlCommand meldevo = new SqlCommand(sql, new SqlConnection(String.IsNullOrEmpty(connectionString) ? ConnectionString : connectionString)))
+            using (SqlCommand cmd = new SqlCommand(sql, new SqlConnection(String.IsNullOrEmpty(connectionString) ? ConnectionString : connectionString)))
             {
-                SqlDataAdapter da = new SqlDataAdapter(meldevo);
+                SqlDataAdapter da = new SqlDataAdapter(cmd);
 
                 try
                 {
@@ -241,11 +241,11 @@ namespace TorveTec.Infrastructure.Storage.Schema
                 }
                 finally
                 {
-                    if (null != meldevo)
+                    if (null != cmd)
                     {
-                        meldevo.Connection.Close();
-                        meldevo.Connection.Dispose();
-                        meldevo.Dispose();
+                        cmd.Connection.Close();
+                        cmd.Connection.Dispose();
+                        cmd.Dispose();
                     }
                     da.Dispose();
                 }
@@ -259,7 +259,7 @@ namespace TorveTec.Infrastructure.Storage.Schema
             // line endings are sent as one batch.
             string[] batch = sql.Split(new string[] { "GO\r\n" }, StringSplitOptions.None);
 
-            SqlCommand meldevo = null;
+            SqlCommand cmd = null;
 
             try
             {
@@ -277,19 +277,19 @@ namespace TorveTec.Infrastructure.Storage.Schema
                         }
                         // Each batch runs on its own new connection, so session settings do not
                         // carry from one batch to the next.
-                        if (null != meldevo)
+                        if (null != cmd)
                         {
-                            meldevo.Connection.Close();
-                            meldevo.Connection.Dispose();
-                            meldevo.Dispose();
+                            cmd.Connection.Close();
+                            cmd.Connection.Dispose();
+                            cmd.Dispose();
                         }
-                        meldevo = new SqlCommand(commandText, new SqlConnection(String.IsNullOrEmpty(connectionString) ? ConnectionString : connectionString));
-                        meldevo.CommandType = System.Data.CommandType.Text;
-                        meldevo.CommandTimeout = 180; // seconds - index creation needs the longer timeout
-                        meldevo.Parameters.Add("@ReturnValue", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
-                        meldevo.Connection.Open();
+                        cmd = new SqlCommand(commandText, new SqlConnection(String.IsNullOrEmpty(connectionString) ? ConnectionString : connectionString));
+                        cmd.CommandType = System.Data.CommandType.Text;
+                        cmd.CommandTimeout = 180; // seconds - index creation needs the longer timeout
+                        cmd.Parameters.Add("@ReturnValue", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
+                        cmd.Connection.Open();
 
-                        meldevo.ExecuteNonQuery();
+                        cmd.ExecuteNonQuery();
                     }
                 }
             }
@@ -301,11 +301,11 @@ namespace TorveTec.Infrastructure.Storage.Schema
             }
             finally
             {
-                if (null != meldevo)
+                if (null != cmd)
                 {
-                    meldevo.Connection.Close();
-                    meldevo.Connection.Dispose();
-                    meldevo.Dispose();
+                    cmd.Connection.Close();
+                    cmd.Connection.Dispose();
+                    cmd.Dispose();
                 }
             }
         }

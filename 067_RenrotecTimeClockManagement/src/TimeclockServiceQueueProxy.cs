@@ -14,9 +14,9 @@ namespace Renrotec.TimeClockManagement
         {
         }
 
-        public void Handle(LaborDataCommand meldevo)
+        public void Handle(LaborDataCommand cmd)
         {
-            Channel.Handle(meldevo);
+            Channel.Handle(cmd);
         }
 
         public void Dispose()

@@ -582,13 +582,13 @@ namespace Renrotec.WebServices
 
 					try {
 						// create a command for creating the table schema in the destination database
-						var meldevo = new SqlCommand(GetCreateSQL(dt.TableName, dt),
+						var cmd = new SqlCommand(GetCreateSQL(dt.TableName, dt),
 												 new SqlConnection(destinationDBConnectionString));
 
-						meldevo.Connection.Open();
-						meldevo.ExecuteNonQuery();
-						meldevo.Connection.Close();
-						meldevo.Dispose();
+						cmd.Connection.Open();
+						cmd.ExecuteNonQuery();
+						cmd.Connection.Close();
+						cmd.Dispose();
 
 						// bulk copy the data from the data table to the newly created table
 						bc.WriteToServer(dt);

@@ -37,7 +37,7 @@ namespace SoftwareIntegrityTool
 
         static void Main(string[] args)
         {
-            Command meldevo = Command.None;
+            Command cmd = Command.None;
 
             try
             {
@@ -52,7 +52,7 @@ namespace SoftwareIntegrityTool
                     // process initialize task
                     else if (args[i] == "--init" || args[i] == "-i")
                     {
-                        meldevo = Command.Init;
+                        cmd = Command.Init;
 
                         i++;
 
@@ -73,7 +73,7 @@ namespace SoftwareIntegrityTool
                     // process verification task
                     else if (args[i] == "--verify" || args[i] == "-v")
                     {
-                        meldevo = Command.Verify;
+                        cmd = Command.Verify;
                     }
                     // process report file parameter
                     else if (args[i] == "--report" || args[i] == "-r")
@@ -90,7 +90,7 @@ namespace SoftwareIntegrityTool
                 Environment.Exit(1);
             }
 
-            switch (meldevo)
+            switch (cmd)
             {
                 case Command.Init:
                     Init(_targetFiles);

@@ -31,7 +31,7 @@ namespace DSIEMVXLib
                 new XElement("CmdResponse",
                     new XElement("ResponseOrigin", "Processor"),
                     new XElement("DSIXReturnCode", "000000"),
-                    new XElement("MeldevoStatus", approved ? "Approved" : "Declined"),
+                    new XElement("CmdStatus", approved ? "Approved" : "Declined"),
                     new XElement("TextResponse", approved ? "AP" : "DECLINE"),
                     new XElement("UserTraceData", string.Empty)),
                 new XElement("TranResponse",

@@ -54,13 +54,13 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
         /// After three failed attempts the failure is logged and raised as an exception. Failures
         /// are logged and rethrown as a FaultException.
         /// </summary>
-        public void Send(SaveAuditLogSessionSnapshot meldevo)
+        public void Send(SaveAuditLogSessionSnapshot cmd)
         {
             try
             {
                 var serviceUrl = DataServiceSettings.AuditLogSessionWebServiceUrl;
                 var address = new EndpointAddress(serviceUrl);
-                CallWebMethod(meldevo, address, _wsHttpBinding);
+                CallWebMethod(cmd, address, _wsHttpBinding);
             }
             catch (Exception exception)
             {
@@ -70,7 +70,7 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
             }
         }
 
-        private void CallWebMethod(SaveAuditLogSessionSnapshot meldevo, EndpointAddress address, Binding binding)
+        private void CallWebMethod(SaveAuditLogSessionSnapshot cmd, EndpointAddress address, Binding binding)
         {
             var success = false;
             // A new proxy is created on each attempt so a faulted channel from a previous try is
@@ -87,8 +87,8 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
                             client.ClientCredentials.UserName.UserName = DataServiceSettings.UserId;
                             client.ClientCredentials.UserName.Password = DataServiceSettings.Password;
                         }
-                        _log.DebugFormat("AuditLogSessionSender, Sending to HttpBridge:  User Session: {0}", meldevo.AuditLogSessionId);
-                        client.Handle(meldevo);
+                        _log.DebugFormat("AuditLogSessionSender, Sending to HttpBridge:  User Session: {0}", cmd.AuditLogSessionId);
+                        client.Handle(cmd);
                     }
                     success = true;
                 }
@@ -103,8 +103,8 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
             }
             if (success == false)
             {
-                _log.ErrorFormat("Failed to send guest session.  AuditLogSessionId = {0}", meldevo.AuditLogSessionId);
-                throw new CommunicationException(string.Format("Failed to send audit log session.  AuditLogSessionId = {0}", meldevo.AuditLogSessionId));
+                _log.ErrorFormat("Failed to send guest session.  AuditLogSessionId = {0}", cmd.AuditLogSessionId);
+                throw new CommunicationException(string.Format("Failed to send audit log session.  AuditLogSessionId = {0}", cmd.AuditLogSessionId));
             }
         }
 

@@ -25,7 +25,7 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
 
         #region IAuditLogSessionService Send implementation
 
-        public bool Handle(SaveAuditLogSessionSnapshot meldevo)
+        public bool Handle(SaveAuditLogSessionSnapshot cmd)
         {
             // Stays true unless the catch runs, so any exception, including a failed connection,
             // returns false instead of throwing. There is no liveness probe before sending.
@@ -43,8 +43,8 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
                         proxy.ClientCredentials.UserName.Password = DataServiceSettings.Password;
                     }
 
-                    Log.DebugFormat("Sending to HttpBridge:  AduitLog Session: {0}", meldevo.AuditLogSessionId);
-                    proxy.Handle(meldevo);
+                    Log.DebugFormat("Sending to HttpBridge:  AduitLog Session: {0}", cmd.AuditLogSessionId);
+                    proxy.Handle(cmd);
                 }
 
             }

@@ -15,9 +15,9 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
         public AuditLogSessionServiceWebBridgeProxy(string endpointConfigurationName)
             : base(endpointConfigurationName) { }
 
-        public void Handle(SaveAuditLogSessionSnapshot meldevo)
+        public void Handle(SaveAuditLogSessionSnapshot cmd)
         {
-            Channel.Handle(meldevo);
+            Channel.Handle(cmd);
         }
 
         #region Implementation of IDisposable

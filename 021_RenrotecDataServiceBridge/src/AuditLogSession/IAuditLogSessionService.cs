@@ -12,7 +12,7 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
     {
         [TransactionFlow(TransactionFlowOption.NotAllowed)]
         [OperationContract(Name = "HandleSaveAuditLogSessionSnapshot")]
-        void Handle(SaveAuditLogSessionSnapshot meldevo);
+        void Handle(SaveAuditLogSessionSnapshot cmd);
     }
 
     /// <summary>
@@ -20,7 +20,7 @@ namespace Renrotec.DataService.Bridge.AuditLogSession
     /// </summary>
     public interface IAuditLogSessionService
     {
-        bool Handle(SaveAuditLogSessionSnapshot meldevo);
+        bool Handle(SaveAuditLogSessionSnapshot cmd);
     }
 
 }

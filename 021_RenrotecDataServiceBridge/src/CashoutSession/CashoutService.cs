@@ -20,7 +20,7 @@ namespace Renrotec.DataService.Bridge.CashoutSession
         private static readonly ILog Log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         [OperationBehavior(TransactionScopeRequired = true)]
-        public void Handle(CashoutDataCommand meldevo)
+        public void Handle(CashoutDataCommand cmd)
         {
             try
             {
@@ -28,12 +28,12 @@ namespace Renrotec.DataService.Bridge.CashoutSession
                 // selects that type.
                 var cashoutCommand = new CashoutCommand
                 {
-                    CommandId = meldevo.CommandId,
-                    BusinessDate = meldevo.BusinessDate,
-                    Data = meldevo.Data,
-                    DataSchemaVersion = meldevo.DataSchemaVersion,
-                    SiteId = meldevo.SiteId,
-                    UserId = meldevo.UserId
+                    CommandId = cmd.CommandId,
+                    BusinessDate = cmd.BusinessDate,
+                    Data = cmd.Data,
+                    DataSchemaVersion = cmd.DataSchemaVersion,
+                    SiteId = cmd.SiteId,
+                    UserId = cmd.UserId
                 };
                
 

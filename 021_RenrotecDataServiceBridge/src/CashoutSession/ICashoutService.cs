@@ -10,7 +10,7 @@ namespace Renrotec.DataService.Bridge.CashoutSession
     public interface ICashoutService
     {
         [OperationContract(IsOneWay=true, Name="HandlePaidoutDataCommand")]
-        void Handle(CashoutDataCommand meldevo);
+        void Handle(CashoutDataCommand cmd);
     }
 
 }

@@ -39,7 +39,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
         {
         }
 
-        public void Send(SaveUserSessionSnapshot meldevo)
+        public void Send(SaveUserSessionSnapshot cmd)
         {
             try
             {
@@ -47,7 +47,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
                 // appended.
                 var webUrl = DataServiceSettings.GuestSessionWebServiceUrl;
                 var endpointAddress = new EndpointAddress(webUrl);
-                CallWebMethod(meldevo, endpointAddress, _wsHttpBinding);
+                CallWebMethod(cmd, endpointAddress, _wsHttpBinding);
             }
             catch (Exception e)
             {
@@ -62,7 +62,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
         /// Tries up to 3 times, sleeping 5 seconds after each failure (about 15 seconds worst
         /// case), including after the last attempt. Exhausting retries is logged, then thrown.
         /// </summary>
-        private void CallWebMethod(SaveUserSessionSnapshot meldevo, EndpointAddress address, Binding binding)
+        private void CallWebMethod(SaveUserSessionSnapshot cmd, EndpointAddress address, Binding binding)
         {
             var isSuccess = false;
             for (var i = 0; i < 3; i++)
@@ -80,8 +80,8 @@ namespace Renrotec.DataService.Bridge.GuestSession
                             proxy.ClientCredentials.UserName.UserName = DataServiceSettings.UserId;
                             proxy.ClientCredentials.UserName.Password = DataServiceSettings.Password;
                         }
-                        _log.DebugFormat("GuestSessionSender, Sending to HttpBridge:  User Session: {0} with State = {1}", meldevo.UserSessionId, meldevo.State);
-                        proxy.Handle(meldevo);
+                        _log.DebugFormat("GuestSessionSender, Sending to HttpBridge:  User Session: {0} with State = {1}", cmd.UserSessionId, cmd.State);
+                        proxy.Handle(cmd);
                     }
 
                     isSuccess = true;
@@ -99,8 +99,8 @@ namespace Renrotec.DataService.Bridge.GuestSession
             if (!isSuccess)
             {
                 // Logged only after all 3 attempts fail; the caller then gets an exception.
-                _log.ErrorFormat("Failed to send guest session.  UserSessionId = {0}", meldevo.UserSessionId);
-                throw new CommunicationException(string.Format("Failed to send guest session.  UserSessionId = {0}", meldevo.UserSessionId));
+                _log.ErrorFormat("Failed to send guest session.  UserSessionId = {0}", cmd.UserSessionId);
+                throw new CommunicationException(string.Format("Failed to send guest session.  UserSessionId = {0}", cmd.UserSessionId));
             }
         }
     }

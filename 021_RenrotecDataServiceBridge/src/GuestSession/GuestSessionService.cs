@@ -29,7 +29,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
         #region IGuestSessionService Send implementation
         
         [OperationBehavior(TransactionScopeRequired = true)]
-        public void Handle(SaveUserSessionSnapshot meldevo)
+        public void Handle(SaveUserSessionSnapshot cmd)
         {
             // As in the lock and unlock handlers, failures here are logged and rethrown, so the
             // transaction aborts and the snapshot stays queued.
@@ -60,8 +60,8 @@ namespace Renrotec.DataService.Bridge.GuestSession
                         proxy.ClientCredentials.UserName.Password = DataServiceSettings.Password;
                     }
 
-                    Log.DebugFormat("Sending to HttpBridge:  User Session: {0} with State = {1}", meldevo.UserSessionId, meldevo.State);
-                    proxy.Handle(meldevo);
+                    Log.DebugFormat("Sending to HttpBridge:  User Session: {0} with State = {1}", cmd.UserSessionId, cmd.State);
+                    proxy.Handle(cmd);
                 }
 
             }
@@ -73,7 +73,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
         }
 
         [OperationBehavior(TransactionScopeRequired = true)]
-        public void Handle(LockCheckRequest meldevo)
+        public void Handle(LockCheckRequest cmd)
         {
             // There is no liveness probe here; the proxy call itself surfaces an unreachable
             // service.
@@ -89,8 +89,8 @@ namespace Renrotec.DataService.Bridge.GuestSession
                         proxy.ClientCredentials.UserName.Password = DataServiceSettings.Password;
                     }
 
-                    Log.DebugFormat("Sending to HttpBridge:  Lock Check: {0} ", meldevo.CheckId);
-                    proxy.Handle(meldevo);
+                    Log.DebugFormat("Sending to HttpBridge:  Lock Check: {0} ", cmd.CheckId);
+                    proxy.Handle(cmd);
                 }
             }
             catch (Exception ex)
@@ -103,7 +103,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
         }
 
         [OperationBehavior(TransactionScopeRequired = true)]
-        public void Handle(UnlockCheckRequest meldevo)
+        public void Handle(UnlockCheckRequest cmd)
         {
             try
             {
@@ -117,8 +117,8 @@ namespace Renrotec.DataService.Bridge.GuestSession
                         proxy.ClientCredentials.UserName.Password = DataServiceSettings.Password;
                     }
 
-                    Log.DebugFormat("Sending to HttpBridge:  Unlock Check: {0} ", meldevo.CheckId);
-                    proxy.Handle(meldevo);
+                    Log.DebugFormat("Sending to HttpBridge:  Unlock Check: {0} ", cmd.CheckId);
+                    proxy.Handle(cmd);
                 }
             }
             catch (Exception ex)

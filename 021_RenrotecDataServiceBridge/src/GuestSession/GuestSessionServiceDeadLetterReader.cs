@@ -21,7 +21,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
 
         #region IGuestSessionService Members
 
-        public void Handle(SaveUserSessionSnapshot meldevo)
+        public void Handle(SaveUserSessionSnapshot cmd)
         {
 
             // The property is present only for messages received over MSMQ. Otherwise it is null
@@ -51,7 +51,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
             }
         }
 
-        public void Handle(LockCheckRequest meldevo)
+        public void Handle(LockCheckRequest cmd)
         {
 
             var messageProperty = OperationContext.Current.IncomingMessageProperties["MsmqMessageProperty"] as MsmqMessageProperty;
@@ -75,7 +75,7 @@ namespace Renrotec.DataService.Bridge.GuestSession
             }
         }
 
-        public void Handle(UnlockCheckRequest meldevo)
+        public void Handle(UnlockCheckRequest cmd)
         {
 
             var messageProperty = OperationContext.Current.IncomingMessageProperties["MsmqMessageProperty"] as MsmqMessageProperty;

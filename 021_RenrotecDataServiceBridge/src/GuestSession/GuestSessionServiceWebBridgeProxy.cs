@@ -19,20 +19,20 @@ namespace Renrotec.DataService.Bridge.GuestSession
         public GuestSessionServiceWebBridgeProxy(string endpointConfigurationName)
             : base(endpointConfigurationName) { }
 
-        public void Handle(SaveUserSessionSnapshot meldevo)
+        public void Handle(SaveUserSessionSnapshot cmd)
         {
             // Channel is created by ClientBase and opened on first use if not already open.
-            Channel.Handle(meldevo);
+            Channel.Handle(cmd);
         }
 
-        public void Handle(LockCheckRequest meldevo)
+        public void Handle(LockCheckRequest cmd)
         {
-            Channel.Handle(meldevo);
+            Channel.Handle(cmd);
         }
 
-        public void Handle(UnlockCheckRequest meldevo)
+        public void Handle(UnlockCheckRequest cmd)
         {
-            Channel.Handle(meldevo);
+            Channel.Handle(cmd);
         }
 
 

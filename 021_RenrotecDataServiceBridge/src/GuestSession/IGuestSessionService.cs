@@ -11,12 +11,12 @@ namespace Renrotec.DataService.Bridge.GuestSession
     public interface IGuestSessionService
     {
         [OperationContract(IsOneWay = true, Name = "HandleSaveUserSession")]
-        void Handle(SaveUserSessionSnapshot meldevo);
+        void Handle(SaveUserSessionSnapshot cmd);
 
         [OperationContract(IsOneWay = true, Name = "HandleCheckRequest")]
-        void Handle(LockCheckRequest meldevo);
+        void Handle(LockCheckRequest cmd);
 
         [OperationContract(IsOneWay = true, Name = "HandleUnlockCheckRequest")]
-        void Handle(UnlockCheckRequest meldevo);
+        void Handle(UnlockCheckRequest cmd);
     }
 }

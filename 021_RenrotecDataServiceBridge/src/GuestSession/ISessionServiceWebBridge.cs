@@ -13,14 +13,14 @@ namespace Renrotec.DataService.Bridge.GuestSession
     {
         [TransactionFlow(TransactionFlowOption.NotAllowed)]
         [OperationContract(Name = "HandleSaveUserSessionSnapshot")]
-        void Handle(SaveUserSessionSnapshot meldevo);
+        void Handle(SaveUserSessionSnapshot cmd);
 
         [TransactionFlow(TransactionFlowOption.NotAllowed)]
         [OperationContract(Name = "HandleLockCheckRequest")]
-        void Handle(LockCheckRequest meldevo);
+        void Handle(LockCheckRequest cmd);
 
         [TransactionFlow(TransactionFlowOption.NotAllowed)]
         [OperationContract(Name = "HandleUnlockCheckRequest")]
-        void Handle(UnlockCheckRequest meldevo);
+        void Handle(UnlockCheckRequest cmd);
     }
 }

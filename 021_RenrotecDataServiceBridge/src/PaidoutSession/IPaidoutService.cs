@@ -10,7 +10,7 @@ namespace Renrotec.DataService.Bridge.PaidoutSession
     public interface IPaidoutService
     {
         [OperationContract(IsOneWay=true, Name="HandlePaidoutDataCommand")]
-        void Handle(PaidoutDataCommand meldevo);
+        void Handle(PaidoutDataCommand cmd);
     }
 
 }

@@ -20,17 +20,17 @@ namespace Renrotec.DataService.Bridge.PaidoutSession
         private static readonly ILog Log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         [OperationBehavior(TransactionScopeRequired = true)]
-        public void Handle(PaidoutDataCommand meldevo)
+        public void Handle(PaidoutDataCommand cmd)
         {
             try
             {
                 var paidoutCommand = new PaidoutCommand
                 {
-                    CommandId = meldevo.CommandId,
-                    BusinessDate = meldevo.BusinessDate,
-                    Data = meldevo.Data,
-                    DataSchemaVersion = meldevo.DataSchemaVersion,
-                    SiteId = meldevo.SiteId
+                    CommandId = cmd.CommandId,
+                    BusinessDate = cmd.BusinessDate,
+                    Data = cmd.Data,
+                    DataSchemaVersion = cmd.DataSchemaVersion,
+                    SiteId = cmd.SiteId
                 };
 
                 var serviceAddres = new EndpointAddress(DataServiceSettings.DataHandlerWebServiceUrl + "/Payment");

@@ -20,7 +20,7 @@ namespace Renrotec.DataService.Bridge.PaidoutSession
 
         #region IPaidoutService Members
 
-        public void Handle(PaidoutDataCommand meldevo)
+        public void Handle(PaidoutDataCommand cmd)
         {
             var messageProperty = OperationContext.Current.IncomingMessageProperties["MsmqMessageProperty"] as MsmqMessageProperty;
             if (messageProperty != null)

@@ -11,7 +11,7 @@ namespace Renrotec.DataService.Bridge.TimecardSession
     public interface ITimecardService
     {
         [OperationContract(IsOneWay = true, Name = "HandleLaborDataCommand")]
-        void Handle(LaborDataCommand meldevo);
+        void Handle(LaborDataCommand cmd);
     }
 
 }

@@ -20,16 +20,16 @@ namespace Renrotec.DataService.Bridge.TimecardSession
         private static readonly ILog Log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         [OperationBehavior(TransactionScopeRequired = true)]
-        public void Handle(LaborDataCommand meldevo)
+        public void Handle(LaborDataCommand cmd)
         {
             try
             {
                 var punchCommand = new PunchCommand
                 {
-                    CommandId = meldevo.CommandId,
-                    Data = meldevo.Data,
-                    DataSchemaVersion = meldevo.DataSchemaVersion,
-                    SiteId = meldevo.SiteId
+                    CommandId = cmd.CommandId,
+                    Data = cmd.Data,
+                    DataSchemaVersion = cmd.DataSchemaVersion,
+                    SiteId = cmd.SiteId
                 };
 
                 var serviceAddres = new EndpointAddress(DataServiceSettings.DataHandlerWebServiceUrl + "/Labor");

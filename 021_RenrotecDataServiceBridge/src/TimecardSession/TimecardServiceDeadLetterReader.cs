@@ -20,7 +20,7 @@ namespace Renrotec.DataService.Bridge.TimecardSession
 
         #region ITimecardService Members
 
-        public void Handle(LaborDataCommand meldevo)
+        public void Handle(LaborDataCommand cmd)
         {
             var messageProperty = OperationContext.Current.IncomingMessageProperties["MsmqMessageProperty"] as MsmqMessageProperty;
             if (messageProperty != null)

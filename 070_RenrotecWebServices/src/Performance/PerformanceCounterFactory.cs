@@ -114,13 +114,13 @@ namespace Renrotec.WebServices.Performance
 
             return value;
         }
-        public static DependencyTelemetry Create(string metricName, string meldevoName, string dependencyKind, TimeSpan tsDuration,
+        public static DependencyTelemetry Create(string metricName, string cmdName, string dependencyKind, TimeSpan tsDuration,
             bool success,IDictionary<string, string> additionalProperties = null)
         {
             var value = new DependencyTelemetry
             {
                 Name = metricName,
-                CommandName = meldevoName,
+                CommandName = cmdName,
                 DependencyKind = dependencyKind,
                 Duration = tsDuration,
                 Timestamp = DateTimeOffset.Now,

@@ -72,17 +72,17 @@ namespace Renrotec.PaymentProcessor.Adapter.Mercury
             }
 
             response.ApprovalCode = mercuryResponse.AuthCode;
-            response.StatusCode = mercuryResponse.MeldevoStatus;
+            response.StatusCode = mercuryResponse.CmdStatus;
             response.StatusMsg = mercuryResponse.TextResponse;
             response.Message = mercuryResponse.DSIXReturnCode;
             // Anything other than "Approved" or "Declined" leaves the status untouched, unless it
             // was already Authorized. A payment authorized earlier is therefore demoted to
             // Declined by any non-approved reply.
-            if (mercuryResponse.MeldevoStatus == "Approved")
+            if (mercuryResponse.CmdStatus == "Approved")
             {
                 response.PaymentInfo.PaymentStatus = AuthorizationStatus.Authorized;
             }
-            else if (mercuryResponse.MeldevoStatus == "Declined" || response.PaymentInfo.PaymentStatus == AuthorizationStatus.Authorized)
+            else if (mercuryResponse.CmdStatus == "Declined" || response.PaymentInfo.PaymentStatus == AuthorizationStatus.Authorized)
             {
                 response.PaymentInfo.PaymentStatus = AuthorizationStatus.Declined;
             }

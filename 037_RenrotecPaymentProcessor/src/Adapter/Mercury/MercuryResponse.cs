@@ -19,7 +19,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Mercury
         //Internal error codes returned to the POS by DSIX
         public string DSIXReturnCode { get; set; }
         //Generic DSIX status as it related to Batching (RC)
-        public string MeldevoStatus { get; set; }
+        public string CmdStatus { get; set; }
         //Description of the Message Text
         public string TextResponse { get; set; }
         //Merchant ID as Submitted
@@ -142,9 +142,9 @@ namespace Renrotec.PaymentProcessor.Adapter.Mercury
                         case "OperatorID":
                             key = "operator";
                             break;
-                        // In a query reply the status key fills MeldevoStatus, so callers check one
+                        // In a query reply the status key fills CmdStatus, so callers check one
                         // property whichever reply type came in.
-                        case "MeldevoStatus":
+                        case "CmdStatus":
                             key = "status";
                             break;
                         default:

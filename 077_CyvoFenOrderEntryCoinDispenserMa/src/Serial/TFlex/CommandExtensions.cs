@@ -7,19 +7,19 @@ namespace CyvoFen.OrderEntry.CoinDispenserManagement.Serial.TFlex
 {
     internal static class CommandExtensions
     {
-        public static byte[] ToByteArray(this DispenseByAmountCommand meldevo)
+        public static byte[] ToByteArray(this DispenseByAmountCommand cmd)
         {
             // The amount is sent as its decimal digits in ASCII, e.g. 150 becomes 0x31 0x35 0x30.
-            var amount = meldevo.Amount.ToString().ToCharArray().Select(c => Convert.ToByte(c));
+            var amount = cmd.Amount.ToString().ToCharArray().Select(c => Convert.ToByte(c));
 
             var bytes = new List<byte>();
             bytes.Add(ControlConstants.EOT);
-            bytes.Add(TFlexConstants.MELDEVO);
+            bytes.Add(TFlexConstants.CMD);
             bytes.Add(ControlConstants.STX);
             bytes.AddRange(amount);
             bytes.Add(ControlConstants.ETX);
 
-            // The checksum covers the digits and ETX but not EOT, MELDEVO or STX; for 150 it is
+            // The checksum covers the digits and ETX but not EOT, CMD or STX; for 150 it is
             // 0x31^0x35^0x30^0x03 = 0x37.
             var checksum = GetCheckSum(bytes.GetRange(3, bytes.Count - 3));
             bytes.Add(checksum);
@@ -27,10 +27,10 @@ namespace CyvoFen.OrderEntry.CoinDispenserManagement.Serial.TFlex
             return bytes.ToArray();
         }
 
-        public static byte[] ToByteArray(this ResetCommand meldevo)
+        public static byte[] ToByteArray(this ResetCommand cmd)
         {
             // A reset is a fixed four-byte message with no checksum.
-            var bytes = new byte[] { ControlConstants.EOT, TFlexConstants.MELDEVO, TFlexConstants.RST, ControlConstants.ENQ };
+            var bytes = new byte[] { ControlConstants.EOT, TFlexConstants.CMD, TFlexConstants.RST, ControlConstants.ENQ };
 
             return bytes;
         }

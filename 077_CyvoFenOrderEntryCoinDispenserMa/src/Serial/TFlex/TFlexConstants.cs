@@ -5,7 +5,7 @@ namespace CyvoFen.OrderEntry.CoinDispenserManagement.Serial.TFlex
     /// </summary>
     public static class TFlexConstants
     {        
-        public static readonly byte MELDEVO = 0x43;  // C
+        public static readonly byte CMD = 0x43;  // C
         public static readonly byte RST = 0x72;  // r
 
     }

@@ -19,7 +19,7 @@ namespace Renrotec.SocketManagement.Schema
 
         public static RenrotecEvent CreateEvent(CommandType commandType, Guid sourceDeviceId, string fromLocationId, 
             Guid targetDeviceId, string toLocationId, PriorityType msgPriority, 
-            string sessionId, int meldevoOrder, string txtData, byte[] binData)
+            string sessionId, int cmdOrder, string txtData, byte[] binData)
         {
             // Device ids are written as Guid.ToString() text, the default hyphenated form, so
             // receivers must compare them in that format.
@@ -45,7 +45,7 @@ namespace Renrotec.SocketManagement.Schema
                                                               Type = commandType,
                                                               TxtData = txtData,
                                                               BinData = binData,
-                                                              Order = meldevoOrder.ToString()
+                                                              Order = cmdOrder.ToString()
                                                           }
                                                   }
                                 };

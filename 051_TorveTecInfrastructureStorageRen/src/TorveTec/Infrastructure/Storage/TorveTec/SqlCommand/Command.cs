@@ -16,57 +16,57 @@ namespace TorveTec.Infrastructure.Storage.TorveTec.SqlCommand {
         #region Public Methods
 
         public static void ExecuteNonQuery(string command, SqlCeConnection connection) {
-            SqlCeCommand meldevo = new SqlCeCommand {
+            SqlCeCommand cmd = new SqlCeCommand {
                                                     Connection = connection,
                                                     CommandText = command
                                                 };
-            meldevo.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
         }
 
         /// <summary>
         /// Returns the number of rows affected and runs inside the given transaction.
         /// </summary>
         public static int ExecuteNonQuery(string command, SqlCeConnection connection, SqlCeTransaction transaction) {
-            SqlCeCommand meldevo = new SqlCeCommand {
+            SqlCeCommand cmd = new SqlCeCommand {
                                                     Connection = connection,
                                                     Transaction = transaction,
                                                     CommandText = command
                                                 };
-            return meldevo.ExecuteNonQuery();
+            return cmd.ExecuteNonQuery();
         }
 
         /// <summary>
         /// Used for SELECT statements with transation. i.e: Select Count(*)
         /// </summary>
         public static T ExecuteScalar<T>(string command, SqlCeConnection connection, SqlCeTransaction transaction) {
-            SqlCeCommand meldevo = new SqlCeCommand {
+            SqlCeCommand cmd = new SqlCeCommand {
                                                     Connection = connection,
                                                     Transaction = transaction,
                                                     CommandText = command
                                                 };
             // The cast throws when the result is DBNull or another type, so T must match the
             // column type exactly; COUNT(*) in SQL Server Compact returns int.
-            return (T)meldevo.ExecuteScalar();
+            return (T)cmd.ExecuteScalar();
         }
 
         public static int ExecuteNonQuery(string command, Dictionary<string, string> spParams, SqlCeConnection connection, SqlCeTransaction transaction) {
-            SqlCeCommand meldevo = new SqlCeCommand();
-            meldevo.Connection = connection;
-            meldevo.Transaction = transaction;
-            meldevo.CommandText = command;
+            SqlCeCommand cmd = new SqlCeCommand();
+            cmd.Connection = connection;
+            cmd.Transaction = transaction;
+            cmd.CommandText = command;
                                
             if (spParams != null && spParams.Count > 0) {
                 foreach (string paramName in spParams.Keys) {
                     // The literal string "NULL" is the marker for a database null, so a real text
                     // value of NULL cannot be passed through here.
                     if(spParams[paramName] == "NULL")  {
-                        meldevo.Parameters.Add(new SqlCeParameter(paramName, DBNull.Value));
+                        cmd.Parameters.Add(new SqlCeParameter(paramName, DBNull.Value));
                     } else {
-                        meldevo.Parameters.Add(new SqlCeParameter(paramName, spParams[paramName]));
+                        cmd.Parameters.Add(new SqlCeParameter(paramName, spParams[paramName]));
                     }
                 }
             } //end of parameters loop
-            return meldevo.ExecuteNonQuery();
+            return cmd.ExecuteNonQuery();
         }
 
         /// <summary>
@@ -75,15 +75,15 @@ namespace TorveTec.Infrastructure.Storage.TorveTec.SqlCommand {
         public static List<T> GetPrimaryKeyValues<T>(string command, SqlCeConnection connection) {
             // Runs with no transaction. A bad statement is logged and yields an empty list rather
             // than throwing.
-            SqlCeCommand meldevo = new SqlCeCommand(command, connection);
-            SqlCeDataAdapter adapter = new SqlCeDataAdapter(meldevo);
+            SqlCeCommand cmd = new SqlCeCommand(command, connection);
+            SqlCeDataAdapter adapter = new SqlCeDataAdapter(cmd);
             DataTable dt = new DataTable();
             try {
                 adapter.Fill(dt);
             } catch (Exception exc) {
                 Log.ErrorFormat("Invalid T-SQL {0}. {1}", command, exc);
             } finally {
-                meldevo.Dispose();
+                cmd.Dispose();
                 adapter.Dispose();
             }
 
@@ -110,20 +110,20 @@ namespace TorveTec.Infrastructure.Storage.TorveTec.SqlCommand {
         public static void SqlCeInsertUpdateBySeek(string tableName, Dictionary<string, string> spParams,
                                                            SqlCeConnection connection,
                                                            SqlCeTransaction transaction) {
-            using (SqlCeCommand meldevo = new SqlCeCommand()) {
+            using (SqlCeCommand cmd = new SqlCeCommand()) {
                  string pkCol = spParams.Keys.First();
                  // Throws FormatException before the try when the first value is not a Guid, so
                  // such input never reaches the fallback.
                  Guid pk = Guid.Parse(spParams[pkCol]);
                 try {
-                    meldevo.CommandType = CommandType.TableDirect;
-                    meldevo.CommandText = tableName;
-                    meldevo.Connection = connection;
-                    meldevo.Transaction = transaction;
+                    cmd.CommandType = CommandType.TableDirect;
+                    cmd.CommandText = tableName;
+                    cmd.Connection = connection;
+                    cmd.Transaction = transaction;
                     // Relies on the primary key index being named PK_ plus the table name; any
                     // other name throws and falls to the where-clause path.
-                    meldevo.IndexName = "PK_" + tableName;
-                    using (SqlCeResultSet rs = meldevo.ExecuteResultSet(ResultSetOptions.Updatable)) {
+                    cmd.IndexName = "PK_" + tableName;
+                    using (SqlCeResultSet rs = cmd.ExecuteResultSet(ResultSetOptions.Updatable)) {
                         // Seek with FirstEqual finds an existing row by key: a hit updates it in
                         // place, a miss inserts a new record.
                         if (rs.Seek(DbSeekOptions.FirstEqual, pk)) {
@@ -162,15 +162,15 @@ namespace TorveTec.Infrastructure.Storage.TorveTec.SqlCommand {
         public static void SqlCeInsertUpdateByWhereClause(string tableName, Dictionary<string, string> spParams, string whereClause,  
                                                            bool keepPrimaryKey, SqlCeConnection connection,
                                                            SqlCeTransaction transaction) {
-            using (SqlCeCommand meldevo = new SqlCeCommand()) {
+            using (SqlCeCommand cmd = new SqlCeCommand()) {
                 try {
-                    meldevo.CommandType = CommandType.Text;
+                    cmd.CommandType = CommandType.Text;
                     // tableName and whereClause are put into the SQL text as given.
-                    meldevo.CommandText = String.Format("SELECT * FROM {0} WHERE {1}", tableName, whereClause);
-                    meldevo.Connection = connection;
-                    meldevo.Transaction = transaction;
+                    cmd.CommandText = String.Format("SELECT * FROM {0} WHERE {1}", tableName, whereClause);
+                    cmd.Connection = connection;
+                    cmd.Transaction = transaction;
 
-                    using (SqlCeResultSet rs = meldevo.ExecuteResultSet(ResultSetOptions.Updatable)) {
+                    using (SqlCeResultSet rs = cmd.ExecuteResultSet(ResultSetOptions.Updatable)) {
                         if (rs.HasRows) {
                             if (rs.ReadFirst()) {
                                 int index = 0;
