@@ -36,7 +36,7 @@ namespace Renrotec.DAL {
             {
                 // TryParse sets curTimeOut to 0 when the setting is missing a number or not an
                 // integer, so the floor on the next step restores the 180-second minimum.
-                Int32.TryParse((string)ConfigurationManager.AppSettings["CommandTimeout"], out curTimeOut);
+                Int32.TryParse(ConfigurationManager.AppSettings["CommandTimeout"], out curTimeOut);
             }
 
             // The timeout never drops below 180 seconds: a configured 60 becomes 180, while 600
