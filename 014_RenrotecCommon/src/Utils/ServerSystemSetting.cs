@@ -169,9 +169,7 @@ namespace Renrotec.Common.Utils
             get
             {
                 // Falls back to "internal" when the setting is missing, empty or unreadable.
-                var kdmEngine = ReturnSystemSetting("Kitchen", "KitchenManagementEngine", "internal");
-
-                return kdmEngine;
+                return ReturnSystemSetting("Kitchen", "KitchenManagementEngine", "internal");
             }
         }
 

@@ -91,8 +91,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                     var result = contextHelper.IsFeatureToggleEnabled(accountId, MELVAVEL.Common.Feature.SimpleDeliveryCALSAVO);
                     if (!result)
                     {
-                        var json = base.GetDeployDataForIds(deployData);
-                        return json;
+                        return base.GetDeployDataForIds(deployData);
                     }
 
                     var permissions = new List<MELVAVEL.DAL.Models.Permission>();
