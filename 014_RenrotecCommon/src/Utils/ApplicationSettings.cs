@@ -111,9 +111,9 @@ namespace Renrotec.Common.Utils
                 // Only an explicit true selects 7 days. False or null gives 14.
                 if (ServerSite.OneWeekPayPeriod == true)
                 {
-                    return 7;
+                    return PAY_PERIOD_ONE_WEEK;
                 }
-                return 14;
+                return PAY_PERIOD_LENGTH;
             }
         }
 
