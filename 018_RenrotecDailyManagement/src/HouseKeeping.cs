@@ -672,8 +672,8 @@ namespace Renrotec.DailyManagement
         {
             try
             {
-                var telldTeams = new DAL.DTO.Teams.Teams();
-                CacheManagement.CacheManager.Instance.UpdateTeamCache(deviceId, userId, telldTeams, false);
+                var emptyTeams = new DAL.DTO.Teams.Teams();
+                CacheManagement.CacheManager.Instance.UpdateTeamCache(deviceId, userId, emptyTeams, false);
             }
             catch (Exception ex)
             {

@@ -60,19 +60,19 @@ namespace Renrotec.DAL
         {
             _context = new RenrotecModelContainer();
 
-            var blivetTimeout = 180;
+            var commandTimeout = 180;
 
             // Only the connection-taking constructor applies the timeout; the parameterless one
             // keeps the context default.
             if (ConfigurationManager.AppSettings.AllKeys.Contains("CommandTimeout"))
             {
-                int.TryParse(ConfigurationManager.AppSettings["CommandTimeout"], out blivetTimeout);
+                int.TryParse(ConfigurationManager.AppSettings["CommandTimeout"], out commandTimeout);
             }
 
             // Clamps the timeout to a floor of 180 seconds: a setting of 60 becomes 180, 600 stays
             // 600, and an unparsable value leaves TryParse writing 0, which also becomes 180.
-            blivetTimeout = blivetTimeout >= 180 ? blivetTimeout : 180;
-            ((IObjectContextAdapter)_context).ObjectContext.CommandTimeout = blivetTimeout;
+            commandTimeout = commandTimeout >= 180 ? commandTimeout : 180;
+            ((IObjectContextAdapter)_context).ObjectContext.CommandTimeout = commandTimeout;
         }
 
         #endregion
