@@ -23,7 +23,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
         {
             // Each type is matched by its numeric EnumValue, so an option whose type is not
             // listed, such as 2, is left as it was.
-            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == 0))
+            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == (int)PaymentOptionsType.Cash))
             {
                 // Every option of a listed type takes the site flag, so a disabled site setting
                 // turns it off even if it was active before.
@@ -32,17 +32,17 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
 
             // The loops touch disjoint types, so their order does not matter; an empty list leaves
             // nothing changed.
-            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == 1))
+            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == (int)PaymentOptionsType.CreditCard))
             {
                 paymentOption.IsActive = site.PaymentSiteSetting.IsCreditCardEnabled;
             }
 
-            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == 3))
+            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == (int)PaymentOptionsType.GiftCard))
             {
                 paymentOption.IsActive = site.PaymentSiteSetting.IsGiftCardEnabled;
             }
 
-            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == 4))
+            foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == (int)PaymentOptionsType.Deposit))
             {
                 paymentOption.IsActive = site.PaymentSiteSetting.IsDepositEnabled;
             }
@@ -50,7 +50,7 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
             // them, each keeps the IsActive value it already had.
             if (!site.PaymentSiteSetting.IsAlternateEnabled)
             {
-                foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == 5))
+                foreach (var paymentOption in paymentOptions.Where(p => p.PaymentOptionType.EnumValue == (int)PaymentOptionsType.Alternate))
                 {
                     paymentOption.IsActive = false;
                 }
