@@ -1738,12 +1738,10 @@ namespace Renrotec.CacheManagement
                 return false;
             }
 
-            var newLaborSchedules = laborschedules;
-
             try
             {
                 rwLock.AcquireReaderLock(-1);
-                ((LaborSchedules)cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.LaborSchedules.ToString()]]).UpdateCacheValue(newLaborSchedules);
+                ((LaborSchedules)cacheManager.CachedData[cacheManager.ClonedDataKeys[CacheMemberType.LaborSchedules.ToString()]]).UpdateCacheValue(laborschedules);
             }
             catch (Exception ex)
             {

@@ -34,11 +34,9 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
         /// </summary>
         protected override bool IsValidData(List<User> entityData)
         {
-            var isValidData = entityData;
-
             var missingKeyCodes = new List<string>();
 
-            foreach (var user in isValidData)
+            foreach (var user in entityData)
             {
                 // The label falls back from FullName to UserName to Nickname, then to the external
                 // code, so every offender is still named in the error.
