@@ -122,7 +122,7 @@ namespace Renrotec.MemberManagement
                 throw new FaultException<RenrotecInvalidCustomerException>(new RenrotecInvalidCustomerException(CommonResource.customer_invalid_customerId), CommonResource.faultreason_InvalidCustomerID);
             }
 
-            // PROM-1979: Check favorites
+            // Check favorites
             Customer existingCustomer = _membershipService.GetCustomerByCustomerId(Guid.NewGuid(), 0, GetUserExternalCode(userId), customer.CustomerId);
             // Favorites are always copied from the server's copy, so an update can never change
             // them through this method. If the customer isn't found, existingCustomer is null and

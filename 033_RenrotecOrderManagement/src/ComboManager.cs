@@ -666,10 +666,10 @@ namespace Renrotec.OrderManagement
       // Set any combo child items--with no combo upcharge--to 0
       try
       {
-        //3741:combo does not properly Include upcharge when Combo Discount
+        //combo does not properly Include upcharge when Combo Discount
         if (combo.ApplyAsMenuItemDiscounts)
         {
-          //3741:combo does not properly Include upcharge when Combo Discount
+          //combo does not properly Include upcharge when Combo Discount
           ApplyComboAdjustmentAsDiscounts(check, deviceId, combo, userId, comboOrderItem, validatedOrderItems, upCharge);
         }
         else

@@ -49,7 +49,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
             {
                 List<OrderItem> itemList = new List<OrderItem>();
 
-                //ABC-3657: If suppress sameitem consolidation is set,
+                //If suppress sameitem consolidation is set,
                 //split each order item quantity into a separate order item
                 if (!kitchenSystem.OutputConfiguration.ConsolidateLikeItems && orderitem.Quantity > 1)
                 {

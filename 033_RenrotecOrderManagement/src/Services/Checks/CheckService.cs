@@ -593,7 +593,7 @@ namespace Renrotec.OrderManagement.Services.Checks
         }
 
         /// <summary>
-        /// Update Credit Card payments to meet requirements for SCDY-104
+        /// Update Credit Card payments
         /// </summary>
         /// <param name="check"></param>
         /// <param name="defaultPaymentOptionId"></param>
@@ -609,7 +609,7 @@ namespace Renrotec.OrderManagement.Services.Checks
         }
 
         /// <summary>
-        /// Update Gift Card payments to meet requirements for SCDY-104
+        /// Update Gift Card payments
         /// </summary>
         /// <param name="check"></param>
         /// <param name="deviceId"></param>
@@ -647,7 +647,7 @@ namespace Renrotec.OrderManagement.Services.Checks
         }
 
         /// <summary>
-        /// Update Alternate payments to meet requirements for SCDY-104
+        /// Update Alternate payments
         /// </summary>
         /// <param name="check"></param>
         /// <param name="defaultPaymentOptionId"></param>
