@@ -88,11 +88,10 @@ namespace Renrotec.NotificationManagement.OfflineQueue
 					Log.DebugFormat("Attempting to process notification for notificationId:{0}", queuedRequest.Notification.NotificationId);
 					NotificationManager notificationManager = new NotificationManager(_cacheManager);
 					var response = notificationManager.PushNotificationsWithCheck(queuedRequest.Notification).GetAwaiter().GetResult();
-					var httpResponseMessage = response;
 					Log.DebugFormat("Notification processed. Response={0} for notificationId: {1}",
-						httpResponseMessage, queuedRequest.Notification.NotificationId);
+						response, queuedRequest.Notification.NotificationId);
 					// The response text containing NoContent is treated as the successful send.
-					if (httpResponseMessage.Contains(ApiResponseNocontent))
+					if (response.Contains(ApiResponseNocontent))
 					{
 						var alertId = queuedRequest.Notification.AlertId;
 						var session = _sessionManager.GetAllSessions()?.Where(s => s.SessionId == queuedRequest.SessionId);
