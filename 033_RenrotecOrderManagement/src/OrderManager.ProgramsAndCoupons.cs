@@ -443,7 +443,7 @@ namespace Renrotec.OrderManagement
         /// </summary>
         public List<ProgramEnrollment> RedeemProgramAdjustment(Guid transactionId, Guid deviceId, int checkNumber, Guid userId, Guid programId, ProgramValueType programValueType, string cardNumber, UserSession session, OrderAdjustment adjustment, decimal redemptionAmount, decimal grossSale)
         {
-            var response = _loyalty.Redeem(transactionId, ((SessionObject)session).SessionId, deviceId, cardNumber, programId, checkNumber, GetUserNumber(userId), redemptionAmount, grossSale);
+            var response = _loyalty.Redeem(transactionId, session.SessionId, deviceId, cardNumber, programId, checkNumber, GetUserNumber(userId), redemptionAmount, grossSale);
             // Errors are raised before the adjustment is touched, so a failed redemption leaves
             // the adjustment unchanged.
             CheckForErrors(response);

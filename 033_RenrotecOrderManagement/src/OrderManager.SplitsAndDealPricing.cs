@@ -263,7 +263,7 @@ namespace Renrotec.OrderManagement
             // unit split off. For example, an item of quantity 3 listed once becomes a split of
             // [1, 2].
             requestedOrderItemQuantities.AddRange(additionalQuantityOis
-                .Select(emqo => new { OrderItemId = emqo.OrderItemId, TotalQuantity = Convert.ToInt32(1) })
+                .Select(emqo => new { OrderItemId = emqo.OrderItemId, TotalQuantity = 1 })
                 .ToList());
 
 
