@@ -49,7 +49,7 @@ namespace Renrotec.QSRLibrary.Data
 		/// <summary>
 		/// Modifier Ids
 		/// </summary>
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=3)]
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst=ApiConstants.MAX_MODIFIERS)]
 		public int[] ModifierIds;
 
 		// Don't use these bit masks

@@ -97,7 +97,7 @@ namespace Renrotec.KitchenEngine.QSRAdapter
                                              Quantity = (int)oi.Quantity,
                                              PriorityValue = itemPriorityLevel,
                                              Seat = oi.SeatNumber ?? 0,
-                                             Category = 1,
+                                             Category = CATEGORY,
                                              IsPrepCategorySet =
                                                  _cacheManager.CALSAVOJson.CacheData.MenuItemPrepCategories.GetAllItems()
                                                       .Any(pc => pc.MenuItemId == oi.MenuItemId)
