@@ -334,7 +334,7 @@ namespace Renrotec.DataService.Agent
         public static IList<CheckResult> GetCheckSearchResults( CheckSearchCriteria searchCriteria )
         {
             // Returns an empty list when the service sends nothing.
-            var isd = new List<CheckResult>();
+            var checkResults = new List<CheckResult>();
             try
             {
                 CheckDataReaderService.DataReaderServiceClient client = null;
@@ -361,7 +361,7 @@ namespace Renrotec.DataService.Agent
                         // Search results come as base64 of compressed JSON, while the other data
                         // comes as compressed XML.
                         var ser = ObjUtils.DecompressAndConvertFromJsonNewtonsoft<List<CheckResult>>( decodedStr );
-                        isd.AddRange( ser.ToArray() );
+                        checkResults.AddRange( ser.ToArray() );
                     }
                 }
             }
@@ -371,7 +371,7 @@ namespace Renrotec.DataService.Agent
                 throw;
             }
 
-            return isd;
+            return checkResults;
         }
 
         #endregion
@@ -379,7 +379,7 @@ namespace Renrotec.DataService.Agent
 
         private static IEnumerable<UserSessionData> GetAllUserSessionFromCloud( int checkNumber )
         {
-            var isd = new List<UserSessionData>();
+            var allSessionData = new List<UserSessionData>();
 
             try
             {
@@ -402,7 +402,7 @@ namespace Renrotec.DataService.Agent
                     var userSessionData = client.GetAllUserSessionDataForCheckNumber( ApplicationSettings.SiteServerId, fromBusDate, checkNumber );
                     // A null reply becomes an empty list, so this method never returns null.
                     if ( userSessionData != null )
-                        isd.AddRange( userSessionData );
+                        allSessionData.AddRange( userSessionData );
                 }
             }
             catch ( Exception ex )
@@ -411,7 +411,7 @@ namespace Renrotec.DataService.Agent
                 throw;
             }
 
-            return isd;
+            return allSessionData;
         }
 
         private static UserSessionData GetUserSessionFromCloud( int checkNumber )

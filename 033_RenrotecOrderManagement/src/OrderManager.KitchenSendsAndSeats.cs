@@ -36,10 +36,10 @@ namespace Renrotec.OrderManagement
         /// </summary>
         /// <param name="customer">The <see cref="Customer"/> to be formatted into string</param>
         /// <returns><see cref="string"/></returns>
-        private string GenerateCustomerDeliveryInfo(Renrotec.DAL.DTO.Customer.Customer customer, Guid sourAreaId)
+        private string GenerateCustomerDeliveryInfo(Renrotec.DAL.DTO.Customer.Customer customer, Guid sourceAreaId)
         {
             var customerDeliveryInfo = new CyvoFen.Core.DTO.Data.DeliveryInformation();
-            var area = this._cacheManager.CALSAVOJson.CacheData.Areas.GetItemByAreaId(sourAreaId);
+            var area = this._cacheManager.CALSAVOJson.CacheData.Areas.GetItemByAreaId(sourceAreaId);
             // Membership details reach the kitchen ticket only when the area is found and has
             // PrintMembershipInfoOnKitchen set; any other case returns an empty string, not null.
             if (area != null && area.PrintMembershipInfoOnKitchen)

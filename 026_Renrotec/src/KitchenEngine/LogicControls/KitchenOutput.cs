@@ -220,7 +220,7 @@ namespace Renrotec.KitchenEngine.LogicControls
                     Id += IntToLetters(check.SubmitToKitchenCount + 1);
             }
 
-            var transactoin = new Objects.Transaction
+            var transaction = new Objects.Transaction
             {
                 Order =
                 {                    
@@ -256,7 +256,7 @@ namespace Renrotec.KitchenEngine.LogicControls
                     ItemColor = new Color { FG = 224, BG = 8, Value = "-" }
                 };
 
-                transactoin.Order.Item.Add(guestInfoItem);
+                transaction.Order.Item.Add(guestInfoItem);
             }
 
             foreach (var routedItemCheck in routedItemChecks)
@@ -310,18 +310,18 @@ namespace Renrotec.KitchenEngine.LogicControls
                         }
                     }
 
-                    transactoin.Order.Item.Add(item);
+                    transaction.Order.Item.Add(item);
 
                     if (transactionType == KitchenTransactionType.DeleteItems)
                     {
                         // The suffix is added to the base ID, so the last item's sequence sets it.
                         // A sequence of 1 or less adds IntToLetters(0) = "".
-                        transactoin.Order.OrderID = Id + IntToLetters(orderedItemToSerialize.SubmitToKitchenSequence > 1 ? orderedItemToSerialize.SubmitToKitchenSequence : 0);
+                        transaction.Order.OrderID = Id + IntToLetters(orderedItemToSerialize.SubmitToKitchenSequence > 1 ? orderedItemToSerialize.SubmitToKitchenSequence : 0);
                     }
                 }
             }
 
-            var ser = new XmlSerializer(transactoin.GetType());
+            var ser = new XmlSerializer(transaction.GetType());
 
             var actualFilePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
 
@@ -333,7 +333,7 @@ namespace Renrotec.KitchenEngine.LogicControls
                 // KitchenOutput folder must already exist.
                 using (XmlWriter writer = XmlWriter.Create(actualFilePath + "\\KitchenOutput\\" + exportXmlGuid + ".xml"))
                 {
-                    ser.Serialize(writer, transactoin);
+                    ser.Serialize(writer, transaction);
                 }
 
                 // A failure while writing the debug copy is only logged, and does not affect the
@@ -348,7 +348,7 @@ namespace Renrotec.KitchenEngine.LogicControls
                                                  exportXmlGuid + ".xml"
                                     ))
                         {
-                            ser.Serialize(writer, transactoin);
+                            ser.Serialize(writer, transaction);
                         }
                     }
                 }
