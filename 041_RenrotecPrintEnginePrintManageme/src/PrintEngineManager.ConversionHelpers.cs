@@ -131,7 +131,7 @@ namespace Renrotec.PrintEngine.PrintManagement
             check.Total = check.Subtotal + check.TotalTaxes;
             check.BalanceDue = check.Total;
 
-            // GV-4066 - Use a regular expression that matches the name given to a non-named check by the user interface.
+            // Use a regular expression that matches the name given to a non-named check by the user interface.
             // NOTE:  CultureInvariant is used because we don't have the user's culture available in PrintEngine.  
             // This may need to change when we get that data.  MELVAVEL uses the current thread's culture.
             var re = new System.Text.RegularExpressions.Regex(@"^(Check #\d{1,})$", System.Text.RegularExpressions.RegexOptions.Compiled | System.Text.RegularExpressions.RegexOptions.CultureInvariant);

@@ -312,9 +312,9 @@ namespace Renrotec.PrintEngine.PrintManagement
 
             printOptions.IsQuantityOnCombos = IsQuantityOnCombos(session.LocationId, c.SourceLocationId);
             printOptions.PrintLoyaltyRewardsOnReceipt = ServerSystemSetting.PrintLoyaltyRewardsOnReceipt;
-            printOptions.MaskMemberInformationOnReceipt = MaskMemberInfoOnReceipt(session.LocationId); //SCR 59225
+            printOptions.MaskMemberInformationOnReceipt = MaskMemberInfoOnReceipt(session.LocationId);
             // Set again here after SetSystemPrintOptions. This value is what the receipt uses.
-            printOptions.PrintGuestIdentifierOnReceipt = ServerSystemSetting.PrintGuestIdentifierOnReceipt; //Scr 81483
+            printOptions.PrintGuestIdentifierOnReceipt = ServerSystemSetting.PrintGuestIdentifierOnReceipt;
 
             // A closed check owned by another session is sent to the closed-check reprint. That
             // path skips the print count update below and ignores the options built above.
