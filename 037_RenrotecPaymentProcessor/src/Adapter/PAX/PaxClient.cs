@@ -211,8 +211,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PAX
             try
             {
                 Log.Debug($"RAW  << [{string.Join(",", response)}]");
-                var deserializeResponse = _formatter.Deserialize<T>(response);
-                return deserializeResponse;
+                return _formatter.Deserialize<T>(response);
             }
             catch (SerializationException ex)
             {

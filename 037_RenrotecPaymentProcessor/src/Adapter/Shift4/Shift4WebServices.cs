@@ -332,8 +332,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Shift4
         {
             try
             {
-                Shift4Response processInvoiceRequestAsync = await Shift4Processor.ProcessInvoiceRequestAsync(_header, webServiceUrl, referenceCode, isVoid);
-                return processInvoiceRequestAsync;
+                return await Shift4Processor.ProcessInvoiceRequestAsync(_header, webServiceUrl, referenceCode, isVoid);
             }
             catch (Exception ex)
             {
