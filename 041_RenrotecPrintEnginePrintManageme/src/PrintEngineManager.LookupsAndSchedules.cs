@@ -93,7 +93,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                     var pricedOptionAmount = oiso.Price > 0 ? String.Format(" {0:C}", oiso.Price) : String.Empty;
                     // The price is appended only when PrintPricedOption is 0. Any other value
                     // prints the name alone.
-                    var pricedOptionAmountString = ServerSystemSetting.PrintPricedOption == 0 ? pricedOptionAmount : String.Empty;
+                    var pricedOptionAmountString = ServerSystemSetting.PrintPricedOption == PrintOptionEditPriceEnum.Hide ? pricedOptionAmount : String.Empty;
                     // A localized name wins over the option's own name. If the option id is not in
                     // servingOptions, the name is empty even when a localization exists, and any
                     // price text is still appended.

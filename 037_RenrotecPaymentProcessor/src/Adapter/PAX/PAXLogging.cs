@@ -1,6 +1,7 @@
 using Renrotec.DAL.DTO.Interface;
 using Renrotec.DAL.DTO.Payments;
 using log4net;
+using Renrotec.PaymentProcessor.Adapter.PAX.Serialization;
 
 namespace Renrotec.PaymentProcessor.Adapter.PAX
 {
@@ -37,7 +38,7 @@ namespace Renrotec.PaymentProcessor.Adapter.PAX
             if (!string.IsNullOrEmpty(request.AdditionalInformation))
             {
                 // Swap out the separator control character with a '|' character
-                Log.DebugFormat("AdditionalInformation:  {0}", request.AdditionalInformation.Replace(((char) 31).ToString(), "|"));
+                Log.DebugFormat("AdditionalInformation:  {0}", request.AdditionalInformation.Replace(PaxMessageFormatter.US.ToString(), "|"));
             }
 
             Log.DebugFormat("PaymentDeviceId:  {0}", device.PaymentDeviceId);
