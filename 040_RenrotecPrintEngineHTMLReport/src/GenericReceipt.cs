@@ -341,7 +341,7 @@ namespace Renrotec.PrintEngine.HTMLReport
             // keeps the default. If no cached entry matches, the default is kept.
             if (Check.PrintOptions.LanguageId + "" != "")
             {
-                Guid LanguageId = (Guid)Check.PrintOptions.LanguageId;
+                Guid LanguageId = Check.PrintOptions.LanguageId;
                 if (!LanguageId.Equals(default(Guid)))
                 {
                     var localization = CacheManagement.CacheManager.Instance.ReceiptLabelLocalizations.Where(r => r.AccountLanguageId == Check.PrintOptions.LanguageId && r.AppId == AppId).FirstOrDefault();

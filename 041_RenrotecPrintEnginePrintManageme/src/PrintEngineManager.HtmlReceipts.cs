@@ -443,7 +443,7 @@ namespace Renrotec.PrintEngine.PrintManagement
             }
             finally
             {
-                ((IDisposable)printableDocument).Dispose();
+                printableDocument.Dispose();
                 // This runs after every print, including failed ones, so the printable document is
                 // released before the next job.
                 GC.Collect();
@@ -481,7 +481,7 @@ namespace Renrotec.PrintEngine.PrintManagement
             }
             finally
             {
-                ((IDisposable)printableDocument).Dispose();
+                printableDocument.Dispose();
                 GC.Collect();
             }
         }
@@ -543,7 +543,7 @@ namespace Renrotec.PrintEngine.PrintManagement
             }
             finally
             {
-                ((IDisposable)printableDocument).Dispose();
+                printableDocument.Dispose();
                 GC.Collect();
             }
         }

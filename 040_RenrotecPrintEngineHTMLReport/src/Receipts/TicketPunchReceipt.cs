@@ -112,7 +112,7 @@ namespace Renrotec.PrintEngine.HTMLReport.Receipts
                 sbItems.AppendLine("<tr>");
 
                 //maximum number possible == total number of tickets per item
-                int punchTotal = Convert.ToInt32(((decimal)(m.Quantity * m.RedemptionCount)));
+                int punchTotal = Convert.ToInt32(m.Quantity * m.RedemptionCount);
 
                 //new row when an even number of boxes is printed
 

@@ -79,7 +79,7 @@ namespace Renrotec.PrintEngine.HTMLReport.Reports
                 // their totals.
                 if (itemSales.Count != 0)
                 {
-                    AddPrintedLine(EncloseInStyledDiv(((DataPoint)category).Title, "border: 1px solid #000;padding: 2px;margin-top: 4px;"));
+                    AddPrintedLine(EncloseInStyledDiv(category.Title, "border: 1px solid #000;padding: 2px;margin-top: 4px;"));
                     foreach (var itemSale in itemSales)
                     {
                         AddPrintedLine(EncloseTableRow(
@@ -100,9 +100,9 @@ namespace Renrotec.PrintEngine.HTMLReport.Reports
                     "<tr>",
                         "\t<td width='165' style='border-top: 1px solid #000;text-align:right;font-weight: bold;'>Total</td>",
                         string.Format("\t<td width='55' style='border-top: 1px solid #000;text-align:right;font-weight: bold;'>{0:C2}</td>",
-                        ((DataPoint)category).Value),
+                        category.Value),
                         string.Format("\t<td width='45' style='border-top: 1px solid #000;text-align:right;font-weight: bold;'>{0:P0}</td>",
-                        ((CategorySalesDataPoint)category).Percentage),
+                        category.Percentage),
                     "</tr>"));
                 }
             }

@@ -592,7 +592,7 @@ namespace Renrotec.PrintEngine.PrintManagement.Data
         /// </summary>
         private static CustomerCheck RetrieveCheck(Guid deviceId, Guid checkId)
         {
-            ISessionManager sessionManager = (ISessionManager)SessionManagement.SessionManager.CreateInstance();
+            ISessionManager sessionManager = SessionManagement.SessionManager.CreateInstance();
 
             UserSession session = sessionManager.GetUserSessionByDeviceId(deviceId);
 
