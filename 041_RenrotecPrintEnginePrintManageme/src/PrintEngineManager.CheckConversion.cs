@@ -186,7 +186,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                 // info is reused here to hold the server who applied this payment.
                 info = GetServerInfo(ap.UserId ?? Guid.Empty, printOptions.LanguageId, false);
 
-                var paymentOp = new CyvoFen.Core.DTO.Data.Payment
+                var payment = new CyvoFen.Core.DTO.Data.Payment
                 {
                     PaymentType = paymentType,
                     PaymentTypeDisplayName = paymentTypeDisplayName,
@@ -209,8 +209,6 @@ namespace Renrotec.PrintEngine.PrintManagement
                         info.ServerNumber: printOptions.ServerNameDisplay == ServerNameDisplayOption.UserNameAndId ? 
                         String.Format("{0} - {1}", info.ServerNumber, info.ServerName) : info.ServerName
                 };
-
-                var payment = paymentOp;
 
                 // The customer signature is attached only to reference-only copies.
                 if (c.ForReferenceOnly)
