@@ -584,7 +584,7 @@ namespace Renrotec.PrintEngine.HTMLReport.Receipts
         /// </summary>
         private int AdjustSeatColumnWidth(string SeatNumber)
         {
-            int colWidth = 4;
+            int colWidth = SEAT_COLUMN_WIDTH;
             if (SeatNumber != string.Empty)
             {
                 colWidth = Convert.ToInt32((from s in SeatNumber.Split(';')
