@@ -64,7 +64,7 @@ namespace Renrotec.PrintEngine.PrintManagement
         /// <param name="servingOptionLocalizations"></param>
         /// <param name="servingOptions"></param>
         /// <returns></returns>
-        private List<OrderItemServingOption> CompostServingOptions(List<OrderItemServingOption> orderItemServingOptions,
+        private List<OrderItemServingOption> ComposeServingOptions(List<OrderItemServingOption> orderItemServingOptions,
            List<ServingOptionLocalization> servingOptionLocalizations, List<Renrotec.DAL.ServingOption> servingOptions)
         {
             List<OrderItemServingOption> completedOrderItemServingOption = new List<OrderItemServingOption>();

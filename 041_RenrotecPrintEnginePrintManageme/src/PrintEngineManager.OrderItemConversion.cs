@@ -196,7 +196,7 @@ namespace Renrotec.PrintEngine.PrintManagement
 
                                     var opts = new List<GenericOrderedItem>();
 
-                                    var cleanedUpServingOptions = CompostServingOptions(oic.MenuItemComponentServingOptions, servOptLocs, allServingOptions);
+                                    var cleanedUpServingOptions = ComposeServingOptions(oic.MenuItemComponentServingOptions, servOptLocs, allServingOptions);
 
                                     if (cleanedUpServingOptions.Any())
                                     {
@@ -210,7 +210,7 @@ namespace Renrotec.PrintEngine.PrintManagement
 
                         // Serving options on the item itself are added as component lines after
                         // the item's components, with their prices.
-                        var cleanedUpOIServingOptions = CompostServingOptions(oi.ServingOptions, servOptLocs, allServingOptions);
+                        var cleanedUpOIServingOptions = ComposeServingOptions(oi.ServingOptions, servOptLocs, allServingOptions);
                         if (cleanedUpOIServingOptions.Any())
                         {
                             printOrderItem.Components.AddRange(cleanedUpOIServingOptions.Select(o => new Component { Name = o.Name, ExtendedPrice = o.Price }).ToList()
