@@ -424,7 +424,7 @@ namespace Renrotec.PrintEngine.PrintManagement
                         case ReceiptType.KitchenComponent:
                         case ReceiptType.Bump:
                         case ReceiptType.PreCheck:
-                            Log2.Debug(receipt.FormattedPlainText);
+                            PrintingLog.Debug(receipt.FormattedPlainText);
                             break;
                         default:
                             string dir = @"C:\temp\log\receipts";

@@ -54,7 +54,7 @@ namespace Renrotec.PrintEngine.PrintManagement
         /// <summary>
         /// Separate named logger so printing output can be routed apart from the class logger.
         /// </summary>
-        private static readonly ILog Log2 = LogManager.GetLogger("PrintingLogger");
+        private static readonly ILog PrintingLog = LogManager.GetLogger("PrintingLogger");
 
 
         /// <summary>
