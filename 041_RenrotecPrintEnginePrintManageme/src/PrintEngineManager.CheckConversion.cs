@@ -153,7 +153,7 @@ namespace Renrotec.PrintEngine.PrintManagement
             }
             // Payment option localizations are filtered once for the receipt language rather than
             // once per payment.
-            var localizations1 = CacheManager.Instance.PaymentOptionLocalizations.Where(r => r.AccountLanguageId == printOptions.LanguageId).ToList();
+            var paymentOptionLocalizations = CacheManager.Instance.PaymentOptionLocalizations.Where(r => r.AccountLanguageId == printOptions.LanguageId).ToList();
 
             foreach (var ap in c.PrintablePayments(overrideAuthorizationStatusValidation))
             {
@@ -172,9 +172,9 @@ namespace Renrotec.PrintEngine.PrintManagement
                     if (CacheManager.Instance.PaymentOptions.ContainsKey(ap.PaymentOptionId))
                     {
                         paymentTypeDisplayName = CacheManager.Instance.PaymentOptions[ap.PaymentOptionId];
-                        if (localizations1 != null)
+                        if (paymentOptionLocalizations != null)
                         {
-                            var localization = localizations1.Where(p => p.PaymentOptionId == ap.PaymentOptionId).FirstOrDefault();
+                            var localization = paymentOptionLocalizations.Where(p => p.PaymentOptionId == ap.PaymentOptionId).FirstOrDefault();
                             paymentTypeDisplayName = localization != null ? localization.Name : paymentTypeDisplayName;
                         }
                     }
@@ -550,7 +550,7 @@ namespace Renrotec.PrintEngine.PrintManagement
             // Only taxes marked DisplaySeparately are listed, in DisplayOrder, and a tax appears
             // only when its sum on this check is positive.
             var aggregateTaxes = CacheManager.Instance.Taxes.Where(t => t.DisplaySeparately).OrderBy(t => t.DisplayOrder);
-            var localizations3 = CacheManager.Instance.TaxLocalizations.Where(r => r.AccountLanguageId == check.PrintOptions.LanguageId).ToList();
+            var taxLocalizations = CacheManager.Instance.TaxLocalizations.Where(r => r.AccountLanguageId == check.PrintOptions.LanguageId).ToList();
 
             foreach (var taxItem in aggregateTaxes)
             {
@@ -565,9 +565,9 @@ namespace Renrotec.PrintEngine.PrintManagement
                     {
                         ns.DisplayName = ToLocalization("SalesTax", taxItem.DisplayName, printOptions.LanguageId);
                     }
-                    else if (localizations3 != null)
+                    else if (taxLocalizations != null)
                     {
-                        var localization = localizations3.Where(t => t.TaxId == taxItem.TaxId).FirstOrDefault();
+                        var localization = taxLocalizations.Where(t => t.TaxId == taxItem.TaxId).FirstOrDefault();
                         if (localization != null)
                         {
                             ns.DisplayName = localization.Name;

@@ -256,8 +256,8 @@ namespace Renrotec.PrintEngine.PrintManagement
                                 var itemLoc = "";
                                 if (itemLocs.ToString() != "")
                                 {
-                                    var itemLoc1 = itemLocs.Where(i => i.MenuItemId == child.MenuItemId).FirstOrDefault();
-                                    itemLoc = itemLoc1 != null ? itemLoc1.Name : "";
+                                    var childItemLoc = itemLocs.Where(i => i.MenuItemId == child.MenuItemId).FirstOrDefault();
+                                    itemLoc = childItemLoc != null ? childItemLoc.Name : "";
                                 }
                                 var itemChildName = itemLoc == "" ? child.DisplayName : itemLoc;
 
