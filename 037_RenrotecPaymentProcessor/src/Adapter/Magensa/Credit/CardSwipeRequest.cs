@@ -245,7 +245,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
         ProcessCardSwipeRequest[] AddData(string processorName, Payment request, TransactionType type)
         {
             //TokenRequestData will always be the first element in the array.
-            var request1 = new ProcessCardSwipeRequest[2]; // TranCode = ProcessCardSwipe
+            var requests = new ProcessCardSwipeRequest[2]; // TranCode = ProcessCardSwipe
 
             decimal calculatedAmount;
 
@@ -291,11 +291,11 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
 
 
 
-            for (int i = 0; i < request1.Length; i++)
+            for (int i = 0; i < requests.Length; i++)
             {
                 // A separate object is built for each slot, so that setting the processor and type
                 // on one request does not change the other.
-                request1[i] = new ProcessCardSwipeRequest
+                requests[i] = new ProcessCardSwipeRequest
                               {
                                   Authentication = new Authentication(),
                                   CardSwipeInput = new CardSwipeInput
@@ -316,12 +316,12 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
             }
 
             // Request For Token
-            request1[0].TransactionInput.ProcessorName = "Token";
-            request1[0].TransactionInput.TransactionType = TransactionType.TOKEN;
+            requests[0].TransactionInput.ProcessorName = "Token";
+            requests[0].TransactionInput.TransactionType = TransactionType.TOKEN;
 
             // Process Credit
-            request1[1].TransactionInput.ProcessorName = processorName;
-            request1[1].TransactionInput.TransactionType = type;
+            requests[1].TransactionInput.ProcessorName = processorName;
+            requests[1].TransactionInput.TransactionType = type;
 
 
             // The merchant category detail is attached only for AUTHORIZE or CAPTURE. SALE and
@@ -331,19 +331,19 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
                 var keyValuePairs = new List<KeyValuePair<string, string>>();
                 keyValuePairs.Add(new KeyValuePair<string, string>("MerchCatCode", "5812"));
                 // Each request gets its own array copy of the detail list.
-                request1[0].TransactionInput.TransactionInputDetails = keyValuePairs.ToArray();
-                request1[1].TransactionInput.TransactionInputDetails = keyValuePairs.ToArray();
+                requests[0].TransactionInput.TransactionInputDetails = keyValuePairs.ToArray();
+                requests[1].TransactionInput.TransactionInputDetails = keyValuePairs.ToArray();
             }
             //Add Additional Data to both requests for encryption type 01
             if (request.CardDetails.CardSwipeInfo.EncryptionType == "01")
             {
                 var keyValuePairs = new List<KeyValuePair<string, string>>();
                 keyValuePairs.Add(new KeyValuePair<string, string>("EncryptionType", "80"));
-                request1[0].AdditionalRequestData = keyValuePairs.ToArray();
-                request1[1].AdditionalRequestData = keyValuePairs.ToArray();
+                requests[0].AdditionalRequestData = keyValuePairs.ToArray();
+                requests[1].AdditionalRequestData = keyValuePairs.ToArray();
             }
 
-            return request1;
+            return requests;
         }
     }
 }

@@ -219,7 +219,7 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
         {
 
             //TokenRequestData will always be the first element in the array.
-            var request1 = new ProcessEMVSREDRequest[2];
+            var requests = new ProcessEMVSREDRequest[2];
 
             decimal calculatedAmount;
 
@@ -272,11 +272,11 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
                     break;
             }
 
-            for (int i = 0; i < request1.Length; i++)
+            for (int i = 0; i < requests.Length; i++)
             {
                 // Every request is tagged with encryption type "80" and EMV mode, with no padding
                 // bytes.
-                request1[i] = new ProcessEMVSREDRequest
+                requests[i] = new ProcessEMVSREDRequest
                               {
                                   Authentication = new Authentication(),
                                   EMVSREDInput = new EMVSREDInput
@@ -295,12 +295,12 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
             }
 
             // Request For Token
-            request1[0].TransactionInput.ProcessorName = "Token";
-            request1[0].TransactionInput.TransactionType = TransactionType.TOKEN;
+            requests[0].TransactionInput.ProcessorName = "Token";
+            requests[0].TransactionInput.TransactionType = TransactionType.TOKEN;
 
             // Process Credit
-            request1[1].TransactionInput.ProcessorName = processorName;
-            request1[1].TransactionInput.TransactionType = type;
+            requests[1].TransactionInput.ProcessorName = processorName;
+            requests[1].TransactionInput.TransactionType = type;
 
 
             // The merchant category detail is attached only for AUTHORIZE or CAPTURE.
@@ -317,11 +317,11 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
                     keyValuePairs.Add(new KeyValuePair<string, string>("tip", request.TipAmount + ""));
                 }
 
-                request1[0].TransactionInput.TransactionInputDetails = keyValuePairs.ToArray();
-                request1[1].TransactionInput.TransactionInputDetails = keyValuePairs.ToArray();
+                requests[0].TransactionInput.TransactionInputDetails = keyValuePairs.ToArray();
+                requests[1].TransactionInput.TransactionInputDetails = keyValuePairs.ToArray();
             }
 
-            return request1;
+            return requests;
         }
 	}
 }
