@@ -289,8 +289,8 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
                 }
                 if (type == TransactionType.AUTHORIZE || type == TransactionType.CAPTURE)
                 {
-                    var list2 = new List<KeyValuePair<string, string>>();
-                    list2.Add(new KeyValuePair<string, string>("MerchCatCode", "5812"));
+                    var inputDetails = new List<KeyValuePair<string, string>>();
+                    inputDetails.Add(new KeyValuePair<string, string>("MerchCatCode", "5812"));
                     // Re-parses the same processorName as above, so processor keeps the same
                     // value.
                     processor = (MagensaProcessors)Enum.Parse(typeof(MagensaProcessors), processorName.Split(' ').FirstOrDefault());
@@ -301,9 +301,9 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
                     {
                         // The tip is written with decimal.ToString(), which follows the current
                         // culture, unlike the invariant "f2" strings used in requestData.
-                        list2.Add(new KeyValuePair<string, string>("tip", request.TipAmount.ToString()));
+                        inputDetails.Add(new KeyValuePair<string, string>("tip", request.TipAmount.ToString()));
                     }
-                    requestArray[0].TransactionInput.TransactionInputDetails = list2.ToArray();
+                    requestArray[0].TransactionInput.TransactionInputDetails = inputDetails.ToArray();
 
                 }
             return requestArray;
@@ -329,12 +329,12 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
                 };
             if (type == TransactionType.AUTHORIZE || type == TransactionType.CAPTURE)
             {
-                var list2 = new List<KeyValuePair<string, string>>();
-                list2.Add(new KeyValuePair<string, string>("MerchCatCode", "5812"));
+                var inputDetails = new List<KeyValuePair<string, string>>();
+                inputDetails.Add(new KeyValuePair<string, string>("MerchCatCode", "5812"));
                 // The "TipAdjust" entry is used only for Heartland captures; the TSYS path sends a
                 // "tip" entry instead.
-                list2.Add(new KeyValuePair<string, string>("TipAdjust", "CreditTxnEdit"));
-                requestArray[0].TransactionInput.TransactionInputDetails = list2.ToArray();
+                inputDetails.Add(new KeyValuePair<string, string>("TipAdjust", "CreditTxnEdit"));
+                requestArray[0].TransactionInput.TransactionInputDetails = inputDetails.ToArray();
 
             }
             return requestArray;
@@ -358,13 +358,13 @@ namespace Renrotec.PaymentProcessor.Adapter.Magensa.Credit
                             }
             };
             
-                var list2 = new List<KeyValuePair<string, string>>();
-                list2.Add(new KeyValuePair<string, string>("MerchCatCode", "5812"));
+                var inputDetails = new List<KeyValuePair<string, string>>();
+                inputDetails.Add(new KeyValuePair<string, string>("MerchCatCode", "5812"));
                 // Total tip is the parent's tip plus the new tip, written with culture-dependent
                 // ToString(); for example 5.00 + 2.50 gives "7.50" under a culture that uses a
                 // dot.
-                list2.Add(new KeyValuePair<string, string>("tip", (request.ParentPayment.TipAmount + request.TipAmount).ToString()));
-                requestArray[0].TransactionInput.TransactionInputDetails = list2.ToArray();
+                inputDetails.Add(new KeyValuePair<string, string>("tip", (request.ParentPayment.TipAmount + request.TipAmount).ToString()));
+                requestArray[0].TransactionInput.TransactionInputDetails = inputDetails.ToArray();
 
             return requestArray;
         }
