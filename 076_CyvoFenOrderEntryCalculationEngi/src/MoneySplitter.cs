@@ -74,7 +74,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine
         /// </summary>
         private static void AdjustPricesToMatchOriginalTotal<T>(Decimal originalMoneyAmount, decimal quantityTotal, List<SplitResult<T>> results)
         {
-            var overallPriceTotal = results.Sum(v => (decimal)v.SplitAmount);
+            var overallPriceTotal = results.Sum(v => v.SplitAmount);
             var roundedMoneyPenniesToDistribute = Math.Round(originalMoneyAmount - overallPriceTotal, PRICE_DECIMALS);
             // When pennies are added, zero-priced results come first so they get a penny before any
             // larger share, then the largest quantities.

@@ -867,8 +867,8 @@ namespace CyvoFen.Reporting.BI.Classes
             NodaTime.Period inPeriod = NodaTime.Period.Between(start.Date, clockInBusinessDate, PeriodUnits.Days);
             NodaTime.Period outPeriod = NodaTime.Period.Between(start.Date, clockOutBusinessDate, PeriodUnits.Days);
 
-            int i = (int)inPeriod.Days;
-            int outDayNumber = (int)outPeriod.Days;
+            int i = inPeriod.Days;
+            int outDayNumber = outPeriod.Days;
 
             var result = new List<DailyLaborJobRecord>();
 
