@@ -266,8 +266,7 @@ namespace Renrotec.TableManagement
         /// <returns></returns>
         public async Task<bool> ClearTableAsync(Guid sessionId, Guid deviceId)
         {
-            var sm = _sessionManager;
-            var us = sm.GetUserSession(sessionId);
+            var us = _sessionManager.GetUserSession(sessionId);
 
             if (us != null)
             {
@@ -285,7 +284,7 @@ namespace Renrotec.TableManagement
 
                         // The location id was read from the session earlier, because the session
                         // is closed here and its data is then gone.
-                        sm.Close(sessionId, deviceId, true, false);
+                        _sessionManager.Close(sessionId, deviceId, true, false);
 
                         if (IsValidLocation(lid))
                         {
@@ -650,8 +649,7 @@ namespace Renrotec.TableManagement
             var config = new ConfigurationManagement.ConfigurationManager();
             var locations = config.GetAllLocations();
 
-            var smm = _sessionManager;
-            var sessions = smm.GetAllSessions(false);
+            var sessions = _sessionManager.GetAllSessions(false);
 
             return locations.Where(l => sessions.TrueForAll(us => us.LocationId != l.LocationId)).FirstOrDefault();
         }
@@ -661,8 +659,7 @@ namespace Renrotec.TableManagement
             var config = new ConfigurationManagement.ConfigurationManager();
             var locations = config.GetLocationsByOrderType(orderType);
 
-            var smm = _sessionManager;
-            var sessions = smm.GetAllSessions(false);
+            var sessions = _sessionManager.GetAllSessions(false);
 
             return locations.Where(l => sessions.TrueForAll(us => us.LocationId != l.LocationId)).FirstOrDefault();
         }
@@ -679,8 +676,7 @@ namespace Renrotec.TableManagement
             var config = new ConfigurationManagement.ConfigurationManager();
             var locationList = config.GetLocationsByOrderType(orderType);
 
-            var smm = _sessionManager;
-            var sessions = smm.GetAllSessions(false);
+            var sessions = _sessionManager.GetAllSessions(false);
 
             var temp = locationList.Where(l => sessions.Exists(us => us.LocationId == l.LocationId));
 

@@ -1525,8 +1525,7 @@ namespace Renrotec.TimeClockManagement
         {
             var punchDal = new PunchDal();
             var now = DateTime.Now;
-            var periodEndDateTime = GetPeriodEndDateTime(now);
-            var endDateTime = periodEndDateTime;
+            var endDateTime = GetPeriodEndDateTime(now);
             // Reaches back 42 days for one-week periods and 84 for two-week ones.
             var startDateTime = ApplicationSettings.ServerSite.OneWeekPayPeriod ? endDateTime.AddDays(-7 * 6) : endDateTime.AddDays(-14 * 6);  // 6 pay periods because current period takes one slot
 
@@ -1549,8 +1548,7 @@ namespace Renrotec.TimeClockManagement
         {
             var punchDal = new PunchDal();
             var now = DateTime.Now;
-            var periodEndDateTime = GetPeriodEndDateTime(now);
-            var endDateTime = periodEndDateTime;
+            var endDateTime = GetPeriodEndDateTime(now);
             var startDateTime = ApplicationSettings.ServerSite.OneWeekPayPeriod ? endDateTime.AddDays(-7 * 6) : endDateTime.AddDays(-14 * 6);  // 6 pay periods because current period takes one slot
 
             var allAdjustedPunchData = punchDal.GetAllPunchesWithAdjustmentDeclined(startDateTime, endDateTime);
@@ -1572,8 +1570,7 @@ namespace Renrotec.TimeClockManagement
         {
             var punchDal = new PunchDal();
             var now = DateTime.Now;
-            var periodEndDateTime = GetPeriodEndDateTime(now);
-            var endDateTime = periodEndDateTime;
+            var endDateTime = GetPeriodEndDateTime(now);
             var startDateTime = ApplicationSettings.ServerSite.OneWeekPayPeriod ? endDateTime.AddDays(-7 * 6) : endDateTime.AddDays(-14 * 6);  // 6 pay periods because current period takes one slot
 
             var punches = punchDal.GetAllPunchesMarkedDeleted(startDateTime, endDateTime);
