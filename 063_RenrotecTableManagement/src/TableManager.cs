@@ -678,11 +678,11 @@ namespace Renrotec.TableManagement
 
             var sessions = _sessionManager.GetAllSessions(false);
 
-            var temp = locationList.Where(l => sessions.Exists(us => us.LocationId == l.LocationId));
+            var assignedLocations = locationList.Where(l => sessions.Exists(us => us.LocationId == l.LocationId));
 
-            if (temp != null)
+            if (assignedLocations != null)
             {
-                locations = temp.ToList();
+                locations = assignedLocations.ToList();
             }
 
             return locations;
