@@ -621,23 +621,23 @@ namespace Renrotec.TableManagement
         /// <returns></returns>
         public bool IsValidLocation(Guid locationId)
         {
-            var b = true;
+            var isValid = true;
             try
             {
-                b = CacheManager.Instance.Locations.FirstOrDefault(l => l.LocationId == locationId) != null;
+                isValid = CacheManager.Instance.Locations.FirstOrDefault(l => l.LocationId == locationId) != null;
             }
             catch (Exception ex)
             {
                 Log.ErrorFormat("Location Error {0} - {1}", locationId, ex.Message);
                 throw;
             }
-            if (!b)
+            if (!isValid)
             {
                 throw new FaultException<RenrotecInvalidLocationException>(new RenrotecInvalidLocationException(string.Format(CommonResource.tablemanagement_invalid_location, locationId)),
                                                                             string.Format(CommonResource.faultreason_Missing_or_Bad_Configuration, "Location DAL"));
             }
 
-            return b;
+            return isValid;
         }
 
         /// <summary>
