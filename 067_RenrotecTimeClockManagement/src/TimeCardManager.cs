@@ -588,12 +588,12 @@ namespace Renrotec.TimeClockManagement
                         }
                         else
                         {
-                            var looper = summary.Breaks.FirstOrDefault(s => s.BreakId == thisPunch.BreakId);
-                            if (looper != null)
+                            var summaryBreak = summary.Breaks.FirstOrDefault(s => s.BreakId == thisPunch.BreakId);
+                            if (summaryBreak != null)
                             {
-                                var index1 = summary.Breaks.IndexOf(looper);
-                                looper.ClockInTime = thisPunch.PunchDateTime;
-                                summary.Breaks[index1] = looper;
+                                var summaryBreakIndex = summary.Breaks.IndexOf(summaryBreak);
+                                summaryBreak.ClockInTime = thisPunch.PunchDateTime;
+                                summary.Breaks[summaryBreakIndex] = summaryBreak;
                             }
                     
                             userBreak.UserOnBreak = false;
@@ -776,15 +776,15 @@ namespace Renrotec.TimeClockManagement
                                 foreach (var file in lsFiles)
                                 {
                                     // substring removes directory and backslash
-                                    var tmpFile = file.Substring(timeCardFolder.Length + 1);
+                                    var nameInFolder = file.Substring(timeCardFolder.Length + 1);
 
-                                    Log.DebugFormat("Renaming timecard file from:{0} to:{1}", tmpFile, "imported-" + tmpFile);
+                                    Log.DebugFormat("Renaming timecard file from:{0} to:{1}", nameInFolder, "imported-" + nameInFolder);
                                     // Every matching file is renamed: the one just migrated gets
                                     // an imported- prefix and the others get skipped-. After this,
                                     // the {id}.* pattern no longer finds them on the next start.
                                     Directory.Move(file, file == filename
-                                        ? Path.Combine(timeCardFolder, "imported-" + tmpFile)
-                                        : Path.Combine(timeCardFolder, "skipped-" + tmpFile));
+                                        ? Path.Combine(timeCardFolder, "imported-" + nameInFolder)
+                                        : Path.Combine(timeCardFolder, "skipped-" + nameInFolder));
                                 }
 
                                 return;
@@ -1300,7 +1300,7 @@ namespace Renrotec.TimeClockManagement
             }
             else
             {
-                var tempJobId = Guid.Empty;
+                var lastShiftJobId = Guid.Empty;
 
                 foreach (var punch in punchData)
                 {
@@ -1324,12 +1324,12 @@ namespace Renrotec.TimeClockManagement
                         // have no job, such as break punches, so they still get a job name.
                         if (punch.JobId != Guid.Empty && punch.PunchType == PunchType.In)
                         {
-                            tempJobId = punch.JobId;
+                            lastShiftJobId = punch.JobId;
                         }
 
-                        if (punch.JobId == Guid.Empty && tempJobId != Guid.Empty)
+                        if (punch.JobId == Guid.Empty && lastShiftJobId != Guid.Empty)
                         {
-                            punch.JobId = tempJobId;
+                            punch.JobId = lastShiftJobId;
                         }
 
                         punch.JobNameOrDescription = GetJobNameOrDescription(punch);

@@ -585,8 +585,8 @@ namespace Renrotec.TimeClockManagement
         /// </summary>
         public void AcknowledgeBreakAlert(Guid punchId, Guid userId, Guid deviceId, NotificationType alertType, Guid requestedByUserId, int breakId, DateTime messageTimestamp, bool skipBreak)
         {
-            Punch animoPunch = TimeCardManager.Instance.GetPunch(punchId);
-            BreakNotification animoNotification = animoPunch.BreakNotifications.FirstOrDefault(s =>
+            Punch punch = TimeCardManager.Instance.GetPunch(punchId);
+            BreakNotification notification = punch.BreakNotifications.FirstOrDefault(s =>
                                                                                                 s.NotificationType.Equals(alertType) && s.BreakId == breakId
                                                                                                 && s.TimeStamp.Year.Equals(messageTimestamp.Year)
                                                                                                 && s.TimeStamp.Month.Equals(messageTimestamp.Month)
@@ -595,37 +595,37 @@ namespace Renrotec.TimeClockManagement
                                                                                                 && s.TimeStamp.Minute.Equals(messageTimestamp.Minute)
                                                                                                 && s.TimeStamp.Second.Equals(messageTimestamp.Second)
                 );
-            int index = animoPunch.BreakNotifications.IndexOf(animoNotification);
+            int index = punch.BreakNotifications.IndexOf(notification);
             if (index > -1)
             {
                 // The employee acknowledging their own alert sets the user flag. Anyone else is
                 // recorded as the acknowledging manager.
                 if (userId.Equals(requestedByUserId))
                 {
-                    animoNotification.AcknowledgedByUser = true;
+                    notification.AcknowledgedByUser = true;
 
                     // Skipping an expired break adds a separate BreakSkipped record, so the skip
                     // shows in the history alongside the original alert.
                     if (alertType.Equals(NotificationType.BreakTimeExpired) & skipBreak)
                     {
-                         var animoSkippedNotification = new BreakNotification
+                         var skippedNotification = new BreakNotification
                                                              {
                                                                  Message = "Break time skipped",
                                                                  TimeStamp = DateTime.Now,
                                                                  UserId = userId,
                                                                  AcknowledgedByUser = true,
                                                                  NotificationType = NotificationType.BreakSkipped,
-                                                                 BreakId = animoNotification.BreakId
+                                                                 BreakId = notification.BreakId
                                                              };
-                        animoPunch.BreakNotifications.Add(animoSkippedNotification);
+                        punch.BreakNotifications.Add(skippedNotification);
                     }
                 }
                 else
                 {
-                    animoNotification.AcknowledgedByManager = requestedByUserId;
+                    notification.AcknowledgedByManager = requestedByUserId;
                 }
-                animoPunch.BreakNotifications[index] = animoNotification;
-                TimeCardManager.Instance.UpdatePunch(animoPunch, requestedByUserId);
+                punch.BreakNotifications[index] = notification;
+                TimeCardManager.Instance.UpdatePunch(punch, requestedByUserId);
             }
         }
 
