@@ -279,16 +279,16 @@ namespace CyvoFen.OrderEntry.CalculationEngine
 
         private AdjustmentType GetAdjustmentReasonType(Guid adjustmentReasonId)
         {
-            var adjustmentRecludedType = AdjustmentType.Exclude;
+            var adjustmentType = AdjustmentType.Exclude;
 
             //pull from Configuration
             var adjustmentReason = _adjustmentReasonLookup.SelectById(adjustmentReasonId);
             if (adjustmentReason != null)
             {
-                adjustmentRecludedType = adjustmentReason.AdjustmentType;
+                adjustmentType = adjustmentReason.AdjustmentType;
             }
 
-            return adjustmentRecludedType;
+            return adjustmentType;
         }
 
         private class LookupWrapper<T> : ILookup<T>

@@ -109,12 +109,12 @@ namespace CyvoFen.OrderEntry.CalculationEngine
         /// </summary>
         private static void AdjustQuantitiesToMatchCalculatedPrices<T>(decimal originalDollarAmount, List<SplitResult<T>> splitResults)
         {
-            foreach (var ret in splitResults)
+            foreach (var splitResult in splitResults)
             {
                 // With a zero amount the price ratio is undefined, so the requested quantity is
                 // kept.
-                var quantity = originalDollarAmount == 0M ? ret.RequestedQuantity : ret.SplitAmount / originalDollarAmount;
-                ret.ResultQuantity = Math.Round(quantity, QUANTITY_DECIMALS);
+                var quantity = originalDollarAmount == 0M ? splitResult.RequestedQuantity : splitResult.SplitAmount / originalDollarAmount;
+                splitResult.ResultQuantity = Math.Round(quantity, QUANTITY_DECIMALS);
             }
 
             // Target is the rounded sum of requested quantities, not one, so partial splits keep

@@ -73,7 +73,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine
 
             // Each child's updated item comes first, then its added items in split order, so row i
             // of the transpose holds the child fragments that belong to split i.
-            var partTemp = this.Transpose(childItemSplitResults.Select(childSplit => childSplit.UpdatedItems.Concat(childSplit.AddedItems).ToList()).ToList());
+            var childFragmentsBySplit = this.Transpose(childItemSplitResults.Select(childSplit => childSplit.UpdatedItems.Concat(childSplit.AddedItems).ToList()).ToList());
 
             var splitResult = new OrderItemSplitResults(
                 childItemSplitResults.SelectMany(x => x.AddedItems),
@@ -90,13 +90,13 @@ namespace CyvoFen.OrderEntry.CalculationEngine
                 var isNewItem = p.Item.IsNewItem;
                 var updateChildIds = isNewItem;
                 UpdateOrderItemQuantityValuesAndAdjustmentAmounts(orderItem, p.ResultQuantity, p.SplitAmount, updateChildIds, totalQuantity);
-                if (partTemp.Any())
+                if (childFragmentsBySplit.Any())
                 {
-                    foreach (var orderItem1 in partTemp[i])
+                    foreach (var childFragment in childFragmentsBySplit[i])
                     {
                         // Each child fragment is re-parented to the item from the same split
                         // position.
-                        orderItem1.ParentOrderItemId = new Guid?(orderItem.OrderItemId);
+                        childFragment.ParentOrderItemId = new Guid?(orderItem.OrderItemId);
                     }
                 }
 
@@ -124,7 +124,7 @@ namespace CyvoFen.OrderEntry.CalculationEngine
         private IEnumerable<List<T>> TransposeImpl<T>(List<List<T>> items)
         {
             // Every child split must return the same number of items, or Single throws. With no
-            // combo children, DefaultIfEmpty(0) yields zero rows, so partTemp is empty.
+            // combo children, DefaultIfEmpty(0) yields zero rows, so childFragmentsBySplit is empty.
             var fragmentsOfEachItem = items.Select(x => x.Count).DefaultIfEmpty(0).Distinct().Single();
             for (var i = 0; i < fragmentsOfEachItem; i++)
             {
