@@ -398,13 +398,13 @@ namespace CyvoFen.OrderEntry.CustomerDisplay.Delphi
 		/// </summary>
 		public byte[] DisplayMessageCommand(string message)
 		{
-			var amode = Encoding.ASCII.GetBytes("5");
+			var mode = Encoding.ASCII.GetBytes("5");
 			var msg = Encoding.ASCII.GetBytes(message);
 			using (var memoryStream = new MemoryStream())
 			{
 				memoryStream.WriteByte((byte)2);
 				memoryStream.WriteByte((byte)DelphiOcsCommands.ScrollingMessage);
-				memoryStream.Write(amode, 0, amode.Length);
+				memoryStream.Write(mode, 0, mode.Length);
 				memoryStream.Write(delimiter, 0, delimiter.Length);
 				memoryStream.Write(msg, 0, msg.Length);
 				memoryStream.WriteByte((byte)3);
