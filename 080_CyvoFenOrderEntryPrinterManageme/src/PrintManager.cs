@@ -71,8 +71,8 @@ namespace CyvoFen.OrderEntry.PrinterManagement
             // failover. Two or more go through the failover loop.
             if (document.DestinationPrinterNames.Count == 0)
             {
-                var message1 = $"Check:{documentDetails.CheckNumber} PRINT FAILURE - PRINT JOB HAS NO ROUTE ";
-                Log.Warn($"{message1}" + $"Cannot print {documentDetails.OutputType}. No configured printers for this job. MetaData= {documentDetails.MetaData}");
+                var message = $"Check:{documentDetails.CheckNumber} PRINT FAILURE - PRINT JOB HAS NO ROUTE ";
+                Log.Warn($"{message}" + $"Cannot print {documentDetails.OutputType}. No configured printers for this job. MetaData= {documentDetails.MetaData}");
                 throw new Exception($"Check:{documentDetails.CheckNumber} PRINT FAILURE - PRINT JOB HAS NO ROUTE "
                     + $"Cannot print {documentDetails.OutputType}. No configured printers for this job.");
             }
@@ -513,23 +513,23 @@ namespace CyvoFen.OrderEntry.PrinterManagement
                     }
                     break;
                 case "KitchenComponentReceipt":
-                    var receiptc = document as KitchenComponentReceipt;
-                    if (receiptc == null) return details;
-                    details.CheckNumber = receiptc.Check?.CheckNumber.ToString();
+                    var componentReceipt = document as KitchenComponentReceipt;
+                    if (componentReceipt == null) return details;
+                    details.CheckNumber = componentReceipt.Check?.CheckNumber.ToString();
                     details.OutputType = "KitchenCR Print Job";
-                    if (receiptc.Check?.OrderedItems == null || receiptc.Check.OrderedItems.Any() == false)
+                    if (componentReceipt.Check?.OrderedItems == null || componentReceipt.Check.OrderedItems.Any() == false)
                     {
                         break;
                     }
-                    foreach (var item in receiptc.Check.OrderedItems.OrderBy(o => o.SubmitToKitchenSequence).ToList())
+                    foreach (var item in componentReceipt.Check.OrderedItems.OrderBy(o => o.SubmitToKitchenSequence).ToList())
                     {
                         details.MetaData += $"{item.Name};";
                     }
                     break;
                 case "GuestReceipt":
-                    var receipt2 = document as GuestReceipt;
-                    if (receipt2 == null) return details;
-                    details.CheckNumber = receipt2.Check?.CheckNumber.ToString();
+                    var guestReceipt = document as GuestReceipt;
+                    if (guestReceipt == null) return details;
+                    details.CheckNumber = guestReceipt.Check?.CheckNumber.ToString();
                     details.OutputType = "Receipt Print Job";
                     break;
                 case "GuestSignableCreditCardChitReceipt":
