@@ -150,9 +150,9 @@ namespace CyvoFen.Reporting.BI
             get
             {
                 List<DailyLaborJobRecord> dailyLaborJobRecords = new List<DailyLaborJobRecord>();
-                foreach (KeyValuePair<Guid, PunchProcessorForPayPeriod> plpperiod in _punchprocessors)
+                foreach (KeyValuePair<Guid, PunchProcessorForPayPeriod> employeeProcessor in _punchprocessors)
                 {
-                    dailyLaborJobRecords.AddRange(plpperiod.Value.DailyLaborJobRecords);
+                    dailyLaborJobRecords.AddRange(employeeProcessor.Value.DailyLaborJobRecords);
                 }
 
                 return dailyLaborJobRecords;
