@@ -363,8 +363,8 @@ namespace CyvoFen.Reporting.Domain.ReportBuilder
 
                 foreach (LaborProcessor processor in laborProcessor)
                 {
-                    List<PayRecordSummary> temp = GetPayroll(processor, userIds, jobNamesById, userNamesById, keyCodesByUserId);
-                    payrecords.AddRange(temp);
+                    List<PayRecordSummary> processorPayroll = GetPayroll(processor, userIds, jobNamesById, userNamesById, keyCodesByUserId);
+                    payrecords.AddRange(processorPayroll);
                 }
                 var payrecordWithinDateRange = new List<PayRecord>();
                 foreach (var record in payrecords)
@@ -713,17 +713,17 @@ namespace CyvoFen.Reporting.Domain.ReportBuilder
             payRecord.DeclaredTips += timeRecordWithPay.DeclaredTips;
         }
 
-        private static void PopulateTimeOnClock(DailyLaborJobRecord dailyLaborJobRecord, IStillOnClock ret)
+        private static void PopulateTimeOnClock(DailyLaborJobRecord dailyLaborJobRecord, IStillOnClock stillOnClockRecord)
         {
-            ret.StillOnClock = dailyLaborJobRecord.StillOnClock;
+            stillOnClockRecord.StillOnClock = dailyLaborJobRecord.StillOnClock;
         }
 
-        private static void PopulateTime(DailyLaborJobRecord dailyLaborJobRecord, ITimeRecord ret)
+        private static void PopulateTime(DailyLaborJobRecord dailyLaborJobRecord, ITimeRecord timeRecord)
         {
-            ret.ClockInDate = dailyLaborJobRecord.InTime.Date.ToShortDateString();
-            ret.ClockInTime = dailyLaborJobRecord.InTime.ToShortTimeString();
-            ret.ClockOutDate = dailyLaborJobRecord.OutTime.Date.ToShortDateString();
-            ret.ClockOutTime = dailyLaborJobRecord.OutTime.ToShortTimeString();
+            timeRecord.ClockInDate = dailyLaborJobRecord.InTime.Date.ToShortDateString();
+            timeRecord.ClockInTime = dailyLaborJobRecord.InTime.ToShortTimeString();
+            timeRecord.ClockOutDate = dailyLaborJobRecord.OutTime.Date.ToShortDateString();
+            timeRecord.ClockOutTime = dailyLaborJobRecord.OutTime.ToShortTimeString();
         }
 
         private static void PopulateHours(DailyLaborJobRecord dailyLaborJobRecord, IHoursRecord hoursRecord)
