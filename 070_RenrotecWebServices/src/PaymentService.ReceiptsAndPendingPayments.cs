@@ -125,7 +125,7 @@ namespace Renrotec.WebServices {
                 //Get ending balance
                 GiftCardTransactionResponse giftCardTransactionResponse = this.BalanceInquiryAsync(sessionId, deviceId, oi.GiftCardTransaction.GiftCardInfo).Result;
                 var balance = giftCardTransactionResponse?.GiftCardInfo.Balance ?? oi.GiftCardTransaction.GiftCardInfo.Balance;
-                if (oi.GiftCardTransaction.GiftCardInfo.Balance == balance) { //POSMKS-8900 Proxy was unable to update the server with new Balance, hence we do it ourselves.
+                if (oi.GiftCardTransaction.GiftCardInfo.Balance == balance) { //Proxy was unable to update the server with new Balance, hence we do it ourselves.
                     if (oi.TransactionType == OrderTransactionType.Refund)
                         oi.GiftCardTransaction.GiftCardInfo.Balance = oi.GiftCardTransaction.GiftCardInfo.Balance + oi.AdjustedPrice;
                 }
@@ -146,7 +146,7 @@ namespace Renrotec.WebServices {
             return result;
         }
         private async Task<GiftCardTransactionResponse> BalanceInquiryAsync(Guid sessionId, Guid deviceId, GiftCard giftCard) {
-            System.Threading.Thread.Sleep(5*1000); // POSMKS-8871 wait 5 second for RENROTEC to to update balance from refund transaction
+            System.Threading.Thread.Sleep(5*1000); // wait 5 second for RENROTEC to to update balance from refund transaction
 
             return await _giftCardManager.BalanceInquiryAsync(_configuration, sessionId, OrderEntryInstanceContext.UserId, deviceId, giftCard).ConfigureAwait(false);
         }
