@@ -137,7 +137,7 @@ namespace Backend.Tests
             Assert.NotNull(combo.SentForPrepOn);
         }
 
-        // Guards the KitchenComponentParser mend: the share both halves have goes to the whole item
+        // KitchenComponentParser: the share both halves have goes to the whole item
         // once, and each half keeps only what it has beyond that.
         [Fact]
         public void KitchenComponentParser_AddedOnBothHalves_GivesTheSharedPartOnTheWholeItemAndTheRestOnItsHalf()

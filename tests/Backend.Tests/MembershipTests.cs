@@ -227,7 +227,7 @@ namespace Backend.Tests
             });
         }
 
-        // Guards the CustomerManager mend: a member the service does not know is created, not lost.
+        // CustomerManager: a member the service does not know is created, not lost.
         [Fact]
         public void LegacyCreateOrUpdate_OfAMemberTheServiceDoesNotKnow_CreatesIt()
         {
