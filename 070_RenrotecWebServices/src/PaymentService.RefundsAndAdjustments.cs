@@ -372,10 +372,10 @@ namespace Renrotec.WebServices
 
 		private async Task<AdjustPaymentResponse> AdjustGiftCardPaymentAsync(Payment request)
 		{
-			// The device and user are taken from the instance context, not from the request. The
-			// casts throw if either value is missing.
-			var deviceId = (Guid) OrderEntryInstanceContext.DeviceId;
-			var userId = (Guid) OrderEntryInstanceContext.UserId;
+			// The device and user are taken from the instance context, not from the request. A
+			// missing value comes back as Guid.Empty.
+			var deviceId = OrderEntryInstanceContext.DeviceId;
+			var userId = OrderEntryInstanceContext.UserId;
 
 			var result = await _giftCardManager.AdjustPaymentAsync(_configuration,request.SessionId,deviceId,userId,request);
 			if (result != null)
