@@ -42,9 +42,9 @@ namespace Renrotec.WebServices
         {
             var dal = new PaymentOptionDal();
             var paymentOption = dal.SelectRecordById(creditCardPayment.PaymentOptionId);
-            // An Interface of 0 means there is no alternate controller, and the payment is left
+            // An Interface of None means there is no alternate controller, and the payment is left
             // untouched.
-            if (paymentOption.Interface != 0)
+            if (paymentOption.Interface != PaymentOptionInterface.None)
             {
                 var controller = PaymentControllerFactory.GetAlternatePaymentController(paymentOption.Interface);
                 // convert to DTO
