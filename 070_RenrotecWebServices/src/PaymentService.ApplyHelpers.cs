@@ -79,11 +79,10 @@ namespace Renrotec.WebServices
             // add payment to session
             if (!sessionMgr.AddPayment(paid.SessionId, paid.DeviceId, paid))
             {
-                var faultException = new FaultException<RenrotecInvalidPaymentException>(
+                throw new FaultException<RenrotecInvalidPaymentException>(
                     new RenrotecInvalidPaymentException(
                         string.Format(CommonResource.payment_DuplicatePayment, paid.PaymentId)),
                     CommonResource.faultReason_DuplicatePayment);
-                throw faultException;
             }
         }
 
