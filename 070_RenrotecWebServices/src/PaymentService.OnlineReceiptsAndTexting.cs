@@ -105,10 +105,10 @@ namespace Renrotec.WebServices
             Validators.ValidateSessionWithThrowExceptionOption(sessionId, true);
 
             var userSession = _sessionManager.GetUserSession(sessionId);
-            var checks = (from c in userSession.Checks from p in c.AppliedPayments select p);
+            var appliedPayments = (from c in userSession.Checks from p in c.AppliedPayments select p);
             Guid checkId = Guid.Empty;
-            if (checks != null && checks.Count() > 0) 
-                checkId = checks.FirstOrDefault().CheckId;
+            if (appliedPayments != null && appliedPayments.Count() > 0) 
+                checkId = appliedPayments.FirstOrDefault().CheckId;
             var result = PrintEngineManager.Instance.PrintOnlineOrderReceipt(sessionId, checkId, true, includeBalanceDue);
 
             if (!string.IsNullOrWhiteSpace(toAddresses))
@@ -195,31 +195,31 @@ namespace Renrotec.WebServices
 
         internal static bool RequestPrintedReceiptSDS(ApplicationMessageCode code, Guid sessionId, Guid deviceId, Guid locationId, List<Guid> checkIds, decimal sessionSubTotal)
         {
-            string withOrWithout = string.Empty;
+            string messageContainerName = string.Empty;
             switch (code)
             {
                 case ApplicationMessageCode.SDS_CreditCardTransaction:
-                    withOrWithout = "RequestGiftCardReceipt";
+                    messageContainerName = "RequestGiftCardReceipt";
                     break;
                 default:
-                    withOrWithout = "RequestReceipt";
+                    messageContainerName = "RequestReceipt";
                     break;
             }
 
             Location location =Renrotec.CacheManagement.CacheManager.Instance.Locations.FirstOrDefault(l=>l.LocationId==locationId);
 
-            PrintEngineManager.Instance.PublishPrintedReceiptMessage(sessionId, deviceId, withOrWithout, checkIds);
+            PrintEngineManager.Instance.PublishPrintedReceiptMessage(sessionId, deviceId, messageContainerName, checkIds);
 
             try
             {
                 var msgDal = new ApplicationMessageDal();
                 var msg = msgDal.SelectByApplicationByMessageCode(code);
-                var daubeAreaExtCode = new LocationDal().GetAreaExternalCodeForLocation(location.LocationId);
+                var areaExternalCode = new LocationDal().GetAreaExternalCodeForLocation(location.LocationId);
                 //if we don't already have the message, generate the basic one
                 if (msg != null)
-                    Renrotec.SDSEngine.SDSManagement.Manager.Send(msg, location.TableNumber, sessionSubTotal, daubeAreaExtCode);
+                    Renrotec.SDSEngine.SDSManagement.Manager.Send(msg, location.TableNumber, sessionSubTotal, areaExternalCode);
                 else
-                    Renrotec.SDSEngine.SDSManagement.Manager.Send(code.ToString(), code.ToString(), location.TableNumber, daubeAreaExtCode); //we use the code as the default message text, 
+                    Renrotec.SDSEngine.SDSManagement.Manager.Send(code.ToString(), code.ToString(), location.TableNumber, areaExternalCode); //we use the code as the default message text, 
                 
             }
             catch (Exception ex)

@@ -303,7 +303,7 @@ namespace Renrotec.WebServices {
                 Guid deviceId = payment.DeviceId;
                 using (TimedLock.Lock(payment.CheckId)) {
                     Log.DebugFormat("Lock obtained {0}", payment.CheckId);
-                    var lsTemp = new List<Payment>();
+                    var addedPayments = new List<Payment>();
                     foreach (var p in payments) {
                         ValidateWithThrow_UserCanActOnPayment(p);
                         Log.DebugFormat("AddPendingPayment For: SessionId = {0}, PaymentId = {1}, Type={2}. Amount={3}, Tip={4}",
@@ -314,9 +314,9 @@ namespace Renrotec.WebServices {
                         result = _sessionManager.AddPayment(p.SessionId, p.DeviceId, p);
                         if (!result)
                             break;
-                        lsTemp.Add(p);
+                        addedPayments.Add(p);
                     }
-                    CreditCardManager.CreateInstance().PublishPendingPaymentAdditions(lsTemp, deviceId, locationId);
+                    CreditCardManager.CreateInstance().PublishPendingPaymentAdditions(addedPayments, deviceId, locationId);
                 }
                 Log.DebugFormat("Lock released {0}.", payment.CheckId);
             }
@@ -373,7 +373,7 @@ namespace Renrotec.WebServices {
                 Guid deviceId = payment.DeviceId;
                 
                 //Get lock for each check
-                var lsTemp = new List<Payment>();
+                var updatedPayments = new List<Payment>();
                 foreach (Guid checkId in checkIdList)
                 {
                     try
@@ -381,15 +381,15 @@ namespace Renrotec.WebServices {
                         using (TimedLock.Lock(checkId))
                         {
                             Log.DebugFormat("Lock obtained {0}", checkId);
-                            foreach (var payment2 in payments.Where(p => p.CheckId == checkId))
+                            foreach (var checkPayment in payments.Where(p => p.CheckId == checkId))
                             {
-                                ValidateWithThrow_UserCanActOnPayment(session, payment2);
+                                ValidateWithThrow_UserCanActOnPayment(session, checkPayment);
                                 Log.DebugFormat("UpdatePendingPayment For: SessionId = {0}, PaymentId = {1}, Type={2}. Amount={3}, Tip={4}",
-                                   payment2.SessionId, payment2.PaymentId, payment2.PaymentType, payment2.Amount, payment2.TipAmount);
-                                result = _sessionManager.UpdateSessionPendingPayment(payment2.SessionId, payment2.DeviceId, payment2);
+                                   checkPayment.SessionId, checkPayment.PaymentId, checkPayment.PaymentType, checkPayment.Amount, checkPayment.TipAmount);
+                                result = _sessionManager.UpdateSessionPendingPayment(checkPayment.SessionId, checkPayment.DeviceId, checkPayment);
                                 if (!result)
                                     break;
-                                lsTemp.Add(payment2);
+                                updatedPayments.Add(checkPayment);
                             }
                         }
                         Log.DebugFormat("Lock released {0}.", checkId);
@@ -408,8 +408,8 @@ namespace Renrotec.WebServices {
                     }
                 }
 
-                if (lsTemp.Any())
-                    CreditCardManager.CreateInstance().PublishPendingPaymentUpdates(lsTemp, deviceId, locationId);
+                if (updatedPayments.Any())
+                    CreditCardManager.CreateInstance().PublishPendingPaymentUpdates(updatedPayments, deviceId, locationId);
             }
             return result;
         }

@@ -59,9 +59,9 @@ namespace Renrotec.WebServices
 					request.CheckNumber = parentPayment.CheckNumber;
 					// The session is fetched a second time here rather than reusing the session
 					// above. The check list is read-only and is used only to find gift card items.
-					var adjustedOrderItemList = sessionMgr.GetUserSession(request.SessionId).GetReadOnlyCheckList();
+					var checks = sessionMgr.GetUserSession(request.SessionId).GetReadOnlyCheckList();
 					var adjustments = new System.Collections.Generic.List<OrderAdjustment>();
-					foreach (var check in adjustedOrderItemList)
+					foreach (var check in checks)
 					{
 						if (check.CheckId == request.CheckId)
 						{
@@ -100,7 +100,7 @@ namespace Renrotec.WebServices
 				switch (request.PaymentType)
 				{
 					case PaymentType.Alternate:
-						var session = sessionMgr.GetCheckById(request.SessionId, request.CheckId);
+						var check = sessionMgr.GetCheckById(request.SessionId, request.CheckId);
 						var dal = new PaymentOptionDal();
 						var paymentOption = dal.SelectRecordById(request.PaymentOptionId);
 
@@ -115,7 +115,7 @@ namespace Renrotec.WebServices
 								RequireCaptureOfPmsCardNumber = paymentOption.RequireCaptureOfPmsCardNumber
 							};
 							var alternateSender = PaymentControllerFactory.GetAlternatePaymentController(paymentOption.Interface);
-							await alternateSender.PostPaymentAsync(request, session, options);
+							await alternateSender.PostPaymentAsync(request, check, options);
 						}
 
 						var cm = new CashManager(_sessionManager);
@@ -136,8 +136,8 @@ namespace Renrotec.WebServices
 						}
 						break;
 					case PaymentType.Cash:
-						var c = new CashManager(_sessionManager);
-						var cashPaymentResponse = c.RefundPayment(request.SessionId, request.DeviceId, request);
+						var cashManager = new CashManager(_sessionManager);
+						var cashPaymentResponse = cashManager.RefundPayment(request.SessionId, request.DeviceId, request);
 						if (cashPaymentResponse != null)
 						{
 							response.PaymentId = cashPaymentResponse.PaymentInfo.PaymentId;
@@ -157,8 +157,8 @@ namespace Renrotec.WebServices
 						}
 						break;
 					case PaymentType.Credit:
-						var d = CreditCardManager.CreateInstance();
-						var cmResult = await d.RefundPaymentAsync(request.SessionId, request.DeviceId, request);
+						var creditCardManager = CreditCardManager.CreateInstance();
+						var cmResult = await creditCardManager.RefundPaymentAsync(request.SessionId, request.DeviceId, request);
 						if (cmResult != null)
 						{
 							response.ApprovalCode = cmResult.ApprovalCode;
@@ -307,7 +307,7 @@ namespace Renrotec.WebServices
 
 		private async Task<AdjustPaymentResponse> AdjustAlternatePaymentAsync(Payment request)
 		{
-			var session = _sessionManager.GetCheckById(request.SessionId, request.CheckId);
+			var check = _sessionManager.GetCheckById(request.SessionId, request.CheckId);
 			var dal = new PaymentOptionDal();
 			var paymentOption = dal.SelectRecordById(request.PaymentOptionId);
 			var options = new Renrotec.DAL.DTO.Payments.PaymentOption
@@ -321,7 +321,7 @@ namespace Renrotec.WebServices
 			request.PaymentNumber = new TransactionManager().GenerateTransactionNumber();
 
 			var alternateSender = PaymentControllerFactory.GetAlternatePaymentController(paymentOption.Interface);
-			await alternateSender.AdjustPaymentAsync(request, session, options);
+			await alternateSender.AdjustPaymentAsync(request, check, options);
 
 			// Succeeded is always true here. Failure can only surface as an exception from the
 			// post. The amounts come from ParentPayment, which must be set or this throws.

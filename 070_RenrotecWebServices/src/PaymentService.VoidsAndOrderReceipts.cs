@@ -181,29 +181,29 @@ namespace Renrotec.WebServices
                             break;
 
                         case PaymentType.Cash:
-                            var cm1 = new CashManager(_sessionManager);
-                            var cmResult1 = cm1.VoidPayment(request.SessionId, request.DeviceId, request);
+                            var cashManager = new CashManager(_sessionManager);
+                            var cashResult = cashManager.VoidPayment(request.SessionId, request.DeviceId, request);
 
-                            if (cmResult1 != null)
+                            if (cashResult != null)
                             {
-                                response.PaymentId = cmResult1.PaymentInfo.PaymentId;
-                                response.PaymentNumber = cmResult1.PaymentInfo.PaymentNumber;
-                                response.PaymentType = cmResult1.PaymentInfo.PaymentType;
-                                response.PaymentStatus = cmResult1.PaymentInfo.PaymentStatus;
+                                response.PaymentId = cashResult.PaymentInfo.PaymentId;
+                                response.PaymentNumber = cashResult.PaymentInfo.PaymentNumber;
+                                response.PaymentType = cashResult.PaymentInfo.PaymentType;
+                                response.PaymentStatus = cashResult.PaymentInfo.PaymentStatus;
                                 // Cash voids report amounts as the cash manager returns them, with
                                 // no sign change, unlike paid-out and deposit voids.
-                                response.RequestedAmount = cmResult1.PaymentInfo.Amount + cmResult1.PaymentInfo.TipAmount;
-                                response.ApprovedAmount = cmResult1.ApprovedAmount;
+                                response.RequestedAmount = cashResult.PaymentInfo.Amount + cashResult.PaymentInfo.TipAmount;
+                                response.ApprovedAmount = cashResult.ApprovedAmount;
                                 response.ReferenceCode = request.ReferenceCode;
                                 response.ApprovalCode = "CASH";
                                 response.StatusMsg = "Void Approved";
-                                response.Timestamp = cmResult1.Timestamp;
-                                response.Succeeded = cmResult1.Succeeded;
+                                response.Timestamp = cashResult.Timestamp;
+                                response.Succeeded = cashResult.Succeeded;
 
                                 Log.DebugFormat(
                                     "Void cash result: PaymentId={0}, PaymentNumber={1}, Succeeded={2}",
-                                    cmResult1.PaymentInfo.PaymentId, cmResult1.PaymentInfo.PaymentNumber,
-                                    cmResult1.Succeeded
+                                    cashResult.PaymentInfo.PaymentId, cashResult.PaymentInfo.PaymentNumber,
+                                    cashResult.Succeeded
                                     );
                             }
                             break;
