@@ -53,7 +53,7 @@ namespace Renrotec.WebServices
 				{
 					var session = sessionMgr.GetUserSession(request.SessionId);
 					var parentPayment = GetPaymentFromUserSessionIncludingReferenceChecks(session, request.ParentPaymentId.Value);
-					ValidateTransactionTypeIsNotPurchase(parentPayment);
+					ValidateRefundParentIsPurchase(parentPayment);
 					// The refund takes the check number of the original payment, so any check
 					// number the client sent is overwritten.
 					request.CheckNumber = parentPayment.CheckNumber;
@@ -217,7 +217,7 @@ namespace Renrotec.WebServices
 			}
 			return response;
 		}
-		private static void ValidateTransactionTypeIsNotPurchase(Payment parent)
+		private static void ValidateRefundParentIsPurchase(Payment parent)
 		{
 			// Throws unless the parent is a Purchase, so only purchases can be refunded. The fault
 			// carries the payment type of the parent, not of the request.
