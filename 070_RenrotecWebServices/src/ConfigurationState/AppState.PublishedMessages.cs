@@ -14,7 +14,7 @@ namespace Renrotec.WebServices.ConfigurationState
         /// server pushes it to the devices attached to the message's location, or to every device
         /// of the site when the message names no location.
         /// </summary>
-        private void cbf(Tuple<Common.Topic.RenrotecTopic, RenrotecMessage> published)
+        private void DispatchPublishedMessage(Tuple<Common.Topic.RenrotecTopic, RenrotecMessage> published)
         {
             try
             {

@@ -219,7 +219,7 @@ namespace Renrotec.WebServices.ConfigurationState
         {
             // Errors end only that source's subscription; other sources keep flowing.
             source.ObserveOn(TaskPoolScheduler.Default)
-                .Subscribe(cbf, ex => Log.Error("PublishedMessages ended with error", ex))
+                .Subscribe(DispatchPublishedMessage, ex => Log.Error("PublishedMessages ended with error", ex))
                 .DisposeWith(_subscriptions);
         }
 

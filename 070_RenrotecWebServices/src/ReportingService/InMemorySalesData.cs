@@ -136,8 +136,8 @@ namespace Renrotec.WebServices.ReportingService
             // throwing.
             if (_timeClockFactory.TryGetTimeClockManager(out var timeClockManager))
             {
-                var temp = timeClockManager.GetTimeCardsByPeriodEndDateTime(payPeriodEndDate, false);
-                return temp.MapTimeCards();
+                var timeCards = timeClockManager.GetTimeCardsByPeriodEndDateTime(payPeriodEndDate, false);
+                return timeCards.MapTimeCards();
             }
 
             return new Dictionary<Guid, CyvoFen.Reporting.BI.DTO.TimeClock.TimeCard>();

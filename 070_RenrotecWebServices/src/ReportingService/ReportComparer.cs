@@ -105,13 +105,13 @@ namespace Renrotec.WebServices.ReportingService {
                 // Distinct keeps one entry per key even when it appears in both lookups. A lookup
                 // returns an empty sequence for an absent key rather than throwing.
                 var joinKeysSet = firstLookup.Concat(secondLookup).Select(g => g.Key).Distinct();
-                foreach (var joinKey1 in joinKeysSet) {
-                    var firstItems = firstLookup[joinKey1];
-                    var secondItems = secondLookup[joinKey1];
+                foreach (var key in joinKeysSet) {
+                    var firstItems = firstLookup[key];
+                    var secondItems = secondLookup[key];
                     // The counts are checked before the values, so a missing or extra element is
                     // reported as a count problem, not as a sum difference.
                     if (firstItems.Count() != secondItems.Count()) {
-                        ScienceLog.ErrorFormat("Wrong number of items. Data Point = {0}, Key = {1}, Control = {2}, Candidate = {3}", dataPointName, joinKey1, firstItems.Count(), secondItems.Count());
+                        ScienceLog.ErrorFormat("Wrong number of items. Data Point = {0}, Key = {1}, Control = {2}, Candidate = {3}", dataPointName, key, firstItems.Count(), secondItems.Count());
                         return false;
                     }
                     var firstValue = aggregator(firstItems);
@@ -119,7 +119,7 @@ namespace Renrotec.WebServices.ReportingService {
                     if (!valueEqualityComparer(firstValue, secondValue)) {
                         // The aggregator runs again here only to format the log line. It yields
                         // the same values as firstValue and secondValue.
-                        ScienceLog.ErrorFormat("Items don't match. Data Point = {0}, Key = {1}, Control = {2}, Candidate = {3}", dataPointName, joinKey1, aggregator(firstItems), aggregator(secondItems));
+                        ScienceLog.ErrorFormat("Items don't match. Data Point = {0}, Key = {1}, Control = {2}, Candidate = {3}", dataPointName, key, aggregator(firstItems), aggregator(secondItems));
                         return false;
                     }
                 }
