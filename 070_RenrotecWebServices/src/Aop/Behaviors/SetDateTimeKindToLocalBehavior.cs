@@ -42,8 +42,7 @@ namespace Renrotec.WebServices.Aop.Behaviors
                     {
                         // Same ticks with only the Kind changed: 14:00 UTC becomes 14:00 local,
                         // not the local equivalent instant.
-                        var cvd = new DateTime(dateTime.Ticks, DateTimeKind.Local); //no date conversion
-                        input.Arguments[i] = cvd;
+                        input.Arguments[i] = new DateTime(dateTime.Ticks, DateTimeKind.Local); //no date conversion
                     }
                 }
             }
