@@ -364,26 +364,24 @@ namespace AutoMapper
                         continue;
                     }
                     var setter = property.GetSetMethod(true) ?? property.DeclaringType.GetProperty(property.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)?.GetSetMethod(true);
-                    var p = property;
                     list.Add(new DestinationMember
                     {
                         Name = property.Name,
                         Type = property.PropertyType,
                         CanWrite = setter != null,
-                        GetValue = o => p.CanRead ? p.GetValue(o, null) : null,
+                        GetValue = o => property.CanRead ? property.GetValue(o, null) : null,
                         SetValue = (o, v) => setter.Invoke(o, new[] { v })
                     });
                 }
                 foreach (var field in t.GetFields(BindingFlags.Public | BindingFlags.Instance))
                 {
-                    var f = field;
                     list.Add(new DestinationMember
                     {
                         Name = field.Name,
                         Type = field.FieldType,
                         CanWrite = !field.IsInitOnly,
-                        GetValue = o => f.GetValue(o),
-                        SetValue = (o, v) => f.SetValue(o, v)
+                        GetValue = o => field.GetValue(o),
+                        SetValue = (o, v) => field.SetValue(o, v)
                     });
                 }
                 return list.ToArray();
@@ -553,10 +551,9 @@ namespace AutoMapper
             }
             if (source is IConvertible && typeof(IConvertible).IsAssignableFrom(destinationType))
             {
-                var target = destinationType;
                 result = sourceType.IsEnum
-                    ? Convert.ChangeType(Convert.ChangeType(source, Enum.GetUnderlyingType(sourceType), CultureInfo.InvariantCulture), target, CultureInfo.CurrentCulture)
-                    : Convert.ChangeType(source, target, CultureInfo.CurrentCulture);
+                    ? Convert.ChangeType(Convert.ChangeType(source, Enum.GetUnderlyingType(sourceType), CultureInfo.InvariantCulture), destinationType, CultureInfo.CurrentCulture)
+                    : Convert.ChangeType(source, destinationType, CultureInfo.CurrentCulture);
                 return true;
             }
             var op = destinationType.GetMethods(BindingFlags.Public | BindingFlags.Static).Concat(sourceType.GetMethods(BindingFlags.Public | BindingFlags.Static))
