@@ -153,25 +153,25 @@ namespace Renrotec.WebServices.ViewModelFormatter
         }
 
         /// <summary>
-        /// All edits below are made on t, the result of ObjUtils.DeepClone, and never on source
+        /// All edits below are made on copy, the result of ObjUtils.DeepClone, and never on source
         /// directly.
         /// </summary>
         private PartyInfo GetModelView(PartyInfo source)
         {
             // we don't want to update the client's party info
-            var t = ObjUtils.DeepClone(source);
+            var copy = ObjUtils.DeepClone(source);
 
             // If there isn't a check list create one
-            if (t.Checks == null)
-                t.Checks = new List<Check>();
+            if (copy.Checks == null)
+                copy.Checks = new List<Check>();
 
 
             // If we have an order and order items
             //  zero out adjustment values that are on hold until the next adjustment gets applied.
-            if (t.ActiveOrder != null && t.ActiveOrder.OrderItems != null)
+            if (copy.ActiveOrder != null && copy.ActiveOrder.OrderItems != null)
             {
                 // Update Adjustments
-                foreach (OrderItem orderItem in t.ActiveOrder.OrderItems)
+                foreach (OrderItem orderItem in copy.ActiveOrder.OrderItems)
                 {
                     if (orderItem.OrderItemAdjustments != null)
                     {
@@ -193,7 +193,7 @@ namespace Renrotec.WebServices.ViewModelFormatter
             }
             
             // For each check/order item/adjustment, round the decimal values to 2 places to fix float point round off issues.
-            foreach (var check in t.Checks)
+            foreach (var check in copy.Checks)
             {
                 foreach (var orderItem in check.GetOrderItemList())
                 {
@@ -236,7 +236,7 @@ namespace Renrotec.WebServices.ViewModelFormatter
                 }
             }
 
-            return t;
+            return copy;
         }
     }
 }
