@@ -1453,7 +1453,7 @@ namespace Renrotec.WebServices
                     Log.Debug("Add/Update Jobs");
                     var jobs = users.SelectMany(u => u.UserJobRates).Select(r => r.Jobs).Distinct();
                     addedOrDone.Clear();
-                    // RENROTEC-5250 only add payment options present in entity framework
+                    // only add payment options present in entity framework
                     // otherwise you will break downstream calls base62 payment processor and GetAllActivePMSPaymentTypes()
                     var paymentOptions = _cacheManager.CALSAVOJson.CacheData.PaymentOptions.Select(p => p.PaymentOptionId).ToList() ?? new List<Guid>();
                     var adjustmentReasons = _cacheManager.CALSAVOJson.CacheData.AdjustmentReasons.Select(a => a.AdjustmentReasonID).ToList() ?? new List<Guid>();
@@ -1570,7 +1570,7 @@ namespace Renrotec.WebServices
                         // Workaround for a SiteUsers database constraint conflict: the same user may come with several sites of the same account.
                         // This workaround uses the site user entry that matches this server's site.
                         var siteUser = u.SiteUsers.FirstOrDefault(su => su.SiteId == ApplicationSettings.ServerSite.SiteId && su.UserId == u.UserId);
-                        // if there are multiple siteusers with the same id, see also RENROTEC-3911
+                        // if there are multiple siteusers with the same id
                         // add positive user if any exist.
                         bool disabled = u.Disabled;
                         if (siteUser != null && siteUser.AssignedSite.HasValue) { if (!siteUser.AssignedSite.Value) disabled = true;  }

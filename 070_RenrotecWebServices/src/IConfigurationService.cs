@@ -1092,7 +1092,7 @@ namespace Renrotec.WebServices
         void HandleUpdateReceivedEvent(Guid deviceId, List<Update> updates);
 
         #endregion
-        // RENROTEC-10125: For ON/OFF logging on RemoteWebservice - MELVAVEL-Windowsphone.
+        // For ON/OFF logging on RemoteWebservice - MELVAVEL-Windowsphone.
         [WebInvoke(Method = "POST",
            BodyStyle = WebMessageBodyStyle.WrappedRequest,
            ResponseFormat = WebMessageFormat.Json)]

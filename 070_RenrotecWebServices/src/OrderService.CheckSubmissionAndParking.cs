@@ -644,7 +644,7 @@ namespace Renrotec.WebServices
                 {
                     if (!_comboManager.ValidateAvailableCombo(sessionId, deviceId, checkId, availableCombo))
                     {
-                        // When finding available combos for programs, exclude combos that will break the rule... #18160
+                        // When finding available combos for programs, exclude combos that will break the rule...
                         combos.RemoveAll(c => c.ComboId == availableCombo.ComboId);
                     }
                 }

@@ -423,7 +423,7 @@ namespace Renrotec.WebServices
 					session.StartTime = session.StartTime.AddYears(2000 - session.StartTime.Year);
 				if (session.EndTime < minAcceptableDate)
 					session.EndTime = session.EndTime.AddYears(2000 - session.EndTime.Year);
-				//BUG 10159 get rid of bad dates floating around in payments
+				//get rid of bad dates floating around in payments
 				foreach (Payment pmt in session.MasterCheck.AppliedPayments) {
 					if (pmt.BusinessDate < minAcceptableDate) pmt.BusinessDate = minAcceptableDate;
 					if (pmt.TransactionTimestamp == null ||
@@ -844,7 +844,7 @@ namespace Renrotec.WebServices
 
 		public bool SetSessionHandling(Guid sessionId, Guid deviceId, UserSessionHandling sessionHandling)
 		{
-			//BUG 13390 client should NOT be setting sessionHandling to AdvancedOrder, this is handled internally in SetScheduleOrderTime now
+			//client should NOT be setting sessionHandling to AdvancedOrder, this is handled internally in SetScheduleOrderTime now
 			if (sessionHandling == UserSessionHandling.AdvancedOrder) {
 				Log.DebugFormat("SetSessionHandling called. sessionId = {0}, deviceId = {1}, sessionHandling = {2}", sessionId, deviceId, sessionHandling);
 				Log.Debug("Client setting sessionHandling to AdvancedOrder will be ignored, this is handled internally in SetScheduleOrderTime now.");
@@ -1025,7 +1025,7 @@ namespace Renrotec.WebServices
 
 			var isValidDevice = Validators.ValidateDeviceWithThrowExceptionOption(deviceId, true);
 
-			//BUG 13462 since there are two searches that run each time the advanced order dialog is opened, need to
+			//since there are two searches that run each time the advanced order dialog is opened, need to
 			//force specific dates in that case
 			if (searchCriteria.SessionHandling.Contains((int)UserSessionHandling.AdvancedOrder) &&
 				searchCriteria.SessionStatesEnum.Contains(UserSessionState.OnHold)) {
@@ -1040,7 +1040,7 @@ namespace Renrotec.WebServices
 				}
 			}
 
-			// BUG 16470: Find additional check options
+			// Find additional check options
 			if (!searchCriteria.EndDateTime.HasValue) {
 				searchCriteria.EndDateTime = DateTime.MaxValue.AddDays(-2);
 			}
