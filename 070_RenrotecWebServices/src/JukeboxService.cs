@@ -143,7 +143,7 @@ namespace Renrotec.WebServices
 
                 // The track is queued before the item is added; if adding fails, the track stays
                 // requested but uncharged. Value throws when the check has no number yet.
-                _jukeboxHost.RequestTrack(trackId, (int) check.CheckNumber.Value);
+                _jukeboxHost.RequestTrack(trackId, check.CheckNumber.Value);
                 _sessionManager.AddItemsToCheck(sessionId, deviceId, checkId, new List<OrderItem>() { orderItem });
             }
             catch (Exception ex)

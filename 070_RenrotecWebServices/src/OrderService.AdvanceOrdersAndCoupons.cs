@@ -296,7 +296,7 @@ namespace Renrotec.WebServices
                 throw new ArgumentException("orderItemId");
             }
 
-            var check = (Check)_sessionManager.GetCheckById(sessionId, checkId);
+            var check = _sessionManager.GetCheckById(sessionId, checkId);
 
             if (check == null)
             {

@@ -57,7 +57,7 @@ namespace Renrotec.WebServices
                 {
                     throw new FaultException<RenrotecInvalidCheckException>(
                         new RenrotecInvalidCheckException(
-                            string.Format(CommonResource.check_invalid_check, (object)deviceId)),
+                            string.Format(CommonResource.check_invalid_check, deviceId)),
                         CommonResource.faultreason_InvalidCheck);
                 }
 
@@ -97,7 +97,7 @@ namespace Renrotec.WebServices
                 {
                     throw new FaultException<RenrotecInvalidCheckException>(
                         new RenrotecInvalidCheckException(
-                            string.Format(CommonResource.check_invalid_check, (object)deviceId)),
+                            string.Format(CommonResource.check_invalid_check, deviceId)),
                         CommonResource.faultreason_InvalidCheck);
                 }
 
@@ -145,7 +145,7 @@ namespace Renrotec.WebServices
                 {
                     throw new FaultException<RenrotecInvalidCheckException>(
                         new RenrotecInvalidCheckException(
-                            string.Format(CommonResource.check_invalid_check, (object)deviceId)),
+                            string.Format(CommonResource.check_invalid_check, deviceId)),
                         CommonResource.faultreason_InvalidCheck);
                 }
 
@@ -154,14 +154,14 @@ namespace Renrotec.WebServices
                 {
                     throw new FaultException<RenrotecInvalidCheckException>(
                         new RenrotecInvalidCheckException(
-                            string.Format(CommonResource.check_invalid_check, (object)deviceId)),
+                            string.Format(CommonResource.check_invalid_check, deviceId)),
                         CommonResource.faultreason_InvalidCheck);
                 }
                 if (check.TransactionType != CheckTransactionType.Refund)
                 {
                     throw new FaultException<RenrotecInvalidCheckException>(
                         new RenrotecInvalidCheckException(
-                            string.Format(CommonResource.check_invalid_check, (object)deviceId)),
+                            string.Format(CommonResource.check_invalid_check, deviceId)),
                         CommonResource.faultreason_InvalidCheck);
                 }
 
