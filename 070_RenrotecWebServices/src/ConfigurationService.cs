@@ -826,9 +826,7 @@ namespace Renrotec.WebServices
                                                                              CommonResource.faultreason_CacheNotAvailable);
             }
 
-            var retVal = true;
-
-            return retVal;
+            return true;
         }
 
         public bool UpdateLocationLayoutsMultiple(Guid deviceId, List<LocationLayout> layouts)

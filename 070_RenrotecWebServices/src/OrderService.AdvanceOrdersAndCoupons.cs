@@ -158,8 +158,6 @@ namespace Renrotec.WebServices
         {
             Log.DebugFormat("AbandonOrder called. sessionId={0}, deviceId={1}", sessionId, deviceId);
 
-            var sessionManager = _sessionManager;
-
             Validators.ValidateDeviceWithThrowExceptionOption(deviceId);
 
             Guid retVal = Guid.Empty;
@@ -169,7 +167,7 @@ namespace Renrotec.WebServices
 
             var adjustments = new List<OrderAdjustment>();
 
-            UserSession session = sessionManager.GetUserSession(sessionId);
+            UserSession session = _sessionManager.GetUserSession(sessionId);
 
             if (session == null)
             {
@@ -432,8 +430,7 @@ namespace Renrotec.WebServices
         /// </summary>
         public bool RequestOrderLock(Guid sessionId, Guid deviceId, Guid orderId)
         {
-            var locked = true;
-            return locked;
+            return true;
         }
 
         /// <summary>
@@ -441,8 +438,7 @@ namespace Renrotec.WebServices
         /// </summary>
         public bool RescindOrderLock(Guid sessionId, Guid deviceId, Guid orderId)
         {
-            var isLocked = true;
-            return isLocked;
+            return true;
         }
 
         /// <summary>

@@ -631,7 +631,6 @@ namespace Renrotec.WebServices
             List<AvailableCombo> combos = null;
             var userSession = RenrotecServices.SessionMgr.GetUserSession(sessionId);
 
-            List<AvailableCombo> unused = null;
             List<OrderItem> availableOrderItems = _comboManager.GetAvailableOrderItems(userSession, checkId, null);
             if (availableOrderItems.Count > 0)
             {

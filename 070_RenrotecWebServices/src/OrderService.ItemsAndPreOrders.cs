@@ -207,10 +207,9 @@ namespace Renrotec.WebServices
                 // before the write.
                 Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId);
 
-                var response2 = _orderManager.AddOrderItemsToSuspenseList(sessionId, deviceId,
+                var orderItems = _orderManager.AddOrderItemsToSuspenseList(sessionId, deviceId,
                                                                   OrderEntryInstanceContext.UserId, addItems,
                                                                   bLockItems);
-                var orderItems = response2;
                 // Stock is decreased only after the items were added to the suspense list. If the
                 // add throws, stock levels are left as they were.
                 if (itemsForStockLevelMaintenance.Any())

@@ -440,8 +440,7 @@ namespace Renrotec.WebServices
 
             /* A session will be supplied and sent here if the session is valid. We no longer need to 
              * validate it, just instantiate it.*/
-            var sentMsg = msg;
-	        var sentUserSession = sentMsg.UserSession;
+	        var sentUserSession = msg.UserSession;
 
             //sanitize user session, meaning that null references need to be instantiated
             SanitizeSessionFromOnlineOrdering(sentUserSession);

@@ -136,11 +136,10 @@ namespace Renrotec.WebServices
 
 			var isValidSession = Validators.ValidateSessionWithThrowExceptionOption(sessionId, true);
 
-			var customerManager = _customerManager;
 			Customer customerObj;
 			try {
 				//load customer using customerId
-				customerObj = customerManager.GetCustomerByCustomerId(customer.CustomerId, userId);
+				customerObj = _customerManager.GetCustomerByCustomerId(customer.CustomerId, userId);
 
 				//update any updated fields
 				if (!String.IsNullOrEmpty(customer.FirstName)) customerObj.FirstName = customer.FirstName;
