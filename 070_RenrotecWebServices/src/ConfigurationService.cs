@@ -470,7 +470,7 @@ namespace Renrotec.WebServices
                 device.JukeboxConfiguration = _configurationManager.GetJukeboxConfiguration();
                 device.BackupServer = _cacheManager.BackupServer;
                 device.TaxCalcVersion = 2;
-                device.ApiVersion = 13;
+                device.ApiVersion = RenrotecServices.API_VERSION;
                 device.CustomerDisplayDeviceIds = _configurationManager.GetCustomerDisplayDeviceIds(deviceId);
 
                 Log.DebugFormat("API_VERSION = {0}", device.ApiVersion);
