@@ -254,7 +254,7 @@ namespace Renrotec.WebServices
             return ApplicationSettings.GetCurrentBusinessDateAsDateTimeLocalPleaseDoNotUseThis();
         }
 
-        public DateTime GetServerBusinessStartDateTime(DateTime a)
+        public DateTime GetServerBusinessStartDateTime(DateTime dateTime)
         {
             return ApplicationSettings.GetCurrentBusinessDateStartTime().ToDateTimeLocal();
         }
@@ -1354,7 +1354,7 @@ namespace Renrotec.WebServices
                     else
                         users.Add(JsonSerializer.DeserializeJavaScriptSerializer<Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.DTO.Configuration.User>(data));
 
-                    List<Guid> userIds = users.Select(dobj => dobj.UserId).Distinct().ToList() ?? new List<Guid>();
+                    List<Guid> userIds = users.Select(u => u.UserId).Distinct().ToList() ?? new List<Guid>();
 
                     List<Guid> jobIds = users.SelectMany(u => u.UserJobRates).Select(r => r.JobId).Distinct().ToList() ?? new List<Guid>();
 
@@ -1499,57 +1499,57 @@ namespace Renrotec.WebServices
                         }
 
                         //Add Job adjustmentReasons for this Job Id
-                        foreach (var jpo in j.JobAdjustmentReasons)
+                        foreach (var jobAdjustmentReason in j.JobAdjustmentReasons)
                         {
-                            if (adjustmentReasons.Contains(jpo.AdjustmentReasonId))
+                            if (adjustmentReasons.Contains(jobAdjustmentReason.AdjustmentReasonId))
                             {
                                 _cacheManager.CALSAVOJson.CacheData.JobAdjustmentReasons.Add(
                                     new MELVAVEL.DTOAdapter.CALSAVOModels.JobAdjustmentReasons
                                     {
-                                        JobId = jpo.JobId,
-                                        AdjustmentReasonId = jpo.AdjustmentReasonId
+                                        JobId = jobAdjustmentReason.JobId,
+                                        AdjustmentReasonId = jobAdjustmentReason.AdjustmentReasonId
                                     });
                             }
                         }
 
                         //Add Job jobAreasAccesses for this Job Id
-                        foreach (var jpo in j.JobAreaAccesses)
+                        foreach (var jobAreaAccess in j.JobAreaAccesses)
                         {
-                            if (jobAreasAccesses.Contains(jpo.AreaId))
+                            if (jobAreasAccesses.Contains(jobAreaAccess.AreaId))
                             {
                                 _cacheManager.CALSAVOJson.CacheData.JobAreasAccesses.Add(
                                     new MELVAVEL.DTOAdapter.CALSAVOModels.JobAreasAccesses
                                     {
-                                        JobId = jpo.JobId,
-                                        AreaId = jpo.AreaId
+                                        JobId = jobAreaAccess.JobId,
+                                        AreaId = jobAreaAccess.AreaId
                                     });
                             }
                         }
 
                         //Add Job JobPermissions for this Job Id
-                        foreach (var jpo in j.JobPermissions)
+                        foreach (var jobPermission in j.JobPermissions)
                         {
-                            if (jobPermissions.Contains(jpo.PermissionId))
+                            if (jobPermissions.Contains(jobPermission.PermissionId))
                             {
                                 _cacheManager.CALSAVOJson.CacheData.JobPermissions.Add(
                                     new MELVAVEL.DTOAdapter.CALSAVOModels.JobPermissions
                                     {
-                                        JobId = jpo.JobId,
-                                        PermissionId = jpo.PermissionId
+                                        JobId = jobPermission.JobId,
+                                        PermissionId = jobPermission.PermissionId
                                     });
                             }
                         }
 
                         //Add Job JobWorkflows for this Job Id
-                        foreach (var jpo in j.JobWorkflows)
+                        foreach (var jobWorkflow in j.JobWorkflows)
                         {
-                            if (jobWorkflows.Contains(jpo.WorkflowId))
+                            if (jobWorkflows.Contains(jobWorkflow.WorkflowId))
                             {
                                 _cacheManager.CALSAVOJson.CacheData.JobWorkflows.Add(
                                     new MELVAVEL.DTOAdapter.CALSAVOModels.JobWorkflows
                                     {
-                                        JobId = jpo.JobId,
-                                        WorkflowId = jpo.WorkflowId
+                                        JobId = jobWorkflow.JobId,
+                                        WorkflowId = jobWorkflow.WorkflowId
                                     });
                             }
                         }

@@ -64,8 +64,8 @@ namespace Renrotec.WebServices
             {
                 case CardInfoReference.PhoneNumber:
                     {
-                        var GetPhoneNumberResponse = await _giftCardManager.GetPhoneNumberAsync(_configuration, sessionId, userId, deviceId, giftCard).ConfigureAwait(false);
-                        return GetCardInformationResponse(GetPhoneNumberResponse);
+                        var phoneNumber = await _giftCardManager.GetPhoneNumberAsync(_configuration, sessionId, userId, deviceId, giftCard).ConfigureAwait(false);
+                        return GetCardInformationResponse(phoneNumber);
                     }
                 default:
                     {
@@ -283,10 +283,10 @@ namespace Renrotec.WebServices
             return cardInformationResponse;
         }
 
-        private CardInformationResponse GetCardInformationResponse(string GetPhoneNumberResponse)
+        private CardInformationResponse GetCardInformationResponse(string phoneNumber)
         {
             CardInformationResponse cardInformationResponse = new CardInformationResponse();
-            cardInformationResponse.PhoneNumber = GetPhoneNumberResponse;
+            cardInformationResponse.PhoneNumber = phoneNumber;
             return cardInformationResponse;
         }
     }

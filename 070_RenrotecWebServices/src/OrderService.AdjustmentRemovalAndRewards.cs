@@ -265,13 +265,13 @@ namespace Renrotec.WebServices
 			ValidateArguments(sessionId, userId, customerId);
 			RedeemProgramAdjustmentResponse response = new RedeemProgramAdjustmentResponse();
 			List<RedeemProgramAdjustmentResponse> programEnrollments = new List<RedeemProgramAdjustmentResponse>();
-			List<AddOrderItemAdjustmentResponse> response1 = new List<AddOrderItemAdjustmentResponse>();
+			List<AddOrderItemAdjustmentResponse> addOrderItemAdjustmentResponses = new List<AddOrderItemAdjustmentResponse>();
 			if (isCombo)
 			{
 				var singleProgramEnrollment = _orderManager.RedeemOrderItemsAsComboProgramAdjustmentByCustomerId(_orderManager.GetUserSession(sessionId),
 					userId, deviceId, adjustments.FirstOrDefault(), adjustments.Select(a => a.OrderItemId).ToList(), customerId);
 				programEnrollments.Add(singleProgramEnrollment);
-				response1.AddRange(singleProgramEnrollment.AddOrderItemAdjustmentResponses);
+				addOrderItemAdjustmentResponses.AddRange(singleProgramEnrollment.AddOrderItemAdjustmentResponses);
 				response.CheckTaxResponses = GetCheckTaxInfoToResponse(sessionId, new List<OrderAdjustment> { adjustments.FirstOrDefault() });
 			}
 			else
@@ -281,7 +281,7 @@ namespace Renrotec.WebServices
 					var singleProgramEnrollment = _orderManager.RedeemOrderItemProgramAdjustmentByCustomerId(_orderManager.GetUserSession(sessionId),
 						userId, deviceId, orderAdjustment, customerId);
 					programEnrollments.Add(singleProgramEnrollment);
-					response1.AddRange(singleProgramEnrollment.AddOrderItemAdjustmentResponses);
+					addOrderItemAdjustmentResponses.AddRange(singleProgramEnrollment.AddOrderItemAdjustmentResponses);
 				}
 				response.CheckTaxResponses = GetCheckTaxInfoToResponse(sessionId, adjustments);
 			}
@@ -290,7 +290,7 @@ namespace Renrotec.WebServices
 			if (programEnrollments.Any())
 				response.ProgramEnrollments = programEnrollments.Last().ProgramEnrollments;
 
-			response.AddOrderItemAdjustmentResponses = response1;
+			response.AddOrderItemAdjustmentResponses = addOrderItemAdjustmentResponses;
 			return response;
 		}
 
@@ -319,17 +319,17 @@ namespace Renrotec.WebServices
 			Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId, true);
 			RedeemProgramAdjustmentResponse response = new RedeemProgramAdjustmentResponse();
 			List<RedeemProgramAdjustmentResponse> programEnrollments = new List<RedeemProgramAdjustmentResponse>();
-			List<AddOrderItemAdjustmentResponse> response1 = new List<AddOrderItemAdjustmentResponse>();
+			List<AddOrderItemAdjustmentResponse> addOrderItemAdjustmentResponses = new List<AddOrderItemAdjustmentResponse>();
 
 			var singleProgramEnrollment = _orderManager.ApplyOrderItemAdjustmentByCoupon(_orderManager.GetUserSession(sessionId),
 			userId, deviceId, adjustments.FirstOrDefault(), adjustments.Select(a => a.OrderItemId).ToList(), couponId);
 			programEnrollments.Add(singleProgramEnrollment);
-			response1.AddRange(singleProgramEnrollment.AddOrderItemAdjustmentResponses);
+			addOrderItemAdjustmentResponses.AddRange(singleProgramEnrollment.AddOrderItemAdjustmentResponses);
 
 			if (programEnrollments.Any())
 				response.ProgramEnrollments = programEnrollments.Last().ProgramEnrollments;
 
-			response.AddOrderItemAdjustmentResponses = response1;
+			response.AddOrderItemAdjustmentResponses = addOrderItemAdjustmentResponses;
 			response.CheckTaxResponses = GetCheckTaxInfoToResponse(sessionId, new List<OrderAdjustment> { adjustments.FirstOrDefault() });
 			return response;
 		}
@@ -344,17 +344,17 @@ namespace Renrotec.WebServices
 			ValidateArgumentsForCouponRedemption(sessionId, userId, couponId);
 			Validators.ValidateSessionAndDeviceWithThrowExceptionOption(sessionId, deviceId, true);
 			List<RedeemProgramAdjustmentResponse> programEnrollments = new List<RedeemProgramAdjustmentResponse>();
-			List<AddOrderItemAdjustmentResponse> response1 = new List<AddOrderItemAdjustmentResponse>();
+			List<AddOrderItemAdjustmentResponse> addOrderItemAdjustmentResponses = new List<AddOrderItemAdjustmentResponse>();
 
 			var singleProgramEnrollment = _orderManager.ApplyCheckAdjustmentByCoupon(_orderManager.GetUserSession(sessionId),
 				userId, deviceId, adjustment, couponId);
 			programEnrollments.Add(singleProgramEnrollment);
-			response1.AddRange(singleProgramEnrollment.AddOrderItemAdjustmentResponses);
+			addOrderItemAdjustmentResponses.AddRange(singleProgramEnrollment.AddOrderItemAdjustmentResponses);
 
 			if (programEnrollments.Any())
 				response.ProgramEnrollments = programEnrollments.Last().ProgramEnrollments;
 
-			response.AddOrderItemAdjustmentResponses = response1;
+			response.AddOrderItemAdjustmentResponses = addOrderItemAdjustmentResponses;
 			response.CheckTaxResponses = GetCheckTaxInfoToResponse(sessionId, new List<OrderAdjustment> { adjustment });
 			return response;
 		}

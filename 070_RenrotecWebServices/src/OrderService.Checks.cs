@@ -533,13 +533,13 @@ namespace Renrotec.WebServices
                 if (itemsThatMovedToCheck.Any() && userId.HasValue &&
                     (userId.HasValue && userId != Guid.Empty))
                 {
-                    var se = RenrotecServices.SessionMgr.GetUserSession(sessionId);
-                    if (se != null)
+                    var userSession = RenrotecServices.SessionMgr.GetUserSession(sessionId);
+                    if (userSession != null)
                     {
-                        var check = se.GetCheckById(checkId);
+                        var check = userSession.GetCheckById(checkId);
                         if (check != null)
                         {
-                            check.ServerId = se.OwnerId;
+                            check.ServerId = userSession.OwnerId;
                             Log.DebugFormat("set check.ServerId = {0} for check : {1}", check.ServerId,
                                 check.CheckNumber == null ? "null" : check.CheckNumber.ToString());
                         }
@@ -570,16 +570,16 @@ namespace Renrotec.WebServices
                 if (itemsThatMovedToCheck.Any() && userId.HasValue &&
                     (userId.HasValue && userId != Guid.Empty))
                 {
-                    var se = RenrotecServices.SessionMgr.GetUserSession(sessionId);
-                    if (se != null)
+                    var userSession = RenrotecServices.SessionMgr.GetUserSession(sessionId);
+                    if (userSession != null)
                     {
-                        var check = se.GetCheckById(checkId);
+                        var check = userSession.GetCheckById(checkId);
                         if (check != null)
                         {
                             // the deposit check gets its own number so that it can never be reused for a different check.
-                            DepositCheckGetsNewCheckNumber(check, se);
+                            DepositCheckGetsNewCheckNumber(check, userSession);
 
-                            check.ServerId = se.OwnerId;
+                            check.ServerId = userSession.OwnerId;
                             Log.DebugFormat("set check.ServerId = {0} for check : {1}", check.ServerId,
                                 check.CheckNumber == null ? "null" : check.CheckNumber.ToString());
                         }

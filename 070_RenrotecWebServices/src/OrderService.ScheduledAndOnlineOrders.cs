@@ -393,11 +393,11 @@ namespace Renrotec.WebServices
 
             RenrotecServices.SessionMgr.MovePreOrderSessionToArchive(us);
 
-            StatusTypes wrs = StatusTypes.Error;
+            StatusTypes status = StatusTypes.Error;
             // The response is mapped to StatusTypes by enum name. When the name does not match,
-            // TryParse sets wrs to the default value, not to Error.
-            Enum.TryParse(response.ToString(), out wrs);
-            return wrs;
+            // TryParse sets status to the default value, not to Error.
+            Enum.TryParse(response.ToString(), out status);
+            return status;
         }
 
         public StatusTypes SubmitTakeOutOrder_Online(Guid sessionId, Guid siteId, DateTime pickupTime)

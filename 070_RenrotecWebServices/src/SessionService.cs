@@ -443,10 +443,10 @@ namespace Renrotec.WebServices
 		/// Returns summary information for the parked sessions of the given business date
 		/// that have one of the given handling options.
 		/// </summary>
-		/// <param name="bd">The Business Date to be retrieved.</param>
+		/// <param name="businessDate">The Business Date to be retrieved.</param>
 		/// <param name="handlingOptions">Session handling options to include.</param>
 		/// <returns>Collection of user session information</returns>
-		public IList<UserSessionInfo> GetOnlineOrderSessionInfoList(DateTime bd, List<UserSessionHandling> handlingOptions)
+		public IList<UserSessionInfo> GetOnlineOrderSessionInfoList(DateTime businessDate, List<UserSessionHandling> handlingOptions)
 		{
 			List<UserSessionInfo> returnValue = new List<UserSessionInfo>();
 			//use session manager as session cache is indexed by to close date
@@ -456,10 +456,10 @@ namespace Renrotec.WebServices
 			}
 
 			DateTime currentBD = ApplicationSettings.GetCurrentBusinessDateAsDateTimeLocalPleaseDoNotUseThis();
-			if (bd.Date == currentBD.Date)
+			if (businessDate.Date == currentBD.Date)
 				sessions.AddRange(_sessionManager.GetParkedSessionsByHandling(handlingOptions));
 			else
-				sessions.AddRange(CacheManager.Instance.GetSessionsByBusinessDate(bd).Where(us => handlingOptions.Contains(us.SessionHandling)));
+				sessions.AddRange(CacheManager.Instance.GetSessionsByBusinessDate(businessDate).Where(us => handlingOptions.Contains(us.SessionHandling)));
 
 			Log.DebugFormat("UserSessions.Count {0}", sessions.Count);
 
@@ -510,12 +510,12 @@ namespace Renrotec.WebServices
 		public Renrotec.DAL.DTO.MoneyManagement.Cashout GetCashoutByDate(DateTime businessDate, Renrotec.DAL.DTO.Management.CashoutType cashoutType, Guid cashoutTypeFilter, WorkShift workShift)
 		{
 			IList<UserSession> sessions = GetUserSessionsForBusinessDate(businessDate);
-			List<UserSession> sessions2 = new List<UserSession>();
+			List<UserSession> sessionList = new List<UserSession>();
 			if (sessions != null)
-				sessions2 = sessions.ToList();
+				sessionList = sessions.ToList();
 			Renrotec.DailyManagement.Cashout chashoutManagement = new Renrotec.DailyManagement.Cashout(_dailyManager, _sessionManager, _configuration);
 
-			chashoutManagement.CreateCashout(businessDate, (Renrotec.DailyManagement.Cashout.CashoutType)cashoutType, cashoutTypeFilter, workShift, sessions2);
+			chashoutManagement.CreateCashout(businessDate, (Renrotec.DailyManagement.Cashout.CashoutType)cashoutType, cashoutTypeFilter, workShift, sessionList);
 			Mapper.CreateMap<Renrotec.DailyManagement.Cashout, Renrotec.DAL.DTO.MoneyManagement.Cashout>();
 			Renrotec.DAL.DTO.MoneyManagement.Cashout clientCashout = new Renrotec.DAL.DTO.MoneyManagement.Cashout();
 			Mapper.Map(chashoutManagement, clientCashout);

@@ -215,12 +215,12 @@ namespace Renrotec.WebServices
 
         public static bool ValidateAdjustmentReasonWithThrowExceptionOption(Guid adjustmentReasonId, bool throwException = true)
         {
-            AdjustmentReasonDal ja = new AdjustmentReasonDal();
+            AdjustmentReasonDal adjustmentReasonDal = new AdjustmentReasonDal();
             bool bResult = false;
 
             try
             {
-                bResult = ja.SelectRecordById(adjustmentReasonId) != null;
+                bResult = adjustmentReasonDal.SelectRecordById(adjustmentReasonId) != null;
                 if (!bResult && throwException)
                     throw new FaultException<RenrotecInvalidAdjustmentException>(
                     new RenrotecInvalidAdjustmentException(
