@@ -161,7 +161,7 @@ namespace Renrotec.WebServices
         /// <param name="deviceId"></param>
         public List<Data.UserConfigurationData> GetActiveUsers(Guid deviceId)
         {
-            var validSite = Validators.ValidateDeviceWithThrowExceptionOption(deviceId);
+            var isValidDevice = Validators.ValidateDeviceWithThrowExceptionOption(deviceId);
             var users = new List<Data.UserConfigurationData>();
 
             var activeUsers = _adminManager.GetUsers(deviceId)

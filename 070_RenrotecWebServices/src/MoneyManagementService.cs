@@ -63,10 +63,10 @@ namespace Renrotec.WebServices
 
             if (paidOut.DrawerId == new Guid())
             {
-                Guid rc = _drawerManager.GetDrawerIdAssignedToUser(paidOut.DeviceId, paidOut.UserId ?? Guid.Empty);
-                if (rc != Guid.Empty)
+                Guid drawerId = _drawerManager.GetDrawerIdAssignedToUser(paidOut.DeviceId, paidOut.UserId ?? Guid.Empty);
+                if (drawerId != Guid.Empty)
                 {
-                    paidOut.DrawerId = rc;
+                    paidOut.DrawerId = drawerId;
                 }
             }
             PaidOut po = _moneyManager.CapturePaidOut(deviceId, locationId, paidOut);

@@ -156,25 +156,25 @@ namespace Renrotec.WebServices
         /// <returns>Returns the GUID of the header in the requesting context.</returns>
         static Guid GetHeaderGuid(string headerName)
         {
-            var sw = new Guid();
+            var headerGuid = new Guid();
             if (HasValidHeaders)
-                Guid.TryParse(WebOperationContext.Current?.IncomingRequest?.Headers[headerName], out sw);
+                Guid.TryParse(WebOperationContext.Current?.IncomingRequest?.Headers[headerName], out headerGuid);
             else
                 try
                 {
                     if (OperationContext.Current?.RequestContext?.RequestMessage + "" != "")
                     {
-                        var x = XElement.Parse(OperationContext.Current?.RequestContext?.RequestMessage + "");
+                        var message = XElement.Parse(OperationContext.Current?.RequestContext?.RequestMessage + "");
                         var paramName = headerName?.Split('-')?.Last()?.ToLower();
-                        var y = x?.Elements()?.FirstOrDefault(e => e.Name.LocalName.ToLower() == paramName);
-                        if (y != null) Guid.TryParse(y.Value, out sw);
+                        var element = message?.Elements()?.FirstOrDefault(e => e.Name.LocalName.ToLower() == paramName);
+                        if (element != null) Guid.TryParse(element.Value, out headerGuid);
                     }
                 }
                 catch (Exception ex)
                 {
                     Log.Debug($"unable to parse OperationContext.Current.RequestContext.RequestMessage.", ex);
                 }
-            return sw;
+            return headerGuid;
         }
 
         private static IAdminManager AdminManager { get { return UnityDependencyResolver.Resolve<IAdminManager>(UnityDependencyResolver.Container); } }

@@ -311,9 +311,9 @@ namespace Renrotec.WebServices
         }
 
         public Punch ClockOutWithCashout(Guid userId, BreakType breakType, Guid requestedByUserId, Guid deviceId,
-                                         decimal declaredTip, Guid jobIb, int breakId = 0)
+                                         decimal declaredTip, Guid jobId, int breakId = 0)
         {
-            var result = ClockOutWithCashoutShared(userId, breakType, requestedByUserId, deviceId, declaredTip, jobIb, false, Guid.Empty, breakId);
+            var result = ClockOutWithCashoutShared(userId, breakType, requestedByUserId, deviceId, declaredTip, jobId, false, Guid.Empty, breakId);
             if (result.Error)
                 throw new Exception(result.ErrorMessage);
 
