@@ -200,8 +200,8 @@ namespace Renrotec.WebServices
         private static Check GetParentCheck(Guid sessionId, Guid orderItemId)
         {
             var checks = RenrotecServices.SessionMgr.GetChecksBySessionId(sessionId);
-            var predicate = checks.Where(c => c.OrderItems.Any(x => x.OrderItemId == orderItemId));
-            return predicate.FirstOrDefault();
+            var checksWithItem = checks.Where(c => c.OrderItems.Any(x => x.OrderItemId == orderItemId));
+            return checksWithItem.FirstOrDefault();
         }
 
         #endregion

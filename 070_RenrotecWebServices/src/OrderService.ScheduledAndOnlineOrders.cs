@@ -407,7 +407,7 @@ namespace Renrotec.WebServices
 
             // This method never throws. A closed kitchen returns KitchenClosed, and any other
             // failure returns Error.
-            StatusTypes wrs = StatusTypes.Error;
+            StatusTypes status = StatusTypes.Error;
             try
             {
                 UserSession us = PrepareOnlineTakeoutSession(sessionId, siteId, pickupTime);
@@ -424,23 +424,23 @@ namespace Renrotec.WebServices
                 }
                 OrderServices.StatusTypes response = manager.SendOnlineOrderSync(us);
                 // Maps the OrderServices status to the local StatusTypes by name. When no name
-                // matches, TryParse sets wrs to the default value.
-                Enum.TryParse(response.ToString(), out wrs);
+                // matches, TryParse sets status to the default value.
+                Enum.TryParse(response.ToString(), out status);
 
 
             }
             catch (FaultException<RenrotecKitchenClosedException> eKitchenClosed)
             {
-                wrs = StatusTypes.KitchenClosed;
+                status = StatusTypes.KitchenClosed;
                 Log.Debug(eKitchenClosed);
             }
             catch (Exception ex)
             {
-                wrs = StatusTypes.Error;
+                status = StatusTypes.Error;
                 Log.Debug(ex);
             }
 
-            return wrs;
+            return status;
         }
 
         public bool AddItems_Online(Guid sessionId, List<OrderItem> orderItems)
