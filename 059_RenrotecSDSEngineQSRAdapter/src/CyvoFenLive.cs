@@ -78,11 +78,10 @@ namespace Renrotec.SDSEngine.QSRAdapter
                     posiXml.Check.Items.Add(section);
                 }
 
-                var check = c;
                 // Payment
                 var separator = new PaymentHeader
                 {
-                    PaymentCheckNumber = check.CheckNumber ?? 999,
+                    PaymentCheckNumber = c.CheckNumber ?? 999,
                     StationNumber = 1,
                     ServerNumber = 1,
                     ServerName = "RENROTECServer",
@@ -90,16 +89,16 @@ namespace Renrotec.SDSEngine.QSRAdapter
                     CashierName = "RENROTECServer",
                     TerminalNumber = 1,
                     CashDrawer = 1,
-                    ServerCheckNumber = check.CheckNumber ?? 999
+                    ServerCheckNumber = c.CheckNumber ?? 999
                 };
-                if (check.PrintDateTime.HasValue)
-                    separator.PaymentTime = check.PrintDateTime.Value;
+                if (c.PrintDateTime.HasValue)
+                    separator.PaymentTime = c.PrintDateTime.Value;
 
                 posiXml.Payment.PaymentHeader = separator; 
 
-                if (check.AppliedPayments.Any())
+                if (c.AppliedPayments.Any())
                     posiXml.Payment.PaymentDetail = new List<PayDetail>();
-                foreach (var p in check.AppliedPayments.Where(p => (p.PaymentStatus == AuthorizationStatus.Accepted
+                foreach (var p in c.AppliedPayments.Where(p => (p.PaymentStatus == AuthorizationStatus.Accepted
                     && p.TransactionType == DAL.DTO.Payments.TransactionType.Purchase)))
                 {
                     var section = new PayDetail();

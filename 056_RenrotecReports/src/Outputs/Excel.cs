@@ -26,10 +26,9 @@ namespace Renrotec.Reports.Outputs
 
             File.WriteAllText(System.Windows.Forms.Application.StartupPath + @"\xml\" + filename, XmlUtils.SerializeObject((T)dataset, x));
             string filePath = System.Windows.Forms.Application.StartupPath + @"\xml\" + filename;
-            string completeFilePath = filePath;
 
             // The path is quoted so a folder name containing spaces reaches Excel as one argument.
-            var r = new ProcessStartInfo {FileName = "Excel", Arguments = "\"" + completeFilePath + "\""};
+            var r = new ProcessStartInfo {FileName = "Excel", Arguments = "\"" + filePath + "\""};
 
             try
             {
@@ -44,7 +43,7 @@ namespace Renrotec.Reports.Outputs
                         MessageBox.Show(
                             "Execl could not be found on your computer. Would you like to use the default application for .xml to open the report?",
                             "Excel not found", MessageBoxButtons.YesNo) == DialogResult.Yes)
-                        Process.Start("\"" + completeFilePath + "\"");
+                        Process.Start("\"" + filePath + "\"");
             }
         }
 
