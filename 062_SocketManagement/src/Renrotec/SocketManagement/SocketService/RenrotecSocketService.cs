@@ -135,7 +135,7 @@ namespace Renrotec.SocketManagement.SocketService
                     int countOfClients = Interlocked.Increment(ref _clientCount);
                     Log.DebugFormat("OnAcceptCallback, Client connected from: {0}, Connection Count: {1}", clientSocket.RemoteEndPoint, countOfClients);
                     var clientSocketInfo = new ClientSocketInfo(clientSocket, countOfClients);
-                    clientSocket.BeginReceive(clientSocketInfo.DataBuffer, 0, 1024, SocketFlags.None, OnReceiveDataCallback, clientSocketInfo);
+                    clientSocket.BeginReceive(clientSocketInfo.DataBuffer, 0, ClientSocketInfo.BufferSize, SocketFlags.None, OnReceiveDataCallback, clientSocketInfo);
                     Log.InfoFormat("OnAcceptCallback, Ready to receive data from client.");
                 }
                 else
@@ -248,7 +248,7 @@ namespace Renrotec.SocketManagement.SocketService
                     {
                         if (workerSocketInfos.ContainsKey(clientInfo.DeviceId))
                         {
-                            socket.BeginReceive(clientInfo.DataBuffer, 0, 1024, SocketFlags.None, OnReceiveDataCallback, clientInfo);
+                            socket.BeginReceive(clientInfo.DataBuffer, 0, ClientSocketInfo.BufferSize, SocketFlags.None, OnReceiveDataCallback, clientInfo);
                             Log.InfoFormat("OnReceiveDataCallback, Ready to receive data from DeviceId {0} at RemoteEndpoint {1}.", clientInfo.DeviceId, clientInfo.EndpointAddress);
                         }
                         else
