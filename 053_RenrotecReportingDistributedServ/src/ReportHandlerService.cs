@@ -534,22 +534,21 @@ namespace Renrotec.Reporting.DistributedServices.ServiceHost {
 		}
 
 		/// <summary>
-		/// Despite the variable name this uses a ReportAggregate, since tip share sales come from
-		/// the report side.
+		/// This uses a ReportAggregate, since tip share sales come from the report side.
 		/// </summary>
 		public TipShareSales GetTipShareQualifyingSales(DateTime startDate, DateTime endDate, List<Guid> checkIds, Guid userId) {
-			var dataAggregate = CreateReportAggregate();
+			var reportAggregate = CreateReportAggregate();
 
-			return dataAggregate.GetTipShareSales(startDate, endDate, checkIds, userId);
+			return reportAggregate.GetTipShareSales(startDate, endDate, checkIds, userId);
 		}
 
 		/// <summary>
 		/// Also built from a ReportAggregate, not a DataAggregate.
 		/// </summary>
 		public Glance GetGlance() {
-			var dataAggregate = CreateReportAggregate();
+			var reportAggregate = CreateReportAggregate();
 
-			return dataAggregate.GetGlance();
+			return reportAggregate.GetGlance();
 		}
 
 		public List<int> GetTeamSessionOwners(DateTime startDate, DateTime endDate) {

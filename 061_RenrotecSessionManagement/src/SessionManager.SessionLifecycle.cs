@@ -152,12 +152,12 @@ namespace Renrotec.SessionManagement
                     var settledAmount = forwardBalance + refunds;
 
                     //there is a check balance which can be applied to the reports payment
-                    var expecatedTotal = check.GetExpectedCheckTotal();
+                    var expectedTotal = check.GetExpectedCheckTotal();
                     // Any gap between the expected total and what is settled becomes a reporting
                     // payment. Example: expected 50.00, tenders 30.00, refund -5.00 gives settled
                     // 25.00 and a payment of 25.00. The gap can be negative when settled exceeds
                     // expected.
-                    if (expecatedTotal != settledAmount)
+                    if (expectedTotal != settledAmount)
                     {
                         // A null result here still lets the payment be added, only without a
                         // payment option id or payment type.
@@ -183,7 +183,7 @@ namespace Renrotec.SessionManagement
                             reportsPayment.PaymentOptionId = reportsPaymentOption.PaymentOptionId;
                             reportsPayment.PaymentType = (PaymentType) reportsPaymentOption.PaymentOptionType.EnumValue;
                         }
-                        reportsPayment.Amount = expecatedTotal - settledAmount;
+                        reportsPayment.Amount = expectedTotal - settledAmount;
                         // The reporting payment is always marked paid with OrphanRefund status,
                         // whichever way the balance goes.
                         reportsPayment.TransactionStatus = TransactionState.OrphanRefund;

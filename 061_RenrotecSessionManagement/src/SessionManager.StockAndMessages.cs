@@ -227,10 +227,10 @@ namespace Renrotec.SessionManagement
             // no gratuities, so the container always has a CheckGratuity child.
             if (gratuities.IsNullOrEmpty())
             {
-                var nop = new MessageInfo() { Name = "CheckGratuity" };
-                var noa = new MessageInfoAttrib() { Name = "CheckGratuity", Value = "" };
-                nop.MessageAttrbutes.Add(noa);
-                gratuities.Add(nop);
+                var placeholder = new MessageInfo() { Name = "CheckGratuity" };
+                var placeholderAttrib = new MessageInfoAttrib() { Name = "CheckGratuity", Value = "" };
+                placeholder.MessageAttrbutes.Add(placeholderAttrib);
+                gratuities.Add(placeholder);
             }
 
             // Because of the placeholder above this branch always runs, so dataPresent is always
@@ -314,9 +314,8 @@ namespace Renrotec.SessionManagement
             };
 
             var source = new MessageInfo() { Name = "Source", Value = string.Empty };
-            // Despite the variable name, this attribute carries the device id.
-            var destinationLocId = new MessageInfoAttrib() { Name = "DeviceId", Value = e.DeviceId.ToString() };
-            source.MessageAttrbutes.Add(destinationLocId);
+            var deviceIdAttrib = new MessageInfoAttrib() { Name = "DeviceId", Value = e.DeviceId.ToString() };
+            source.MessageAttrbutes.Add(deviceIdAttrib);
             var container = new MessageContainer() { Name = e.ActionPerformed.ToString() };
             source.Containers.Add(container);
 
