@@ -113,9 +113,9 @@ namespace Renrotec.Reports.Reports
                                  key = datagroup.Key,
                                  elements = datagroup
                              };
-            foreach (var year in query2.OrderBy(o => o.key))
+            foreach (var areaGroup in query2.OrderBy(o => o.key))
             {
-                foreach (AdjustmentRecord data in year.elements)
+                foreach (AdjustmentRecord data in areaGroup.elements)
                 {
                     csd.AdjustmentRecords.Add(data);
                 }
@@ -236,9 +236,9 @@ namespace Renrotec.Reports.Reports
                                  key = datagroup.Key,
                                  elements = datagroup
                              };
-            foreach (var year in query2.OrderBy(o => o.key))
+            foreach (var areaGroup in query2.OrderBy(o => o.key))
             {
-                foreach (CashHandlingRecord data in year.elements)
+                foreach (CashHandlingRecord data in areaGroup.elements)
                 {
                     csd.CashHandlingData.Add(data);
                 }
@@ -684,9 +684,9 @@ namespace Renrotec.Reports.Reports
                                  key = datagroup.Key,
                                  elements = datagroup
                              };
-            foreach (var year in query2.OrderBy(o => o.key))
+            foreach (var categoryGroup in query2.OrderBy(o => o.key))
             {
-                foreach (ComponentSalesRecord data in year.elements.OrderBy(ee => ee.ItemDisplayOrder))
+                foreach (ComponentSalesRecord data in categoryGroup.elements.OrderBy(ee => ee.ItemDisplayOrder))
                 {
                     csd.ComponentSales.Add(data);
                 }
@@ -754,9 +754,9 @@ namespace Renrotec.Reports.Reports
                                  key = datagroup.Key,
                                  elements = datagroup
                              };
-            foreach (var year in query2.OrderBy(o => o.key))
+            foreach (var categoryGroup in query2.OrderBy(o => o.key))
             {
-                foreach (ComponentSalesRecordWithServingOption data in year.elements.OrderBy(ee => ee.ItemDisplayOrder))
+                foreach (ComponentSalesRecordWithServingOption data in categoryGroup.elements.OrderBy(ee => ee.ItemDisplayOrder))
                 {
                     csd.ComponentSales.Add(data);
                 }
@@ -1456,9 +1456,9 @@ namespace Renrotec.Reports.Reports
                                  key = datagroup.Key,
                                  elements = datagroup
                              };
-            foreach (var year in query2.OrderBy(o => o.key))
+            foreach (var categoryGroup in query2.OrderBy(o => o.key))
             {
-                foreach (ItemSalesRecord data in year.elements.OrderBy(ee => ee.ItemDisplayOrder))
+                foreach (ItemSalesRecord data in categoryGroup.elements.OrderBy(ee => ee.ItemDisplayOrder))
                 {
                     csd.ItemSales.Add(data);
                 }
@@ -1527,9 +1527,9 @@ namespace Renrotec.Reports.Reports
                                  key = datagroup.Key,
                                  elements = datagroup
                              };
-            foreach (var year in query2.OrderBy(o => o.key))
+            foreach (var categoryGroup in query2.OrderBy(o => o.key))
             {
-                foreach (ItemSalesRecordWithServingOptionAndComponent data in year.elements.OrderBy(ee => ee.ItemDisplayOrder))
+                foreach (ItemSalesRecordWithServingOptionAndComponent data in categoryGroup.elements.OrderBy(ee => ee.ItemDisplayOrder))
                 {
                     csd.ItemSales.Add(data);
                 }
@@ -2221,9 +2221,9 @@ namespace Renrotec.Reports.Reports
                                  elements = datagroup
                              };
             // Areas are listed by area name.
-            foreach (var year in query2.OrderBy(o => o.key))
+            foreach (var areaGroup in query2.OrderBy(o => o.key))
             {
-                foreach (TipSummaryRecord data in year.elements)
+                foreach (TipSummaryRecord data in areaGroup.elements)
                 {
                     tsd.Tips.Add(data);
                 }
