@@ -499,22 +499,22 @@ namespace Renrotec.SessionManagement
             messageInfo.Value = string.Empty;
             // attributes
 
-            MessageInfoAttrib min1 = new MessageInfoAttrib();
-            min1.Name = "SessionId";
-            min1.Value = sessionId.ToString();
+            MessageInfoAttrib sessionIdAttrib = new MessageInfoAttrib();
+            sessionIdAttrib.Name = "SessionId";
+            sessionIdAttrib.Value = sessionId.ToString();
 
-            MessageInfoAttrib min2 = new MessageInfoAttrib();
-            min2.Name = "DeviceId";
-            min2.Value = deviceId.ToString();
+            MessageInfoAttrib deviceIdAttrib = new MessageInfoAttrib();
+            deviceIdAttrib.Name = "DeviceId";
+            deviceIdAttrib.Value = deviceId.ToString();
 
-            MessageInfoAttrib min3 = new MessageInfoAttrib();
-            min3.Name = "OrderType";
-            min3.Value = orderType.ToString();
+            MessageInfoAttrib orderTypeAttrib = new MessageInfoAttrib();
+            orderTypeAttrib.Name = "OrderType";
+            orderTypeAttrib.Value = orderType.ToString();
 
 
-            messageInfo.MessageAttrbutes.Add(min1);
-            messageInfo.MessageAttrbutes.Add(min2);
-            messageInfo.MessageAttrbutes.Add(min3);
+            messageInfo.MessageAttrbutes.Add(sessionIdAttrib);
+            messageInfo.MessageAttrbutes.Add(deviceIdAttrib);
+            messageInfo.MessageAttrbutes.Add(orderTypeAttrib);
 
             string strPayload = RenrotecMessage.PrepareRenrotecMessageTree(RenrotecTopic.Order, RenrotecEvent.OrderSubmitted, MessagePriorityType.Normal, messageInfo, true);
 
@@ -541,11 +541,11 @@ namespace Renrotec.SessionManagement
             messageInfo.Value = string.Empty;
             // attributes
 
-            MessageInfoAttrib min2 = new MessageInfoAttrib();
-            min2.Name = "DeviceId";
-            min2.Value = deviceId.ToString();
+            MessageInfoAttrib deviceIdAttrib = new MessageInfoAttrib();
+            deviceIdAttrib.Name = "DeviceId";
+            deviceIdAttrib.Value = deviceId.ToString();
 
-            messageInfo.MessageAttrbutes.Add(min2);
+            messageInfo.MessageAttrbutes.Add(deviceIdAttrib);
 
             MessageContainer container = new MessageContainer();
             container.Name = "OrderTransactionTypeChanged";
