@@ -82,6 +82,20 @@ namespace Backend.Tests
             stream.Write(bytes, 0, bytes.Length);
         }
 
+        // The ping goes out only once the server has read the registration, so the two never arrive as one,
+        // and the server answers it only once that registration is done.
+        private static void Register(SocketManager socketManager, NetworkStream stream, Guid deviceId)
+        {
+            using (var registrationRead = new System.Threading.ManualResetEventSlim())
+            using (socketManager.ReceivedSocketMessages.Subscribe(message => registrationRead.Set()))
+            {
+                WriteMessage(stream, "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Registration\"}");
+                Assert.True(registrationRead.Wait(10000));
+            }
+            WriteMessage(stream, "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Ping\"}");
+            Assert.Equal("ack", ReadMessage(stream));
+        }
+
         [Fact]
         public void SocketServer_PushesADispatchedMessageToTheRegisteredDevice()
         {
@@ -95,10 +109,7 @@ namespace Backend.Tests
                 {
                     var stream = device.GetStream();
                     stream.ReadTimeout = 10000;
-                    WriteMessage(stream, "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Registration\"}");
-                    System.Threading.Thread.Sleep(500);
-                    WriteMessage(stream, "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Ping\"}");
-                    Assert.Equal("ack", ReadMessage(stream));
+                    Register(socketManager, stream, deviceId);
 
                     MessageManager.Instance.Dispatch(new SocketDispatchEventArgs(
                         new RenrotecMessage { SourceId = Guid.NewGuid(), Payload = "<OpenCheck Number=\"12\"/>" }, new[] { deviceId }));
@@ -113,7 +124,6 @@ namespace Backend.Tests
         {
             var deviceId = WebServicesTests.ANewConfigurationWithOneDevice();
             var port = FreePort();
-            var registration = "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Registration\"}";
 
             using (var socketManager = new SocketManager(port, TaskPoolScheduler.Default, MessageManager.Instance.DispatchedMessages))
             {
@@ -121,11 +131,14 @@ namespace Backend.Tests
                 using (var lost = new TcpClient("127.0.0.1", port))
                 using (var device = new TcpClient("127.0.0.1", port))
                 {
-                    WriteMessage(lost.GetStream(), registration);
-                    System.Threading.Thread.Sleep(500);
+                    var lostStream = lost.GetStream();
+                    lostStream.ReadTimeout = 10000;
+                    Register(socketManager, lostStream, deviceId);
                     var stream = device.GetStream();
                     stream.ReadTimeout = 10000;
-                    WriteMessage(stream, registration);
+                    Register(socketManager, stream, deviceId);
+                    Assert.Equal(-1, lostStream.ReadByte());
+                    // The server ends its read on the lost connection as it closes it; the push waits until it has.
                     System.Threading.Thread.Sleep(500);
 
                     MessageManager.Instance.Dispatch(new SocketDispatchEventArgs(
