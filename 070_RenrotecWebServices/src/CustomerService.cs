@@ -228,7 +228,9 @@ namespace Renrotec.WebServices
 
             //If good then returns object
             //Else throws fault
-            return _customerManager.GetCustomerByAccountNumber(accountNumber, userId);
+            //The password is checked against the account's email address.
+            Customer customer = _customerManager.GetCustomerByAccountNumber(accountNumber, userId);
+            return customer == null ? null : _customerManager.AuthenticateCustomerByEmailAddress(customer.EmailAddress, password, userId);
         }
 
         /// <summary>

@@ -51,6 +51,7 @@ namespace Backend.Tests
         [DataContract(Name = "Customer", Namespace = Ns)]
         public class Member
         {
+            [DataMember] public string AccountNumber { get; set; }
             [DataMember] public Guid CustomerId { get; set; }
             [DataMember] public string EmailAddress { get; set; }
             [DataMember] public string Favorites { get; set; }
@@ -62,6 +63,8 @@ namespace Backend.Tests
         public interface IMembership
         {
             [OperationContract] Member GetCustomerByEmailAddress(HeaderInfo headerInfo, string emailAddress);
+            [OperationContract] Member GetCustomerByAccountNumber(HeaderInfo headerInfo, string accountNumber);
+            [OperationContract] Member GetCustomerByEmailAddressAndPassword(HeaderInfo headerInfo, string emailAddress, string password);
             [OperationContract] Member CreateCustomer(HeaderInfo headerInfo, Member customer, string password);
             [OperationContract] Member GetCustomerByCustomerId(HeaderInfo headerInfo, Guid customerId);
             [OperationContract] Member UpdateCustomer(HeaderInfo headerInfo, Member customer);
@@ -83,6 +86,16 @@ namespace Backend.Tests
             public Member GetCustomerByEmailAddress(HeaderInfo headerInfo, string emailAddress)
             {
                 return Members.Select(m => m.Item1).FirstOrDefault(m => m.EmailAddress == emailAddress);
+            }
+
+            public Member GetCustomerByAccountNumber(HeaderInfo headerInfo, string accountNumber)
+            {
+                return Members.Select(m => m.Item1).FirstOrDefault(m => m.AccountNumber == accountNumber);
+            }
+
+            public Member GetCustomerByEmailAddressAndPassword(HeaderInfo headerInfo, string emailAddress, string password)
+            {
+                return Members.Where(m => m.Item2 == password).Select(m => m.Item1).FirstOrDefault(m => m.EmailAddress == emailAddress);
             }
 
             public Member CreateCustomer(HeaderInfo headerInfo, Member customer, string password)

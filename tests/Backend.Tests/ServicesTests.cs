@@ -213,5 +213,18 @@ namespace Backend.Tests
             Assert.Equal(customerId, (Guid)JObject.Parse(body)["GetCustomerByEmailAddressResult"]["CustomerId"]);
             Assert.Equal(31, StandIns.Membership.Members.Single(m => m.Item1.CustomerId == customerId).Item3);
         }
+
+        [Fact]
+        public void CustomerService_AuthenticatesByAccountNumber_OnlyWithTheCustomersPassword()
+        {
+            var customerId = Guid.NewGuid();
+            var account = customerId.ToString("N");
+            var customer = "{\"customer\":{\"CustomerId\":\"" + customerId + "\",\"AccountNumber\":\"" + account + "\",\"EmailAddress\":\"ada." + account + "@example.com\",\"Password\":\"secret\"}," + _deviceAndUser + "}";
+            Assert.Equal(200, _program.Post("CustomerService", "CreateCustomer", customer).Status);
+            Func<string, string> login = password => _program.Post("CustomerService", "AuthenticateCustomerByAccountNumber", "{\"accountNumber\":\"" + account + "\",\"password\":\"" + password + "\"," + _deviceAndUser + "}").Body;
+
+            Assert.Equal(JTokenType.Null, JObject.Parse(login("wrong"))["AuthenticateCustomerByAccountNumberResult"].Type);
+            Assert.Equal(customerId, (Guid)JObject.Parse(login("secret"))["AuthenticateCustomerByAccountNumberResult"]["CustomerId"]);
+        }
     }
 }
