@@ -33,9 +33,8 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
         {
             get
             {
-                // Scoped by account language, while AdjustmentReasons are scoped per site through
-                // fnGetSiteAdjustmentReasons. A localization for a reason outside this site would
-                // violate the foreign key.
+                // Scoped by account language and, as AdjustmentReasons is, per site through
+                // fnGetSiteAdjustmentReasons, so every row's reason is copied for this site.
                 return @"SELECT [AdjustmentReasonLocalizationId]
       ,TBL.AccountLanguageId
       ,[AdjustmentReasonId]
@@ -43,7 +42,8 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
       ,[Description]
   FROM [AdjustmentReasonLocalizations] [TBL]
   INNER JOIN [AccountLanguages] [AL] ON TBL.AccountLanguageId = AL.AccountLanguageId
-  WHERE AL.AccountId = @accountId";
+  WHERE AL.AccountId = @accountId
+    AND TBL.AdjustmentReasonId IN (SELECT AdjustmentReasonID FROM fnGetSiteAdjustmentReasons(@siteId))";
             }
         }
     }
