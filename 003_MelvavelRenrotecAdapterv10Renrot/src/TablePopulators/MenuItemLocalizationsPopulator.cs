@@ -27,8 +27,8 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
                     )";
 
         /// <summary>
-        /// Every menu item translation for the account is selected, regardless of site. Any row
-        /// whose MenuItemId was not loaded for this site fails the foreign key.
+        /// Menu item translations for the account, kept to the menu items that MenuItemPopulator
+        /// copies for this site through fnGetSiteMenuItems, so each row's MenuItemId is loaded.
         /// </summary>
         protected override string SELECT_SQL => @"SELECT [MenuItemLocalizationId]
                                 ,[TBL].[AccountLanguageId]
@@ -37,7 +37,8 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Renrotec.Integration.TablePopulators
                                 ,[Description]
                                 FROM [MenuItemLocalizations] [TBL]
                                 INNER JOIN [AccountLanguages] [AL] ON TBL.AccountLanguageId = AL.AccountLanguageId
-                                WHERE AL.AccountId = @accountId";
+                                WHERE AL.AccountId = @accountId
+                                AND TBL.MenuItemId IN (SELECT MenuItemId FROM dbo.fnGetSiteMenuItems(@siteId))";
 
         #endregion
     }
