@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Quartz;
 using Quartz.Impl;
+using Renrotec.DAL.DatabaseUpgrades;
 using TorveTec.Application.ConfigurationChangeManager;
 using TorveTec.Application.ConfigurationChangeManager.Profiles;
 using TorveTec.Application.Scheduler;
@@ -227,7 +228,7 @@ namespace Backend.Tests
                 connection.Open();
                 new SqlCeCommand("CREATE TABLE Providers (Id integer PRIMARY KEY AUTOINCREMENT, Name nvarchar(50) NOT NULL, ProviderMenuitemsLastUpdated datetime)", connection).ExecuteNonQuery();
                 new SqlCeCommand("CREATE TABLE ProviderMenuItems (Id integer PRIMARY KEY AUTOINCREMENT, ProviderId int NOT NULL, Name nvarchar(50) NOT NULL, ScanCode nvarchar(50) NOT NULL, " +
-                                 "MenuItemId uniqueidentifier NOT NULL, Price numeric(18,0) NOT NULL, RequireAgeVerification bit NOT NULL, RequireQuantity bit NOT NULL, RequireWeight bit NOT NULL, " +
+                                 "MenuItemId uniqueidentifier NOT NULL, Price numeric(18,2) NOT NULL, RequireAgeVerification bit NOT NULL, RequireQuantity bit NOT NULL, RequireWeight bit NOT NULL, " +
                                  "RequirePrice bit NOT NULL, IsNotForSale bit NOT NULL, IsRestricted bit NOT NULL, IsRx bit NOT NULL, IsFuel bit NOT NULL, DiscountsNotAllowed bit NOT NULL, " +
                                  "LinkedItemScanCode nvarchar(50), ObjectData ntext NOT NULL, LastModifiedDateTime datetime NOT NULL, Type int NOT NULL, PricingMethod int NOT NULL, " +
                                  "PriceMultiple int NOT NULL, UnitPrice numeric(18,2) NOT NULL, DealPrice numeric(18,2) NOT NULL)", connection).ExecuteNonQuery();
@@ -276,6 +277,20 @@ namespace Backend.Tests
                 Assert.True(items[1].RequireAgeVerification);
                 Assert.Equal(3.0m, items[1].DealPrice);
                 Assert.All(items, i => Assert.Equal(provider.Id, i.ProviderId));
+            }
+        }
+
+        /// <summary>The order entry database made at start from OrderEntryContext keeps a provider item's price to the cent.</summary>
+        [Fact]
+        public void OrderEntryDatabase_KeepsTheCentsOfProviderItemPrices()
+        {
+            const string file = "TorveTecAppTests.OrderEntry.sdf";
+            File.Delete(file);
+            using (var context = new OrderEntryContext()) CyvoFenDatabaseUpdater.UpdateDatabase(context);
+            using (var connection = new SqlCeConnection("Data Source=" + file))
+            {
+                connection.Open();
+                Assert.Equal("decimal(18,2)", new SqlCeCommand("SELECT DATA_TYPE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'ProviderMenuItems' AND COLUMN_NAME = 'Price'", connection).ExecuteScalar());
             }
         }
 

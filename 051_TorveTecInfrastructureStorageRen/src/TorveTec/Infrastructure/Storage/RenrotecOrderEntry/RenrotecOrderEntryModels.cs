@@ -21,11 +21,10 @@ namespace TorveTec.Infrastructure.Storage.RenrotecOrderEntry
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            // Scale 0 drops the fraction of Price when it is stored, so 2.49 is saved as a whole
-            // number.
+            // Scale 2 keeps the cents of Price when it is stored, as for UnitPrice and DealPrice.
             modelBuilder.Entity<ProviderMenuItem>()
                 .Property(e => e.Price)
-                .HasPrecision(18, 0);
+                .HasPrecision(18, 2);
         }
     }
 
@@ -106,7 +105,7 @@ namespace TorveTec.Infrastructure.Storage.RenrotecOrderEntry
 
         /// <summary>
         /// UnitPrice and DealPrice get no precision setting, so they keep the default decimal
-        /// mapping, unlike Price.
+        /// mapping, two decimal places as Price has.
         /// </summary>
         public decimal UnitPrice { get; set; }
 
