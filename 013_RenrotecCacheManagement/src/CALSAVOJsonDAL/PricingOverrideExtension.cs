@@ -26,10 +26,10 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
             return pricingOverrides.Select(po => new DAL.PricingOverride()
             {
                 Description = po.Description,
-                DollarAmountAdjustment = (float)po.DollarAmountAdjustment,
-                FixedPrice = (float)po.FixedPrice,
+                DollarAmountAdjustment = (float?)po.DollarAmountAdjustment,
+                FixedPrice = (float?)po.FixedPrice,
                 Name = po.Name,
-                PercentAdjustment = (float)po.PercentAdjustment,
+                PercentAdjustment = (float?)po.PercentAdjustment,
                 PricingOverrideId = po.PricingOverrideId
             }).ToList();
         }
@@ -44,10 +44,10 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
             return pricingOverrides.Where(po => po.PricingOverrideId == pricingOverrideId).Select(po => new DAL.DTO.MenuItems.PricingOverride()
             {
                 Description = po.Description,
-                DollarAmountAdjustment = (float)po.DollarAmountAdjustment,
-                FixedPrice = (float)po.FixedPrice,
+                DollarAmountAdjustment = (float)(po.DollarAmountAdjustment ?? 0),
+                FixedPrice = (float)(po.FixedPrice ?? 0),
                 Name = po.Name,
-                PercentAdjustment = (float)po.PercentAdjustment,
+                PercentAdjustment = (float)(po.PercentAdjustment ?? 0),
                 PricingOverrideId = po.PricingOverrideId
 
             }).FirstOrDefault();
@@ -66,10 +66,10 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
             return pricingOverrides.Where(pl => pricingOverrideJunctions.Contains(pl.PricingOverrideId)).Select(po => new DAL.DTO.MenuItems.PricingOverride()
             {
                 Description = po.Description,
-                DollarAmountAdjustment = (float)po.DollarAmountAdjustment,
-                FixedPrice = (float)po.FixedPrice,
+                DollarAmountAdjustment = (float)(po.DollarAmountAdjustment ?? 0),
+                FixedPrice = (float)(po.FixedPrice ?? 0),
                 Name = po.Name,
-                PercentAdjustment = (float)po.PercentAdjustment,
+                PercentAdjustment = (float)(po.PercentAdjustment ?? 0),
                 PricingOverrideId = po.PricingOverrideId
 
             }).ToList();
@@ -85,10 +85,10 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
             return pricingOverrides.Where(pl => pricingOverrideJunctions.Contains(pl.PricingOverrideId)).Select(po => new DAL.DTO.MenuItems.PricingOverride()
             {
                 Description = po.Description,
-                DollarAmountAdjustment = (float)po.DollarAmountAdjustment,
-                FixedPrice = (float)po.FixedPrice,
+                DollarAmountAdjustment = (float)(po.DollarAmountAdjustment ?? 0),
+                FixedPrice = (float)(po.FixedPrice ?? 0),
                 Name = po.Name,
-                PercentAdjustment = (float)po.PercentAdjustment,
+                PercentAdjustment = (float)(po.PercentAdjustment ?? 0),
                 PricingOverrideId = po.PricingOverrideId
 
             }).ToList();
