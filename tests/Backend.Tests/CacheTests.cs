@@ -50,6 +50,7 @@ namespace Backend.Tests
         private static readonly Guid LocationId = Guid.NewGuid();
         private static readonly Guid RuleId = Guid.NewGuid();
         private static readonly Guid ComponentCategoryId = Guid.NewGuid();
+        private static readonly Guid PricedMenuItemId = Guid.NewGuid();
 
         /// <summary>
         /// The configuration database gets its default configurations and a registered device
@@ -82,6 +83,12 @@ namespace Backend.Tests
             snapshot.Rules.Add(new Rules { RuleId = Guid.NewGuid(), Name = "Pick one" });
             snapshot.Rules.Add(new Rules { RuleId = RuleId, Name = "Pick two", MinRequired = 2 });
             snapshot.MenuItemComponentCategoryRules.Add(new MenuItemComponentCategoryRules { MenuItemComponentCategoryRuleId = Guid.NewGuid(), RuleRuleId = RuleId, ComponentCategoryId = ComponentCategoryId, MenuItemId = Guid.NewGuid() });
+            var overrideId = Guid.NewGuid();
+            snapshot.PricingOverrides.Add(new PricingOverrides { PricingOverrideId = overrideId, Name = "Happy hour", PercentAdjustment = 10 });
+            snapshot.PricingOverrideJunctions.Add(new PricingOverrideJunctions { PricingOverrideJunctionId = Guid.NewGuid(), MenuItemId = PricedMenuItemId, PricingOverrideId = overrideId });
+            var levelId = Guid.NewGuid();
+            snapshot.PricingLevels.Add(new PricingLevels { PricingLevelId = levelId, Name = "Lunch" });
+            snapshot.PricingLevelJunctions.Add(new PricingLevelJunctions { PricingLevelJunctionId = Guid.NewGuid(), MenuItemId = PricedMenuItemId, PricingLvelId = levelId });
             FileCache.Save(FileCache.CacheType.CALSAVOJsonData, Convert.ToBase64String(ObjUtils.ConvertToJsonAndCompressNewtonsoft(snapshot)));
         }
 
@@ -105,6 +112,15 @@ namespace Backend.Tests
             var rules = CacheManager.Instance.CALSAVOJson.CacheData.Rules.GetItemsByComponentCategoryId(ComponentCategoryId);
 
             Assert.Equal(new[] { "Pick two" }, rules.Select(r => r.Name));
+        }
+
+        [Fact]
+        public void MenuItemPricing_IsThePricingItsJunctionsName()
+        {
+            var data = CacheManager.Instance.CALSAVOJson.CacheData;
+
+            Assert.Equal(new[] { "Happy hour" }, data.PricingOverrides.GetItemsByMenuItemId(PricedMenuItemId).Select(p => p.Name));
+            Assert.Equal(new[] { "Lunch" }, data.PricingLevels.GetItemsByMenuItemId(PricedMenuItemId).Select(p => p.Name));
         }
 
         [Fact]

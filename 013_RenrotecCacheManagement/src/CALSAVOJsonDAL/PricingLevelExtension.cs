@@ -75,13 +75,12 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
         }
 
         /// <summary>
-        /// Menu items are looked up through the same component junctions, so the menu item id must
-        /// be stored as a junction component id.
+        /// Menu items are looked up through the junctions that name the menu item.
         /// </summary>
         public static List<PricingLevel> GetItemsByMenuItemId(this List<PricingLevels> pricingLevels, Guid menuItemId)
         {
             var pricingLevelJunctions = _cacheManager.CALSAVOJson.CacheData.PricingLevelJunctions
-                          .GetItemsByComponentId(menuItemId)
+                          .GetItemsByMenuItemId(menuItemId)
                           .Select(plj => plj.PricingLevelId);
 
             return pricingLevels.Where(pl => pricingLevelJunctions.Contains(pl.PricingLevelId))

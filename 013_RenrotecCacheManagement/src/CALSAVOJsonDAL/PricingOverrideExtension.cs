@@ -80,7 +80,7 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
         /// </summary>
         public static List<DAL.DTO.MenuItems.PricingOverride> GetItemsByMenuItemId(this List<PricingOverrides> pricingOverrides, Guid menuItemId)
         {
-            var pricingOverrideJunctions = _cacheManager.CALSAVOJson.CacheData.PricingOverrideJunctions.GetItemsByComponentId(menuItemId).Select(plj => plj.PricingOverrideId);
+            var pricingOverrideJunctions = _cacheManager.CALSAVOJson.CacheData.PricingOverrideJunctions.GetItemsByMenuItemId(menuItemId).Select(plj => plj.PricingOverrideId);
 
             return pricingOverrides.Where(pl => pricingOverrideJunctions.Contains(pl.PricingOverrideId)).Select(po => new DAL.DTO.MenuItems.PricingOverride()
             {
