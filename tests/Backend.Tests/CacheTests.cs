@@ -124,6 +124,15 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void PromoMediaItems_KeepTheirPresentationType()
+        {
+            var presentationTypeId = Guid.NewGuid();
+            var items = new List<PromoMediaItems> { new PromoMediaItems { PromoMediaItemId = Guid.NewGuid(), MediaItemPresentationTypeId = presentationTypeId } };
+
+            Assert.Equal(presentationTypeId, items.GetAllItems().Single().MediaItemPresentationTypeId);
+        }
+
+        [Fact]
         public void DrawerAssignments_WithAnApostropheInAUserName_SurviveAReload()
         {
             var deviceId = Guid.NewGuid();

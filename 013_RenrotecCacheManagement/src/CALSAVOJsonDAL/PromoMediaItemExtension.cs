@@ -17,9 +17,7 @@ namespace Renrotec.CacheManagement.CALSAVOJsonDAL
         /// <returns></returns>
         public static List<DAL.PromoMediaItem> GetAllItems(this List<PromoMediaItems> promoMediaItems)
         {
-            // MediaItemPresentationTypeId is filled from PromoMediaItemId here, not from a
-            // presentation type field.
-            return promoMediaItems.Select(pmi => new DAL.PromoMediaItem() { MediaItemId = pmi.MediaItemId, PromoItemId = pmi.PromoItemId, PromoMediaItemId = pmi.PromoMediaItemId, MediaItemPresentationTypeId = pmi.PromoMediaItemId }).ToList();
+            return promoMediaItems.Select(pmi => new DAL.PromoMediaItem() { MediaItemId = pmi.MediaItemId, PromoItemId = pmi.PromoItemId, PromoMediaItemId = pmi.PromoMediaItemId, MediaItemPresentationTypeId = pmi.MediaItemPresentationTypeId }).ToList();
         }
     }
 }
