@@ -33,9 +33,8 @@ namespace Renrotec.CacheManagement
             {
                 try
                 {
-                    // Double quotes become single quotes before deserializing, which changes any
-                    // string value containing a double quote.
-                    string jsonString = ObjUtils.DecompressString(Convert.FromBase64String(cachedJSONString)).Replace("\"", "'");
+                    // The decompressed JSON is deserialized as stored.
+                    string jsonString = ObjUtils.DecompressString(Convert.FromBase64String(cachedJSONString));
 
                     CacheData = new Renrotec.DAL.DTO.LaborSchedules.LaborSchedules()
                     {

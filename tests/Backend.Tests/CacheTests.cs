@@ -149,6 +149,17 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void PushedLaborSchedule_WithAnApostropheInAName_IsLoaded()
+        {
+            var employeeId = Guid.NewGuid();
+            var shifts = new[] { new { EmployeeId = employeeId, EmployeeName = "Pat O'Brien", StartDateTime = new DateTime(2024, 5, 1, 9, 0, 0), EndDateTime = new DateTime(2024, 5, 1, 17, 0, 0) } };
+
+            CacheManager.Instance.UpdateJSONLaborScheduleCache(Guid.Empty, Convert.ToBase64String(ObjUtils.ConvertToJsonAndCompressNewtonsoft(shifts)));
+
+            Assert.Equal(employeeId, CacheManager.Instance.LaborSchedules.CacheData.Shifts.Single().EmployeeId);
+        }
+
+        [Fact]
         public void AdminKeyCodeSignIn_AcceptsTheUsersCode_AndLocksTheDeviceOutAfterFiveWrongCodes()
         {
             var admin = new AdminManager(new NoTimeClock(), CacheManager.Instance);
