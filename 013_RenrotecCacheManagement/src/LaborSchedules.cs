@@ -5,6 +5,7 @@ using Renrotec.DAL.DTO.LaborSchedules;
 using Renrotec.Common.Utilities;
 using System.Diagnostics;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Renrotec.CacheManagement
 {
@@ -33,12 +34,13 @@ namespace Renrotec.CacheManagement
             {
                 try
                 {
-                    // The decompressed JSON is deserialized as stored.
-                    string jsonString = ObjUtils.DecompressString(Convert.FromBase64String(cachedJSONString));
+                    // The decompressed JSON is deserialized as stored: a pushed file holds the
+                    // shift list, a saved one the whole schedule object.
+                    JToken json = JToken.Parse(ObjUtils.DecompressString(Convert.FromBase64String(cachedJSONString)));
 
                     CacheData = new Renrotec.DAL.DTO.LaborSchedules.LaborSchedules()
                     {
-                        Shifts = JsonConvert.DeserializeObject<List<Shift>>(jsonString),
+                        Shifts = (json.Type == JTokenType.Object ? json["Shifts"] : json).ToObject<List<Shift>>(),
                         TimeStamp = Renrotec.CacheManagement.FileCache.ReadTimestamp(this.CacheType)
                     };
                 }

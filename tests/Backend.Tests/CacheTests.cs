@@ -160,6 +160,19 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void PostedLaborSchedule_SurvivesAReload()
+        {
+            var employeeId = Guid.NewGuid();
+            var schedules = new Renrotec.DAL.DTO.LaborSchedules.LaborSchedules();
+            schedules.Shifts.Add(new Renrotec.DAL.DTO.LaborSchedules.Shift { EmployeeId = employeeId, StartDateTime = new DateTime(2024, 5, 1, 9, 0, 0), EndDateTime = new DateTime(2024, 5, 1, 17, 0, 0) });
+            Assert.True(CacheManager.Instance.UpdateLaborScheduleCache(schedules));
+
+            CacheManager.Instance.Refresh(CacheMemberType.LaborSchedules, Renrotec.DAL.Configuration.OrderEntryConfiguration.Instance);
+
+            Assert.Equal(employeeId, CacheManager.Instance.LaborSchedules.CacheData.Shifts.Single().EmployeeId);
+        }
+
+        [Fact]
         public void AdminKeyCodeSignIn_AcceptsTheUsersCode_AndLocksTheDeviceOutAfterFiveWrongCodes()
         {
             var admin = new AdminManager(new NoTimeClock(), CacheManager.Instance);
