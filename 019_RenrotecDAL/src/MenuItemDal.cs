@@ -80,12 +80,12 @@ namespace Renrotec.DAL
 
         public List<Guid> GetMenuItemIdsByProgramId(Guid programId)
         {
-            // The join matches the program id against menu item ids, so the result holds at most
-            // that one id and only when a menu item shares it.
-            var all = from pe in DataContext.Programs
+            // The program's entities are joined to menu items by their entity id, so entities of
+            // other types give no id.
+            var all = from pe in DataContext.ProgramEntities
                       where pe.ProgramId == programId
                       join mi in DataContext.MenuItems
-                      on pe.ProgramId equals mi.MenuItemId
+                      on pe.EntityId equals (Guid?)mi.MenuItemId
                       select new { pe, mi };
             return all.Select(joined => joined.mi.MenuItemId).ToList();
         }

@@ -57,7 +57,35 @@ namespace Backend.Tests
             }
         }
 
+        private static MenuItem NewMenuItem(string name)
+        {
+            return new MenuItem { MenuItemId = Guid.NewGuid(), Name = name, SalesCategory = new SalesCategory { SalesCategoryId = Guid.NewGuid(), Name = "Food", Description = "Food" } };
+        }
+
         [Fact]
+        public void GetMenuItemIdsByProgramId_GivesTheMenuItemsAmongTheProgramsEntities()
+        {
+            NewConfigurationDatabase();
+            var burger = NewMenuItem("Burger");
+            var program = new Program { ProgramId = Guid.NewGuid(), Name = "Loyalty", Type2Enum = "Points", ValueTypeEnum = "Amount" };
+            var type = new EntityType { EntityTypeId = Guid.NewGuid(), EntityType1 = "MenuItem" };
+            program.ProgramEntities.Add(new ProgramEntity { ProgramEntityId = Guid.NewGuid(), EntityId = burger.MenuItemId, EntityType = type });
+            program.ProgramEntities.Add(new ProgramEntity { ProgramEntityId = Guid.NewGuid(), EntityId = Guid.NewGuid(), EntityType = type });
+            using (var db = new RenrotecModelContainer())
+            {
+                db.MenuItems.Add(burger);
+                db.Programs.Add(program);
+                db.SaveChanges();
+            }
+
+            using (var dal = new MenuItemDal())
+            {
+                Assert.Equal(new[] { burger.MenuItemId }, dal.GetMenuItemIdsByProgramId(program.ProgramId));
+            }
+        }
+
+        [Fact]
+        public void QualifierMenuItemSelectRecordById_FindsTheR        [Fact]
         public void GenerateNewTransactionNumber_CountsUpPerSite_BackToOneAfterMaximum()
         {
             CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
