@@ -27,12 +27,11 @@ namespace Renrotec.DAL
         }
 
         /// <summary>
-        /// The id is matched against QualifierId, so this returns the first row for that qualifier,
-        /// not a row by its own key.
+        /// The id is matched against the row's own key, Id; null when no row has it.
         /// </summary>
         public override QualifierMenuItem SelectRecordById(System.Guid id)
         {
-            return DataContext.QualifierMenuItems.FirstOrDefault(c => c.QualifierId == id);
+            return DataContext.QualifierMenuItems.FirstOrDefault(c => c.Id == id);
         }
 
         public override Guid InsertRecord(QualifierMenuItem entity, System.Guid currentUser)

@@ -85,7 +85,23 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void QualifierMenuItemSelectRecordById_FindsTheR        [Fact]
+        public void QualifierMenuItemSelectRecordById_FindsTheRowByItsOwnId()
+        {
+            NewConfigurationDatabase();
+            var row = new QualifierMenuItem { Id = Guid.NewGuid(), MenuItem = NewMenuItem("Burger"), Qualifier = new Qualifier { QualifierId = Guid.NewGuid(), Name = "Any burger" } };
+            using (var db = new RenrotecModelContainer())
+            {
+                db.QualifierMenuItems.Add(row);
+                db.SaveChanges();
+            }
+
+            using (var dal = new QualifierMenuItemDal())
+            {
+                Assert.Equal(row.MenuItemId, dal.SelectRecordById(row.Id)?.MenuItemId);
+            }
+        }
+
+        [Fact]
         public void GenerateNewTransactionNumber_CountsUpPerSite_BackToOneAfterMaximum()
         {
             CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
