@@ -48,9 +48,10 @@ namespace Renrotec.DAL {
         [Obsolete("Injection IDataStoreUnitOfWork dependency for data access")]
         protected DataAccessBase(System.Data.Entity.Core.EntityClient.EntityConnection connection)
         {
-            // The connection argument is not used, and this context keeps the default command
-            // timeout because the minimum is applied only in the parameterless constructor.
-            _context = new RenrotecDataEntities();
+            // The context runs on the given connection's database connection, with its own model.
+            // It keeps the default command timeout because the minimum is applied only in the
+            // parameterless constructor.
+            _context = new RenrotecDataEntities(connection.StoreConnection);
         }
 
         /// <summary>

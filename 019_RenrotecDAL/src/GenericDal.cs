@@ -58,7 +58,8 @@ namespace Renrotec.DAL
         [Obsolete("Inject IConfigurationUnitOfWork dependency for data access")]
         protected GenericDal(EntityConnection connection)
         {
-            _context = new RenrotecModelContainer();
+            // The context runs on the given connection's database connection, with its own model.
+            _context = new RenrotecModelContainer(connection.StoreConnection);
 
             var commandTimeout = 180;
 

@@ -37,6 +37,15 @@ namespace Renrotec.DAL
         }
 
         /// <summary>
+        /// Works on the caller's connection, which the caller keeps: disposing the context leaves
+        /// it open or closed as it was.
+        /// </summary>
+        public RenrotecModelContainer(System.Data.Common.DbConnection connection)
+            : base(connection, false)
+        {
+        }
+
+        /// <summary>
         /// Builds a new connection on every call, so each context gets its own connection and none
         /// is shared between contexts.
         /// </summary>

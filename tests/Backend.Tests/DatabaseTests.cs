@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Data.Entity.Core.EntityClient;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
@@ -98,6 +100,70 @@ namespace Backend.Tests
             using (var dal = new QualifierMenuItemDal())
             {
                 Assert.Equal(row.MenuItemId, dal.SelectRecordById(row.Id)?.MenuItemId);
+            }
+        }
+
+        private class PaidOutReasons : GenericDal<PaidOutReason>
+        {
+            public PaidOutReasons(EntityConnection connection) : base(connection) { }
+            protected override Func<PaidOutReason, Guid> PrimaryKeyField => r => r.PaidOutReasonId;
+            public override List<PaidOutReason> SelectRecordAll() => throw new NotSupportedException();
+            public override PaidOutReason SelectRecordById(Guid id) => throw new NotSupportedException();
+        }
+
+        private class LocationUsers : DataAccessBase<Renrotec.DAL.EntityFramework.LocationUser>
+        {
+            public LocationUsers(EntityConnection connection) : base(connection) { }
+            public override List<Renrotec.DAL.EntityFramework.LocationUser> SelectRecordAll() => DataContext.LocationUsers.ToList();
+            public override Renrotec.DAL.EntityFramework.LocationUser SelectRecordById(Guid id) => throw new NotSupportedException();
+            public override Guid InsertRecord(Renrotec.DAL.EntityFramework.LocationUser entity, Guid currentUser) => throw new NotSupportedException();
+        }
+
+        private static string CopyOf(string path)
+        {
+            var copy = path + ".copy";
+            File.Copy(path, copy, true);
+            return copy;
+        }
+
+        private static EntityConnection ConnectionTo(string path)
+        {
+            return new EntityConnection("metadata=res://*/;provider=System.Data.SqlServerCe.4.0;provider connection string=\"Data Source=" + path + "\"");
+        }
+
+        [Fact]
+        public void DalsGivenAConnection_WorkOnItsDatabase()
+        {
+            var configCopy = CopyOf(NewConfigurationDatabase());
+            var localCopy = CopyOf(new SqlCeConnectionStringBuilder(LocalDatabaseParameters.Instance.ConnectionString).DataSource);
+            var locationUserId = Guid.NewGuid();
+            using (var connection = new SqlCeConnection("Data Source=" + localCopy))
+            {
+                connection.Open();
+                var insert = new SqlCeCommand("INSERT INTO LocationUsers (LocationUserId, LocationId, UserId) VALUES (@id, @id, @id)", connection);
+                insert.Parameters.AddWithValue("@id", locationUserId);
+                insert.ExecuteNonQuery();
+            }
+
+            using (var connection = ConnectionTo(configCopy))
+            using (var dal = new PaidOutReasons(connection))
+            {
+                dal.InsertRecord(new PaidOutReason { PaidOutReasonId = Guid.NewGuid(), Name = "Tips" }, Guid.Empty);
+            }
+            using (var connection = ConnectionTo(localCopy))
+            using (var dal = new LocationUsers(connection))
+            {
+                Assert.Contains(dal.SelectRecordAll(), u => u.LocationUserId == locationUserId);
+            }
+
+            using (var dal = new PaidOutReasonDal())
+            {
+                Assert.Empty(dal.SelectRecordAll());
+            }
+            using (var connection = new SqlCeConnection("Data Source=" + configCopy))
+            {
+                connection.Open();
+                Assert.Equal("Tips", new SqlCeCommand("SELECT Name FROM PaidOutReasons", connection).ExecuteScalar());
             }
         }
 

@@ -27,6 +27,15 @@ namespace Renrotec.DAL.EntityFramework
         {
         }
 
+        /// <summary>
+        /// Works on the caller's connection, which the caller keeps: disposing the context leaves
+        /// it open or closed as it was.
+        /// </summary>
+        public RenrotecDataEntities(DbConnection connection)
+            : base(connection, false)
+        {
+        }
+
         private static DbConnection CreateConnection()
         {
             var connection = DbProviderFactories.GetFactory(LocalDatabaseParameters.Instance.Provider).CreateConnection();
