@@ -19,7 +19,8 @@ namespace Renrotec.DAL.DTO.Configuration
         public bool IsPaidBreak { get; set; }
 
         /// <summary>
-        /// Derived from IsPaidBreak; with no setter, the deserializer cannot restore it.
+        /// Derived from IsPaidBreak. The serializer needs a setter; this one is empty, so a received
+        /// value is dropped and IsPaidBreak decides.
         /// </summary>
         [DataMember]
         public BreakType BreakType
