@@ -66,9 +66,8 @@ namespace Renrotec.CacheManagement
 														IsAutoComboInStaffUI = itemCombo.IsAutoComboInStaffUI,
 													};
 					
-					// Sets the flag on the object the lookup returned, so whatever else holds that
-					// reason sees it too; a null lookup throws here and aborts the whole cache
-					// load.
+					// Sets the flag on this combo's own copy (the lookup builds a new reason on each
+					// call); a null lookup throws here and aborts the whole cache load.
 					currentCombo.AdjustmentReason.IsTaxable = true;
 
 					// Only the first category link is used; an item in several categories gets
