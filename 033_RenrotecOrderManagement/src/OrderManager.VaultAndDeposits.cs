@@ -352,8 +352,8 @@ namespace Renrotec.OrderManagement
         {
             decimal totalDeposits = decimal.Zero;
 
-            // Each check adds the summed ExtendedPrice of its Deposit lines and of its Item lines.
-            // Other menu item types are not counted.
+            // Each check adds the summed ExtendedPrice of its Deposit lines and of its DepositRefund
+            // lines. Other menu item types are not counted.
             foreach (Check check in session.GetReadOnlyCheckList())
             {
                 IList<OrderItem> orderItems = check.GetOrderItemList();
@@ -363,9 +363,9 @@ namespace Renrotec.OrderManagement
                                                .Sum(x => x.ExtendedPrice);
                 }
 
-                if (orderItems.Any(oi => oi.MenuItemType == MenuItemType.Item))
+                if (orderItems.Any(oi => oi.MenuItemType == MenuItemType.DepositRefund))
                 {
-                    totalDeposits += orderItems.Where(o => o.MenuItemType == MenuItemType.Item)
+                    totalDeposits += orderItems.Where(o => o.MenuItemType == MenuItemType.DepositRefund)
                                                .Sum(x => x.ExtendedPrice);
                 }
             }

@@ -486,6 +486,19 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void TotalDeposit_CountsDepositsLessDepositRefunds_AndNotTheOtherItems()
+        {
+            var session = UserSession.Create(Guid.NewGuid(), Guid.Empty, Guid.Empty, new NodaTime.LocalDate(2024, 5, 1), 1);
+            var check = new Check { CheckId = Guid.NewGuid(), CheckNumber = 2, BusinessDate = new DateTime(2024, 5, 1) };
+            check.OrderItems.Add(new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemType = MenuItemType.Deposit, ExtendedPrice = 50m });
+            check.OrderItems.Add(new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemType = MenuItemType.DepositRefund, ExtendedPrice = -20m });
+            check.OrderItems.Add(new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemType = MenuItemType.Item, ExtendedPrice = 12m });
+            session.AddCheck(check);
+
+            Assert.Equal(30m, OrderManager.GetTotalDepositFromSession(session));
+        }
+
+        [Fact]
         public void Coupon_OfferCodeNamingAnAdjustmentReason_IsValidatedAndRedeemedOffline()
         {
             var offers = new OfferManager(Configuration());
