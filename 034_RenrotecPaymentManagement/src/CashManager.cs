@@ -455,7 +455,7 @@ namespace Renrotec.PaymentManagement
             messageInfo.MessageAttrbutes.Add(amount);
             iml.Add(messageInfo);
 
-            return RenrotecMessage.PrepareRenrotecMessage(RenrotecTopic.Payment, RenrotecEvent.CashSaleRespRcvd, MessagePriorityType.Medium, iml);
+            return RenrotecMessage.PrepareRenrotecMessage(RenrotecTopic.Payment, evt, MessagePriorityType.Medium, iml);
         }
 
         /// <summary>
@@ -465,7 +465,7 @@ namespace Renrotec.PaymentManagement
         private RenrotecMessage CreateMessage(CashPaymentResponse ar, RenrotecEvent paymentEvent)
         {           
             var payload = PrepareMessagePayload(ar, paymentEvent);
-            var message = new RenrotecMessage(RenrotecTopic.Payment, RenrotecEvent.CashSaleRespRcvd, MessagePriorityType.Medium, ar.PaymentInfo.DeviceId)
+            var message = new RenrotecMessage(RenrotecTopic.Payment, paymentEvent, MessagePriorityType.Medium, ar.PaymentInfo.DeviceId)
                               {
                                   SessionId = ar.PaymentInfo.SessionId,
                                   SourceId = ar.PaymentInfo.DeviceId,

@@ -342,6 +342,22 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void CashRefundIsPublishedAsARefundResponse()
+        {
+            var sessions = SessionWithCheck(out var session, out var check);
+            var refund = OnCheck(new Payment { Amount = -5m }, session, check);
+            refund.PaymentType = PaymentType.Cash;
+            var published = new List<Renrotec.Common.Messages.RenrotecMessage>();
+
+            using (PaymentMessaging.PublishedMessages.Where(m => m.Item2.SessionId == session.SessionId).Subscribe(m => published.Add(m.Item2)))
+                Assert.True(new CashManager(sessions).RefundPayment(session.SessionId, session.DeviceId, refund).Succeeded);
+
+            var message = published.Single();
+            Assert.Equal(Renrotec.Common.Events.RenrotecEvent.CashRefundRespRcvd, message.Event);
+            Assert.Equal("CashRefundRespRcvd", (string)XDocument.Parse(message.Payload).Root.Element("Event"));
+        }
+
+        [Fact]
         public async Task GiftCardManagerActivatesReadsTheBalanceAndRedeemsWithinItWhileAnOverdraftIsRejected()
         {
             var token = "ppi-gift-" + Guid.NewGuid().ToString("N");
