@@ -106,6 +106,25 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void HeartlandRefundOfPartOfARecordedSaleIsAReturnOfThatPart()
+        {
+            var sale = SwipedCard(20m, 0m, "4111111111111111");
+            sale.RecordNo = "1234567";
+            var refund = new Payment { PaymentId = Guid.NewGuid(), PaymentNumber = 8, Amount = -5m, ParentPayment = sale, ParentPaymentId = sale.PaymentId };
+            var builder = Activator.CreateInstance(typeof(Renrotec.PaymentProcessor.Adapter.Heartland.HeartlandWebServices).Assembly.GetType("Renrotec.PaymentProcessor.Adapter.Heartland.Credit.CCRequest"),
+                new Renrotec.PaymentProcessor.Adapter.Heartland.RequestHeader(1, 2, 3, "user", "secret", "dev", "1"), "op");
+
+            var request = (Renrotec.PaymentProcessor.HeartlandWebServices.PosRequestVer10Transaction)builder.GetType().GetMethod("RefundSaleForEncryptedSwipeData").Invoke(builder, new object[] { refund });
+
+            Assert.Equal(Renrotec.PaymentProcessor.HeartlandWebServices.ItemChoiceType1.CreditReturn, request.ItemElementName);
+            var block = ((Renrotec.PaymentProcessor.HeartlandWebServices.PosCreditReturnReqType)request.Item).Block1;
+            var xml = new StringWriter();
+            new System.Xml.Serialization.XmlSerializer(block.GetType()).Serialize(xml, block);
+            Assert.Equal("1234567", (string)XDocument.Parse(xml.ToString()).Root.Elements().First(e => e.Name.LocalName == "GatewayTxnId"));
+            Assert.Equal(5m, block.Amt);
+        }
+
+        [Fact]
         public async Task TsysSaleIsApprovedWithItsTipAndVoidedWhileAnOverLimitCardIsDeclined()
         {
             using (var gateway = new TsysGateway())

@@ -184,12 +184,18 @@ namespace Renrotec.PaymentProcessor.HeartlandWebServices
     {
 
         [XmlElement(Order=0)]
-        public CardDataType CardData { get; set; }
+        public long GatewayTxnId { get; set; }
+
+        [XmlIgnore]
+        public bool GatewayTxnIdSpecified { get; set; }
 
         [XmlElement(Order=1)]
-        public decimal Amt { get; set; }
+        public CardDataType CardData { get; set; }
 
         [XmlElement(Order=2)]
+        public decimal Amt { get; set; }
+
+        [XmlElement(Order=3)]
         public booleanType AllowDup { get; set; }
     }
 

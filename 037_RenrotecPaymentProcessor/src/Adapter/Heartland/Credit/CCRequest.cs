@@ -237,9 +237,9 @@ namespace Renrotec.PaymentProcessor.Adapter.Heartland.Credit
 
         public PosRequestVer10Transaction RefundSaleForEncryptedSwipeData(Payment request)
         {
-            // A refund with a parent payment that has a RecordNo goes out as a CreditVoid against
-            // that gateway transaction. Without one, it goes out as a CreditReturn that swipes the
-            // card again.
+            // A refund with a parent payment that has a RecordNo goes out as a CreditReturn of
+            // Amount against that gateway transaction. Without one, it goes out as a CreditReturn
+            // that swipes the card again.
             var isFullRefund = true;
 
             LogPaymentRequest("RefundSaleForEncryptedSwipeData", request);
@@ -308,19 +308,24 @@ namespace Renrotec.PaymentProcessor.Adapter.Heartland.Credit
             }
             else
             {
-                // Only the gateway transaction id is sent on this path. Amount and tip are written
-                // to the log dictionary only, so the whole parent transaction is voided whatever
-                // Amount holds.
+                // The parent's gateway transaction id names the card, and only Amount is returned
+                // of it. The tip is written to the log dictionary only.
                 requestDictionary.Add("RecordNo", request.ParentPayment.RecordNo);
 
             Logging.WriteLogRequestData(requestDictionary);
 
             var requestTransaction = new PosRequestVer10Transaction
             {
-                ItemElementName = ItemChoiceType1.CreditVoid,
-                Item = new PosCreditVoidReqType
+                ItemElementName = ItemChoiceType1.CreditReturn,
+                Item = new PosCreditReturnReqType
                     {
-                    GatewayTxnId = long.Parse(request.ParentPayment.RecordNo)
+                    Block1 = new CreditReturnReqBlock1Type
+                    {
+                        GatewayTxnId = long.Parse(request.ParentPayment.RecordNo),
+                        GatewayTxnIdSpecified = true,
+                        Amt = Math.Abs(request.Amount),
+                        AllowDup = booleanType.Y
+                    }
                 }
             };
             return requestTransaction;
