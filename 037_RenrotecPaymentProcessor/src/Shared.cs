@@ -43,9 +43,10 @@ namespace Renrotec.PaymentProcessor
                     case CreditCardTransactionType.Refund:
                         pmt.TransactionStatus = TransactionState.Suspect;
                         break;
-                    // Void and PostAuth leave TransactionStatus as it was, and so does any type
-                    // without its own case.
+                    // PostAuth leaves TransactionStatus as it was, and so does any type without
+                    // its own case.
                     case CreditCardTransactionType.Void:
+                        pmt.TransactionStatus = TransactionState.Void;
                         break;
                     case CreditCardTransactionType.Tip:
                         pmt.TransactionStatus = TransactionState.Suspect;
