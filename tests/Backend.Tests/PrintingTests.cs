@@ -358,6 +358,29 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void DeliveryInfo_ShowsTheGuestsNameAndAddressWhileTheLanguageHasASiteLocalization()
+        {
+            var languageId = Guid.NewGuid();
+            var site = new Renrotec.DAL.Localization.SiteLocalization { AccountLanguageId = languageId, Name = "Chez Nous", Address1 = "1 Rue Royale", City = "Lyon", State = "ARA" };
+            Renrotec.CacheManagement.CacheManager.Instance.SiteLocalizations.Add(site);
+            try
+            {
+                var guest = new DeliveryInformation { Name = "Ann Bell", Address1 = "12 Elm St", City = "Springfield", State = "IL", PostalCode = "62701" };
+                foreach (var info in new[] { new Renrotec.PrintEngine.HTMLReport.DataFormatter.Text().DeliveryInfo(guest, languageId), new Renrotec.PrintEngine.HTMLReport.DataFormatter.HTML().DeliveryInfo(guest, languageId) })
+                {
+                    Assert.Contains("Ann Bell", info);
+                    Assert.Contains("12 Elm St", info);
+                    Assert.Contains("Springfield, IL", info);
+                    Assert.DoesNotContain("Lyon", info);
+                }
+            }
+            finally
+            {
+                Renrotec.CacheManagement.CacheManager.Instance.SiteLocalizations.Remove(site);
+            }
+        }
+
+        [Fact]
         public void GuestCheckReceipt_HoldsTheCheckItemsAndItsBalanceDue()
         {
             var check = BurgerCheck();

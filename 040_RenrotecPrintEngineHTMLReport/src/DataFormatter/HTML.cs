@@ -25,31 +25,19 @@ namespace Renrotec.PrintEngine.HTMLReport.DataFormatter
             // The localized header from the cache is used when found; otherwise the resource text
             // in upper case.
             string checkTemplateLocalized = CacheManager.Instance.ReceiptLabelLocalizations.Where(r => r.AccountLanguageId == languageId && r.AppId == "GuestInformation").FirstOrDefault() + "" != "" ? CacheManager.Instance.ReceiptLabelLocalizations.Where(r => r.AccountLanguageId == languageId && r.AppId == "GuestInformation").FirstOrDefault().Localization : "";
-            // When a site localization exists for the language, its name and address lines take
-            // the place of the delivery name and address; the postal code and phones still come
-            // from the delivery info.
-            SiteLocalization s = CacheManager.Instance.SiteLocalizations.Where(r => r.AccountLanguageId == languageId).FirstOrDefault();
             string localizedCountry = CacheManager.Instance.ReceiptLabelLocalizations.Where(r => r.AccountLanguageId == languageId && r.AppId == "PHONE").FirstOrDefault() + "" != "" ? CacheManager.Instance.ReceiptLabelLocalizations.Where(r => r.AccountLanguageId == languageId && r.AppId == "PHONE").FirstOrDefault().Localization : "";
             StringBuilder sb = new StringBuilder();
 
             sb.AppendLine("<div>");
             sb.AppendLine(string.Format("<p style='margin:10px 0px 4px 0px;' class='noteheader'><u>{0}</u></p>", (checkTemplateLocalized ?? "") != "" ? checkTemplateLocalized : ReceiptTextResource.GuestInformation.ToUpper()));           
             
-            sb.AppendLine(string.Format("<br/>{0}", (s + "") != "" ? s.Name : di.Name));
-            sb.AppendLine(string.Format("<br/>{0}", (s + "") != "" ? s.Address1 : di.Address1));
-            sb.AppendLine(string.Format("<br/>{0}", (s + "") != "" ? s.Address2 : di.Address2));
+            sb.AppendLine(string.Format("<br/>{0}", di.Name));
+            sb.AppendLine(string.Format("<br/>{0}", di.Address1));
+            sb.AppendLine(string.Format("<br/>{0}", di.Address2));
             sb.AppendLine("<br/>");
 
-            if ((s + "") != "")
-            {
-                if (!String.IsNullOrEmpty(s.City)) { sb.Append(s.City); if (!string.IsNullOrEmpty(s.State)) sb.Append(", "); }
-                if (!String.IsNullOrEmpty(s.State)) sb.Append(s.State);
-            }
-            else
-            {
-                if (!String.IsNullOrEmpty(di.City)) { sb.Append(di.City); if (!string.IsNullOrEmpty(di.State)) sb.Append(", "); }
-                if (!String.IsNullOrEmpty(di.State)) sb.Append(di.State);
-            }
+            if (!String.IsNullOrEmpty(di.City)) { sb.Append(di.City); if (!string.IsNullOrEmpty(di.State)) sb.Append(", "); }
+            if (!String.IsNullOrEmpty(di.State)) sb.Append(di.State);
             if (!String.IsNullOrEmpty(di.PostalCode)) sb.AppendFormat("&nbsp;&nbsp;{0}", di.PostalCode);
 
             if (di.PhoneNumbers.Keys.Count > 0)

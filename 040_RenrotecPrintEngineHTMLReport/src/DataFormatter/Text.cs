@@ -17,10 +17,6 @@ namespace Renrotec.PrintEngine.HTMLReport.DataFormatter
             // without it the Localization read would throw.
             string lblguestInfo = $"{guestInfoLangLabel}" != "" ? guestInfoLangLabel.Localization : "";
 
-            // When a site localization exists for the language, its name and address replace the
-            // guest's on every line below, while the postal code and phones still come from di.
-            var sitelang = CacheManagement.CacheManager.Instance.SiteLocalizations.Where(r => r.AccountLanguageId == languageId).FirstOrDefault();
-
             var phonelabel = CacheManagement.CacheManager.Instance.ReceiptLabelLocalizations.Where(r => r.AccountLanguageId == languageId && r.AppId == "PHONE").FirstOrDefault();
             string lblPhone = $"{phonelabel}" != "" ? phonelabel.Localization : "";
 
@@ -28,35 +24,20 @@ namespace Renrotec.PrintEngine.HTMLReport.DataFormatter
             // Falls back to the upper-cased resource text when no label exists or its Localization
             // is null or empty.
             strDeliveryInfo.AppendLine((lblguestInfo ?? "") != "" ? lblguestInfo : CyvoFen.Core.Localization.ReceiptTextResource.GuestInformation.ToUpper());
-            strDeliveryInfo.AppendLine($"{sitelang}" != "" ? sitelang.Name : di.Name);
-            strDeliveryInfo.AppendLine($"{sitelang}" != "" ? sitelang.Address1 : di.Address1);
-            strDeliveryInfo.AppendLine($"{sitelang}" != "" ? sitelang.Address2 : di.Address2);
+            strDeliveryInfo.AppendLine(di.Name);
+            strDeliveryInfo.AppendLine(di.Address1);
+            strDeliveryInfo.AppendLine(di.Address2);
             // City, state and postal code share one line after a blank line; the comma only
             // appears when both city and state are present.
             strDeliveryInfo.AppendLine("");
-            if ($"{sitelang}" != "")
+            if (!string.IsNullOrEmpty(di.City))
             {
-                if (!string.IsNullOrEmpty(sitelang.City))
-                {
-                    strDeliveryInfo.Append(sitelang.City);
-                    if (!string.IsNullOrEmpty(sitelang.State))
-                        strDeliveryInfo.Append(", ");
-                }
-
-                if (!string.IsNullOrEmpty(sitelang.State))
-                    strDeliveryInfo.Append(sitelang.State);            
-            }
-            else
-            {
-                if (!string.IsNullOrEmpty(di.City))
-                {
-                    strDeliveryInfo.Append(di.City);
-                    if (!string.IsNullOrEmpty(di.State))
-                        strDeliveryInfo.Append(", ");
-                }
+                strDeliveryInfo.Append(di.City);
                 if (!string.IsNullOrEmpty(di.State))
-                    strDeliveryInfo.Append(di.State);             
+                    strDeliveryInfo.Append(", ");
             }
+            if (!string.IsNullOrEmpty(di.State))
+                strDeliveryInfo.Append(di.State);             
 
             // Postal code is appended without a line break, so it follows the city/state text, or
             // starts the line alone when both are empty.
