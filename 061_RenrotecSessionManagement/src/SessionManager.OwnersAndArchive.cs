@@ -141,11 +141,12 @@ namespace Renrotec.SessionManagement
 
                 if (check.OrderType == OrderType.UNKNOWN)
                 {
-                    // An unknown order type becomes EatIn only when the active destination type is
-                    // negative or undefined in OrderType. Otherwise it stays Unknown, and the log
-                    // line reports that unchanged value.
+                    // An unknown order type becomes the session's active destination type, or DineIn
+                    // when that type is negative or undefined in OrderType.
                     if (session.ActiveDestinationType < 0 || !Enum.IsDefined(typeof(OrderType), session.ActiveDestinationType))
                         check.OrderType = OrderType.DineIn;
+                    else
+                        check.OrderType = (OrderType)session.ActiveDestinationType;
                     Log.DebugFormat("Check {0} OrderType changed from UNKNOWN to {1}", check.CheckId, check.OrderType);
                 }
 

@@ -59,5 +59,21 @@ namespace Backend.Tests
             Assert.Null(loaded.GetUserSession(session.SessionId));
             Assert.NotNull(loaded.GetParkedUserSession(session.SessionId));
         }
+
+        [Fact]
+        public void ClosedSessionGivesACheckOfUnknownOrderTypeTheSessionsDestinationType()
+        {
+            var manager = SessionManager.CreateEmptySessionManagerForTesting(null);
+            var session = UserSession.Create(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), new NodaTime.LocalDate(2026, 12, 13), 3);
+            session.ActiveDestinationType = (int)Renrotec.DAL.DTO.OrderType.Takeout;
+            var check = new Renrotec.DAL.DTO.Payments.Check(session.SessionId) { CheckNumber = 3, BusinessDate = new DateTime(2026, 12, 13), OrderType = Renrotec.DAL.DTO.OrderType.UNKNOWN };
+            session.AddCheck(check);
+            var store = typeof(SessionManager).GetField("_sessionStore", Any).GetValue(manager);
+            store.GetType().GetMethod("Add").Invoke(store, new object[] { session });
+
+            Assert.True(manager.CloseSession(session.SessionId, true));
+
+            Assert.Equal(Renrotec.DAL.DTO.OrderType.Takeout, check.OrderType);
+        }
     }
 }
