@@ -249,6 +249,21 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void Adjustment_totals_value_each_row_by_its_own_extended_or_per_unit_amount()
+        {
+            var processor = new AdjustmentProcessor(new List<Guid>(),
+                new Dictionary<AdjustmentType, List<Guid>> { { AdjustmentType.Discount, new List<Guid> { DiscountReason } } }, new List<Guid>());
+            processor.AddOrderAdjustments(new List<OrderAdjustment>
+            {
+                new OrderAdjustment { AdjustmentId = Guid.NewGuid(), AdjustmentReasonId = DiscountReason, ExtendedAppliedAdjustmentAmount = 2m, Quantity = 1 },
+                new OrderAdjustment { AdjustmentId = Guid.NewGuid(), AdjustmentReasonId = DiscountReason, AppliedAdjustmentAmount = 1.5m, Quantity = 2 }
+            });
+
+            Assert.Equal(5m, processor.Discounts);
+            Assert.Equal(5m, processor.AppliedAdjustmentAmountByReasonIdByAdjustmentType[AdjustmentType.Discount][DiscountReason]);
+        }
+
+        [Fact]
         public void Item_sales_net_refunded_quantities_per_category()
         {
             var refund = Item(Burger, 10m, 1);

@@ -180,17 +180,14 @@ namespace CyvoFen.Reporting.BI.Classes
             // would otherwise be evaluated twice.
             var olist = orderAdjustments as IList<OrderAdjustment> ?? orderAdjustments.ToList();
 
-            var normal = olist.Sum(o => o.AppliedAdjustmentAmount * o.Quantity);
+            var normal = olist.Where(o => o.ExtendedAppliedAdjustmentAmount == 0).Sum(o => o.AppliedAdjustmentAmount * o.Quantity);
             var extended = olist.Sum(o => o.ExtendedAppliedAdjustmentAmount);
 
-            // ExtendedAppliedAdjustmentAmount is preferred whenever the batch total is non-zero;
-            // the per-unit amount times quantity is used only as a fallback. For example, extended
-            // amounts summing to 0 with per-unit 2.50 and quantity 4 give 10.00. The choice is
-            // made on the whole batch, so one non-zero extended amount makes the result ignore the
-            // per-unit totals of every other row.
-            return extended != 0
-                       ? extended
-                       : normal;
+            // ExtendedAppliedAdjustmentAmount is preferred whenever a row's is non-zero; the
+            // per-unit amount times quantity is used only as that row's fallback. For example, an
+            // extended amount of 0 with per-unit 2.50 and quantity 4 gives 10.00. The choice is
+            // made row by row, so the batch total equals the sum of its rows' amounts.
+            return extended + normal;
         }
 
         public decimal AppliedAdjustmentQuantity(IEnumerable<OrderAdjustment> orderAdjustments)
@@ -199,7 +196,7 @@ namespace CyvoFen.Reporting.BI.Classes
         }
 
         /// <summary>
-        /// Refund adjustments are valued as any other adjustment, by the batch rule of
+        /// Refund adjustments are valued as any other adjustment, by the row rule of
         /// AppliedAdjustmentAmount.
         /// </summary>
         public decimal AppliedRefundAmount(IEnumerable<OrderAdjustment> orderAdjustments)
@@ -302,9 +299,8 @@ namespace CyvoFen.Reporting.BI.Classes
                                 orderAdjustment.AdjustmentReasonId, 0m);
                         }
 
-                        // Amounts are worked out per adjustment and then summed. The
-                        // extended-versus-per-unit choice is therefore made row by row here,
-                        // unlike the batch-wide choice in AppliedAdjustmentAmount.
+                        // Amounts are worked out per adjustment and then summed, each row
+                        // choosing extended or per-unit as AppliedAdjustmentAmount does.
                         appliedAdjustmentsAmountByReasonByType[adjustmentType][orderAdjustment.AdjustmentReasonId] +=
                             AppliedAdjustmentAmount(new List<OrderAdjustment> { orderAdjustment });
                     }
