@@ -129,6 +129,36 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void TimeCardPanel_ShowsThePrintButtonForTheCardDoubleClicked()
+        {
+            var path = Path.GetTempFileName();
+            try
+            {
+                using (var stream = File.Create(path))
+                {
+                    new DataContractSerializer(typeof(List<TimeCard>)).WriteObject(stream, new List<TimeCard> { new TimeCard { UserId = Guid.NewGuid(), UserName = "Bea" } });
+                }
+
+                var print = InWindow(main =>
+                {
+                    var panel = Field<TimeCardExplorer>(main, "timeCardExplorer");
+                    panel.ReadFromFile(path);
+                    var grid = Field<DataGridView>(panel, "dgvTimeCards");
+                    typeof(DataGridView).GetMethod("OnCellMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(0, 0, 1, 1, new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0)) });
+                    var button = Field<Button>(panel, "btnPrintTimeCard");
+                    return (button.Visible, button.Enabled);
+                });
+
+                Assert.Equal((true, true), print);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void TimeClockClient_ReadsTheTimeCardsOfASnapShotFile()
         {
             var cards = new List<TimeCard>

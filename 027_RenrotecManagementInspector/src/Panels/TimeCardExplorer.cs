@@ -377,7 +377,7 @@ namespace Renrotec.ManagementInspector.Panels
 			this.btnPrintTimeCard.TabIndex = 9;
 			this.btnPrintTimeCard.Text = "Print Selected Time Card";
 			this.btnPrintTimeCard.UseVisualStyleBackColor = true;
-			this.btnPrintTimeCard.Visible = false;
+			this.btnPrintTimeCard.Visible = true;
 			this.btnPrintTimeCard.Click += new System.EventHandler(this.btnPrintTimeCard_Click);
 			// 
 			// dtPick
