@@ -242,6 +242,21 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void TaxEngine_SetsATaxExemptAdjustmentToTheItemsRecalculatedTax()
+        {
+            var burger = new OrderItem { OrderItemId = Guid.NewGuid(), MenuItemId = BurgerId, MenuItemType = MenuItemType.Standard, Price = 8m, Quantity = 2, TaxablePrice = 16m, TaxExempt = true };
+            var exemption = new OrderAdjustment { AdjustmentId = Guid.NewGuid(), TaxExempt = true };
+            burger.OrderItemAdjustments.Add(exemption);
+
+            Program.Value.Container.Resolve<Renrotec.TaxEngine.Management.ITaxEngineManager>()
+                .ApplyEligibleTaxes(OrderEntryConfiguration.Instance, burger, new Check { OrderItems = new List<OrderItem> { burger } }, Guid.Empty);
+
+            Assert.Equal(1.60m, burger.Tax);
+            Assert.Equal(1.60m, exemption.AdjustmentAmount);
+            Assert.Equal(1.60m, exemption.ExtendedAppliedAdjustmentAmount);
+        }
+
+        [Fact]
         public void CheckAdjustment_AndOfferCoupon_AreAppliedToTheCheck()
         {
             Check check;

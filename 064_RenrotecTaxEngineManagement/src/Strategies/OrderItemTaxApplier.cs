@@ -103,9 +103,9 @@ namespace Renrotec.TaxEngine.Management.Strategies
                     Log.DebugFormat("OrderItem is not taxable. OrderItemId = {0}", orderItem.OrderItemId);
                 }
 
-                UpdateAmountsOnTaxExemptAdjustments(orderItem);
-
                 new OrderItemTaxRecalculator().RecalculateTax(orderItem);
+
+                UpdateAmountsOnTaxExemptAdjustments(orderItem);
             }
             catch (Exception ex)
             {
