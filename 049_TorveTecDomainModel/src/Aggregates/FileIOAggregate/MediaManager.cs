@@ -75,10 +75,9 @@ namespace TorveTec.Domain.Model.Aggregates.FileIOAggregate
             {
                 var deploymentFilePath = MediaDeploymentFilePath;
 
-                // Gives the storage folder by text substitution. For example,
-                // "C:\M\Deployment\RenrotecMedia.zip" becomes "C:\M\Storage\". Any other
-                // "Deployment" text in the configured root is replaced as well.
-                var storageFilePath = deploymentFilePath.Replace(DEPLOYMENT, STORAGE).Replace(RENROTEC_MEDIA_PACKAGE, "");
+                // Gives the storage folder beside the deployment folder. For example,
+                // "C:\M\Deployment\RenrotecMedia.zip" becomes "C:\M\Storage".
+                var storageFilePath = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(deploymentFilePath)), STORAGE);
 
                 var fm = new FileManager();
                 fm.SetRollbackFile(payload.NotificationId, deploymentFilePath);
