@@ -324,6 +324,15 @@ namespace Renrotec.PaymentManagement
                             CommonResource.faultreason_InvalidParentPayment);
                 }
 
+                // A parent that is already voided is not reversed again, yet the method still
+                // reports success so the caller does not retry. Nothing is registered in the
+                // session and nothing is published.
+                if (parent.Voided)
+                {
+                    Log.Error("A payment is being voided where the parent is already voided. This is not allowed. True will be returned but the parent will not be voided again.");
+                    return new CashPaymentResponse { Timestamp = DateTime.Now, PaymentInfo = request, Succeeded = true };
+                }
+
                 // Amounts are derived from the parent, so any amount sent with the void request is
                 // ignored.
                 request.TransactionType = TransactionType.Void;

@@ -377,6 +377,26 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void CashVoidOfAnAlreadyVoidedPayment_DoesNotReverseItAgain()
+        {
+            var sessions = SessionWithCheck(out var session, out var check);
+            var cash = new CashManager(sessions);
+            var refund = OnCheck(new Payment { Amount = -5m }, session, check);
+            refund.PaymentType = PaymentType.Cash;
+            cash.RefundPayment(session.SessionId, session.DeviceId, refund);
+            var firstVoid = OnCheck(new Payment(), session, check, refund);
+            var secondVoid = OnCheck(new Payment(), session, check, refund);
+            firstVoid.PaymentType = secondVoid.PaymentType = PaymentType.Cash;
+
+            Assert.True(cash.VoidPayment(session.SessionId, session.DeviceId, firstVoid).Succeeded);
+            Assert.True(cash.VoidPayment(session.SessionId, session.DeviceId, secondVoid).Succeeded);
+
+            Assert.True(session.RetrievePayment(refund.PaymentId).Voided);
+            Assert.Equal(5m, session.RetrievePayment(firstVoid.PaymentId).Amount);
+            Assert.Null(session.RetrievePayment(secondVoid.PaymentId));
+        }
+
+        [Fact]
         public async Task GiftCardManagerActivatesReadsTheBalanceAndRedeemsWithinItWhileAnOverdraftIsRejected()
         {
             var token = "ppi-gift-" + Guid.NewGuid().ToString("N");
