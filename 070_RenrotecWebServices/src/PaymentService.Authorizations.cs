@@ -386,7 +386,7 @@ namespace Renrotec.WebServices
 
                                 await alternatePaymentController.PostPaymentAsync(request, check, options);
 
-                                request.TransactionType = TransactionType.Refund;
+                                request.TransactionType = TransactionType.Sale;
                                 request.TransactionStatus = TransactionState.Approved;
                                 parent.TransactionStatus = TransactionState.Approved;
                                 response.PaymentId = request.PaymentId;

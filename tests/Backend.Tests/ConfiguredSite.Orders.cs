@@ -16,16 +16,17 @@ namespace Backend.Tests
         internal static readonly Guid CounterPrinterId = Guid.NewGuid();
         internal static readonly Guid BarId = Guid.NewGuid();
         /// <summary>Bar seats, one per check the tests open (a seated location is taken until cleared).</summary>
-        internal static readonly Guid[] BarSeats = { Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid() };
+        internal static readonly Guid[] BarSeats = Enumerable.Range(0, 16).Select(seat => Guid.NewGuid()).ToArray();
         internal static readonly Guid BurgerId = Guid.NewGuid();
         internal static readonly Guid SalesTaxId = Guid.NewGuid();
         internal static readonly Guid CreditCardOptionId = Guid.NewGuid();
         internal static readonly Guid VoidReasonId = Guid.NewGuid();
+        internal static readonly Guid DueBillOptionId = Guid.NewGuid();
         private static HttpListener _paymover;
 
         /// <summary>
         /// The back office's menu (a burger at 8.00 with a 10% sales tax), the counter till with its receipt printer and
-        /// bar table, a credit card payment option, a void reason, and the card gateway: PPI's Paymover, whose SDK is the Paygateway
+        /// bar table, a credit card payment option, a due bill option, a void reason, and the card gateway: PPI's Paymover, whose SDK is the Paygateway
         /// stand-in inside the program; the program pings HttpPingUrl before each card call, answered here.
         /// </summary>
         static partial void AddOrdersAndPayments(RenrotecModelContainer db, CALSAVO snapshot)
@@ -48,8 +49,8 @@ namespace Backend.Tests
             for (var seat = 0; seat < BarSeats.Length; seat++)
             {
                 var name = "Bar " + (seat + 1);
-                db.Locations.Add(new Location { LocationId = BarSeats[seat], AreaId = BarId, Name = name, Description = name, TableNumber = (20 + seat).ToString(), IsActive = true, Available = true });
-                snapshot.Locations.Add(new Locations { LocationId = BarSeats[seat], AreaId = BarId, Name = name, TableNumber = (20 + seat).ToString(), IsActive = true, Available = true });
+                db.Locations.Add(new Location { LocationId = BarSeats[seat], AreaId = BarId, Name = name, Description = name, TableNumber = (40 + seat).ToString(), IsActive = true, Available = true });
+                snapshot.Locations.Add(new Locations { LocationId = BarSeats[seat], AreaId = BarId, Name = name, TableNumber = (40 + seat).ToString(), IsActive = true, Available = true });
             }
 
             var food = Guid.NewGuid();
@@ -64,6 +65,11 @@ namespace Backend.Tests
             snapshot.PaymentOptionTypes.Add(creditCard);
             snapshot.PaymentOptions.Add(new PaymentOptions { PaymentOptionId = CreditCardOptionId, Name = "Visa", PaymentOptionTypeId = creditCard.PaymentOptionTypeId, IsActive = true });
             snapshot.PaymentOptionInActiveSites.Add(new PaymentOptionInActiveSites { PaymentOptionId = CreditCardOptionId, SiteId = SiteId });
+
+            // A due bill: an alternate payment through the due-bill interface.
+            var alternate = new PaymentOptionType { PaymentOptionTypeId = Guid.NewGuid(), Name = "Alternate", EnumName = "Alternate", EnumValue = (int)Renrotec.DAL.DTO.Payments.PaymentType.Alternate };
+            db.PaymentOptionTypes.Add(alternate);
+            db.PaymentOptions.Add(new PaymentOption { PaymentOptionId = DueBillOptionId, Name = "Due bill", PaymentOptionTypeId = alternate.PaymentOptionTypeId, IsActive = true, Interface = Renrotec.DAL.DTO.Payments.PaymentOptionInterface.DueBill });
 
             // The void reason a server picks to take an item off a check: the whole price.
             var voidType = new AdjustmentType { AdjustmentTypeID = Guid.NewGuid(), Name = "Void", EnumName = "Void" };

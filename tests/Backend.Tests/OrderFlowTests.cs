@@ -195,6 +195,23 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void PaymentService_CapturesADueBillAsASale()
+        {
+            var check = OpenCheckWithTwoBurgers();
+            var parent = Guid.NewGuid();
+            var capture = Guid.NewGuid();
+            Func<Guid, string, string> dueBill = (id, more) => "{\"PaymentId\":\"" + id + "\",\"PaymentNumber\":" + new Random().Next(1, 1000000) + ",\"SessionId\":\"" + check.Session + "\",\"CheckId\":\"" + check.Check +
+                "\",\"DeviceId\":\"" + ConfiguredSite.CounterId + "\",\"UserId\":\"" + ConfiguredSite.ServerUserId + "\",\"PaymentType\":5,\"PaymentOptionId\":\"" + ConfiguredSite.DueBillOptionId + "\",\"Amount\":17.60" + more + "}";
+            Assert.Equal("{\"AddPendingPaymentResult\":true}", Post("PaymentService", "AddPendingPayment", "{\"payments\":[" + dueBill(parent, "") + "]}"));
+
+            Assert.Contains("\"Succeeded\":true", Post("PaymentService", "CapturePayment", "{\"request\":" + dueBill(capture, ",\"ParentPaymentId\":\"" + parent + "\"") + "}"));
+
+            var captured = Newtonsoft.Json.Linq.JObject.Parse(Post("PaymentService", "RequestChecks", Json("sessionId", check.Session, "deviceId", ConfiguredSite.CounterId)))["RequestChecksResult"]
+                .SelectMany(c => c["AppliedPayments"]).Single(p => (string)p["PaymentId"] == capture.ToString());
+            Assert.Equal((int)Renrotec.DAL.DTO.Payments.TransactionType.Sale, (int)captured["TransactionType"]);
+        }
+
+        [Fact]
         public void PaymentService_RefusesACardTheGatewayDeclines()
         {
             var check = OpenCheckWithTwoBurgers();
