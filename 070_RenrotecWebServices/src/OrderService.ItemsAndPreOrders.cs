@@ -444,13 +444,13 @@ namespace Renrotec.WebServices
         public Guid FinalizeAdvanceOrder(Guid advanceOrderSessionId, Guid deviceId, string guestName)
         {
             Log.DebugFormat("method called, advanceOrderSessionId={0}, deviceId={1}, guestName={2}", advanceOrderSessionId, deviceId, guestName);
+            // The lock is taken before the session is read, so a concurrent finalize of the
+            // same advance order fails with a session-locked fault instead of processing it
+            // twice. It is taken outside the try, so that failed attempt leaves the other
+            // caller's lock in place; a lock taken here is always released in the finally block.
+            GetSessionLock(advanceOrderSessionId);
             try
             {
-                // The lock is taken before the session is read, so a concurrent finalize of the
-                // same advance order fails with a session-locked fault instead of processing it
-                // twice. The lock is always released in the finally block.
-                GetSessionLock(advanceOrderSessionId);
-
                 var currentUserSession = _orderManager.GetUserSession(advanceOrderSessionId);
                 // Items are captured before processing because ProcessScheduledSession replaces
                 // currentUserSession by ref.
