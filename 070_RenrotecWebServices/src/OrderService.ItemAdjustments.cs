@@ -109,7 +109,7 @@ namespace Renrotec.WebServices
             // A null list yields an empty response list with no side effects.
             if (adjustments != null)
             {
-                bool proceed = false;
+                List<OrderAdjustment> timedOut = new List<OrderAdjustment>();
                 List<OrderItem> orderItems = new List<OrderItem>();
                 foreach (OrderAdjustment adjustment in adjustments)
                 {
@@ -192,8 +192,10 @@ namespace Renrotec.WebServices
                                 }
                                 else
                                 {
-                                    // Timeout, but not an exception
-                                    proceed = true;
+                                    // Timeout, but not an exception: this adjustment is left
+                                    // out and its stock is not restored.
+                                    timedOut.Add(adjustment);
+                                    continue;
                                 }
                                 // A null result is treated as a timeout and does not throw; only
                                 // an explicit unsuccessful result faults the call, which aborts
@@ -217,12 +219,13 @@ namespace Renrotec.WebServices
 
                 // Adjustments with this reason description are dropped after the gift-card loop
                 // has run, so they never reach the order manager but their card void has already
-                // been attempted above.
-                adjustments.RemoveAll(a => a.AdjustmentReasonDescription == "GiftCardRefundAdjustmentReason"); 
-                // When any gift-card void returned null, nothing is recorded for the whole batch:
-                // no adjustments are added, no stock is restored and no kitchen voids are sent,
-                // and an empty response list is returned.
-                if (!proceed)
+                // been attempted above. Adjustments whose gift-card void returned null are dropped
+                // too, while the others of the batch, whose voids went through, are recorded.
+                adjustments.RemoveAll(a => a.AdjustmentReasonDescription == "GiftCardRefundAdjustmentReason" || timedOut.Contains(a)); 
+                // When every gift-card void returned null and nothing else is left, nothing is
+                // recorded: no adjustments are added, no stock is restored and no kitchen voids
+                // are sent, and an empty response list is returned.
+                if (adjustments.Any() || !timedOut.Any())
                 {
                     responses = _orderManager.AddOrderItemAdjustments(sessionId, deviceId, adjustments);
 
