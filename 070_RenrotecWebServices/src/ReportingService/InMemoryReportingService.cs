@@ -92,13 +92,9 @@ namespace Renrotec.WebServices.ReportingService
             return _reportAggregate.GetDsrByOwnerIdsAndLocationIds(startDate, endDate, ownerIds, locationIds);
         }
 
-        /// <summary>
-        /// This calls the plain DSR-by-owner-and-location query on the aggregate, not a labor
-        /// variant. Labor inclusion therefore depends on what that aggregate method returns.
-        /// </summary>
         public DsrData GetDsrAndLaborByOwnerIdsAndLocationIds(DateTime startDate, DateTime endDate, List<Guid> ownerIds, List<Guid> locationIds)
         {
-            return _reportAggregate.GetDsrByOwnerIdsAndLocationIds(startDate, endDate, ownerIds, locationIds);
+            return _reportAggregate.GetDsrAndLaborByOwnerIdsAndLocationIds(startDate, endDate, ownerIds, locationIds);
         }
 
         public DsrData GetDsrByLocationIds(DateTime startDate, DateTime endDate, List<Guid> locationIds)
