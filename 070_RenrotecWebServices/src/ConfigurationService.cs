@@ -1977,7 +1977,7 @@ namespace Renrotec.WebServices
                 }
 
                 _cacheManager.UpdateDrawerAssignmentCache(deviceId, drawerAssignments);
-                retVal = this.GetCacheTimeStamp(CacheMemberType.Teams);
+                retVal = this.GetCacheTimeStamp(CacheMemberType.DrawerAssignments);
             }
             catch (Exception ex)
             {
@@ -1993,7 +1993,7 @@ namespace Renrotec.WebServices
             return this.GetCacheTimeStamp(CacheMemberType.DrawerAssignments);
         }
 
-        public Teams GetPublishedDrawerAssignments(Guid deviceId)
+        public DrawerAssignments GetPublishedDrawerAssignments(Guid deviceId)
         {
             Validators.ValidateDeviceWithThrowExceptionOption(deviceId, true);
 
@@ -2003,7 +2003,7 @@ namespace Renrotec.WebServices
                                                                              CommonResource.faultreason_CacheNotAvailable);
             }
 
-            return _cacheManager.Teams.CacheData;
+            return _cacheManager.DrawerAssignments.CacheData;
         }
 
         public string GetDispatchToken(Guid userId)

@@ -1026,7 +1026,7 @@ namespace Renrotec.WebServices
             BodyStyle = WebMessageBodyStyle.WrappedRequest,
             ResponseFormat = WebMessageFormat.Json)]
         [OperationContract]
-        Teams GetPublishedDrawerAssignments(Guid deviceId);
+        DrawerAssignments GetPublishedDrawerAssignments(Guid deviceId);
         #endregion
         #endregion
 

@@ -264,6 +264,24 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void ConfigurationService_PublishesTheDrawerAssignmentsATillUpdated()
+        {
+            _program.Post("ConfigurationService", "RegisterDeviceById2?registrationId=" + ConfiguredSite.TillRegistrationId, "{\"diagnostics\":null}");
+            var till = "\"deviceId\":\"" + ConfiguredSite.TillId + "\"";
+            var drawerId = Guid.NewGuid();
+
+            // A drawer of another till, so that no till's sales here find a drawer.
+            var updated = _program.Post("ConfigurationService", "UpdateDrawerAssignmentsCache", "{" + till + ",\"userId\":\"" + ConfiguredSite.ServerUserId + "\",\"drawerAssignments\":{\"DeviceDrawers\":[{\"DeviceId\":\""
+                + Guid.NewGuid() + "\",\"DeviceName\":\"Till 9\",\"CashDrawers\":[{\"DrawerId\":\"" + drawerId + "\",\"DrawerName\":\"Drawer 1\",\"DrawerNumber\":1,\"DrawerUsers\":[]}]}]}}");
+
+            Assert.Equal(200, updated.Status);
+            Assert.Equal(_program.Post("ConfigurationService", "GetPublishedDrawerAssignmentsTimestamp", "{}"), updated);
+            var (status, body) = _program.Post("ConfigurationService", "GetPublishedDrawerAssignments", "{" + till + "}");
+            Assert.Equal(200, status);
+            Assert.Contains("\"DrawerId\":\"" + drawerId + "\",\"DrawerName\":\"Drawer 1\"", body);
+        }
+
+        [Fact]
         public void TheDailyJobsScheduledAtStart_CloseYesterdaysBusinessDay()
         {
             // SessionsEndOfDay, scheduled once the start has read the business date from Redis, moved it on.
