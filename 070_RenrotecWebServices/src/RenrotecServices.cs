@@ -325,6 +325,11 @@ namespace Renrotec.WebServices
 							Log.Warn("RENROTEC CALSAVO NOT FOUND. SERVICE WILL CONTINUE TO RUN TO ALLOW DEPLOYS");
 							Log.Warn("=================================================================");
 						}
+						else
+						{
+							Log.Error(dbEx);
+							throw;
+						}
 					}
 					else
 					{
