@@ -1373,6 +1373,9 @@ namespace Renrotec.WebServices
                     _cacheManager.CALSAVOJson.CacheData.Users.RemoveAll(o => userIds.Contains(o.UserId));
                     _cacheManager.CALSAVOJson.CacheData.JobPaymentOptions.RemoveAll(o => jobIds.Contains(o.JobId));
                     _cacheManager.CALSAVOJson.CacheData.JobAdjustmentReasons.RemoveAll(o => jobIds.Contains(o.JobId));
+                    _cacheManager.CALSAVOJson.CacheData.JobAreasAccesses.RemoveAll(o => jobIds.Contains(o.JobId));
+                    _cacheManager.CALSAVOJson.CacheData.JobPermissions.RemoveAll(o => jobIds.Contains(o.JobId));
+                    _cacheManager.CALSAVOJson.CacheData.JobWorkflows.RemoveAll(o => jobIds.Contains(o.JobId));
                     #endregion
 
                     #region Add
@@ -1455,9 +1458,9 @@ namespace Renrotec.WebServices
                     // otherwise you will break downstream calls base62 payment processor and GetAllActivePMSPaymentTypes()
                     var paymentOptions = _cacheManager.CALSAVOJson.CacheData.PaymentOptions.Select(p => p.PaymentOptionId).ToList() ?? new List<Guid>();
                     var adjustmentReasons = _cacheManager.CALSAVOJson.CacheData.AdjustmentReasons.Select(a => a.AdjustmentReasonID).ToList() ?? new List<Guid>();
-                    var jobAreasAccesses = _cacheManager.CALSAVOJson.CacheData.JobAreasAccesses.Select(a => a.JobAreasAccessId).ToList() ?? new List<Guid>();
-                    var jobPermissions = _cacheManager.CALSAVOJson.CacheData.JobPermissions.Select(a => a.JobPermissionId).ToList() ?? new List<Guid>();
-                    var jobWorkflows = _cacheManager.CALSAVOJson.CacheData.JobWorkflows.Select(a => a.JobWorkflowId).ToList() ?? new List<Guid>();
+                    var jobAreasAccesses = _cacheManager.CALSAVOJson.CacheData.Areas.Select(a => a.AreaId).ToList() ?? new List<Guid>();
+                    var jobPermissions = _cacheManager.CALSAVOJson.CacheData.Permissions.Select(a => a.PermissionId).ToList() ?? new List<Guid>();
+                    var jobWorkflows = _cacheManager.CALSAVOJson.CacheData.Workflows.Select(a => a.WorkflowId).ToList() ?? new List<Guid>();
 
                     foreach (var j in jobs)
                     {

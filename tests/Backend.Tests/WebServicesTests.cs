@@ -315,5 +315,28 @@ namespace Backend.Tests
             Assert.Contains("\"FullName\":\"Sam Server\",\"Jobs\":[{", body);
             Assert.Contains("\"JobId\":\"" + ConfiguredSite.ServerJobId + "\"", body);
         }
+
+        [Fact]
+        public void ConfigurationService_KeepsThePermissionsOfAPushedUsersJob_OnceEach()
+        {
+            _program.Post("ConfigurationService", "RegisterDeviceById2?registrationId=" + ConfiguredSite.TillRegistrationId, "{\"diagnostics\":null}");
+            Guid userId = Guid.NewGuid(), jobId = Guid.NewGuid(), roleId = Guid.NewGuid(), permissionId = Guid.NewGuid();
+            var user = new
+            {
+                UserId = userId, UserName = "lee", FullName = "Lee Host", KeyCode = "1357", SiteUsers = new object[0],
+                UserRoles = new[] { new { UserRoleId = Guid.NewGuid(), UserId = userId, RoleId = roleId, Role = new { RoleId = roleId, Name = "Host", Permissions = new[] { new { PermissionId = permissionId, Name = "Seat guests" } } } } },
+                UserJobRates = new[] { new { UserJobRateId = Guid.NewGuid(), UserId = userId, JobId = jobId, Rate = 9m, Jobs = new { JobId = jobId, Name = "Host", JobPermissions = new[] { new { JobId = jobId, PermissionId = permissionId } } } } }
+            };
+            var push = Newtonsoft.Json.JsonConvert.SerializeObject(new { requestKeyValue = Guid.NewGuid().ToString(), data = Newtonsoft.Json.JsonConvert.SerializeObject(user) });
+
+            Assert.Equal((200, "true"), _program.Post("ConfigurationService", "SetCALSAVOJsonUserCache", push));
+            // pushed again: the job keeps the permission once.
+            Assert.Equal(200, _program.Post("ConfigurationService", "SetCALSAVOJsonUserCache", push).Status);
+
+            var (status, body) = _program.Post("AdminService", "GetTimeClockUsers?deviceId=" + ConfiguredSite.TillId, "{}");
+            Assert.Equal(200, status);
+            var job = Newtonsoft.Json.Linq.JObject.Parse(body)["GetTimeClockUsersResult"].Single(u => (Guid)u["UserId"] == userId)["Jobs"].Single();
+            Assert.Equal(new[] { permissionId }, job["JobPermissions"].Select(p => (Guid)p["PermissionId"]));
+        }
     }
 }
