@@ -838,8 +838,7 @@ namespace Renrotec.AuditLogManagement
 
                                 // The item details come from the session's current order items. If
                                 // the item is not found, the name is null and quantity and price
-                                // fall back to 1 and 0. The GiftCardTransaction read below still
-                                // needs the item to exist.
+                                // fall back to 1 and 0, and no gift card text is made.
                                 if (orderItemIdValue != null)
                                 {
                                     var orderItem =
@@ -855,7 +854,7 @@ namespace Renrotec.AuditLogManagement
 
                                     // Gift card items show the card's last four digits instead of
                                     // a quantity. For example, "Gift Card - 9876 (S2) - Promo".
-                                    if (orderItem.GiftCardTransaction != null)
+                                    if (orderItem?.GiftCardTransaction != null)
                                     {
                                         var cardNumber = orderItem.GiftCardTransaction.GiftCardInfo?.CardNumber;
 
@@ -1018,9 +1017,9 @@ namespace Renrotec.AuditLogManagement
                                 {
                                     UserId = new Guid(data.UserId + ""),
                                     UserName = userName,
-                                    Action = orderItem.MenuItemType == DAL.DTO.MenuItemType.ComboMenuItem
+                                    Action = orderItem?.MenuItemType == DAL.DTO.MenuItemType.ComboMenuItem
                                         ? "Combo Added to Check"
-                                        : orderItem.IsChildItem
+                                        : orderItem?.IsChildItem == true
                                             ? "Combo Added to Check"
                                             : deviceInformationAttribute.Value,
 

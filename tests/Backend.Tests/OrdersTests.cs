@@ -210,6 +210,27 @@ namespace Backend.Tests
                 .Invoke(SystemSettings.Instance, new object[] { systemSetting });
         }
 
+        /// <summary>An adjustment of an item the session does not hold is still logged, with no name and the fallback quantity.</summary>
+        [Fact]
+        public void AuditLog_ItemAdjustmentOfAnItemNotInTheSession_IsStillLogged()
+        {
+            var session = Program.Value.OpenCheck(out _);
+            var data = Newtonsoft.Json.JsonConvert.SerializeObject(new
+            {
+                EventType = "AddOrderItemAdjustmentsWithRecalculation",
+                SiteId = Guid.NewGuid(),
+                UserId = CacheTests.UserId,
+                WcfEvent = new { InputParameters = new object[] { new { Value = session.SessionId }, new { Value = session.DeviceId },
+                    new { Value = new[] { new { OrderItemId = Guid.NewGuid(), ExtendedAppliedAdjustmentAmount = 2.5m } } } } }
+            });
+
+            var logged = new Renrotec.AuditLogManagement.AuditLogSessionInterpreter().ParseData(Guid.NewGuid(), data);
+
+            var detail = logged.AuditLogSessionHeaders.Single().AuditLogSessionDetails.Single();
+            Assert.Equal("1 -  ", detail.Information);
+            Assert.Equal(-2.5m, detail.Amount);
+        }
+
         [Fact]
         public void OpenCheck_AddsAnItemWithAComponentAndACombo()
         {
