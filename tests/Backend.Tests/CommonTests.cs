@@ -182,4 +182,17 @@ namespace Backend.Tests
             Assert.True(timestamps[0] < timestamps[1] && timestamps[1] < timestamps[2]);
         }
     }
+
+    public class RenrotecMessageTests
+    {
+        [Fact]
+        public void PrepareRenrotecMessage_WritesTheEventActionItIsGiven()
+        {
+            var xml = System.Xml.Linq.XDocument.Parse(Renrotec.Common.Messages.RenrotecMessage.PrepareRenrotecMessage(Renrotec.Common.Topic.RenrotecTopic.PaymentOut,
+                Renrotec.Common.Events.RenrotecEvent.CashPayment, "CashPayment", Renrotec.Common.Messages.MessagePriorityType.Normal,
+                new List<Renrotec.Common.Messages.MessageInfo> { new Renrotec.Common.Messages.MessageInfo { Name = "CashPayment", Value = string.Empty } }));
+
+            Assert.Equal("CashPayment", (string)xml.Root.Attribute("Action"));
+        }
+    }
 }

@@ -229,6 +229,9 @@ namespace Renrotec.Common.Messages
             attr = doc.CreateAttribute(RenrotecMsgPriorityAttributeName);
             attr.Value = priorityType.ToString();
             rootElem.Attributes.Append(attr);
+            attr = doc.CreateAttribute(RenrotecEventActionAttributeName);
+            attr.Value = eventAction;
+            rootElem.Attributes.Append(attr);
 
             XmlNode topic = doc.CreateElement(RenrotecTopicElementName);
             topic.InnerText = topicType.ToString();
