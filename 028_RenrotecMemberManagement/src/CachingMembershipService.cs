@@ -235,20 +235,17 @@ namespace Renrotec.MemberManagement
             IEnumerable<CustomerSummary> customers = new List<CustomerSummary>();
             if (CanGetFromCache)
             {
-                // The query is deferred: Where and Select run again on every enumeration, once for
-                // Any below and again for the caller, against whatever the cache holds at that
-                // moment. A cached customer with a null Phone is skipped.
+                // The query is deferred and runs once, below, against whatever the cache holds at
+                // that moment. A cached customer with a null Phone is skipped.
                 customers = _cacheManager.Customers
                 .Where(c => c.Phone != null && c.Phone.Contains(phoneNumberFragment))
                 .Select(c => new CustomerSummary { CustomerId = c.CustomerId, FirstName = c.FirstName, LastName = c.LastName, Phone = c.Phone, EmailAddress = c.EmailAddress });
             }
-            // Any cached match is returned alone, with no service call, so customers that exist
-            // only on the server are left out whenever at least one cached customer matches.
-            if (!customers.Any())
-            {
-                return _membershipService.GetCustomersByPhoneNumber(transactionId, checkNumber, userNumber, phoneNumberFragment);
-            }
-            return customers;
+            // The cache holds only customers looked up before, so the service is asked as well and
+            // its matches that are not cached follow the cached ones.
+            var cached = customers.ToList();
+            return cached.Concat(_membershipService.GetCustomersByPhoneNumber(transactionId, checkNumber, userNumber, phoneNumberFragment)
+                .Where(s => cached.All(c => c.CustomerId != s.CustomerId))).ToList();
         }
 
         /// <summary>
@@ -269,13 +266,11 @@ namespace Renrotec.MemberManagement
                 .Where(c => c.LastName != null && c.LastName.Contains(lastName))
                 .Select(c => new CustomerSummary { CustomerId = c.CustomerId, FirstName = c.FirstName, LastName = c.LastName, Phone = c.Phone, EmailAddress = c.EmailAddress });
             }
-            // Same rule as the phone search: one cached match is enough to skip the service, even
-            // if the server has more matches.
-            if (!customers.Any())
-            {
-                return _membershipService.GetCustomersByLastName(transactionId, checkNumber, userNumber, lastName);
-            }
-            return customers;
+            // Same rule as the phone search: the service's matches that are not cached follow the
+            // cached ones.
+            var cached = customers.ToList();
+            return cached.Concat(_membershipService.GetCustomersByLastName(transactionId, checkNumber, userNumber, lastName)
+                .Where(s => cached.All(c => c.CustomerId != s.CustomerId))).ToList();
         }
 
         /// <summary>
@@ -296,11 +291,9 @@ namespace Renrotec.MemberManagement
                 .Where(c => c.LoginName != null && c.LoginName.Contains(username))
                 .Select(c => new CustomerSummary { CustomerId = c.CustomerId, FirstName = c.FirstName, LastName = c.LastName, Phone = c.Phone, EmailAddress = c.EmailAddress });
             }
-            if (!customers.Any())
-            {
-                return _membershipService.GetCustomersByUsername(transactionId, checkNumber, userNumber, username);
-            }
-            return customers;
+            var cached = customers.ToList();
+            return cached.Concat(_membershipService.GetCustomersByUsername(transactionId, checkNumber, userNumber, username)
+                .Where(s => cached.All(c => c.CustomerId != s.CustomerId))).ToList();
         }
         /// <summary>
         /// Insert a new member and assign a LoyaltyAccount.

@@ -57,6 +57,14 @@ namespace Backend.Tests
             [DataMember] public string Favorites { get; set; }
             [DataMember] public string FirstName { get; set; }
             [DataMember] public string LastName { get; set; }
+            [DataMember] public string Phone { get; set; }
+        }
+
+        [DataContract(Name = "CustomerSummary", Namespace = Ns)]
+        public class MemberSummary
+        {
+            [DataMember] public Guid CustomerId { get; set; }
+            [DataMember] public string LastName { get; set; }
         }
 
         [ServiceContract(Name = "IMembership", Namespace = Ns)]
@@ -67,6 +75,7 @@ namespace Backend.Tests
             [OperationContract] Member GetCustomerByEmailAddressAndPassword(HeaderInfo headerInfo, string emailAddress, string password);
             [OperationContract] Member CreateCustomer(HeaderInfo headerInfo, Member customer, string password);
             [OperationContract] Member GetCustomerByCustomerId(HeaderInfo headerInfo, Guid customerId);
+            [OperationContract] List<MemberSummary> GetCustomersByPhoneNumber(HeaderInfo headerInfo, string phoneNumber);
             [OperationContract] Member UpdateCustomer(HeaderInfo headerInfo, Member customer);
             [OperationContract] CardTransactionResult RedeemCustomerReward(HeaderInfo headerInfo, Guid customerId, Guid programId, decimal redeemAmount);
             [OperationContract] CardTransactionResult VoidRedeemCustomerReward(HeaderInfo headerInfo, Guid customerId, Guid programId, string referenceCode, string authorizationCode, decimal redeemAmount);
@@ -107,6 +116,11 @@ namespace Backend.Tests
             public Member GetCustomerByCustomerId(HeaderInfo headerInfo, Guid customerId)
             {
                 return Members.Select(m => m.Item1).FirstOrDefault(m => m.CustomerId == customerId);
+            }
+
+            public List<MemberSummary> GetCustomersByPhoneNumber(HeaderInfo headerInfo, string phoneNumber)
+            {
+                return Members.Select(m => m.Item1).Where(m => m.Phone.Contains(phoneNumber)).Select(m => new MemberSummary { CustomerId = m.CustomerId, LastName = m.LastName }).ToList();
             }
 
             /// <summary>Updates a member it keeps; a member it does not know is a not-found fault.</summary>
@@ -237,6 +251,24 @@ namespace Backend.Tests
                 Assert.Null(till.GetCustomerByEmailAddress("nobody@example.com", cashier.UserId));
 
                 Assert.Throws<FaultException<RenrotecInvalidCustomerException>>(() => till.Create(new Customer { FirstName = "No id" }, cashier.UserId));
+            });
+        }
+
+        /// <summary>A phone search finds the members the service holds, also when one of them is cached.</summary>
+        [Fact]
+        public void PhoneSearch_WithOneMatchCached_FindsTheMatchesOnlyTheServiceHolds()
+        {
+            WithCloud(cloud =>
+            {
+                var cashier = new User { UserId = Guid.NewGuid() };
+                foreach (var name in new[] { "Lovelace", "Hopper" })
+                    cloud.Members.Add(Tuple.Create(new Member { CustomerId = Guid.NewGuid(), LastName = name, Phone = "555-0100" }, "secret", 0));
+                var till = Manager(new List<User> { cashier });
+                till.GetCustomerByCustomerId(cloud.Members[0].Item1.CustomerId, cashier.UserId);
+
+                var found = till.GetCustomersByPhoneNumber("555", cashier.UserId);
+
+                Assert.Equal(new[] { "Hopper", "Lovelace" }, found.Select(c => c.LastName).OrderBy(n => n));
             });
         }
 
