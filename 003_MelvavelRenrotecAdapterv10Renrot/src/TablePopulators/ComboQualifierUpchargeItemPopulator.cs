@@ -36,9 +36,9 @@ CREATE TABLE [ComboQualifierUpchargeItems] (
         {
             get
             {
-                // Filters by the item's own menu item account. This differs from the parent
-                // populator's path, so an item can arrive whose upcharge was not selected, and
-                // that row would break its foreign key.
+                // Filters by the item's own menu item account, and keeps only items whose upcharge
+                // the parent populator selects (through ComboQualifiers and Combos), so no row
+                // breaks its foreign key.
                 return @"
 SELECT
 	uc.ComboQualifierUpchargeItemId,
@@ -48,6 +48,16 @@ FROM ComboQualifierUpchargeItems uc
   INNER JOIN MenuItems a
 		ON a.MenuItemId = uc.MenuItemId
 WHERE a.AccountId = @accountId
+  AND uc.ComboQualifierUpchargeId IN (
+	SELECT ucmi.ComboQualifierUpchargeId
+	FROM ComboQualifierUpcharges ucmi
+	INNER JOIN ComboQualifiers cq
+	ON ucmi.QualifierId = cq.QualifierId
+	INNER JOIN Combos c
+	on cq.ComboId = c.ComboId
+	INNER JOIN MenuItems mi
+	ON mi.MenuItemId = c.MenuItemId
+	WHERE mi.AccountId = @accountId)
 ";
             }
         }
