@@ -159,6 +159,27 @@ namespace Backend.Tests
             Assert.Equal(new[] { "Burger", "Fries", "Shake" }, json["DataDefinitions"]["MenuItems"]["MenuItem"].Select(i => (string)i["Name"]).OrderBy(n => n));
         }
 
+        /// <summary>With the DataStreamGP58 toggle off (SiteJSONAdapter), an item carries the adjustment reasons it excludes.</summary>
+        [Fact]
+        public void SiteData_GivesAnItemItsAdjustmentExclusions()
+        {
+            foreach (var name in Enum.GetNames(typeof(LocationTypes)).Where(n => !_db.LocationTypes.Any(t => t.EnumName == n)))
+                _db.LocationTypes.Add(new LocationType { LocationTypeId = Guid.NewGuid(), EnumName = name });
+            var burger = Item("Burger", 8.50);
+            var menu = Lunch(burger);
+            var reasonId = Guid.NewGuid();
+            _db.AdjustmentMenuItemExclusions.Add(new MELVAVEL.DAL.Models.MenuItems.AdjustmentMenuItemExclusion { MenuItemId = burger.MenuItemId, AdjustmentReasonId = reasonId, MenuItem = burger });
+            var area = _db.Areas.Add(new Area { AreaId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Dining room" });
+            area.AreaSites.Add(new AreaSite { AreaId = area.AreaId, SiteId = _site.SiteId, Area = area });
+            _site.AreaSites.Add(area.AreaSites.Single());
+            var allDay = _db.DayParts.Add(new DayPart { DayPartId = Guid.NewGuid(), Name = "All day", DOW = 127 });
+            area.AreaDayPartMenus.Add(_db.AreaDayPartMenus.Add(new AreaDayPartMenu { AreaDayPartMenuId = Guid.NewGuid(), AreaId = area.AreaId, DayPartId = allDay.DayPartId, MenuId = menu.MenuId, DayPart = allDay, Menu = menu }));
+
+            var json = JObject.Parse(Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId))["RenrotecMenuConfiguration"];
+
+            Assert.Equal(reasonId, (Guid)json["DataDefinitions"]["MenuItems"]["MenuItem"].Single()["AdjustmentExclusions"].Single());
+        }
+
         [Fact]
         public void DeviceData_HoldsTheDeviceAndTheScaleOfItsSite()
         {

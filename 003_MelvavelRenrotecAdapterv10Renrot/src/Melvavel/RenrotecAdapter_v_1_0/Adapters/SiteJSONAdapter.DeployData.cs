@@ -268,11 +268,12 @@ namespace Melvavel.RenrotecAdapter_v_1_0.Adapters
                     mCache.DataDefinitions.MenuItems = MenuCacheExpandResolver<Composite.MenuItems, MenuItem, Composite.MenuItem>.PopulateMenuCache(menuItems);
 
                     // Exclusions are looked up against the menu-driven item ids gathered so far.
-                    // Adjustment type ids are then cleared on every cached item.
+                    // Items with no exclusions keep whatever AdjustmentExclusions the mapper produced.
                     var menuItemAdjustmentExclusions = GetSiteMenuItemAdjustmentExclusionsDictionary(miDal, site.SiteId, existingMenuItemIds);
                     mCache.DataDefinitions.MenuItems.MenuItem.ForEach(mi =>
                     {
-                        mi.MenuItemAdjustmentTypeIds = null;
+                        if (menuItemAdjustmentExclusions.ContainsKey(mi.MenuItemId))
+                            mi.AdjustmentExclusions = menuItemAdjustmentExclusions[mi.MenuItemId];
                     });
 
                     // The existingMenuItemIds check keeps convenience center items that are
