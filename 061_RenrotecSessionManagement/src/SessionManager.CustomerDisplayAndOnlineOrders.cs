@@ -262,10 +262,11 @@ namespace Renrotec.SessionManagement
                             var exception = new RenrotecInvalidPaymentException(reason);
 
                             var fault = new FaultException<RenrotecInvalidPaymentException>(exception, message);
+                            userSession.RemovePayment(paymentItem);
                             throw fault;
                         }
                     }
-                    catch (Exception exinneronlinepayment)
+                    catch (Exception exinneronlinepayment) when (!(exinneronlinepayment is FaultException))
                     {
                         Log.WarnFormat("Online payment exception for = {0}, ex = {1}", paymentItem.PaymentId, exinneronlinepayment);
                     }

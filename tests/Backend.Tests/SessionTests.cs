@@ -2,8 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.ServiceModel;
+using Renrotec.Common.Exceptions;
 using Renrotec.Common.Session;
 using Renrotec.DAL.DTO.OrderItems;
+using Renrotec.DAL.DTO.Payments;
 using Renrotec.SessionManagement;
 using Xunit;
 
@@ -74,6 +77,22 @@ namespace Backend.Tests
             Assert.True(manager.CloseSession(session.SessionId, true));
 
             Assert.Equal(Renrotec.DAL.DTO.OrderType.Takeout, check.OrderType);
+        }
+
+        [Fact]
+        public void OnlineCashPaymentIsRefusedAndLeftOffTheCheck()
+        {
+            var manager = SessionManager.CreateEmptySessionManagerForTesting(null);
+            var session = UserSession.Create(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), new NodaTime.LocalDate(2026, 12, 13), 4);
+            var check = new Check(session.SessionId) { CheckNumber = 4, BusinessDate = new DateTime(2026, 12, 13) };
+            session.AddCheck(check);
+            var store = typeof(SessionManager).GetField("_sessionStore", Any).GetValue(manager);
+            store.GetType().GetMethod("Add").Invoke(store, new object[] { session });
+
+            Assert.Throws<FaultException<RenrotecInvalidPaymentException>>(() => manager.AddPayment_Online(session.SessionId,
+                new Payment { PaymentId = Guid.NewGuid(), CheckId = check.CheckId, PaymentType = PaymentType.Cash, Amount = 5m }));
+
+            Assert.Empty(check.AppliedPayments);
         }
     }
 }
