@@ -63,11 +63,10 @@ namespace Renrotec.SessionManagement
                     throw new FaultException<RenrotecInvalidSessionException>(faultException, Resources.CommonResource.faultreason_InvalidTeam);
                 }
             }
-            catch (Exception exception)
+            catch (Exception exception) when (!(exception is FaultException))
             {
-                // Every failure, including the typed faults thrown above, is rethrown as a plain
-                // Exception carrying only the message. Callers therefore never receive a
-                // FaultException from this method.
+                // The typed faults thrown above reach the caller as they are; any other failure
+                // is rethrown as a plain Exception carrying only the message.
                 Log.WarnFormat("SetSessionsTeam error = {0}", exception.Message);
                 throw new Exception("SetSessionsTeam error = " + exception.Message);
             }

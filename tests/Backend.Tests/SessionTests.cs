@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Backend.Tests
 {
-    public class SessionTests
+    public class SessionTests : IClassFixture<StartedCache>
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -93,6 +93,17 @@ namespace Backend.Tests
                 new Payment { PaymentId = Guid.NewGuid(), CheckId = check.CheckId, PaymentType = PaymentType.Cash, Amount = 5m }));
 
             Assert.Empty(check.AppliedPayments);
+        }
+
+        [Fact]
+        public void SessionsGivenATeamThatDoesNotExistAreRefusedWithTheInvalidTeamFault()
+        {
+            var manager = SessionManager.CreateEmptySessionManagerForTesting(null);
+
+            var fault = Assert.Throws<FaultException<RenrotecInvalidSessionException>>(() =>
+                manager.SetSessionsTeam(Guid.NewGuid(), Guid.NewGuid(), new[] { Guid.NewGuid() }, 987654));
+
+            Assert.Equal(Renrotec.Common.Exceptions.Resources.CommonResource.faultreason_InvalidTeam, fault.Reason.ToString());
         }
     }
 }
