@@ -332,11 +332,11 @@ namespace Renrotec.SessionManagement
                         StockLevel stock = itemStock?.CacheData?.Components?.Where(mi => (cGroup.FirstOrDefault()?.ComponentId) == mi.StockLevelId).FirstOrDefault();
                         if (stock != null)
                         {
-                            // Each distinct component's stock must cover every line in its group
-                            // times the total item quantity. For example, 2 component entries with
-                            // item quantities 1 and 2 need 2 * 3 = 6 units. The count includes
-                            // duplicate components within a single order item.
-                            if (stock.StockCount < cGroup.Count() * (double)group.Sum(i => i.Quantity))
+                            // Each distinct component's stock must cover each line's quantity once
+                            // for every time the component is on that line. For example, the
+                            // component once on lines of quantity 1 and 2 needs 1 + 2 = 3 units,
+                            // and twice on one line of quantity 2 needs 4.
+                            if (stock.StockCount < (double)group.Sum(i => i.Quantity * i.Components.Count(c => c.ComponentId == cGroup.FirstOrDefault().ComponentId)))
                             {
                                 // The component name is read from the data layer only when
                                 // building the error message.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -7,6 +8,7 @@ using Renrotec.Common.Exceptions;
 using Renrotec.Common.Session;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
+using Renrotec.DAL.DTO.UnavailableItems;
 using Renrotec.SessionManagement;
 using Xunit;
 
@@ -104,6 +106,20 @@ namespace Backend.Tests
                 manager.SetSessionsTeam(Guid.NewGuid(), Guid.NewGuid(), new[] { Guid.NewGuid() }, 987654));
 
             Assert.Equal(Renrotec.Common.Exceptions.Resources.CommonResource.faultreason_InvalidTeam, fault.Reason.ToString());
+        }
+
+        [Fact]
+        public void StockOfAComponentCoversEachLineOfTheItemByItsOwnQuantity()
+        {
+            var menuItemId = Guid.NewGuid();
+            var componentId = Guid.NewGuid();
+            Assert.True(Renrotec.CacheManagement.CacheManager.Instance.SetStockLevels(null, null, false,
+                new List<StockLevel> { new StockLevel { StockLevelId = menuItemId, StockCount = 10 } },
+                new List<StockLevel> { new StockLevel { StockLevelId = componentId, StockCount = 3 } }, true));
+            Func<decimal, OrderItem> line = quantity => new OrderItem { MenuItemId = menuItemId, DisplayName = "Burger", Quantity = quantity,
+                Components = new List<OrderItemComponent> { new OrderItemComponent { ComponentId = componentId } } };
+
+            SessionManager.CreateEmptySessionManagerForTesting(null).CheckStockLevel(new List<OrderItem> { line(1), line(2) });
         }
     }
 }
