@@ -80,6 +80,14 @@ namespace Renrotec.SessionManagement
                     sessions = SessionManager.CreateInstance().GetUserSessionsforBusinessDate(d);
                     if (sessions != null)
                     {
+                        // A first or second shift keeps the sessions modified within that shift of
+                        // date d, by the same windows as for the current business date below.
+                        if (workShift == WorkShift.FirstShift || workShift == WorkShift.SecondShift)
+                        {
+                            DateTime shiftStart = d.Date.Add(workShift == WorkShift.FirstShift ? BusinessStartTimespan : SecondShiftStartTime);
+                            DateTime shiftEnd = (workShift == WorkShift.FirstShift ? d.Date.Add(SecondShiftStartTime) : d.Date.AddDays(1).Add(BusinessStartTimespan)).AddSeconds(-1);
+                            sessions = sessions.Where(s => s.ModifiedDate >= shiftStart && s.ModifiedDate <= shiftEnd).ToList();
+                        }
                         // The payments are stamped with the loop date d, not with any date stored
                         // on the session.
                         var p = GetPostedPaymentsFromSessionHash(sessions, d);

@@ -6,6 +6,9 @@ using System.Reflection;
 using System.ServiceModel;
 using Renrotec.Common.Exceptions;
 using Renrotec.Common.Session;
+using Renrotec.Common.Utilities;
+using Renrotec.Common.Utils;
+using Renrotec.DAL.DTO.Management;
 using Renrotec.DAL.DTO.OrderItems;
 using Renrotec.DAL.DTO.Payments;
 using Renrotec.DAL.DTO.UnavailableItems;
@@ -120,6 +123,34 @@ namespace Backend.Tests
                 Components = new List<OrderItemComponent> { new OrderItemComponent { ComponentId = componentId } } };
 
             SessionManager.CreateEmptySessionManagerForTesting(null).CheckStockLevel(new List<OrderItem> { line(1), line(2) });
+        }
+
+        [Fact]
+        public void PaymentsOfAPastDayAreTakenFromTheShiftAskedFor()
+        {
+            Renrotec.DAL.ObjectRelationalMapper.AutoMapperFactory.CreateMaps();
+            ApplicationSettings.BusinessDateStorage = ApplicationSettings.BusinessDateStorage ?? new RedisBusinessDateStorage(StackExchange.Redis.ConnectionMultiplexer.Connect("localhost").GetDatabase());
+            var day = ApplicationSettings.GetCurrentBusinessDateAsDateTimeLocalPleaseDoNotUseThis().AddDays(-400);
+            Func<int, UserSession> paidAt = hour =>
+            {
+                var session = new UserSession { SessionId = Guid.NewGuid(), ModifiedDate = day.AddHours(hour) };
+                var check = new Check { CheckId = Guid.NewGuid(), CheckNumber = hour };
+                check.AppliedPayments.Add(new Payment { PaymentId = Guid.NewGuid(), PaymentType = PaymentType.Cash, Amount = hour });
+                session.Checks.Add(check);
+                return session;
+            };
+            var lunch = paidAt(12);
+            var dinner = paidAt(19);
+            using (var dal = new Renrotec.DAL.EntityFramework.LocalDatabase.DailySessionDal())
+            {
+                dal.InsertRecord(new Renrotec.DAL.EntityFramework.DailySession { DailySessionId = Guid.NewGuid(), BusinessDate = day,
+                    SessionData = ObjUtils.Serialize(new System.Collections.Hashtable { { lunch.SessionId, lunch }, { dinner.SessionId, dinner } }) }, Guid.Empty);
+            }
+            Func<WorkShift, Guid[]> paidIn = shift => PostedPayments.GetPostedPayments(day, day, shift)
+                .Where(p => p.SessionId == lunch.SessionId || p.SessionId == dinner.SessionId).Select(p => p.SessionId).ToArray();
+
+            Assert.Equal(new[] { lunch.SessionId }, paidIn(WorkShift.FirstShift));
+            Assert.Equal(new[] { dinner.SessionId }, paidIn(WorkShift.SecondShift));
         }
     }
 }
