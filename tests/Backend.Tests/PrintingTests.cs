@@ -76,9 +76,10 @@ namespace Backend.Tests
             return text.ToString();
         }
 
+        // A device ends each message with a '\0', as the server ends its own.
         private static void WriteMessage(NetworkStream stream, string text)
         {
-            var bytes = Encoding.UTF8.GetBytes(text);
+            var bytes = Encoding.UTF8.GetBytes(text + "\0");
             stream.Write(bytes, 0, bytes.Length);
         }
 
@@ -145,6 +146,36 @@ namespace Backend.Tests
                         new RenrotecMessage { SourceId = Guid.NewGuid(), Payload = "<OpenCheck Number=\"12\"/>" }, new[] { deviceId }));
 
                     Assert.Equal("<OpenCheck Number=\"12\"/>", ReadMessage(stream));
+                }
+            }
+        }
+
+        [Fact]
+        public void SocketServer_ReadsMessagesThatDoNotArriveOnePerRead()
+        {
+            var deviceId = WebServicesTests.ANewConfigurationWithOneDevice();
+            var port = FreePort();
+
+            using (var socketManager = new SocketManager(port, TaskPoolScheduler.Default, MessageManager.Instance.DispatchedMessages))
+            {
+                socketManager.StartListener();
+                using (var device = new TcpClient("127.0.0.1", port))
+                {
+                    var stream = device.GetStream();
+                    stream.ReadTimeout = 10000;
+                    var registrationAndPing = Encoding.UTF8.GetBytes("{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Registration\"}\0"
+                        + "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Ping\"}\0");
+                    var half = registrationAndPing.Length - 20;
+                    using (var registrationRead = new System.Threading.ManualResetEventSlim())
+                    using (socketManager.ReceivedSocketMessages.Subscribe(message => registrationRead.Set()))
+                    {
+                        // The registration with the start of the ping, then the rest of the ping once the server has read that.
+                        stream.Write(registrationAndPing, 0, half);
+                        Assert.True(registrationRead.Wait(10000));
+                    }
+                    stream.Write(registrationAndPing, half, registrationAndPing.Length - half);
+
+                    Assert.Equal("ack", ReadMessage(stream));
                 }
             }
         }

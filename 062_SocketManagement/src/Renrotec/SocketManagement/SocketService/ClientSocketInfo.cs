@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 
@@ -10,6 +11,8 @@ namespace Renrotec.SocketManagement.SocketService
     internal class ClientSocketInfo
     {
         public const int BufferSize = 1024;
+
+        private string _unendedMessage = string.Empty;
 
         public ClientSocketInfo(Socket socket, int clientNumber)
         {
@@ -39,11 +42,14 @@ namespace Renrotec.SocketManagement.SocketService
         public byte[] DataBuffer { get; private set; }
 
         /// <summary>
-        /// The text of the first count bytes received, up to the '\0' that ends a message.
+        /// The messages that the first count bytes received complete, each ended by a '\0' as the
+        /// server ends its own. The text of a message not yet ended waits for the next read.
         /// </summary>
-        public string GetStringFromDataBuffer(int count)
+        public string[] GetMessagesFromDataBuffer(int count)
         {
-            return Encoding.UTF8.GetString(DataBuffer, 0, count).TrimEnd('\0');
+            var parts = (_unendedMessage + Encoding.UTF8.GetString(DataBuffer, 0, count)).Split('\0');
+            _unendedMessage = parts[parts.Length - 1];
+            return parts.Take(parts.Length - 1).Where(p => p.Length > 0).ToArray();
         }
     }
 }

@@ -202,9 +202,8 @@ namespace Renrotec.SocketManagement.SocketService
 
                 try
                 {
-                    
-                        string message = clientInfo.GetStringFromDataBuffer(count);
-
+                    foreach (string message in clientInfo.GetMessagesFromDataBuffer(count))
+                    {
                         var socketMessage = SocketMessageHelper.Deserialize(message);
                         _socketMessageReceived.OnNext(socketMessage);
 
@@ -220,6 +219,7 @@ namespace Renrotec.SocketManagement.SocketService
                                     return;
                                 break;
                         }
+                    }
                 }
                 catch (ObjectDisposedException)
                 {
