@@ -59,6 +59,16 @@ namespace Backend.Tests
             return menu;
         }
 
+        /// <summary>The site's area Dining room, serving the menu all day.</summary>
+        private void ServeAllDayInADiningRoom(Menu menu)
+        {
+            var area = _db.Areas.Add(new Area { AreaId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Dining room" });
+            area.AreaSites.Add(new AreaSite { AreaId = area.AreaId, SiteId = _site.SiteId, Area = area });
+            _site.AreaSites.Add(area.AreaSites.Single());
+            var allDay = _db.DayParts.Add(new DayPart { DayPartId = Guid.NewGuid(), Name = "All day", DOW = 127 });
+            area.AreaDayPartMenus.Add(_db.AreaDayPartMenus.Add(new AreaDayPartMenu { AreaDayPartMenuId = Guid.NewGuid(), AreaId = area.AreaId, DayPartId = allDay.DayPartId, MenuId = menu.MenuId, DayPart = allDay, Menu = menu }));
+        }
+
         [Fact]
         public void MenuData_HoldsTheMenuItsCategoryAndEachItemWithItsPrice()
         {
@@ -110,11 +120,7 @@ namespace Backend.Tests
             var toggle = _db.FeatureToggles.FirstOrDefault(t => t.FeatureCode == Feature.DataStreamGP58)
                 ?? _db.FeatureToggles.Add(new FeatureToggle { FeatureToggleId = Guid.NewGuid(), FeatureCode = Feature.DataStreamGP58 });
             var menu = Lunch(Item("Burger", 8.50), Item("Fries", 3.25));
-            var area = _db.Areas.Add(new Area { AreaId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Dining room" });
-            area.AreaSites.Add(new AreaSite { AreaId = area.AreaId, SiteId = _site.SiteId, Area = area });
-            _site.AreaSites.Add(area.AreaSites.Single());
-            var allDay = _db.DayParts.Add(new DayPart { DayPartId = Guid.NewGuid(), Name = "All day", DOW = 127 });
-            area.AreaDayPartMenus.Add(_db.AreaDayPartMenus.Add(new AreaDayPartMenu { AreaDayPartMenuId = Guid.NewGuid(), AreaId = area.AreaId, DayPartId = allDay.DayPartId, MenuId = menu.MenuId, DayPart = allDay, Menu = menu }));
+            ServeAllDayInADiningRoom(menu);
             _site.SiteHours.Add(new SiteHour { SiteHourId = Guid.NewGuid(), SiteId = _site.SiteId, OperationId = OperationType.Site, StartTime = TimeSpan.FromHours(7), EndTime = TimeSpan.FromHours(23) });
 
             var off = JObject.Parse(Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId))["RenrotecMenuConfiguration"];
@@ -148,11 +154,7 @@ namespace Backend.Tests
             foreach (var related in new[] { fries, shake })
                 burger.RelatedMenuItems.Add(new MenuItemRelatedMenuItem { AssociatedMenuItemId = related.MenuItemId, RelatedMenuItemId = burger.MenuItemId, IsActive = true, AssociatedMenuItem = related, RelatedMenuItem = burger, Associated_RelatedMenuItem = new AssociatedRelatedMenuItem { Type = (short)AssociatedRelatedMenuItemType.Relation } });
             var menu = Lunch(burger, fries);
-            var area = _db.Areas.Add(new Area { AreaId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Dining room" });
-            area.AreaSites.Add(new AreaSite { AreaId = area.AreaId, SiteId = _site.SiteId, Area = area });
-            _site.AreaSites.Add(area.AreaSites.Single());
-            var allDay = _db.DayParts.Add(new DayPart { DayPartId = Guid.NewGuid(), Name = "All day", DOW = 127 });
-            area.AreaDayPartMenus.Add(_db.AreaDayPartMenus.Add(new AreaDayPartMenu { AreaDayPartMenuId = Guid.NewGuid(), AreaId = area.AreaId, DayPartId = allDay.DayPartId, MenuId = menu.MenuId, DayPart = allDay, Menu = menu }));
+            ServeAllDayInADiningRoom(menu);
 
             var json = JObject.Parse(Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId))["RenrotecMenuConfiguration"];
 
@@ -169,11 +171,7 @@ namespace Backend.Tests
             var menu = Lunch(burger);
             var reasonId = Guid.NewGuid();
             _db.AdjustmentMenuItemExclusions.Add(new MELVAVEL.DAL.Models.MenuItems.AdjustmentMenuItemExclusion { MenuItemId = burger.MenuItemId, AdjustmentReasonId = reasonId, MenuItem = burger });
-            var area = _db.Areas.Add(new Area { AreaId = Guid.NewGuid(), AccountId = _account.AccountId, Name = "Dining room" });
-            area.AreaSites.Add(new AreaSite { AreaId = area.AreaId, SiteId = _site.SiteId, Area = area });
-            _site.AreaSites.Add(area.AreaSites.Single());
-            var allDay = _db.DayParts.Add(new DayPart { DayPartId = Guid.NewGuid(), Name = "All day", DOW = 127 });
-            area.AreaDayPartMenus.Add(_db.AreaDayPartMenus.Add(new AreaDayPartMenu { AreaDayPartMenuId = Guid.NewGuid(), AreaId = area.AreaId, DayPartId = allDay.DayPartId, MenuId = menu.MenuId, DayPart = allDay, Menu = menu }));
+            ServeAllDayInADiningRoom(menu);
 
             var json = JObject.Parse(Publish(PublishNotificationTypes.SiteData, _account.AccountId, _site.SiteId))["RenrotecMenuConfiguration"];
 
