@@ -83,6 +83,24 @@ namespace Backend.Tests
             stream.Write(bytes, 0, bytes.Length);
         }
 
+        // A socket server on a free port, and a device of a new configuration connected to it.
+        private static void WithADevice(Action<SocketManager, NetworkStream, Guid> test)
+        {
+            var deviceId = WebServicesTests.ANewConfigurationWithOneDevice();
+            var port = FreePort();
+
+            using (var socketManager = new SocketManager(port, TaskPoolScheduler.Default, MessageManager.Instance.DispatchedMessages))
+            {
+                socketManager.StartListener();
+                using (var device = new TcpClient("127.0.0.1", port))
+                {
+                    var stream = device.GetStream();
+                    stream.ReadTimeout = 10000;
+                    test(socketManager, stream, deviceId);
+                }
+            }
+        }
+
         // The ping goes out only once the server has read the registration, so the two never arrive as one,
         // and the server answers it only once that registration is done.
         private static void Register(SocketManager socketManager, NetworkStream stream, Guid deviceId)
@@ -100,24 +118,15 @@ namespace Backend.Tests
         [Fact]
         public void SocketServer_PushesADispatchedMessageToTheRegisteredDevice()
         {
-            var deviceId = WebServicesTests.ANewConfigurationWithOneDevice();
-            var port = FreePort();
-
-            using (var socketManager = new SocketManager(port, TaskPoolScheduler.Default, MessageManager.Instance.DispatchedMessages))
+            WithADevice((socketManager, stream, deviceId) =>
             {
-                socketManager.StartListener();
-                using (var device = new TcpClient("127.0.0.1", port))
-                {
-                    var stream = device.GetStream();
-                    stream.ReadTimeout = 10000;
-                    Register(socketManager, stream, deviceId);
+                Register(socketManager, stream, deviceId);
 
-                    MessageManager.Instance.Dispatch(new SocketDispatchEventArgs(
-                        new RenrotecMessage { SourceId = Guid.NewGuid(), Payload = "<OpenCheck Number=\"12\"/>" }, new[] { deviceId }));
+                MessageManager.Instance.Dispatch(new SocketDispatchEventArgs(
+                    new RenrotecMessage { SourceId = Guid.NewGuid(), Payload = "<OpenCheck Number=\"12\"/>" }, new[] { deviceId }));
 
-                    Assert.Equal("<OpenCheck Number=\"12\"/>", ReadMessage(stream));
-                }
-            }
+                Assert.Equal("<OpenCheck Number=\"12\"/>", ReadMessage(stream));
+            });
         }
 
         [Fact]
@@ -153,31 +162,22 @@ namespace Backend.Tests
         [Fact]
         public void SocketServer_ReadsMessagesThatDoNotArriveOnePerRead()
         {
-            var deviceId = WebServicesTests.ANewConfigurationWithOneDevice();
-            var port = FreePort();
-
-            using (var socketManager = new SocketManager(port, TaskPoolScheduler.Default, MessageManager.Instance.DispatchedMessages))
+            WithADevice((socketManager, stream, deviceId) =>
             {
-                socketManager.StartListener();
-                using (var device = new TcpClient("127.0.0.1", port))
+                var registrationAndPing = Encoding.UTF8.GetBytes("{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Registration\"}\0"
+                    + "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Ping\"}\0");
+                var half = registrationAndPing.Length - 20;
+                using (var registrationRead = new System.Threading.ManualResetEventSlim())
+                using (socketManager.ReceivedSocketMessages.Subscribe(message => registrationRead.Set()))
                 {
-                    var stream = device.GetStream();
-                    stream.ReadTimeout = 10000;
-                    var registrationAndPing = Encoding.UTF8.GetBytes("{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Registration\"}\0"
-                        + "{\"SenderDeviceId\":\"" + deviceId + "\",\"Type\":\"Ping\"}\0");
-                    var half = registrationAndPing.Length - 20;
-                    using (var registrationRead = new System.Threading.ManualResetEventSlim())
-                    using (socketManager.ReceivedSocketMessages.Subscribe(message => registrationRead.Set()))
-                    {
-                        // The registration with the start of the ping, then the rest of the ping once the server has read that.
-                        stream.Write(registrationAndPing, 0, half);
-                        Assert.True(registrationRead.Wait(10000));
-                    }
-                    stream.Write(registrationAndPing, half, registrationAndPing.Length - half);
-
-                    Assert.Equal("ack", ReadMessage(stream));
+                    // The registration with the start of the ping, then the rest of the ping once the server has read that.
+                    stream.Write(registrationAndPing, 0, half);
+                    Assert.True(registrationRead.Wait(10000));
                 }
-            }
+                stream.Write(registrationAndPing, half, registrationAndPing.Length - half);
+
+                Assert.Equal("ack", ReadMessage(stream));
+            });
         }
 
         [Fact]
