@@ -377,13 +377,9 @@ namespace Backend.Tests
             Assert.Null(session.GetCheckById(unnumbered.CheckId));
         }
 
-        [Fact]
-        public void WebOrder_ChecksGet_AnswersTheOpenedCheckWithItsTotals()
+        /// <summary>The program's container with the web-order side registered as 070 registers it.</summary>
+        private static IUnityContainer WebOrdering()
         {
-            Check check;
-            var session = Program.Value.OpenCheck(out check);
-            Program.Value.AddItems(session, check);
-            // As 070 registers the web-order side (AppState adds the mapper profile once at start).
             var container = Program.Value.Container;
             container.RegisterInstance<IOrderManager>(Program.Value.Orders)
                 .RegisterType<Renrotec.OrderManagement.Services.Checks.Contracts.ICheckService, Renrotec.OrderManagement.Services.Checks.CheckService>(new InjectionConstructor(
@@ -397,6 +393,17 @@ namespace Backend.Tests
                 .RegisterType<IWebOrderHandler, Renrotec.OrderManagement.Handlers.WebOrdering.Checks.CheckGetHandler>("CheckGetHandler");
             Renrotec.MemberManagement.UnityConfiguration.Configure(container);
             Renrotec.PaymentProcessor.UnityConfiguration.Configure(container);
+            return container;
+        }
+
+        [Fact]
+        public void WebOrder_ChecksGet_AnswersTheOpenedCheckWithItsTotals()
+        {
+            Check check;
+            var session = Program.Value.OpenCheck(out check);
+            Program.Value.AddItems(session, check);
+            // AppState adds the mapper profile once at start.
+            var container = WebOrdering();
             AutoMapper.Mapper.Configuration.AddProfile(new Renrotec.OrderManagement.Handlers.WebOrdering.MapperProfiles.WebOrderApiMapperProfile());
             var manager = new WebOrderManager(container.Resolve<IWebOrderHandler[]>(), new CyvoFen.Framework.Core.Serialization.JsonSerializer(), Program.Value.Sessions);
 
@@ -406,6 +413,22 @@ namespace Backend.Tests
             var answered = (WebOrderingCheck)response.Data;
             Assert.Equal(check.OrderItems.Select(i => (Guid?)i.OrderItemId), answered.OrderItems.Select(i => i.OrderItemId));
             Assert.Equal(19.00m, answered.SubTotal);
+        }
+
+        [Fact]
+        public void WebOrder_UserDefinedGratuityOfOnePercent_IsAppliedAsOnePercent()
+        {
+            var gratuityId = Guid.NewGuid();
+            OrderEntryConfiguration.Instance.Definitions.Gratuities = new Dictionary<Guid, Renrotec.DAL.DTO.Configuration.Gratuity>
+            {
+                { gratuityId, new Renrotec.DAL.DTO.Configuration.Gratuity { GratuityId = gratuityId, Amount = 0.18m, IsPercentage = true, AllowUserDefinableAmount = true } }
+            };
+            var check = new Check();
+            check.CheckGratuities.Add(new CheckGratuity { GratuityId = gratuityId, ApplyAmount = 1m });
+
+            WebOrdering().Resolve<Renrotec.OrderManagement.Services.Checks.Contracts.ICheckService>().ApplyGratuities(check);
+
+            Assert.Equal(0.01m, check.CheckGratuities.Single().ApplyAmount);
         }
 
         [Fact]

@@ -238,10 +238,10 @@ namespace Renrotec.OrderManagement.Services.Checks
                 {
                     checkGratuity.ApplyAmount = gratuity.Amount;
                 }
-                // Percentage values above 1 are taken as whole percents and scaled to a fraction.
-                // For example, 15 becomes 0.15 while 0.15 stays as it is. An input of exactly 1 is
-                // left as 1, which means 100%.
-                if(gratuity.IsPercentage && checkGratuity.ApplyAmount > decimal.One)
+                // Percentage values of 1 and above are taken as whole percents and scaled to a
+                // fraction. For example, 15 becomes 0.15 and 1 becomes 0.01, while 0.15 stays as
+                // it is.
+                if(gratuity.IsPercentage && checkGratuity.ApplyAmount >= decimal.One)
                 {
                     checkGratuity.ApplyAmount = checkGratuity.ApplyAmount / 100;
                 }
