@@ -236,6 +236,30 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void Drawer_sales_take_the_tip_share_of_the_cashouts_of_the_drawers_users_only()
+        {
+            var ann = Guid.NewGuid();
+            var drawer = Guid.NewGuid();
+            var day = new DateTime(2026, 3, 12);
+            CyvoFenDatabaseUpdater.UpdateDatabase(LocalDatabaseParameters.Instance.ConnectionString);
+            var session = new Renrotec.Common.Session.UserSession { LocationId = Location, Owners = new List<Guid> { ann }, DrawerId = drawer };
+            session.Checks.Add(StoredCheck(10m, 2, 20m, true));
+            StoreSession(day, session);
+            // Ann's cashout and one of a server who used no session on the drawer.
+            var cashouts = new CashoutRepository(new SqlDataStoreUnitOfWork());
+            foreach (var user in new[] { ann, Guid.NewGuid() })
+                cashouts.AddNewCashout(Renrotec.DAL.DTO.MoneyManagement.Cashout.Create(day, 1, user, Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(),
+                    20m, 20m, 20m, 2m, 0m, new Renrotec.DAL.DTO.MoneyManagement.TipShareData(), Renrotec.DAL.DTO.MoneyManagement.CashoutType.Partial).ToDataStoreCashout(Guid.Empty, Guid.Empty));
+
+            List<Guid> owners;
+            var drawerSales = ReportShared.GetAreaSalesDataForDrawers(new DALConfigurationData(ReportAggregate.Mapper), new WcfSalesDataAccessor(),
+                new List<Guid> { drawer }, day, day, out owners).Sales;
+
+            Assert.Equal(20m, drawerSales.GrossSales);
+            Assert.Equal(2m, drawerSales.TipShareContribution);
+        }
+
+        [Fact]
         public void Dsr_keeps_voided_items_out_of_sales_and_names_the_locations_asked_for()
         {
             var voided = new OrderAdjustment { AdjustmentId = Guid.NewGuid(), AdjustmentReasonId = VoidReason, ExtendedAppliedAdjustmentAmount = 5m, Quantity = 1 };

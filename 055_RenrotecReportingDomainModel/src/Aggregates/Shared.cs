@@ -140,9 +140,16 @@ namespace Renrotec.Reporting.Domain.Model.Aggregates
                 },
                 () =>
                 {
+                    // A cashout names no drawer, so it counts when its user owns a session on the
+                    // drawers.
+                    var drawerOwners = salesData.GetUserSessionsByBusinessDates(startDate, endDate)
+                        .Where(userSession => drawerIds.Contains(userSession.DrawerId)).SelectMany(userSession => userSession.Owners).ToList();
                     foreach (var cashout in salesData.GetCashoutsByBusinessDates(startDate, endDate))
                     {
-                        areaSales.ProcessCashout(cashout);
+                        if (drawerOwners.Contains(cashout.UserId))
+                        {
+                            areaSales.ProcessCashout(cashout);
+                        }
                     }
                 });
 
